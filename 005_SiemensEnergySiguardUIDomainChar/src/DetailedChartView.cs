@@ -1,0 +1,440 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using System.Diagnostics;
+using System.Drawing;
+using AxCTSCHARTLib_v02_01;
+using Microsoft.Practices.CompositeUI.SmartParts;
+using Microsoft.Practices.CompositeUI.EventBroker;
+using Microsoft.Practices.CompositeUI.Utility;
+using Microsoft.Practices.CompositeUI.WinForms;
+using Siemens.Energy.Siguard.UI.Domain.ChartModule.Types;
+using Siemens.Energy.Siguard.UI.Domain.ChartModule.Views;
+using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces;
+using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types;
+using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
+
+namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
+{
+    [SmartPart]
+    public partial class DetailedChartView : UserControl, IDetailedChartView
+    {
+        #region Private and Protected Fields
+        private int _rowHeight = 300;
+        private double _chartTimeBegin;
+        private double _chartTimeEnd;
+        private double _currentTime;
+        private double _oldTimeMarkerPos;
+        private int _chartCount;
+        private bool _timeMarkerVisible = true;
+        private List<KeyValuePair<long, SignalTable>> signalList = new List<KeyValuePair<long, SignalTable>>();
+        private List<KeyValuePair<long, SignalTable>> yAxisList = new List<KeyValuePair<long, SignalTable>>();
+        private List<KeyValuePair<int, LimitInfoViewData>> workspaceList = new List<KeyValuePair<int, LimitInfoViewData>>();
+        private List<FormulaSignalTable> formulaSignalList = new List<FormulaSignalTable>();
+
+        private List<ChartTable> chartList = new List<ChartTable>();
+
+        private Point _ScrollPos;
+        private static Thread s_dropThread;
+        private static Thread s_resizeThread;
+        private bool chartCreateBusy;
+        private bool m_AllSignalsAveraged;
+        private bool moveUp;
+        private Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types.PhasorTrailData phasorTrailData = new Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types.PhasorTrailData();
+
+        private System.Collections.ArrayList _curveCount = new System.Collections.ArrayList();
+        private System.Collections.ArrayList _diagCount = new System.Collections.ArrayList();
+
+        /// <summary>
+        /// A zero-tick DateTime makes the first comparison against this timer always count as
+        /// expired.
+        /// </summary>
+        private System.DateTime sendEventTimer = new System.DateTime((long)0);
+
+        private int searchRow;
+        private long searchKey;
+        private AxCTSChart searchChart;
+        private long searchItem;
+        private int searchDiagNumber;
+        private int searchMenuId;
+
+        private DetailedChartViewPresenter _presenter;
+
+        private List<IChartMeasurement> _measurementsList;
+        private List<IChartMeasurement> _statisticsList;
+        private List<IChartMeasurement> _appResultList;
+        private bool _isMeasCountSet;
+        private MeasCallback _fn6;
+        private StatCallback _fn7;
+        private AppResCallback _fn8;
+        private FormDataCallback _fn1;
+        private FormMeasurementDataCallback _fn2;
+        private FormUnitCallback _fn3;
+        private FormNameValidCallback _fn9;
+        private FormNameRemoveCallback _fn10;
+        private NoseCurveDataCallback _fn4;
+        #endregion
+
+        #region Designer Fields
+        private System.ComponentModel.IContainer components;
+        private TableLayoutPanel _detailedChartTableLayoutPanel;
+        private TableLayoutPanel chartOverlayTableLayoutPanel;
+        private ToolTip btnToolTip;
+        private ToolStrip chartToolBar;
+        private ToolStripButton createDummyChartButton;
+        private ToolStripButton scaleDownChartButton;
+        private ToolStripButton scaleUpChartButton;
+        private ToolStripButton setPhasorTrailButton;
+        private ToolStripButton editLimitButton;
+        private ToolStripButton createReportButton;
+        private ToolStripButton finishLimitButton;
+        private ToolStripButton showAverageButton;
+        #endregion
+
+        private readonly CultureInfo m_CultureInfo = CultureInfo.InvariantCulture;
+        /// <summary>
+        /// This prefix is built from the declaring type's name through reflection and is used to
+        /// label messages.
+        /// </summary>
+        private readonly string m_ClassName = string.Concat(MethodBase.GetCurrentMethod().DeclaringType.Name, ": ");
+        private DetChartView _favData = new DetChartView();
+        private readonly string m_PromptName = " Enter result name";
+
+        private LimLinesCallback _fn5;
+
+
+
+        #region Event Publishing
+        #region CCEvents
+        [Microsoft.Practices.CompositeUI.EventBroker.EventPublication("FinishCurveLimitEvent", PublicationScope.Global)]
+        public event System.EventHandler<System.EventArgs> FinishCurveLimitEvent;
+
+        [Microsoft.Practices.CompositeUI.EventBroker.EventPublication("AddCurveEvent", PublicationScope.WorkItem)]
+        public event System.EventHandler<DataEventArgs<MeasRegData>> AddCurveEvent;
+
+        [Microsoft.Practices.CompositeUI.EventBroker.EventPublication("CreateCurveLimitEvent", PublicationScope.Global)]
+        public event System.EventHandler<DataEventArgs<LimitInfoViewData>> CreateCurveLimitEvent;
+
+        [Microsoft.Practices.CompositeUI.EventBroker.EventPublication("CloseLimitViewEvent", PublicationScope.Global)]
+        public event System.EventHandler<DataEventArgs<CloseLimitViewData>> CloseLimitViewEvent;
+
+        [Microsoft.Practices.CompositeUI.EventBroker.EventPublication("CallLimitEditorEvent", PublicationScope.Global)]
+        public event System.EventHandler<System.EventArgs> CallLimitEditorEvent;
+
+        [Microsoft.Practices.CompositeUI.EventBroker.EventPublication("CallAxisDialogEvent", PublicationScope.Global)]
+        public event System.EventHandler<DataEventArgs<List<KeyValuePair<long, SignalTable>>>> CallAxisDialogEvent;
+
+        [Microsoft.Practices.CompositeUI.EventBroker.EventPublication("CallPhasorTrailDialogEvent", PublicationScope.Global)]
+        public event System.EventHandler<DataEventArgs<Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types.PhasorTrailData>> CallPhasorTrailDialogEvent;
+
+        [Microsoft.Practices.CompositeUI.EventBroker.EventPublication("CurrentTimeChangedByChartView", PublicationScope.Global)]
+        public event System.EventHandler<DataEventArgs<LocatorInformation>> ChartLocatorChanged;
+
+        [Microsoft.Practices.CompositeUI.EventBroker.EventPublication("SetAverageEvent", PublicationScope.Global)]
+        public event System.EventHandler<DataEventArgs<AvgSetData>> SetAverageEvent;
+        #endregion
+
+        #region Internal Events
+        public event RemoveCurveEventHandler OnRemoveCurveEvent;
+        public event FormulaMeasurementEventHandler OnSaveFormulaMeasurementEvent;
+        #endregion
+        #endregion
+        #region Event Subscription
+
+        #region CCEvents
+
+        [Microsoft.Practices.CompositeUI.EventBroker.EventSubscription("ChartScalingEvent", ThreadOption.UserInterface)]
+        public void OnChartScalingEvent(object sender, DataEventArgs<List<KeyValuePair<long, SignalTable>>> eventArgs)
+        {
+            List<KeyValuePair<long, SignalTable>> keyValPairList = eventArgs.Data;
+            Siemens.Energy.Siguard.UI.Domain.ChartModule.Views.AxisDialogView.YAxisSettingHandler yAxisSettingHandler = new Siemens.Energy.Siguard.UI.Domain.ChartModule.Views.AxisDialogView.YAxisSettingHandler();
+            // The axis settings are applied to the signals first, and then the button state is
+            // worked out from the same list.
+            yAxisSettingHandler.SetYAxis(signalList, keyValPairList, _curveCount, false, "");
+
+            bool stateMaxAligned = false;
+            foreach (KeyValuePair<long, SignalTable> keyValPair in keyValPairList)
+            {
+                // The adapt-axis button is enabled as soon as one valid signal (key above -1) is
+                // NORMAL or MAXIMIZED_ALIGNED. The flag never returns to false once set, so the
+                // rest of the loop cannot change the result.
+                if (keyValPair.Key > -1 && !stateMaxAligned && (keyValPair.Value.YAxisSetting == YAxisSettingsEnum.NORMAL || keyValPair.Value.YAxisSetting == YAxisSettingsEnum.MAXIMIZED_ALIGNED))
+                    stateMaxAligned = true;
+            }
+
+            // Only the first entry of the list decides the row looked up here and the diagram
+            // whose toolbar is updated, so every entry passed in is expected to belong to that
+            // same row and diagram. An empty list throws here.
+            Control curControl = _detailedChartTableLayoutPanel.GetControlFromPosition(0, keyValPairList[0].Value.Row);
+            Panel curPanel;
+            if (curControl is Panel)
+            {
+                curPanel = (Panel)curControl;
+                foreach (Control panelControl in curPanel.Controls)
+                    if (panelControl.Name == "diagramToolBarPanel" && keyValPairList[0].Value.DiagramInChart == (int)panelControl.Tag)
+                    {
+                        Panel toolBarPanel = (Panel)panelControl;
+                        ToolStrip curToolStrip = (ToolStrip)toolBarPanel.Controls[0];
+                        ToolStripButton curToolStripButton = (ToolStripButton)curToolStrip.Items["adaptAxisButton"];
+                        curToolStripButton.Enabled = stateMaxAligned;
+                        break;
+                    }
+            }
+        }
+
+        public void DeleteCurveLimitView(CloseLimitViewData clvData)
+        {
+            Control curControl = clvData.SmartPart;
+            if (curControl.Parent != null && curControl.Parent is DeckWorkspace)
+            {
+                DeckWorkspace deckWorkspace = (DeckWorkspace)curControl.Parent;
+                foreach (KeyValuePair<int, LimitInfoViewData> keyValPair in workspaceList)
+                {
+                    if (keyValPair.Value.LimitViewWorkspace == deckWorkspace)
+                    {
+                        _detailedChartTableLayoutPanel.Focus();
+                        deckWorkspace.Close(curControl);
+                        // Workspace keys are 1-based row numbers, so row key - 1 in column 1 holds
+                        // the limit editor beside the diagram. The search below reuses the same
+                        // zero-based row through searchRow.
+                        Control graphControl = _detailedChartTableLayoutPanel.GetControlFromPosition(1, keyValPair.Key - 1);
+                        graphControl.Controls.Clear();
+                        _detailedChartTableLayoutPanel.Controls.Remove(graphControl);
+                        // FindRow reads this field, so it has to be set before signalList.Find is
+                        // called.
+                        searchRow = keyValPair.Key - 1;
+                        KeyValuePair<long, SignalTable> foundItem = signalList.Find(FindRow);
+                        if (foundItem.Value != null)
+                        {
+                            // _diagCount is indexed from 0 while ChartInTable counts from 1, so
+                            // chart 1 reads entry 0.
+                            int accRow = (int)_diagCount[foundItem.Value.ChartInTable - 1];
+                            // The start row of the chart is taken from _diagCount, then the
+                            // diagram's offset inside the chart is added to find a second limit
+                            // editor cell. For example, with accRow 4, key 7 and DiagramInChart 2,
+                            // row 4 + 7 - 2 - 1 = 8 is checked.
+                            Control curcontrol = _detailedChartTableLayoutPanel.GetControlFromPosition(1, accRow + keyValPair.Key - foundItem.Value.DiagramInChart - 1);
+                            if (curcontrol != null && curcontrol.Name == "LimitEditorContainer")
+                            {
+                                curcontrol.Controls.Clear();
+                                _detailedChartTableLayoutPanel.Controls.Remove(curcontrol);
+                            }
+                        }
+                        Control diagramControl = _detailedChartTableLayoutPanel.GetControlFromPosition(0, keyValPair.Key - 1);
+                        // With the editor column now empty, the diagram panel is widened again to
+                        // span both columns.
+                        if (diagramControl is Panel)
+                            _detailedChartTableLayoutPanel.SetColumnSpan(diagramControl, 2);
+                        // Removing the entry while the foreach is running is only allowed because
+                        // the loop breaks straight after.
+                        workspaceList.Remove(keyValPair);
+                        break;
+                    }
+                }
+                // The finish button is hidden only once no limit editor is open anywhere in this
+                // view.
+                if (workspaceList.Count == 0)
+                    finishLimitButton.Visible = false;
+            }
+
+            // This step runs even when the smart part is not in a DeckWorkspace. Every signal with
+            // the closed measurement id is affected, either by removing the chart's limit lines or
+            // by clearing only the stored limit list.
+            foreach (KeyValuePair<long, SignalTable> keyValPair in signalList)
+            {
+                if (keyValPair.Key == clvData.MeasurementId)
+                {
+                    if (clvData.CTSChartHandling)
+                    {
+                        if (keyValPair.Value.Chart != null)
+                            RemoveAllLimitLines(keyValPair.Value);
+                    }
+                    else
+                    {
+                        keyValPair.Value.SignalLimitList.Clear();
+                    }
+                }
+            }
+        }
+
+        [Microsoft.Practices.CompositeUI.EventBroker.EventSubscription("LimitChangedEvent", ThreadOption.UserInterface)]
+        public void OnLimitChangedEvent(object sender, DataEventArgs<eLimitStatus> eventArgs)
+        {
+            // Every status starts with editing disabled. Only REMOVED, IMPORT, APPSETTING and
+            // LOADED turn it back on, and any status not listed leaves both buttons as they are.
+            editLimitButton.Enabled = false;
+            switch (eventArgs.Data)
+            {
+                case eLimitStatus.SAVED:
+                    {
+                        finishLimitButton.Enabled = false;
+                        break;
+                    }
+                case eLimitStatus.CANCEL:
+                    {
+                        finishLimitButton.Enabled = true;
+                        break;
+                    }
+                case eLimitStatus.REMOVED:
+                    {
+                        editLimitButton.Enabled = true;
+                        break;
+                    }
+                case eLimitStatus.IMPORT:
+                    {
+                        editLimitButton.Enabled = true;
+                        finishLimitButton.Enabled = false;
+                        break;
+                    }
+                case eLimitStatus.APPSETTING:
+                    {
+                        editLimitButton.Enabled = true;
+                        finishLimitButton.Enabled = false;
+                        break;
+                    }
+                case eLimitStatus.LOADED:
+                    {
+                        editLimitButton.Enabled = true;
+                        finishLimitButton.Enabled = false;
+                        break;
+                    }
+                default:
+                    {
+                        break;
+                    }
+            }
+        }
+        #endregion
+
+        #endregion
+
+        public DetailedChartView()
+        {
+            InitializeComponent();
+
+            // The scrollable grid is built in code and placed in row 1 of the overlay panel. Row 0
+            // is left for the toolbar.
+            _detailedChartTableLayoutPanel = new TableLayoutPanel();
+
+            chartOverlayTableLayoutPanel.Controls.Add(_detailedChartTableLayoutPanel, 0, 1);
+
+            _detailedChartTableLayoutPanel.AutoScroll = true;
+            _detailedChartTableLayoutPanel.AutoScrollMargin = new Size(20, 20);
+            _detailedChartTableLayoutPanel.BackColor = System.Drawing.SystemColors.AppWorkspace;
+            _detailedChartTableLayoutPanel.CellBorderStyle = TableLayoutPanelCellBorderStyle.None;
+            _detailedChartTableLayoutPanel.ColumnCount = 2;
+            // The first column's percent weight comes from the panel width while it is still
+            // unsized. Because it is the only percent column, it takes all the width left over by
+            // the fixed 160-pixel column.
+            _detailedChartTableLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, (float)((_detailedChartTableLayoutPanel.Width) - 0)));
+            _detailedChartTableLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 160));
+            _detailedChartTableLayoutPanel.Dock = DockStyle.Fill;
+            _detailedChartTableLayoutPanel.Location = new Point(0, 24);
+            _detailedChartTableLayoutPanel.Margin = new Padding(0);
+            _detailedChartTableLayoutPanel.Name = "_detailedChartTableLayoutPanel";
+            _detailedChartTableLayoutPanel.RowCount = 1;
+            _detailedChartTableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, 200));
+            // This adds a null placeholder so that _curveCount indices line up with chart numbers
+            // that start at 1.
+            _curveCount.Add(null);
+
+            _detailedChartTableLayoutPanel.Scroll += new ScrollEventHandler(_detailedChartTableLayoutPanel_Scroll);
+            _detailedChartTableLayoutPanel.SizeChanged += new EventHandler(_detailedChartTableLayoutPanel_Resize);
+
+            // The empty panel in row 0 spans both columns and takes dropped signals before any
+            // chart exists.
+            Panel emptyPanel = new Panel();
+            _detailedChartTableLayoutPanel.Controls.Add(emptyPanel, 0, 0);
+            _detailedChartTableLayoutPanel.SetColumnSpan(emptyPanel, 2);
+            emptyPanel.Dock = DockStyle.Fill;
+            emptyPanel.BackColor = System.Drawing.SystemColors.AppWorkspace;
+            emptyPanel.Location = new Point(0, 0);
+            emptyPanel.Margin = new Padding(0);
+            emptyPanel.Name = ChartPanelType.Empty.ToString();
+
+            emptyPanel.AllowDrop = true;
+            emptyPanel.DragEnter += new DragEventHandler(emptyPanel_DragEnter);
+            emptyPanel.DragDrop += new DragEventHandler(emptyPanel_DragDrop);
+            emptyPanel.DragOver += new DragEventHandler(emptyPanel_DragOver);
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            // The presenter is notified before base.OnLoad, so its setup runs before Load
+            // handlers. The button state is then taken from m_AllSignalsAveraged as the presenter
+            // may have set it.
+            _presenter.OnViewReady();
+            base.OnLoad(e);
+            phasorTrailData.WorkspaceName = WorkspaceName;
+            showAverageButton.Checked = m_AllSignalsAveraged;
+            showAverageButton.ToolTipText = m_AllSignalsAveraged ? "Show min/max values" : "Show average values";
+        }
+
+        private void StartDropThread()
+        {
+            ThreadStart myThreadDelegate = new ThreadStart(MovePanel);
+            // The thread is held in a static field, so a second start overwrites the reference
+            // kept by every instance of this view.
+            s_dropThread = new Thread(myThreadDelegate);
+            s_dropThread.Name = "MovePanel";
+            s_dropThread.Start();
+        }
+
+        private void StartResizeThread()
+        {
+            ThreadStart myThreadDelegate = new ThreadStart(RepositionButtons);
+            s_resizeThread = new Thread(myThreadDelegate);
+            s_resizeThread.Name = "RepositionButtons";
+            s_resizeThread.Start();
+        }
+
+        public void LimitLinesCallback(LimLinesCallback fn)
+        {
+            _fn5 = fn;
+        }
+
+        public void ClearCurve(long id)
+        {
+            try
+            {
+                // Every entry with this id is cleared, not only the first. Curve types other than
+                // the three handled here are left alone.
+                for (int index = 0; index < signalList.Count; index++)
+                {
+                    if (signalList[index].Key == id)
+                    {
+                        if (signalList[index].Value.CurveType == eChannelDataType.RMS_VALUE || signalList[index].Value.CurveType == eChannelDataType.SAMPLE_VALUE)
+                        {
+                            signalList[index].Value.Signal.ClearAll();
+                            signalList[index].Value.Signal.RemoveAllInvalidX();
+                            signalList[index].Value.Signal.RemoveAllDrawInvalidX();
+                        }
+                        else if (signalList[index].Value.CurveType == eChannelDataType.FOURIER_COEFF)
+                        {
+                            signalList[index].Value.Signal.ClearAll();
+                            signalList[index].Value.Signal.RemoveAllInvalidX();
+                            signalList[index].Value.Signal.RemoveAllDrawInvalidX();
+                            // Only Fourier curves force a chart refresh here. Other cleared curves
+                            // wait for the chart's next repaint.
+                            signalList[index].Value.Chart.Refresh();
+                        }
+                    }
+                }
+            }
+            catch (System.AccessViolationException av)
+            {
+                Trace.Assert(false, av.Message, "call for CTS chart signal value clearing not successful");
+            }
+            catch (Exception ex)
+            {
+                Trace.Assert(false, ex.Message);
+                throw new Exception(ex.Message, ex.InnerException);
+            }
+        }
+
+    }
+}

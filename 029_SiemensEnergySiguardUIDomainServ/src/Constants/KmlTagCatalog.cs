@@ -1,0 +1,65 @@
+namespace Siemens.Energy.Siguard.UI.Domain.Services.Constants
+{
+    /// <summary>
+    /// KML element names are case-sensitive in XML lookups, so these values must keep their exact
+    /// casing.
+    /// </summary>
+    public class KmlTagCatalog
+    {
+        public const string kml = "kml";
+        public const string Document = "Document";
+        public const string Folder = "Folder";
+        public const string NetworkLink = "NetworkLink";
+
+        public const string Placemark = "Placemark";
+        public const string Point = "Point";
+        /// <summary>
+        /// The value is lowercase, unlike LineString below; it matches only an element spelled
+        /// exactly this way.
+        /// </summary>
+        public const string Line = "line";
+
+        /// <summary>
+        /// View elements and their child value names follow; lookups by these names return null
+        /// when the element is absent.
+        /// </summary>
+        public const string LookAt = "LookAt";
+        public const string Camera = "Camera";
+        public const string longitude = "longitude";
+        public const string latitude = "latitude";
+        public const string altitude = "altitude";
+        public const string heading = "heading";
+        public const string tilt = "tilt";
+        public const string range = "range";
+        public const string altitudeMode = "altitudeMode";
+
+        public const string Style = "Style";
+
+        public const string snippet = "snippet";
+        public const string name = "name";
+        public const string Region = "Region";
+
+        public const string GroundOverlay = "GroundOverlay";
+
+        public const string description = "description";
+        public const string coordinates = "coordinates";
+
+        public const string visibility = "visibility";
+        public const string tessellate = "tessellate";
+
+        public const string Polygon = "Polygon";
+        public const string outerBoundaryIs = "outerBoundaryIs";
+        public const string innerBoundaryIs = "innerBoundaryIs";
+
+
+        public const string MultiGeometry = "MultiGeometry";
+
+        public const string LineString = "LineString";
+        public const string LinearRing = "LinearRing";
+        public const string extrude = "extrude";
+
+        private KmlTagCatalog()
+        { 
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types
+{
+    public interface IPSRMagnitudeAlarm
+    {
+        /// <summary>
+        /// Value applies only while Active is true.
+        /// </summary>
+        bool Active { get; }
+        double Value { get; }
+    }
+}

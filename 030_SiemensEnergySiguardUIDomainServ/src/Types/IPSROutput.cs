@@ -1,0 +1,18 @@
+namespace Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types
+{
+    /// <summary>
+    /// One output signal of a mode, identified by its id and the physical quantity it carries.
+    /// </summary>
+    public interface IPSROutput
+    {
+        PSRPhysType PhysicalType { get; }
+        long OutputId { get; }
+    }
+    public enum PSRPhysType
+    {
+        Frequency, 
+        Magnitude, 
+        DampingRatio,
+        DegreeOfExposure
+    }
+}

@@ -1,0 +1,19 @@
+namespace Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types
+{
+    /// <summary>
+    /// this enum contains valid values for the status of a noseCurve limit
+    /// </summary>
+    public enum eLimitStatus
+    {
+        /// <summary>
+        /// Limit status of a nose curve; UNCHANGED (0) is the default value of an unset field.
+        /// </summary>
+        UNCHANGED = 0,
+        CHANGED_TO_CONFIG,
+        CHANGED_TO_NEW,
+        SUSPENDED,
+        UPDATED,
+        UPDATED_CLASS_C,
+        TERMINATED
+    }
+}

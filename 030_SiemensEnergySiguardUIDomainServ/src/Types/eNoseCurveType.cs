@@ -1,0 +1,16 @@
+using System;
+
+namespace Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types
+{
+    /// <summary>
+    /// this enum contains valid values for the noseCurve Type
+    /// </summary>
+    public enum eNoseCurveType
+    {
+        /// <summary>
+        /// Nose curve computed from one PMU or from two PMUs.
+        /// </summary>
+        NC_1PMU,
+        NC_2PMU
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace Siemens.Energy.Siguard.UI.Domain.Services.Interfaces
+{
+    public enum eKmlNodeType
+    {
+        /// <summary>
+        /// NotUsed comes last, so the real node kinds keep their values 0 to 2.
+        /// </summary>
+        Folder = 0,
+        Object,
+        Property,
+        NotUsed
+    }
+}

@@ -1,0 +1,20 @@
+namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
+{
+    /// <summary>
+    /// Identifiers for Limit types
+    /// </summary>
+    public enum eLimitType
+    {
+        /// <summary>
+        /// Signed levels: the sign gives the direction and the magnitude gives the level, so
+        /// Math.Abs gives the level 1 to 3.
+        /// </summary>
+        LOW_3   = -3,
+        LOW_2   = -2,
+        LOW_1   = -1,
+        NOMINAL =  0,
+        HIGH_1  =  1,
+        HIGH_2  =  2,
+        HIGH_3  =  3
+    }
+}

@@ -1,0 +1,14 @@
+namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
+{
+    public enum ePsrQuality
+    {
+        /// <summary>
+        /// The levels rise in severity from 1 to 4.
+        /// </summary>
+        eNone = 0,
+        eNotifiedPowerSwing     = 1,
+        eDistinctPowerSwing     = 2,
+        eCriticalPowerSwing     = 3,
+        eUndampedCriticalPowerSwing = 4
+    }
+}
