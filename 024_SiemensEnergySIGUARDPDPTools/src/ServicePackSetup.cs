@@ -30,29 +30,30 @@ namespace Siemens.Energy.SIGUARD.PDP.Tools
 				RegistryKey rsw = rlm.OpenSubKey("SOFTWARE");
 				RegistryKey rsg = rsw.OpenSubKey("Siemens");
 				reg = rsg.OpenSubKey("SIGUARD PDP");
+
+				// Both values are forced to end in a directory separator so later string concatenation and
+				// Path.Combine produce a proper directory path.
+				paths.install = addBackslash(reg.GetValue("InstallPath").ToString());
+				paths.config = addBackslash(reg.GetValue("ConfigPath").ToString());
 			}
-			catch (ArgumentException)
+			catch (Exception ex) when (ex is ArgumentException || ex is NullReferenceException)
 			{
+				// OpenSubKey gives null for a missing key and GetValue for a missing value.
 				Console.WriteLine("Missing key in Registry: HKEY_LOCAL_servername/SOFTWARE/Siemens/SIGUARD PDP/");
 				return paths;
 			}
 
-			// Both values are forced to end in a backslash so later string concatenation and
-			// Path.Combine produce a proper directory path.
-			paths.install = addBackslash(reg.GetValue("InstallPath").ToString());
-			paths.config = addBackslash(reg.GetValue("ConfigPath").ToString());
-
 			return paths;
 		}
 
-		/// <summary>Add a backslash to path if there is no backslash. Otherwise return path.</summary>
+		/// <summary>Add a directory separator to path if there is none at its end. Otherwise return path.</summary>
 		static string addBackslash(String path)
 		{
-			// An empty path also gets a backslash appended, because LastIndexOf returns -1 while
-			// Length - 1 is also -1, so the comparison treats it as already ending in one.
-			if (path.LastIndexOf("\\") != (path.Length - 1))
+			// An empty path stays empty, because LastIndexOf returns -1 while Length - 1 is also
+			// -1, so the comparison treats it as already ending in one.
+			if (path.LastIndexOf(Path.DirectorySeparatorChar) != (path.Length - 1))
 			{
-				path += "\\";
+				path += Path.DirectorySeparatorChar;
 			}
 			return path;
 		}
@@ -72,7 +73,7 @@ namespace Siemens.Energy.SIGUARD.PDP.Tools
 				Console.WriteLine("Exception: file "+file+"not found");
 				Console.WriteLine("Exception info: " + ex.ToString());
 			}
-			return ".unknownVersion";
+			return "unknownVersion";
 		}
 
 		/// <summary>Recursively delete all files and subdirectories in a directory and delete the directory itself.</summary>
@@ -260,7 +261,7 @@ namespace Siemens.Energy.SIGUARD.PDP.Tools
 				Console.Read();
 				// Unexpected exceptions are rethrown after the message so the process still ends
 				// with an error.
-				throw ex;
+				throw;
 			}
 		}
 	}
