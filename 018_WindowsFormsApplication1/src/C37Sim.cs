@@ -391,11 +391,8 @@ namespace WindowsFormsApplication1
 
         private void m_SendTimer_Tick(object sender, EventArgs e)
         {
-            // erstes mal wird interessant
-            if (m_Ticks == 0)
-            {
-                TheWorker.UpdateData();     // erstmalig die Table anlegen
-            }
+            // UpdateData shows the sample being sent in the grids; it returns at once while the sample is the same
+            TheWorker.UpdateData();
             m_Ticks++;
             var hasToUpdata = false;
             // schauen ob eine Connection existiert

@@ -44,7 +44,8 @@ namespace WindowsFormsApplication1
         public Int16 RepRate;
         public UInt16 Format;
         public UInt16 PMUStatus;
-        public float FreqAct;
+        // Starts at the default FNom (50 Hz); the FNom combo and the frequency bar change it.
+        public float FreqAct = 50;
         private float FreqRand;
         public bool AnalogFloat = true;
         public bool PhasorFloat = true;
@@ -642,18 +643,9 @@ namespace WindowsFormsApplication1
 
             int phNum = PhasorsTableTmp.Rows.Count;
             int analogNum = AnalogTableTmp.Rows.Count;
-            // Counts the live digital table, while the loop below walks the Tmp table; the two
-            // match when the Tmp table is the live one or a copy of it.
-            int DigNum = DigitalTable.Rows.Count;
-            // timeIndex is incremented after UpdateDataTmp has already used it, so the frequency
-            // below comes from the next sample.
-            timeIndex++;// index for SimulationData
+            int DigNum = DigitalTableTmp.Rows.Count;
             #region New DataFrame Format
 
-            if (timeIndex >= timeIndexMax)
-            {
-                timeIndex = 0;
-            }
             if (PhasorFloat)
             {
                 DataFrameSize = DataFrameSize + phNum * 8;
@@ -757,6 +749,12 @@ namespace WindowsFormsApplication1
                 UInt16 ifreq = (UInt16)((freq - FNom) * 1000.0f);
                 pos += Int16ToBuf(ifreq, ref DataFrame, pos);
                 pos += Int16ToBuf((UInt16)((dfreq) * 100.0f), ref DataFrame, pos);
+            }
+            // The frequency above comes from the sample UpdateDataTmp used; the next frame takes the next one.
+            timeIndex++;// index for SimulationData
+            if (timeIndex >= timeIndexMax)
+            {
+                timeIndex = 0;
             }
 
             foreach (DataRow row in AnalogTableTmp.Rows)
@@ -1024,9 +1022,7 @@ namespace WindowsFormsApplication1
             id = cmdframe[4 + offset];
             id = (UInt16)(id << 8);
             id |= cmdframe[5 + offset];
-            // Checks buffer byte 0, not the byte at offset, so later frames in the same buffer are
-            // judged by the first frame's sync byte.
-            if (cmdframe[0] != 0xAA)
+            if (cmdframe[offset] != 0xAA)
             {
                 return -2;
             }
@@ -1276,18 +1272,17 @@ namespace WindowsFormsApplication1
                 {
                     #region Close Socket
 
-                    // For UDP the listening socket is not closed here and is replaced on the next
-                    // pass.
+                    // The listening socket is replaced on the next pass, so it is closed for UDP too.
                     if (!IsUDP)
                     {
                         if (m_ConSocket != null)
                         {
                             m_ConSocket.Close();
                         }
-                        m_LisSocket.Close();
                         m_Connected = false;
                         StopReporting();
                     }
+                    m_LisSocket.Close();
 
                     #endregion Close Socket
                 }
