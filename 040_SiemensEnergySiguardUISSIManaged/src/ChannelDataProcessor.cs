@@ -406,9 +406,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
                     {
                         if (limit.Type == eLimitType.LOW_1)
                         {
-                            // LOW_1 sets LimitLow1AvgViolated, but when disabled it clears
-                            // LimitLow1Violated instead, so the Avg bit is not cleared here.
-                            long lowlimitavg = createBit(eChannelDataBits.LimitLow1AvgViolated);
+                            long lowlimitavg = createBit(eChannelDataBits.LimitLow1Violated);
                             long lowlimitactive = createBit(eChannelDataBits.LimitLow1Active);
                             value.State |= lowlimitactive;
                             value.State |= lowlimitavg;
@@ -430,13 +428,10 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
                     }
                     else if (value.Value > limit.Value)
                     {
-                        // HIGH_3 sets the High1 bits and HIGH_1 the High3 bits, while the disabled
-                        // branch clears matching numbers; the bits set and the bits cleared
-                        // differ.
                         if (limit.Type == eLimitType.HIGH_3)
                         {
-                            long highlimitavg = createBit(eChannelDataBits.LimitHigh1Violated);
-                            long highlimitactive = createBit(eChannelDataBits.LimitHigh1Active);
+                            long highlimitavg = createBit(eChannelDataBits.LimitHigh3Violated);
+                            long highlimitactive = createBit(eChannelDataBits.LimitHigh3Active);
                             value.State |= highlimitavg;
                             value.State |= highlimitactive;
                         }
@@ -449,8 +444,8 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
                         }
                         else if (limit.Type == eLimitType.HIGH_1)
                         {
-                            long highlimitavg = createBit(eChannelDataBits.LimitHigh3Violated);
-                            long highlimitactive = createBit(eChannelDataBits.LimitHigh3Active);
+                            long highlimitavg = createBit(eChannelDataBits.LimitHigh1Violated);
+                            long highlimitactive = createBit(eChannelDataBits.LimitHigh1Active);
                             value.State |= highlimitavg;
                             value.State |= highlimitactive;
                         }

@@ -263,7 +263,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
                                     {
                                         // A request fully inside the running job's range is
                                         // dropped, and false is returned.
-                                        add = false;
+                                        return false;
                                     }
                                     else
                                     {

@@ -34,7 +34,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         SortedDictionary<long, List<IxEventData>> _eventIndex;
         long _lastUpdate;
         /// <summary>
-        /// Maintained by hand on every add and delete; RemoveEventContainer does not change it.
+        /// Maintained by hand on every add and delete.
         /// </summary>
         int _Count;
         /// <summary>
@@ -630,9 +630,8 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
             {
                 return;
             }
-            // Delta returns the events of container that are not stored here, so this loop only
-            // removes what was found by Delta.
-            IxEventDataContainer subContainer = Delta(container);
+            // Each event of container that is stored here is removed.
+            IxEventDataContainer subContainer = container;
             if (subContainer != null && subContainer.Count > 0)
             {
                 lock (_eventIndex)
@@ -648,6 +647,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
                                     if (data.Equals(tempData))
                                     {
                                         _eventIndex[data.Time].Remove(tempData);
+                                        _Count--;
                                         // Drops a timestamp key once its last event is gone.
                                         if (_eventIndex[data.Time].Count == 0)
                                         {
