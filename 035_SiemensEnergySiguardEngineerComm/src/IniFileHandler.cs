@@ -22,7 +22,7 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Library
         private const string swkey = "SOFTWARE";
         private const string sgkey = "SIGUARD PDP";
 
-        public enum KeySelector { InstallPath, ConfigPath, ExportPath, PermanentArchivePath, RingArchivePath };
+        public enum KeySelector { InstallPath, ConfigPath, ExportPath, PermanentArchivePath, RingArchivePath, ProjectPath };
 
         /// <summary>
         /// Only args[1] is read, in the form -ini:"file". A returned folder always ends with a

@@ -14,6 +14,10 @@ namespace PDP_CONFIG
 
         /// <remarks/>
         Current,
+
+        // Other names the callers use for the same values.
+        PSSTYPE_VOLTAGE = Voltage,
+        PSSTYPE_CURRENT = Current,
     }
 
     [Serializable]
@@ -29,6 +33,11 @@ namespace PDP_CONFIG
 
         /// <remarks/>
         L3,
+
+        // Other names the callers use for the same values.
+        kPhase_L1 = L1,
+        kPhase_L2 = L2,
+        kPhase_L3 = L3,
     }
 
     [Serializable]
@@ -149,7 +158,19 @@ namespace PDP_CONFIG
         /// <summary>
         /// A test client which may talk towards the backend
         /// </summary>
-        TestClient
+        TestClient,
+
+        // Element types of the communication views.
+        InputCalc,
+        Measurement,
+        MeasurementValues,
+        PMUEntry,
+        PMUInputSignal,
+        PMUOutputSignal,
+        IncidenceSignals,
+        IslandDetection,
+        GROUP_ELEMENT,
+        USER_DEFINED,
     }
 
     [Serializable]
@@ -162,6 +183,11 @@ namespace PDP_CONFIG
 
         /// <remarks/>
         Domain,
+
+        // Other names the callers use for the same value.
+        Global = System,
+        GLOBAL = System,
+        VMD = System,
     }
 
     [Serializable]
@@ -186,6 +212,14 @@ namespace PDP_CONFIG
 
         /// <remarks/>
         PhaseAngle,
+
+        // Other names the callers use for the same values.
+        PSRMODE_POWER = ActivePower,
+        None = ActivePower,
+        kVibration = ActivePower,
+        ScorBased = ActivePower,
+        PSRMODE_ANGLE = PhaseAngle,
+        Protection = PhaseAngle,
     }
 
     [Serializable]
@@ -204,6 +238,13 @@ namespace PDP_CONFIG
 
         /// <remarks/>
         DegreeOfExposure,
+
+        // Other names the callers use for the same values.
+        PSRPHYS_MAGNIT = Magnitude,
+        kSpeed = Magnitude,
+        PSRPHYS_VPHASE = DampingRatio,
+        kDampingRatio = DampingRatio,
+        PSRPHYS_EXPOSURE = DegreeOfExposure,
     }
 
     [Serializable]
@@ -219,6 +260,14 @@ namespace PDP_CONFIG
 
         /// <remarks/>
         Notified,
+
+        // Other names the callers use for the same values.
+        PSEVENT_CRITICAL = Critical,
+        kAmplitudeSymmetry = Critical,
+        PSEVENT_RESET = Distinct,
+        kPhaseShift = Distinct,
+        PSEVENT_NOTIFY = Notified,
+        kPhaseSymmetry = Notified,
     }
 
     [Serializable]
@@ -486,6 +535,87 @@ namespace PDP_CONFIG
 
         /// <remarks/>
         ICCP_Section,
+
+        // Keys of the communication views, the data distribution service and the print module.
+        State_1,
+        State_not_used,
+        IK_None,
+        ip_sgrd_site_switch_0_to_1,
+        ip_sgrd_three_site_phases_open,
+        ip_sgrd_protection_picked_up,
+        ip_sgrd_protection_tripped,
+        ip_sgrd_job_x_result_0_to_1_local,
+        ip_sgrd_job_x_result_0_to_1_wide_area,
+        ip_sgrd_nosecurve_1_to_0,
+        A1SD_alarm,
+        A1SD_remove,
+        A1SD_reset,
+        A1SDC_alarm,
+        A1SDC_remove,
+        A1SDC_reset,
+        A1SDR_alarm,
+        A1SDR_remove,
+        A1SDR_reset,
+        A2SD_alarm,
+        A2SD_remove,
+        A2SD_reset,
+        A2SDC_alarm,
+        A2SDC_remove,
+        A2SDR_alarm,
+        A2SDR_remove,
+        BO_alarm,
+        BO_remove,
+        IEC61850_dFdt,
+        IEC61850_fmorethan,
+        IEC61850_flessthan,
+        IEC61850_F1toF2,
+        IEC61850_poweron,
+        IEC61850_poweroff,
+        IEC61850_PoPowerMore,
+        DIGITALINPUT,
+        DISTANCE,
+        EXCURSION,
+        MINOR_ALARM,
+        MAJOR_ALARM,
+        SEVERE_ALARM,
+        SPECTRUM_MONITORING,
+        ICCPClient,
+        ICCPClientFilter,
+        ISD,
+        IslandDetection,
+        Islands,
+        MaxMinOfDelta,
+        MaxMinOfMeasDevice,
+        MaxOfAbsOnline,
+        MaxOfAbsOnlineX,
+        MaxOfAbsOnlineY,
+        NumOfEntryInEachArchive,
+        NumofEntrinEachArchive,
+        OPCHost,
+        PMUController_V2_5,
+        PSRMeasDeviceSysConAbs,
+        PSRMeasDeviceSysConRel,
+        PSRMeasGridDelta,
+        PSRMeasGridDeltaZone,
+        PSRMeasPairs,
+        PSRMeasSysDeltaZone,
+        PSRSpecialDevices,
+        StateEstimator,
+        Sys,
+        SysAndMeasZone,
+        SysMitZonen,
+        Sys_Extended,
+        plotpmu,
+        pmu_lst,
+        pmu_sig,
+        pre_sys,
+        pre_sys_extended,
+        ptpmu,
+        refpmu,
+        srpmu,
+        stpmu,
+        vavgpmu,
+        xpmu,
     }
 
     [Serializable]
@@ -634,5 +764,12 @@ namespace PDP_CONFIG
 
         /// <remarks/>
         Magnitude,
+
+        // Object groups of the ICCP views.
+        NONE,
+        MEASUREMENT_VALUES,
+        CALCULATIONS,
+        SIGNALS,
+        FAULT_LOCATIONS,
     }
 }

@@ -24,7 +24,7 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
         // commType
         public enum eCommTypes
         {
-            tcp, udp
+            tcp, udp, Protocol_Iec61850_6
         };
         // repRate
         public enum eRepRates
@@ -583,7 +583,9 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
     public class Measurement : ICloneable
     {
         #region enums
-        public enum MTypes { Phasor, Analog, Digital };
+        public enum MTypes { Phasor, Analog, Digital, Indicator };
+        // unitTypeID values of the template's UnitTypes
+        public enum EUnitTypeId { A = 1, V = 2, Deg = 6, Ohm = 12 };
         // validates the data of the measurement instance
         public enum MeasurementErrors
         {
@@ -770,7 +772,12 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
             return cloned;
         }
 
-        public enum CTypes { Undefined, CalculatedPhasor, CalculatedAnalog, CalculatedDigital };
+        public enum CTypes { Undefined, CalculatedPhasor, CalculatedAnalog, CalculatedDigital,
+            // Other names the callers use for the same types.
+            NONE = Undefined,
+            Phasor = CalculatedPhasor, PHASOR = CalculatedPhasor, PHA = CalculatedPhasor, DERIVED_COMPLEX = CalculatedPhasor,
+            Analog = CalculatedAnalog, MV = CalculatedAnalog, SUM = CalculatedAnalog, DERIVED_REAL = CalculatedAnalog,
+            Digital = CalculatedDigital, BOOL = CalculatedDigital, SPC = CalculatedDigital, ifthenelse = CalculatedDigital };
 
         #endregion
         #region constants

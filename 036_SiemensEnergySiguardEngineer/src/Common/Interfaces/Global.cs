@@ -151,7 +151,14 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
             /// <summary>
             /// constant digial value
             /// </summary>
-            DigitalConstant = 4
+            DigitalConstant = 4,
+            // Other names the callers use for the same types.
+            eOBJECT = MeasurementValue,
+            Measurement = MeasurementValue,
+            eANALOGCONSTANT = AnalogConstant,
+            ConstValue = AnalogConstant,
+            eCONSTANT = PhasorConstant,
+            eDIGITALCONSTANT = DigitalConstant
         }
 
         private List<RefIDOrConstValue> m_Values;
@@ -472,7 +479,12 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
             /// <summary>
             /// Application Digital Type
             /// </summary>
-            ApplicationDigital = 2
+            ApplicationDigital = 2,
+            // Other names the callers use for the same types.
+            Phasor = ApplicationPhasor,
+            Analog = ApplicationAnalog,
+            Digital = ApplicationDigital,
+            Boolean = ApplicationDigital
         };
 
         ///<value>The Application Result Type</value>
@@ -685,6 +697,13 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
         /// </summary>
         public static short[] UnitTypeId = new short[cMaxUnitTypes];
         /// <summary>
+        /// unitTypeID values of the template's UnitTypes.
+        /// </summary>
+        public const short eUNITTYPE_VOLT = 2;
+        public const short eUNITTYPE_ANGLE = 6;
+        public const short eUNITTYPE_FREQ = 7;
+        public const short eUNITTYPE_DFREQ = 8;
+        /// <summary>
         /// Deep copies an instance of this class.
         /// </summary>
         /// <returns>Deep copied instance.</returns>
@@ -835,7 +854,19 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
             /// <summary>
             /// Analog Constant
             /// </summary>
-            AnalogConstant=7
+            AnalogConstant=7,
+            // Types of the calculation views and service. They are never read from a file.
+            MV = 8,
+            HealthyPhasor = 9,
+            UserInput = 10,
+            CurrentIn = 11,
+            PowerIn = 12,
+            CurrentPower = 13,
+            ParameterCurrent = 14,
+            Frequency = 15,
+            Angle = 16,
+            Unspecified = 17,
+            BinaryStatus = 18
         };
 
         ///<value>The maximal number of Inputs</value>
@@ -919,7 +950,16 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
             ///<value>nc type1</value>
             NC1PMU = 0,
             ///<value>nc type2</value>
-            NC2PMU = 1
+            NC2PMU = 1,
+            // Other names the callers use for the same types.
+            OnePMU = NC1PMU,
+            Type1PMU = NC1PMU,
+            type1PMU = NC1PMU,
+            TwoPMU = NC2PMU,
+            Type2PMU = NC2PMU,
+            type2PMU = NC2PMU,
+            ///<value>a line without PMUs, used only to check deep copies</value>
+            LINE = 2
         };
 
         ///<value>The nc type</value>

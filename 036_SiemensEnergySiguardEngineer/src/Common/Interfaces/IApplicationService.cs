@@ -12,12 +12,32 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
     /// value.
     /// </summary>
     public enum ISDsTypeOfInfo { ISDsName, Name, active, error_static, warning_static, warning_dynamic, site_f, site_df_dt, site_is_active,
-                                    time_dynamic, time_static, high2_static, high1_static, high1_dynamic, job_static_is_active, job_dynamic_is_active }
+                                    time_dynamic, time_static, high2_static, high1_static, high1_dynamic, job_static_is_active, job_dynamic_is_active,
+                                    // Names of the view (left) and of the presenter (right) for the same fields.
+                                    ISNsISDsname = ISDsName, TB_ISDname = ISDsName,
+                                    ISDname = Name, TB_ISDdisplaynameSD = Name,
+                                    ISDactive = active, CB_ISDSP = active,
+                                    CB_UP = error_static,
+                                    ToStaticWarning = warning_static, CB_AP = warning_static,
+                                    CB_TP = warning_dynamic,
+                                    ToSitefMeasTag = site_f, TB_siteSD = site_f,
+                                    ToSitedfdtMeasTag = site_df_dt, TB_siteSDT = site_df_dt,
+                                    ToSitedactive = site_is_active, CB_SITEAP = site_is_active,
+                                    ISDtcdynamic = time_dynamic, TB_TPIValue = time_dynamic,
+                                    ISDtcstatic = time_static, TB_APIValue = time_static,
+                                    ISDHighStatic2 = high2_static, TB_UpValue = high2_static,
+                                    ISDHighStatic1 = high1_static, TB_InValue = high1_static,
+                                    ISDHighDynamic = high1_dynamic, TB_LImage = high1_dynamic,
+                                    ToSiteStaticActive = job_static_is_active, CB_ISDEF = job_static_is_active,
+                                    ToSiteDynamicActive = job_dynamic_is_active, CB_ISDEP = job_dynamic_is_active }
 
     /// <summary>
     /// Keys naming which field of a nose curve entry is meant.
     /// </summary>
-    public enum NoseCurveTypeOfInfo { Name, CI, CO, VI, VO, Pmax, Umax, ID, Type, X, R, G, B }
+    public enum NoseCurveTypeOfInfo { Name, CI, CO, VI, VO, Pmax, Umax, ID, Type, X, R, G, B, Rating, DescriptionClassificationCatchedInUserActionClass,
+                                      // Names the presenter uses for the same fields.
+                                      CIRefID = CI, CORefID = CO, VIRefID = VI, VORefID = VO,
+                                      XOhm = X, ROhm = R, GMicroSiemens = G, BMicroSiemens = B }
 
     /// <summary>
     /// Builds and validates the analysis application trees and checks PDC and PMU server

@@ -11,7 +11,23 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
     public enum eProjectUpdateReason
     {
         UndoRedo,
-        UserEdit
+        UserEdit,
+        // Other names the callers use for the same reasons.
+        ALL = UndoRedo,
+        DATA = UserEdit,
+        DataModified = UserEdit,
+        // Reasons of single modules.
+        DATA_SAVE,
+        Delete,
+        LIMON_CHANGED,
+        NewProject,
+        OPEN_FROM_PROJECT_MANAGER,
+        PROJ_STRUCT,
+        ProjectSave,
+        UI_Changed,
+        Update,
+        eProjectLoad,
+        eProjectLoaded
     }
 
     /// <summary>
@@ -25,7 +41,45 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
         eApplication,
         eCalculation,
         eGraphics,
-        eDataDistribution
+        eDataDistribution,
+        // Other names the callers use for the same modules.
+        Null = eAny,
+        PMU = ePmu,
+        SaveData = ePmu,
+        APPLICATION_CONFIG = eApplication,
+        UPDATE_APPLICATION = eApplication,
+        GALVANIC_DATA_UPDATE = eApplication,
+        MEASUREMENTS_UPDATE = eApplication,
+        eIDBlocally = eApplication,
+        eChanged = eCalculation,
+        UPDATE = eCalculation,
+        MODIFICATION = eCalculation,
+        ECSPECIFICATION = eGraphics,
+        Generic = eGraphics,
+        DATA_DISTRIBUTION = eDataDistribution,
+        DATADISTRIBUTION_CHANGED = eDataDistribution,
+        COMMUNICATIONDATA = eDataDistribution,
+        DD = eDataDistribution,
+        eCommunication = eDataDistribution,
+        // Updates of single modules.
+        AddData,
+        DATA,
+        DEHY,
+        DERY,
+        DatabaseReload,
+        DownloadFinished,
+        Forced,
+        INVALID,
+        MeasureChannels,
+        NewName,
+        OPENNED,
+        PROJECT_CHANGED,
+        SAVED,
+        SynchronizeFinished,
+        Test,
+        ViewsChanged,
+        XY,
+        eProjectMerged
     }
 
     /// <summary>

@@ -9,7 +9,12 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
     {
         Info,
         Warning,
-        Error
+        Error,
+        // Other names the callers use for the same types.
+        INFORMATION = Info,
+        eWARNING = Warning,
+        eERROR = Error,
+        ERROR = Error
     }
 
     /// <summary>
@@ -24,7 +29,15 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
         eDataDistribution,
         ePmu,
         eGraphics,
-        eInvalid
+        eInvalid,
+        // Other names the callers use for the same topics.
+        NOPROJECT = eProject,
+        eXMLINPUT = eProject,
+        Calculation = eCalculation,
+        DataDistribution = eDataDistribution,
+        PMU = ePmu,
+        Geo = eGraphics,
+        Graphic = eGraphics
     }
 
     /// <summary>
