@@ -7,7 +7,7 @@ using System.IO;
 using PDP_CONFIG;
 using Siemens.Energy.Siguard.Engineer.Common.Library;
 using Siemens.Energy.Siguard.Engineer.Common.Interfaces;
-using Siemens.Energy.Siguard.Engineer.Common.Interfaces.Events;
+using static Siemens.Energy.Siguard.Engineer.Common.Interfaces.Events;
 
 namespace Siemens.Energy.Siguard.Engineer.ProjectService
 {
@@ -275,16 +275,16 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
         /// <returns></returns>
         static private string ExtractIncidenceKeyFromFullPath(string s)
         {
-            //-- remove root part "Center"
-            if (s.IndexOf(Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.Center.ToString()) < 0)
+            //-- remove root part (the event tree root)
+            if (s.IndexOf(Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.tree4_2nd_page_EventObjects.ToString()) < 0)
             {
-                // Paths without the Center root give null, which callers treat as "no incidence
+                // Paths without the event tree root give null, which callers treat as "no incidence
                 // key".
                 return null;
             }           
-            // Removes only the "Center\" prefix form. A bare "Center" at the end of the path
+            // Removes only the root prefix form. A bare root at the end of the path
             // stays.
-            s = s.Replace (Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.Center.ToString()+@"\", @"");
+            s = s.Replace (Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.tree4_2nd_page_EventObjects.ToString()+@"\", @"");
 
             //-- first check for String Incidence Names 
             foreach(tIncidenceKey ienum in Enum.GetValues(typeof(tIncidenceKey)))
@@ -334,14 +334,14 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 return null;
             }
 
-            //-- remove root part "Center"
-            if (s.IndexOf(Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.Center.ToString()) < 0)
+            //-- remove root part (the event tree root)
+            if (s.IndexOf(Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.tree4_2nd_page_EventObjects.ToString()) < 0)
             {
                 return null;
             }  
             // The remainder is "<text>\..." once the root and the incidence segment are removed.
             // Only the first segment is matched against etype4text.
-            s = s.Replace(Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.Center.ToString() + @"\", @"");
+            s = s.Replace(Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.tree4_2nd_page_EventObjects.ToString() + @"\", @"");
 
             //-- remove Incidence 
             s = s.Replace(inc_key.ToString()+@"\", @"");
@@ -379,12 +379,12 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 return null;
             }
 
-            //-- remove root part "Center"
-            if (s.IndexOf(Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.Center.ToString()) < 0)
+            //-- remove root part (the event tree root)
+            if (s.IndexOf(Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.tree4_2nd_page_EventObjects.ToString()) < 0)
             {
                 return null;
             }
-            s = s.Replace(Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.Center.ToString() + @"\", @"");
+            s = s.Replace(Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.tree4_2nd_page_EventObjects.ToString() + @"\", @"");
 
             //-- remove Incidence 
             s = s.Replace(inc_key.ToString() + @"\", @"");
@@ -431,12 +431,12 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
             }
 
             // Removes the incidence and text segments, then every '\'. Any deeper segments are
-            // joined into one name. Example: "Center\PDP_KEY\Text\Feeder1" becomes "Feeder1".
+            // joined into one name. Example: "tree4_2nd_page_EventObjects\PDP_KEY\Text\Feeder1" becomes "Feeder1".
             s = s.Replace(@"\" + inc_key, @"");
             s = s.Replace(@"\" + txt, @"");
             s = s.Replace(@"\", @"");
 
-            s = s.Replace(Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.Center.ToString(), @"");
+            s = s.Replace(Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.tree4_2nd_page_EventObjects.ToString(), @"");
 
             // A path that held only root, key and text gives null, meaning "all elements".
             if (s.Length <= 0)
@@ -1136,9 +1136,9 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 tElementType etype  = tElementType.NoElem;
                 string name     = null;
 
-                // A drag of the bare Center root leaves key, type and name unset, so every
+                // A drag of the bare event tree root leaves key, type and name unset, so every
                 // incidence and element is added below.
-                if (Siemens.Energy.Siguard.Engineer.Common.Library.TreeNodeHelper.ExtractFullPath(value) != TreeTypes.Center.ToString())
+                if (Siemens.Energy.Siguard.Engineer.Common.Library.TreeNodeHelper.ExtractFullPath(value) != TreeTypes.tree4_2nd_page_EventObjects.ToString())
                 {
                     string full_path = Siemens.Energy.Siguard.Engineer.Common.Library.TreeNodeHelper.ExtractFullPath(value);
                     //=> from the scanning of tree-view-draggable-drag-items "value != top root"

@@ -421,7 +421,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 this.ProjectService.ApplicationConfigData.ApplicationResults[this.ProjectService.ApplicationConfigData.NoApplicationResults].Name = "Name" + new_arid.ToString(m_Ci);
                 // 3 for ActivePower jobs and 6 otherwise, the same rule NewJOB and NewMODE's
                 // Magnitude output use. jobMode here comes from the copied source job.
-                this.ProjectService.ApplicationConfigData.ApplicationResults[this.ProjectService.ApplicationConfigData.NoApplicationResults].RefUnitTypeId = (Int16)(targetPSR.Jobs[ca].jobMode == PDP_CONFIG.PDP_CONFIGApplicationsPSRsPSRJobMode.ActivePower ? 3 : 6);
+                this.ProjectService.ApplicationConfigData.ApplicationResults[this.ProjectService.ApplicationConfigData.NoApplicationResults].RefUnitTypeId = (Int16)(targetPSR.Jobs[ca].jobMode == PDP_CONFIG.tPSRJobMode.ActivePower ? 3 : 6);
                 targetPSR.Jobs[ca].name = "New Job " + new_arid.ToString(m_Ci);
 
                 // Set modes
@@ -564,7 +564,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                         this.ProjectService.ApplicationConfigData.ApplicationResults[this.ProjectService.ApplicationConfigData.NoApplicationResults].AType = Siemens.Energy.Siguard.Engineer.Common.Interfaces.ApplicationResult.ATypes.ApplicationAnalog;
                         this.ProjectService.ApplicationConfigData.ApplicationResults[this.ProjectService.ApplicationConfigData.NoApplicationResults].ID = (uint)arid;
                         // The unit depends on the jobMode copied from the template job.
-                        this.ProjectService.ApplicationConfigData.ApplicationResults[this.ProjectService.ApplicationConfigData.NoApplicationResults].RefUnitTypeId = (Int16)(iconfigdata.psrs.PSR[k].Jobs[c].jobMode == PDP_CONFIG.PDP_CONFIGApplicationsPSRsPSRJobMode.ActivePower ? 3 : 6);
+                        this.ProjectService.ApplicationConfigData.ApplicationResults[this.ProjectService.ApplicationConfigData.NoApplicationResults].RefUnitTypeId = (Int16)(iconfigdata.psrs.PSR[k].Jobs[c].jobMode == PDP_CONFIG.tPSRJobMode.ActivePower ? 3 : 6);
                         this.ProjectService.ApplicationConfigData.ApplicationResults[this.ProjectService.ApplicationConfigData.NoApplicationResults].Name = "Output " + iconfigdata.psrs .PSR[k].Jobs[c].name;
                         break;
                     }
@@ -722,7 +722,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                             this.ProjectService.ApplicationConfigData.ApplicationResults[this.ProjectService.ApplicationConfigData.NoApplicationResults].AType = Siemens.Energy.Siguard.Engineer.Common.Interfaces.ApplicationResult.ATypes.ApplicationAnalog;
                             this.ProjectService.ApplicationConfigData.ApplicationResults[this.ProjectService.ApplicationConfigData.NoApplicationResults].ID = uint.Parse(jobitem.PSModes.PSMode[c].Outputs[1].refID, m_Ci);
                             // Magnitude follows the job's mode: 3 for ActivePower, 6 otherwise.
-                            this.ProjectService.ApplicationConfigData.ApplicationResults[this.ProjectService.ApplicationConfigData.NoApplicationResults].RefUnitTypeId = (Int16)(jobitem.jobMode == PDP_CONFIG.PDP_CONFIGApplicationsPSRsPSRJobMode.ActivePower ? 3 : 6);
+                            this.ProjectService.ApplicationConfigData.ApplicationResults[this.ProjectService.ApplicationConfigData.NoApplicationResults].RefUnitTypeId = (Int16)(jobitem.jobMode == PDP_CONFIG.tPSRJobMode.ActivePower ? 3 : 6);
                             this.ProjectService.ApplicationConfigData.ApplicationResults[this.ProjectService.ApplicationConfigData.NoApplicationResults].Name = jobitem.PSModes.PSMode[c].name + " " + PDP_CONFIG.tPSRPhysType.Magnitude.ToString();
                             
                             this.ProjectService.ApplicationConfigData.NoApplicationResults++;

@@ -14,7 +14,7 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
     /// state between calls, so copies are not thread-safe and one copy's counts can affect the
     /// next.
     /// </summary>
-    public class HCloner
+    public static class HCloner
     {
         /// <summary>
         /// Each counter holds the highest used index for one array type, -1 meaning none is set.
@@ -75,7 +75,7 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
         /// Like ResizeArray but typed. Copies min(source.Length, new_size) elements, so an empty
         /// source yields an all-default array of new_size.
         /// </summary>
-        public static T[] ResizeMe<T>(T[] source, int new_size)
+        public static T[] ResizeMe<T>(this T[] source, int new_size)
         {
             T[] dest = new T[new_size];
             if (Enumerable.Count<T>(source) > 0)
@@ -92,7 +92,7 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
         /// <typeparam name="T"></typeparam>
         /// <param name="obj">is the object to be cloned</param>
         /// <returns>Cloned object</returns>
-        public static T DeepCopy<T>(T obj)
+        public static T DeepCopy<T>(this T obj)
         {
             // A null argument is reported but not rejected. Process then returns null, so callers
             // get default(T).

@@ -24,6 +24,23 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services.Interfaces
 
     }
 
+    // The geo model and controllers behind IGEService, implemented by the graphics service (012).
+    // Members are added here as their callers need them.
+    public interface IxGeoMainWidgetCtrl { }
+    public interface IxGeoSelectionCtrl { }
+    public interface IxGeoItemTypeModel { }
+    public interface IxGeoItemModel { }
+    public interface IxKmlModel { }
+
+    /// <summary>
+    /// The geo configuration; a generation is a snapshot of it for undo and redo.
+    /// </summary>
+    public interface IxGeoModel
+    {
+        System.Xml.XmlDocument GetGeneration();
+        void SetGeneration(System.Xml.XmlDocument generation);
+    }
+
     public interface IxGeoContentCtrl
     {
 
