@@ -70,10 +70,10 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         {
             // The ISD tree type shows only the shared name. Every other type shows the detail
             // fields and the site grid.
-            ShowInit((e.Data == TreeTypes.ISD.ToString()) ? TreeTypes.ISD : TreeTypes.ISDS);
+            ShowInit((e.Data == TreeTypes.ISDs.ToString()) ? TreeTypes.ISDs : TreeTypes.ISDS);
             // Only selections sent by the ISD tree are loaded, although the layout above is
             // switched for all of them.
-            if (sender.ToString() != TreeTypes.ISD.ToString()) return;
+            if (sender.ToString() != TreeTypes.ISDs.ToString()) return;
 
             try{
                 _presenter.UpdateAfterTVSelect(e.Data.ToString());
@@ -97,7 +97,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         public void OnTreeNodeNew(object sender,
             EventArgs<string> e)
         {
-            if (sender.ToString() != TreeTypes.ISD.ToString()) return;
+            if (sender.ToString() != TreeTypes.ISDs.ToString()) return;
 
             // The wait cursor stays on until the presenter resets it through ResetEggPtr.
             Cursor = Cursors.WaitCursor;
@@ -114,7 +114,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         public void OnTreeNodeDelete(object sender,
             EventArgs<string> e)
         {
-            if (sender.ToString() != TreeTypes.ISD.ToString()) return;
+            if (sender.ToString() != TreeTypes.ISDs.ToString()) return;
 
             Cursor = Cursors.WaitCursor;
             _presenter.DeleteISD(e.Data.ToString());
@@ -242,7 +242,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         public void OnTreeNodeDuplicate(object sender,
             EventArgs<string> e)
         {
-            if (sender.ToString() != TreeTypes.ISD.ToString()) return;
+            if (sender.ToString() != TreeTypes.ISDs.ToString()) return;
 
             // A node whose data contains the root marker is not duplicated.
             if (e.Data.ToString().IndexOf(NodeTree.ROOT) >= 0) return;
@@ -297,31 +297,31 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 
             // The control stays hidden unless the type is ISD. ShowGeneralInformation4thisISD and
             // ShowInformation4thisSiteusingNames show it again.
-            Visible = (TreeTypes.ISD == (tt));
-            tbName4ALL_ISDs.Enabled = (TreeTypes.ISD == (tt));
+            Visible = (TreeTypes.ISDs == (tt));
+            tbName4ALL_ISDs.Enabled = (TreeTypes.ISDs == (tt));
 
-            dataGridView1.Visible = (TreeTypes.ISD != (tt));
-            TBNameISD.Visible = (TreeTypes.ISD != (tt));
-            tbTimeDynamic.Visible = (TreeTypes.ISD != (tt));
-            tbTimeStatic.Visible = (TreeTypes.ISD != (tt));
-            tbHigh2Static.Visible = (TreeTypes.ISD != (tt));
-            tbHigh1Static.Visible = (TreeTypes.ISD != (tt));
-            tbHigh1Dynamic.Visible = (TreeTypes.ISD != (tt));
-            tbHigh2Static.Visible = (TreeTypes.ISD != (tt));
-            label1.Visible = (TreeTypes.ISD != (tt));
-            label2.Visible = (TreeTypes.ISD != (tt));
-            label3.Visible = (TreeTypes.ISD != (tt));
-            label4.Visible = (TreeTypes.ISD != (tt));
-            label5.Visible = (TreeTypes.ISD != (tt));
-            label6.Visible = (TreeTypes.ISD != (tt));
-            cbStaticWarning.Visible = (TreeTypes.ISD != (tt));
-            cbStaticActive.Visible = (TreeTypes.ISD != (tt));
-            cbDynamicActive.Visible = (TreeTypes.ISD != (tt));
-            cbISDaktiv.Visible = (TreeTypes.ISD != (tt));
-            LError.Visible = (TreeTypes.ISD != (tt));
-            LName.Visible = (TreeTypes.ISD != (tt));
-            Ltimeconstant.Visible = (TreeTypes.ISD != (tt));
-            LWarning.Visible = (TreeTypes.ISD != (tt));
+            dataGridView1.Visible = (TreeTypes.ISDs != (tt));
+            TBNameISD.Visible = (TreeTypes.ISDs != (tt));
+            tbTimeDynamic.Visible = (TreeTypes.ISDs != (tt));
+            tbTimeStatic.Visible = (TreeTypes.ISDs != (tt));
+            tbHigh2Static.Visible = (TreeTypes.ISDs != (tt));
+            tbHigh1Static.Visible = (TreeTypes.ISDs != (tt));
+            tbHigh1Dynamic.Visible = (TreeTypes.ISDs != (tt));
+            tbHigh2Static.Visible = (TreeTypes.ISDs != (tt));
+            label1.Visible = (TreeTypes.ISDs != (tt));
+            label2.Visible = (TreeTypes.ISDs != (tt));
+            label3.Visible = (TreeTypes.ISDs != (tt));
+            label4.Visible = (TreeTypes.ISDs != (tt));
+            label5.Visible = (TreeTypes.ISDs != (tt));
+            label6.Visible = (TreeTypes.ISDs != (tt));
+            cbStaticWarning.Visible = (TreeTypes.ISDs != (tt));
+            cbStaticActive.Visible = (TreeTypes.ISDs != (tt));
+            cbDynamicActive.Visible = (TreeTypes.ISDs != (tt));
+            cbISDaktiv.Visible = (TreeTypes.ISDs != (tt));
+            LError.Visible = (TreeTypes.ISDs != (tt));
+            LName.Visible = (TreeTypes.ISDs != (tt));
+            Ltimeconstant.Visible = (TreeTypes.ISDs != (tt));
+            LWarning.Visible = (TreeTypes.ISDs != (tt));
         }
 
 

@@ -95,7 +95,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 			donotlistentotextchange = true;
 			IConfigData oConfigData = _projectService.ApplicationConfigData;
 			int i = 0;
-			this.View.ShowInit(id == TreeTypes.CN_ISDsnode.ToString() ? TreeTypes.CN_ISDsnode : TreeTypes.CN_ISDnode);
+			this.View.ShowInit(id == TreeTypes.ISDs.ToString() ? TreeTypes.ISDs : TreeTypes.ISDS);
 			this.View.ShowISDName_4_all(oConfigData.ISDsName);
 			foreach (ISD _isd in oConfigData.ISDs)
 			{
@@ -132,13 +132,13 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 						if (_isd.NoJobs < j)
 							break;
 							
-						if (_sjob.Type == ISD.EType.TP)
+						if (_sjob.Type == ISD.EType.Dynamic)
 						{
 							bISDTP = _sjob.IsActive ? true : false;
 							dLimitLW = _sjob.Limits[0].Value;
 							dFilterTimeConstant4TP = _sjob.FilterTimeConstant;
 						}
-						if (_sjob.Type == ISD.EType.AP)
+						if (_sjob.Type == ISD.EType.Static)
 						{
 							bISDAP = _sjob.IsActive ? true : false;
 							dLimitIn = _sjob.Limits[0].Value;
@@ -155,7 +155,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 						if (_isd.NoJobs < j)
 							break;
 							
-						if (_sjob.Type == ISD.EType.AP)
+						if (_sjob.Type == ISD.EType.Static)
 						{
 							bLimitUP = _sjob.Limits[1].IsActive ? true : false;
 							bLimitLW = _sjob.Limits[0].IsActive ? true : false;
@@ -184,7 +184,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 							{
 								if (_ssite.SiteID == _sinput.RefSiteID)
 								{
-									if (_sjob.Type == ISD.EType.AP)
+									if (_sjob.Type == ISD.EType.Static)
 										refidf = _sinput.RefID;
 									else
 										refiddfdt = _sinput.RefID;
@@ -278,7 +278,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 								bool bAPwasactive = false;
 								foreach (ISD.SJob _sjob in _isd.Job)
 								{
-									if (_sjob.Type == ISD.EType.AP)
+									if (_sjob.Type == ISD.EType.Static)
 									{
 										if (_sjob.Limits[1].IsActive != ischecked)
 										{
@@ -294,7 +294,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 								int j = 0;
 								foreach (ISD.SJob _sjob in _isd.Job)
 								{
-									if (_sjob.Type == ISD.EType.AP)
+									if (_sjob.Type == ISD.EType.Static)
 									{
 										_isd.Job[j].IsActive = ischecked;
 										break;
@@ -305,7 +305,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 								j = 0;
 								foreach (ISD.SJob _sjob in _isd.Job)
 								{
-									if (_sjob.Type == ISD.EType.AP)
+									if (_sjob.Type == ISD.EType.Static)
 									{
 										if (bAPwasactive)
 										{
@@ -325,7 +325,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 							{
 								foreach (ISD.SJob _sjob in _isd.Job)
 								{
-									if (_sjob.Type == ISD.EType.TP)
+									if (_sjob.Type == ISD.EType.Dynamic)
 									{
 										if (_sjob.Limits[0].IsActive == ischecked)
 											break;
@@ -341,7 +341,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 								int j = 0;
 								foreach (ISD.SJob _sjob in _isd.Job)
 								{
-									if (_sjob.Type == ISD.EType.TP)
+									if (_sjob.Type == ISD.EType.Dynamic)
 									{
 										_isd.Job[j].IsActive = ischecked;
 										break;
@@ -355,7 +355,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 							{
 								foreach (ISD.SJob _sjob in _isd.Job)
 								{
-									if (_sjob.Type == ISD.EType.AP)
+									if (_sjob.Type == ISD.EType.Static)
 									{
 										if (_sjob.Limits[0].IsActive == ischecked)
 											break;
@@ -377,7 +377,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 								foreach (ISD.SJob _sjob in _isd.Job)
 								{
 									j++;
-									if (_sjob.Type == ISD.EType.TP)
+									if (_sjob.Type == ISD.EType.Dynamic)
 									{
 										if (_sjob.IsActive == ischecked)
 											continue;
@@ -397,7 +397,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 								foreach (ISD.SJob _sjob in _isd.Job)
 								{
 									j++;
-									if (_sjob.Type == ISD.EType.AP)
+									if (_sjob.Type == ISD.EType.Static)
 									{
 										if (_sjob.IsActive == ischecked)
 											continue;
@@ -471,7 +471,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 							{
 								foreach (ISD.SJob _sjob in _isd.Job)
 								{
-									if (_sjob.Type == ISD.EType.AP)
+									if (_sjob.Type == ISD.EType.Static)
 									{
 										// AllowDecimalPoint with invariant culture accepts "1.5",
 										// but rejects "1,5", "-1" and exponents. The parsed value
@@ -490,7 +490,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 							{
 								foreach (ISD.SJob _sjob in _isd.Job)
 								{
-									if (_sjob.Type == ISD.EType.AP)
+									if (_sjob.Type == ISD.EType.Static)
 									{
 										if ((_sjob.Limits[0].Value.ToString(m_Ci) != svalue) && (Double.TryParse(svalue, NumberStyles.AllowDecimalPoint, m_Ci, out _sjob.Limits[0].Value)))
 										{
@@ -506,7 +506,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 							{
 								foreach (ISD.SJob _sjob in _isd.Job)
 								{
-									if (_sjob.Type == ISD.EType.TP)
+									if (_sjob.Type == ISD.EType.Dynamic)
 									{
 										if ((_sjob.Limits[0].Value.ToString(m_Ci) != svalue) && (Double.TryParse(svalue, NumberStyles.AllowDecimalPoint, m_Ci, out _sjob.Limits[0].Value)))
 										{
@@ -523,7 +523,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 								j = 0;
 								foreach (ISD.SJob _sjob in _isd.Job)
 								{
-									if (_sjob.Type == ISD.EType.TP)
+									if (_sjob.Type == ISD.EType.Dynamic)
 									{
 										Double dOldValue = _sjob.FilterTimeConstant;
 										// The filter time is written through Job[j], using the
@@ -544,7 +544,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 								j = 0;
 								foreach (ISD.SJob _sjob in _isd.Job)
 								{
-									if (_sjob.Type == ISD.EType.AP)
+									if (_sjob.Type == ISD.EType.Static)
 									{
 										Double dOldValue = _sjob.FilterTimeConstant;
 										if ((dOldValue.ToString(m_Ci) != svalue) && (Double.TryParse(svalue, NumberStyles.AllowDecimalPoint, m_Ci, out _isd.Job[j].FilterTimeConstant)))
@@ -743,8 +743,8 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 							if (_isd.NoJobs < k)
 								return false;
 
-							if ((_sjob.Type == ISD.EType.TP && etype == ISDsTypeOfInfo.TB_siteSDT) ||
-								(_sjob.Type == ISD.EType.AP && etype == ISDsTypeOfInfo.TB_siteSD))
+							if ((_sjob.Type == ISD.EType.Dynamic && etype == ISDsTypeOfInfo.TB_siteSDT) ||
+								(_sjob.Type == ISD.EType.Static && etype == ISDsTypeOfInfo.TB_siteSD))
 							{
 								k++;
 								continue;
@@ -767,7 +767,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 								}
 								bSite = true;
 
-								if (etype == ISDsTypeOfInfo.TB_siteSDT && _sjob.Type == ISD.EType.AP)
+								if (etype == ISDsTypeOfInfo.TB_siteSDT && _sjob.Type == ISD.EType.Static)
 								{
 									if (_isd.Job[k].Input[l].RefID == (ulong)fdfdt)
 										break;
@@ -778,7 +778,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 									_isd.Job[k].Input[l].RefID = (UInt32)fdfdt;
 									break;
 								}
-								if (etype == ISDsTypeOfInfo.TB_siteSD && _sjob.Type == ISD.EType.TP)
+								if (etype == ISDsTypeOfInfo.TB_siteSD && _sjob.Type == ISD.EType.Dynamic)
 								{
 									bSite = true;
 										if (_isd.Job[k].Input[l].RefID == (ulong)fdfdt)

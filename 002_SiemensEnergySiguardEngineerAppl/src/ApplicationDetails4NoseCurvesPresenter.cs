@@ -312,7 +312,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                 int count = 0;
                 // The view is reset before a curve is found, so an unmatched id leaves it in its
                 // initial state.
-                View.ShowInit(TreeTypes.ApplicationDetailsNoseCurves);
+                View.ShowInit(TreeTypes.VSCs);
                 foreach (NoseCurve nosecurve in configdata.NCs)
                 {
                     if (configdata.NoNoseCurves < count)

@@ -95,7 +95,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         {
             // Every tree event is broadcast to all detail views; the sender's text identifies the
             // tree type, and this view only reacts to PSR nodes.
-            if (sender.ToString() != Common.Library.TreeTypes.PSR.ToString()) return;
+            if (sender.ToString() != Common.Library.TreeTypes.PSRs.ToString()) return;
 
             Cursor = Cursors.WaitCursor;
             _presenter.NewPSR(e.Data.ToString());
@@ -104,7 +104,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         [EventSubscription("ApplicationDetailsTreeNodeDelete")]
         public void OnTreeNodeDelete(object sender, EventArgs<string> e)
         {
-            if (sender.ToString() != Common.Library.TreeTypes.PSR.ToString()) return;
+            if (sender.ToString() != Common.Library.TreeTypes.PSRs.ToString()) return;
 
             Cursor = Cursors.WaitCursor;
            _presenter.DeletePSR(e.Data.ToString());
@@ -113,7 +113,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         [EventSubscription("ApplicationDetailsTreeNodeDuplicate")]
         public void OnTreeNodeDuplicate(object sender, EventArgs<string> e)
         {
-            if (sender.ToString() != Common.Library.TreeTypes.PSR.ToString()) return;
+            if (sender.ToString() != Common.Library.TreeTypes.PSRs.ToString()) return;
 
             // Do not duplicate the root node
             if (e.Data.ToString().IndexOf(NodeTree.ROOT) >= 0) return;
@@ -125,7 +125,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         [EventSubscription("ApplicationDetailsTreeNodeSelected")]
         public void OnTreeNodeSelected(object sender, EventArgs<string> e)
         {
-            if (sender.ToString() != Common.Library.TreeTypes.PSR.ToString()) return;
+            if (sender.ToString() != Common.Library.TreeTypes.PSRs.ToString()) return;
 
             try
             {
@@ -138,7 +138,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                     if (ignore_update == true) return;
                     ignore_update = true;
                 
-                    ShowInit(Common.Library.TreeTypes.PSR);
+                    ShowInit(Common.Library.TreeTypes.PSRs);
 
                     _presenter.UpdateAfterTVSelect(e.Data.ToString());
 

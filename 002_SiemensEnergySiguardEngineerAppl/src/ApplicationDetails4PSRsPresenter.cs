@@ -724,7 +724,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         public bool UpdateAfterTVSelect(string id)
         {
             // Nodes outside the Applications tree are ignored and report false.
-            if (TreeNodeHelper.ExtractTreeType(id) != TreeTypes.Applications)
+            if (TreeNodeHelper.ExtractTreeType(id) != TreeTypes.PSRs)
             {
                 return false;
             }
@@ -735,7 +735,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
             string item = TreeNodeHelper.ExtractLastTag(id, false);
             if (item == null) return false;
             // A node directly under Applications is a group; any deeper node is taken as a job.
-            if (TreeNodeHelper.ExtractParent(id) == TreeTypes.Applications.ToString())
+            if (TreeNodeHelper.ExtractParent(id) == TreeTypes.PSRs.ToString())
             {
                 psrid = item;
                 foreach (PDP_CONFIGApplicationsPSRsPSR psr in iData.psrs.PSR)
@@ -957,7 +957,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
             // by its group (item2) and its own id (item).
             if (parent == ttype.ToString())
             {
-                if (parent == TreeTypes.Applications.ToString())
+                if (parent == TreeTypes.PSRs.ToString())
                 {
                     if (iData.psr_helper.DeletePSR(iData, Convert.ToUInt32(item, m_Ci)))
                     {

@@ -26,7 +26,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 
         #region Props
 
-        Library.TreeTypes ttcurrent = Library.TreeTypes.Unknown;
+        Library.TreeTypes ttcurrent = Library.TreeTypes.Invalid;
 
         /// <summary>
         /// ObjectBuilder creates the presenter, and the setter links it back to this view. The
@@ -153,9 +153,9 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                 // method publishes nothing.
                 switch (treetypecurrent)
                 {
-                        case Library.TreeTypes.ISDTREE_ROOT :
-                    case Library.TreeTypes.NOSECURVES_ROOT :
-                    case Library.TreeTypes.PSTREE_ROOT :
+                        case Library.TreeTypes.ISDs :
+                    case Library.TreeTypes.VSCs :
+                    case Library.TreeTypes.PSRs :
                         //prüfung: Soll zum Alten (bleibt SELECTED) oder zum Selected_Item (wird SELECTED) gesprungen werden?
                         if (treenodecurrent != null)
                         {
@@ -182,44 +182,44 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                                 && (sPath.IndexOf(Library.TreeTypes.NOSECURVE_ITEM.ToString())) != 0
                                 && (sPath.IndexOf(Library.TreeTypes.PSTREE_ITEM.ToString())) != 0)
                             {
-                                if ((sPath.IndexOf(Library.TreeTypes.PSTREE_ROOT.ToString())) == 0)
+                                if ((sPath.IndexOf(Library.TreeTypes.PSRs.ToString())) == 0)
                                 {
                                     // For the power swing tree, a selected root looks for a new
                                     // power swing item. A selected child looks instead for new PSR
                                     // parameter items.
                                     if (sp.GetLength(0) == 1)
                                     {
-                                        string sri = Presenter.ProjectService.Check_4_New_Item(Library.TreeTypes.PSTREE_ROOT);
+                                        string sri = Presenter.ProjectService.Check_4_New_Item(Library.TreeTypes.PSRs);
                                         // A null result from Check_4_New_Item means nothing new
                                         // was created, so the selection stays where it was.
                                         if (sri != null)
                                         {
-                                            treenodecurrent = Library.TreeNodeHelper.GetNewTreeNode_AfterNew(Library.TreeTypes.PSTREE_ROOT, treenodecurrent, sri);
+                                            treenodecurrent = Library.TreeNodeHelper.GetNewTreeNode_AfterNew(Library.TreeTypes.PSRs, treenodecurrent, sri);
                                         }
                                     }
                                     else if (sp.GetLength(0) >= 2)
                                     {
-                                        string sri = Presenter.ProjectService.Check_4_New_Item(Library.TreeTypes.PSR_Parameters_ROOT);
+                                        string sri = Presenter.ProjectService.Check_4_New_Item(Library.TreeTypes.PSRJobs);
                                         if (sri != null)
                                         {
-                                            treenodecurrent = Library.TreeNodeHelper.GetNewTreeNode_AfterNew(Library.TreeTypes.PSR_Parameters_ROOT, treenodecurrent, sri);
+                                            treenodecurrent = Library.TreeNodeHelper.GetNewTreeNode_AfterNew(Library.TreeTypes.PSRJobs, treenodecurrent, sri);
                                         }
                                     }
                                 }
-                                else if ((sPath.IndexOf(Library.TreeTypes.ISDTREE_ROOT.ToString())) == 0)
+                                else if ((sPath.IndexOf(Library.TreeTypes.ISDs.ToString())) == 0)
                                 {
-                                    string sri = Presenter.ProjectService.Check_4_New_Item(Library.TreeTypes.ISDTREE_ROOT);
+                                    string sri = Presenter.ProjectService.Check_4_New_Item(Library.TreeTypes.ISDs);
                                     if (sri != null)
                                     {
-                                        treenodecurrent = Library.TreeNodeHelper.GetNewTreeNode_AfterNew(Library.TreeTypes.ISDTREE_ROOT, treenodecurrent, sri);
+                                        treenodecurrent = Library.TreeNodeHelper.GetNewTreeNode_AfterNew(Library.TreeTypes.ISDs, treenodecurrent, sri);
                                     }
                                 }
-                                else if ((sPath.IndexOf(Library.TreeTypes.NOSECURVES_ROOT.ToString())) == 0)
+                                else if ((sPath.IndexOf(Library.TreeTypes.VSCs.ToString())) == 0)
                                 {
-                                    string sri = Presenter.ProjectService.Check_4_New_Item(Library.TreeTypes.NOSECURVES_ROOT);
+                                    string sri = Presenter.ProjectService.Check_4_New_Item(Library.TreeTypes.VSCs);
                                     if (sri != null)
                                     {
-                                        treenodecurrent = Library.TreeNodeHelper.GetNewTreeNode_AfterNew(Library.TreeTypes.NOSECURVES_ROOT, treenodecurrent, sri);
+                                        treenodecurrent = Library.TreeNodeHelper.GetNewTreeNode_AfterNew(Library.TreeTypes.VSCs, treenodecurrent, sri);
                                     }
                                 }
                             }
@@ -229,7 +229,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                         // node, which can carry more than the Tag. The other kinds publish only
                         // the Tag. A missing node is sent as the text "null" and a missing Tag as
                         // an empty string.
-                        if (treetypecurrent == Library.TreeTypes.PSTREE_ROOT)
+                        if (treetypecurrent == Library.TreeTypes.PSRs)
                         {
                             if (treenodecurrent != null)
                             {
@@ -356,17 +356,17 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                             // folder, 3 island detection, 4 power swing curve.
                             switch (ISDsChild.Node._etreetype)
                             {           
-                                case EngineerCommon.Library.TreeTypes.ISDTREE_ROOT :
+                                case EngineerCommon.Library.TreeTypes.ISDs :
                                     tnISDs.ImageIndex = 3;
                                     tnISDs.SelectedImageIndex = 3;
                                     break;
 
-                                case EngineerCommon.Library.TreeTypes.NOSECURVES_ROOT :
+                                case EngineerCommon.Library.TreeTypes.VSCs :
                                     tnISDs.ImageIndex = 0;
                                     tnISDs.SelectedImageIndex = 0;
                                     break;
 
-                                case EngineerCommon.Library.TreeTypes.PSTREE_ROOT :
+                                case EngineerCommon.Library.TreeTypes.PSRs :
                                     tnISDs.ImageIndex = 4;
                                     tnISDs.SelectedImageIndex = 4;
 
@@ -448,17 +448,17 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                 Cursor = Cursors.WaitCursor;
 
                 #region Branches
-                if (this.treetypecurrent == Library.TreeTypes.NOSECURVES_ROOT)
+                if (this.treetypecurrent == Library.TreeTypes.VSCs)
                 {
                     string staz = treenodecurrent.Tag == null ? "null": treenodecurrent.Tag.ToString();
                     ApplicationDetailsTreeNodeNew(treetypecurrent, new EngineerInterfaces.EventArgs<string>(staz));
                 }
-                else if (this.treetypecurrent == Library.TreeTypes.ISDTREE_ROOT)
+                else if (this.treetypecurrent == Library.TreeTypes.ISDs)
                 {
                     string staz = treenodecurrent.Tag == null ? "null" : treenodecurrent.Tag.ToString();
                     ApplicationDetailsTreeNodeNew(treetypecurrent, new EngineerInterfaces.EventArgs<string>(staz));
                 }
-                else if (this.treetypecurrent == Library.TreeTypes.PSTREE_ROOT) 
+                else if (this.treetypecurrent == Library.TreeTypes.PSRs) 
                 {
                     ApplicationDetailsTreeNodeNew(treetypecurrent, new EngineerInterfaces.EventArgs<string>(Library.TreeNodeHelper.ToString(treenodecurrent)));
                 }
@@ -479,17 +479,17 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         /// </summary>
         private void toolStripMenuItem_Delete_Click(object sender, EventArgs e)
         {
-            if (this.treetypecurrent == Library.TreeTypes.NOSECURVES_ROOT)
+            if (this.treetypecurrent == Library.TreeTypes.VSCs)
             {
                 ApplicationDetailsTreeNodeDelete(treetypecurrent, new EngineerInterfaces.EventArgs<string>(treenodecurrent.Tag.ToString()));
                 treenodecurrent = null;
             }
-            else if (this.treetypecurrent == Library.TreeTypes.ISDTREE_ROOT)
+            else if (this.treetypecurrent == Library.TreeTypes.ISDs)
             {
                 ApplicationDetailsTreeNodeDelete(treetypecurrent, new EngineerInterfaces.EventArgs<string>(treenodecurrent.Tag.ToString()));
                 treenodecurrent = null;
             }
-            else if (this.treetypecurrent == Library.TreeTypes.PSTREE_ROOT) 
+            else if (this.treetypecurrent == Library.TreeTypes.PSRs) 
             {
                 ApplicationDetailsTreeNodeDelete(treetypecurrent, new EngineerInterfaces.EventArgs<string>(Library.TreeNodeHelper.ToString(treenodecurrent)));
                 treenodecurrent = null;
@@ -498,17 +498,17 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 
         private void toolStripMenuItem_Duplicate_Click(object sender, EventArgs e)
         {
-            if (this.treetypecurrent == Library.TreeTypes.NOSECURVES_ROOT)
+            if (this.treetypecurrent == Library.TreeTypes.VSCs)
             {
                 string StuffId = treenodecurrent.Tag.ToString();
                 ApplicationDetailsTreeNodeDuplicate(treetypecurrent, new EngineerInterfaces.EventArgs<string>(StuffId));
             }
-            else if (this.treetypecurrent == Library.TreeTypes.ISDTREE_ROOT)
+            else if (this.treetypecurrent == Library.TreeTypes.ISDs)
             {
                 string StuffId = treenodecurrent.Tag.ToString();
                 ApplicationDetailsTreeNodeDuplicate(treetypecurrent, new EngineerInterfaces.EventArgs<string>(StuffId));
             }
-            else if (this.treetypecurrent == Library.TreeTypes.PSTREE_ROOT) 
+            else if (this.treetypecurrent == Library.TreeTypes.PSRs) 
             {
                 ApplicationDetailsTreeNodeDuplicate(treetypecurrent, new EngineerInterfaces.EventArgs<string>(Library.TreeNodeHelper.ToString(treenodecurrent)));
                 treenodecurrent = null;
@@ -579,7 +579,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 
                     if (tncurrent != null)//selected nodes present ?
                     {
-                        if (tncurrent.FullPath.IndexOf(Library.TreeTypes.NOSECURVES_ROOT.ToString()) == 0)
+                        if (tncurrent.FullPath.IndexOf(Library.TreeTypes.VSCs.ToString()) == 0)
                         {
                             this.toolStripButton_Delete.ToolTipText = "Delete Voltage Stability Curve";
 
@@ -596,7 +596,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                             // A FullPath equal to the bare root name means the top-level folder
                             // itself is selected. Delete and Duplicate are turned off there, while
                             // New stays enabled.
-                            if (tncurrent.FullPath == Library.TreeTypes.NOSECURVES_ROOT.ToString())
+                            if (tncurrent.FullPath == Library.TreeTypes.VSCs.ToString())
                             {
                                 this.toolStripButton_Delete.Enabled = false;
                                 this.toolStripButton_Duplicate.Enabled = false;
@@ -605,7 +605,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                             }
                             return;
                         }
-                        if (tncurrent.FullPath.IndexOf(Library.TreeTypes.ISDTREE_ROOT.ToString()) == 0)
+                        if (tncurrent.FullPath.IndexOf(Library.TreeTypes.ISDs.ToString()) == 0)
                         {
                             this.toolStripButton_Delete.ToolTipText = "Delete Island Detection ";
                             this.toolStripButton_New.ToolTipText = "New Island Detection ";
@@ -615,7 +615,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                             this.toolStripMenuItem_New.ToolTipText = "New Island Detection ";
                             this.toolStripMenuItem_Duplicate.ToolTipText = "Duplicate Island Detection ";
 
-                            if (tncurrent.FullPath == Library.TreeTypes.ISDTREE_ROOT.ToString())
+                            if (tncurrent.FullPath == Library.TreeTypes.ISDs.ToString())
                             {
                                 this.toolStripButton_Delete.Enabled = false;
                                 this.toolStripButton_Duplicate.Enabled = false;
@@ -624,7 +624,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                             }
                             return;
                         }
-                        if (tncurrent.FullPath.IndexOf(Library.TreeTypes.PSTREE_ROOT.ToString()) == 0)
+                        if (tncurrent.FullPath.IndexOf(Library.TreeTypes.PSRs.ToString()) == 0)
                         {
                             this.toolStripButton_Delete.ToolTipText = "Delete Power Swing Recognition";
                             this.toolStripButton_New.ToolTipText = "New Power Swing Recognition";
@@ -634,7 +634,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                             this.toolStripMenuItem_New.ToolTipText = "New Power Swing Recognition";
                             this.toolStripMenuItem_Duplicate.ToolTipText = "Duplicate Power Swing Recognition";
 
-                            if (tncurrent.FullPath == Library.TreeTypes.PSTREE_ROOT.ToString())
+                            if (tncurrent.FullPath == Library.TreeTypes.PSRs.ToString())
                             {
                                 this.toolStripButton_Delete.Enabled = false;
                                 this.toolStripButton_Duplicate.Enabled = false;
@@ -680,21 +680,21 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         {
             switch (treetypecurrent)
             {
-                case Library.TreeTypes.NOSECURVES_ROOT :
+                case Library.TreeTypes.VSCs :
                     if (this.treenodecurrent != null)
                     {
                         string StuffId = treenodecurrent.Tag.ToString();
                         ApplicationDetailsTreeNodeDuplicate(treetypecurrent, new EngineerInterfaces.EventArgs<string>(StuffId));
                     }
                     break;
-                case Library.TreeTypes.ISDTREE_ROOT:
+                case Library.TreeTypes.ISDs:
                     if (this.treenodecurrent != null)
                     {
                         string StuffId = treenodecurrent.Tag.ToString();
                         ApplicationDetailsTreeNodeDuplicate(treetypecurrent, new EngineerInterfaces.EventArgs<string>(StuffId));
                     }
                     break;
-                case Library.TreeTypes.PSTREE_ROOT :
+                case Library.TreeTypes.PSRs :
                     if (this.treenodecurrent != null)
                     {
 
@@ -715,7 +715,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         {
             switch (treetypecurrent)
             {
-                case Library.TreeTypes.NOSECURVES_ROOT :
+                case Library.TreeTypes.VSCs :
                     if (this.treenodecurrent != null)
                     {
                         string StuffId = treenodecurrent.Tag.ToString();
@@ -723,7 +723,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                         ApplicationDetailsTreeNodeDelete(treetypecurrent, new EngineerInterfaces.EventArgs<string>(StuffId));
                     }
                     break;
-                case Library.TreeTypes.ISDTREE_ROOT:
+                case Library.TreeTypes.ISDs:
                     if (this.treenodecurrent != null)
                     {
                         string StuffId = treenodecurrent.Tag.ToString();
@@ -732,7 +732,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                     }
                     break;
 
-                 case Library.TreeTypes.PSTREE_ROOT :
+                 case Library.TreeTypes.PSRs :
                     if (this.treenodecurrent != null)
                     {
 
@@ -756,7 +756,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
             this.Cursor = Cursors.WaitCursor;
             switch (treetypecurrent)
             {
-                case Library.TreeTypes.NOSECURVES_ROOT:
+                case Library.TreeTypes.VSCs:
 
                     if (treenodecurrent == null)
                     {
@@ -771,7 +771,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                     }
                     break;
 
-                case Library.TreeTypes.ISDTREE_ROOT :
+                case Library.TreeTypes.ISDs :
 
                     if (treenodecurrent == null)
                     {
@@ -784,7 +784,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                     }
                     break;
 
-                case Library.TreeTypes.PSTREE_ROOT:
+                case Library.TreeTypes.PSRs:
                     if (this.treenodecurrent != null)
                     {
                         ApplicationDetailsTreeNodeNew(treetypecurrent, new EngineerInterfaces.EventArgs<string> (Library.TreeNodeHelper.ToString(treenodecurrent)));
@@ -828,34 +828,34 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                 // name and then returns, so treetypecurrent and the stored node are left
                 // unchanged. A click on the power swing root falls through to the normal path
                 // handling.
-                if (OBJ_Node.Text == Library.TreeTypes.NOSECURVES_ROOT.ToString())
+                if (OBJ_Node.Text == Library.TreeTypes.VSCs.ToString())
                 {
-                    ApplicationDetailsTabPageSelected(this, new EngineerInterfaces.EventArgs<Library.TreeTypes>(Library.TreeTypes.NOSECURVES_ROOT));
-                    ApplicationDetailsTreeNodeSelected(Library.TreeTypes.NOSECURVES_ROOT, new EngineerInterfaces.EventArgs<string>(Library.TreeTypes.NOSECURVES_ROOT.ToString()));
+                    ApplicationDetailsTabPageSelected(this, new EngineerInterfaces.EventArgs<Library.TreeTypes>(Library.TreeTypes.VSCs));
+                    ApplicationDetailsTreeNodeSelected(Library.TreeTypes.VSCs, new EngineerInterfaces.EventArgs<string>(Library.TreeTypes.VSCs.ToString()));
                     return;
                 }
-                else if (OBJ_Node.Text == Library.TreeTypes.ISDTREE_ROOT.ToString())
+                else if (OBJ_Node.Text == Library.TreeTypes.ISDs.ToString())
                 {
-                    ApplicationDetailsTabPageSelected(this, new EngineerInterfaces.EventArgs<Library.TreeTypes>(Library.TreeTypes.ISDTREE_ROOT));
-                    ApplicationDetailsTreeNodeSelected(Library.TreeTypes.ISDTREE_ROOT, new EngineerInterfaces.EventArgs<string>(Library.TreeTypes.ISDTREE_ROOT.ToString()));
+                    ApplicationDetailsTabPageSelected(this, new EngineerInterfaces.EventArgs<Library.TreeTypes>(Library.TreeTypes.ISDs));
+                    ApplicationDetailsTreeNodeSelected(Library.TreeTypes.ISDs, new EngineerInterfaces.EventArgs<string>(Library.TreeTypes.ISDs.ToString()));
                     return;
                 }
-                else if (OBJ_Node.Text == Library.TreeTypes.PSTREE_ROOT.ToString())
+                else if (OBJ_Node.Text == Library.TreeTypes.PSRs.ToString())
                 {
-                    ApplicationDetailsTabPageSelected(this, new EngineerInterfaces.EventArgs<Library.TreeTypes>(Library.TreeTypes.PSTREE_ROOT));
+                    ApplicationDetailsTabPageSelected(this, new EngineerInterfaces.EventArgs<Library.TreeTypes>(Library.TreeTypes.PSRs));
                 }
 
-                if (OBJ_Node.FullPath.IndexOf(Library.TreeTypes.PSTREE_ROOT.ToString()) == 0)//PSR_ROOT
+                if (OBJ_Node.FullPath.IndexOf(Library.TreeTypes.PSRs.ToString()) == 0)//PSR_ROOT
                 {
-                    this.treetypecurrent = Library.TreeTypes.PSTREE_ROOT;
+                    this.treetypecurrent = Library.TreeTypes.PSRs;
                 }
-                else if (OBJ_Node.FullPath.IndexOf(Library.TreeTypes.ISDTREE_ROOT.ToString()) == 0) // ISD_ROOT
+                else if (OBJ_Node.FullPath.IndexOf(Library.TreeTypes.ISDs.ToString()) == 0) // ISD_ROOT
                 {
-                    this.treetypecurrent = Library.TreeTypes.ISDTREE_ROOT;
+                    this.treetypecurrent = Library.TreeTypes.ISDs;
                 }
-                else if (OBJ_Node.FullPath.IndexOf(Library.TreeTypes.NOSECURVES_ROOT.ToString()) == 0)// NC_ROOT
+                else if (OBJ_Node.FullPath.IndexOf(Library.TreeTypes.VSCs.ToString()) == 0)// NC_ROOT
                 {
-                    this.treetypecurrent = Library.TreeTypes.NOSECURVES_ROOT;
+                    this.treetypecurrent = Library.TreeTypes.VSCs;
                 }
                 else
                 {
@@ -866,7 +866,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 
                 this.ApplicationDetailsTabPageSelected(this, new EngineerInterfaces.EventArgs<Library.TreeTypes>(this.treetypecurrent));
 
-                if (treetypecurrent == Library.TreeTypes.PSTREE_ROOT)
+                if (treetypecurrent == Library.TreeTypes.PSRs)
                 {
                     this.ApplicationDetailsTreeNodeSelected(treetypecurrent, new EngineerInterfaces.EventArgs<string>(Library.TreeNodeHelper.ToString(treenodecurrent)));
                     
@@ -928,17 +928,17 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
             {
                 return;
             }
-            if (OBJ_Node.FullPath.IndexOf(Library.TreeTypes.PSTREE_ROOT.ToString()) == 0)//PSR_ROOT
+            if (OBJ_Node.FullPath.IndexOf(Library.TreeTypes.PSRs.ToString()) == 0)//PSR_ROOT
             {
-                this.treetypecurrent = Library.TreeTypes.PSTREE_ROOT;
+                this.treetypecurrent = Library.TreeTypes.PSRs;
             }
-            else if (OBJ_Node.FullPath.IndexOf(Library.TreeTypes.ISDTREE_ROOT.ToString()) == 0) // ISD_ROOT
+            else if (OBJ_Node.FullPath.IndexOf(Library.TreeTypes.ISDs.ToString()) == 0) // ISD_ROOT
             {
-                this.treetypecurrent = Library.TreeTypes.ISDTREE_ROOT;
+                this.treetypecurrent = Library.TreeTypes.ISDs;
             }
-            else if (OBJ_Node.FullPath.IndexOf(Library.TreeTypes.NOSECURVES_ROOT.ToString()) == 0)// NC_ROOT
+            else if (OBJ_Node.FullPath.IndexOf(Library.TreeTypes.VSCs.ToString()) == 0)// NC_ROOT
             {
-                this.treetypecurrent = Library.TreeTypes.NOSECURVES_ROOT;
+                this.treetypecurrent = Library.TreeTypes.VSCs;
             }
             else
             {
@@ -961,17 +961,17 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         {
             
          
-            if (e.Node.FullPath.IndexOf(Library.TreeTypes.PSTREE_ROOT.ToString()) == 0)//PSR_ROOT
+            if (e.Node.FullPath.IndexOf(Library.TreeTypes.PSRs.ToString()) == 0)//PSR_ROOT
             {
-                this.treetypecurrent = Library.TreeTypes.PSTREE_ROOT;
+                this.treetypecurrent = Library.TreeTypes.PSRs;
             }
-            else if (e.Node.FullPath.IndexOf(Library.TreeTypes.ISDTREE_ROOT.ToString()) == 0) // ISD_ROOT
+            else if (e.Node.FullPath.IndexOf(Library.TreeTypes.ISDs.ToString()) == 0) // ISD_ROOT
             {
-                this.treetypecurrent = Library.TreeTypes.ISDTREE_ROOT;
+                this.treetypecurrent = Library.TreeTypes.ISDs;
             }
-            else if (e.Node.FullPath.IndexOf(Library.TreeTypes.NOSECURVES_ROOT.ToString()) == 0)// NC_ROOT
+            else if (e.Node.FullPath.IndexOf(Library.TreeTypes.VSCs.ToString()) == 0)// NC_ROOT
             {
-                this.treetypecurrent = Library.TreeTypes.NOSECURVES_ROOT;
+                this.treetypecurrent = Library.TreeTypes.VSCs;
             }
             else
             {

@@ -103,7 +103,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                 listView.MultipleSelect(false);
                 switch (e.Data)
                 {
-                    case TreeTypes.Nosecurve:
+                    case TreeTypes.ISDs:
                         smartPart = _presenter.WorkItem.SmartParts.Get("AppDetails4NoseCurves");
                         // Hide is called only when the part is already in the workspace, so parts
                         // never shown before are skipped.
@@ -125,9 +125,9 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                         // The cleanup event is raised with the tree type as the sender as well as
                         // in the arguments; if no subscriber is attached the delegate is null and
                         // the call throws.
-                        ApplicationDetailsTabPageSelected_DoCleanup(TreeTypes.Nosecurve, new Siemens.Energy.Siguard.Engineer.Infrastructure.Interface.EventArgs<TreeTypes>(TreeTypes.Nosecurve));
+                        ApplicationDetailsTabPageSelected_DoCleanup(TreeTypes.ISDs, new Siemens.Energy.Siguard.Engineer.Infrastructure.Interface.EventArgs<TreeTypes>(TreeTypes.ISDs));
                         break;
-                    case TreeTypes.Isd:
+                    case TreeTypes.VSCs:
                         smartPart = _presenter.WorkItem.SmartParts.Get("AppDetails4ISDs");
                         if ((_presenter.WorkItem.RootWorkItem.Workspaces["ApplicationDetailWorkspace"].SmartParts.Contains(smartPart)))
                         {
@@ -143,13 +143,13 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                         smartPart = _presenter.WorkItem.SmartParts.Get("AppDetails4NoseCurves");
                         _presenter.WorkItem.RootWorkItem.Workspaces["ApplicationDetailWorkspace"].Show(smartPart);
 
-                        // Only the Isd tab passes true as the second argument of
+                        // Only the nose-curve tab (VSCs) passes true as the second argument of
                         // ShowApplicationResults.
                         listView.ShowApplicationResults(false, true);
-                        ApplicationDetailsTabPageSelected_DoCleanup(TreeTypes.Isd, new Siemens.Energy.Siguard.Engineer.Infrastructure.Interface.EventArgs<TreeTypes>(TreeTypes.Isd));
+                        ApplicationDetailsTabPageSelected_DoCleanup(TreeTypes.VSCs, new Siemens.Energy.Siguard.Engineer.Infrastructure.Interface.EventArgs<TreeTypes>(TreeTypes.VSCs));
 
                         break;
-                    case TreeTypes.PSR:
+                    case TreeTypes.PSRs:
                         smartPart = _presenter.WorkItem.SmartParts.Get("AppDetails4ISDs");
                         if ((_presenter.WorkItem.RootWorkItem.Workspaces["ApplicationDetailWorkspace"].SmartParts.Contains(smartPart)))
                         {
@@ -166,11 +166,11 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                         _presenter.WorkItem.RootWorkItem.Workspaces["ApplicationDetailWorkspace"].Show(smartPart);
 
                         listView.ShowApplicationResults(false, false);
-                        ApplicationDetailsTabPageSelected_DoCleanup(TreeTypes.PSR, new Siemens.Energy.Siguard.Engineer.Infrastructure.Interface.EventArgs<TreeTypes>(TreeTypes.PSR));
+                        ApplicationDetailsTabPageSelected_DoCleanup(TreeTypes.PSRs, new Siemens.Energy.Siguard.Engineer.Infrastructure.Interface.EventArgs<TreeTypes>(TreeTypes.PSRs));
                         break;
                     // An undefined tree type leaves the workspace unchanged, but the list has
                     // already been set to single selection.
-                    case TreeTypes.Undefined:
+                    case TreeTypes.Invalid:
                         break;
                 }
             }

@@ -728,8 +728,8 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationModule
 			switch (inOutType)
 			{
 				case Func.EInOutType.Phasor:
-				case Func.EInOutType.A:
-				case Func.EInOutType.V:
+				case Func.EInOutType.CPhasor:
+				case Func.EInOutType.VPhasor:
 					return Calculation.CTypes.PHASOR;
 
 				case Func.EInOutType.Analog:
@@ -832,10 +832,10 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationModule
 						case Func.EInOutType.Analog:
 							FuncType = "Analog";
 							break;
-						case Func.EInOutType.V:
+						case Func.EInOutType.VPhasor:
 							FuncType = "V";
 							break;
-						case Func.EInOutType.A:
+						case Func.EInOutType.CPhasor:
 							FuncType = "A";
 							break;
 						case Func.EInOutType.HealthyPhasor:

@@ -37,7 +37,7 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionService
 			TreeNode<Leaf> tree = null;
 			switch (etype)
 			{
-				case TreeTypes.PDCServer: tree = bigtree4Communication; break;
+				case TreeTypes.bigtree4Communication: tree = bigtree4Communication; break;
 				case TreeTypes.tree4_2nd_page_EventObjects: tree = tree4_2nd_page_EventObjects; break;
 				default: return null;
 			}

@@ -1341,7 +1341,7 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
 
                             //replace %installpath% 
 
-                            String installPath = IniFileHandler.getPath(IniFileHandler.KeySelector.PROJ_PATH);
+                            String installPath = IniFileHandler.getPath(IniFileHandler.KeySelector.InstallPath);
                             // SerializeEngineerConfiguration reverses this on save by putting
                             // %InstallPath% back.
                             m_EngineeringIconPath = m_EngineeringIconPath.Replace("%InstallPath%", installPath);
@@ -2460,7 +2460,7 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
             XmlAttribute attrib = xmlDoc.CreateAttribute("IconPath");
             //Change back to %InstallPath% if neceassry
 
-            attrib.Value = m_SiguardIconPath.Replace(IniFileHandler.getPath(IniFileHandler.KeySelector.PROJ_PATH), "%InstallPath%");
+            attrib.Value = m_SiguardIconPath.Replace(IniFileHandler.getPath(IniFileHandler.KeySelector.InstallPath), "%InstallPath%");
             xmlNode.Attributes.Append(attrib);
 
             XmlAttribute attrib2 = xmlDoc.CreateAttribute("Port");
@@ -2480,7 +2480,7 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
 
             XmlAttribute attrib = xmlDoc.CreateAttribute("IconPath");
             //change back to %InstallPath%
-            attrib.Value = m_EngineeringIconPath.Replace(IniFileHandler.getPath(IniFileHandler.KeySelector.PROJ_PATH), "%InstallPath%");
+            attrib.Value = m_EngineeringIconPath.Replace(IniFileHandler.getPath(IniFileHandler.KeySelector.InstallPath), "%InstallPath%");
             xmlNode.Attributes.Append(attrib);
 
             XmlAttribute attrib2 = xmlDoc.CreateAttribute("Port");

@@ -134,7 +134,7 @@ namespace Siemens.Energy.Siguard.Engineer.PrintModule
                     // The local UDP port is printed only when the connection type string equals
                     // the UDP enum name, so the comparison depends on CommType holding that exact
                     // spelling.
-                    if (pmudevs[i].CommType == PMUDev.eCommTypes.UDP.ToString())
+                    if (pmudevs[i].CommType == PMUDev.eCommTypes.udp.ToString())
                     {
                         currentDocument.AddParameter("Local UDP Port:", pmudevs[i].UDPPort.ToString(CultureInfo.InvariantCulture), 09, FontStyle.Regular);
                     }
@@ -952,7 +952,7 @@ namespace Siemens.Energy.Siguard.Engineer.PrintModule
                     currentDocument.AddParameter("Local Port:", pdcserver.localPort.ToString(CultureInfo.InvariantCulture), 09, FontStyle.Regular);
                     currentDocument.AddParameter("Internal Name:", pdcserver.name, 09, FontStyle.Regular);
                     currentDocument.AddParameter("Communication Type:", pdcserver.CommType, 09, FontStyle.Regular);
-                    if (pdcserver.CommType == PMUDev.eCommTypes.UDP.ToString())
+                    if (pdcserver.CommType == PMUDev.eCommTypes.udp.ToString())
                     {
                         currentDocument.AddParameter("Remote Port:", pdcserver.CommType, 09, FontStyle.Regular);
                     }

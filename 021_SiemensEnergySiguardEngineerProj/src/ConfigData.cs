@@ -772,7 +772,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                                   id_center,
                                                   id_object,
                                                   keytype,
-                                                  PDP_CONFIG.tElementType.iccp
+                                                  PDP_CONFIG.tElementType.ICCP
                                                   );
         }
         /// <summary>
@@ -1417,9 +1417,9 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
         {
             IConfigData test_ic = HCloner.TurboCopy((IConfigData)this);
             test_ic.ISDs[0].Job[0].IsActive = !this.ISDs[0].Job[0].IsActive;
-            test_ic.ISDs[0].Job[0].Type = (this.ISDs[0].Job[0].Type == ISD.EType.ISS)
-                                   ? ISD.EType.ISD
-                                   : ISD.EType.ISS;
+            test_ic.ISDs[0].Job[0].Type = (this.ISDs[0].Job[0].Type == ISD.EType.Dynamic)
+                                   ? ISD.EType.Static
+                                   : ISD.EType.Dynamic;
             if (test_ic.ISDs[0].Job[0].IsActive == this.ISDs[0].Job[0].IsActive)
             {
                 ErrorInfoHandler.Show(
@@ -1662,7 +1662,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 {
                     if (this.PDCServers[i].localAddr.ToString() == this.PDCServers[i].remoteAddr.ToString())
                     {
-                        if (this.PDCServers[i].CommType == Siemens.Energy.Siguard.Engineer.Common.Interfaces.PMUDev.eCommTypes.UDP.ToString())
+                        if (this.PDCServers[i].CommType == Siemens.Energy.Siguard.Engineer.Common.Interfaces.PMUDev.eCommTypes.udp.ToString())
                         {
                             return true;
                         }
@@ -2137,7 +2137,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                     switch (iJob)
                     {
                         case 0:  // ISD
-                            this.ISDs[NoISDs].Job[iJob].Type = ISD.EType.ISD;
+                            this.ISDs[NoISDs].Job[iJob].Type = ISD.EType.Static;
 
                             this.ISDs[NoISDs].Job[iJob].Limits[0].Used = true;
                             this.ISDs[NoISDs].Job[iJob].Limits[0].IsActive = true;
@@ -2149,7 +2149,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                             y = 51;
                             break;
                         case 1: //ISS 
-                            this.ISDs[NoISDs].Job[iJob].Type = ISD.EType.ISS;
+                            this.ISDs[NoISDs].Job[iJob].Type = ISD.EType.Dynamic;
 
                             this.ISDs[NoISDs].Job[iJob].Limits[0].Used = true;
                             this.ISDs[NoISDs].Job[iJob].Limits[0].IsActive = true;

@@ -159,7 +159,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                     Boolean found = false;
                     switch (tt)
                     {
-                        case Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.JOBS:
+                        case Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.PSRJobs:
                             {
                                 // Only PSRs with the same name whose job count grew are searched.
                                 // The first job name missing from the previous PSR is returned.
@@ -191,7 +191,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                     } // foreach( PDP_CONFIG.PDP_CONFIGApplicationsPSRsPSR psr in previous.psrs.PSR )
                                 } // foreach (PDP_CONFIG.PDP_CONFIGApplicationsPSRsPSR _psr in _CurrentConfigData.psrs.PSR)
                             } break;
-                        case Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.PSRS:
+                        case Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.PSRs:
                             {
                                 if (_CurrentConfigData.psrs == null)
                                     return null;
@@ -219,7 +219,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                     } // foreach (PDP_CONFIG.PDP_CONFIGApplicationsPSRsPSR _psr in _CurrentConfigData.psrs.PSR)
                                 }
                             } break;
-                        case Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.NOSECURVES:
+                        case Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.VSCs:
                             {
                                 // These types are detected by count only, so the empty string
                                 // signals "added" without a name.
@@ -227,19 +227,19 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                     return "";
                             }
                             break;
-                        case Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.ISDS:
+                        case Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.ISDs:
                             {
                                 if (previous.NoISDs < _CurrentConfigData.NoISDs)
                                     return "";
                             }
                             break;
-                        case Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.PDCS:
+                        case Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.C37118:
                             {
                                 if (previous.NoPDCServers < _CurrentConfigData.NoPDCServers)
                                     return "";
                             }
                             break;
-                        case Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.PMUS:
+                        case Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.C37118_PMU:
                             {
                                 // A null entry ends the scan of that array, so servers after a
                                 // null slot are not compared. A PDC server is reported when its
@@ -257,7 +257,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                     }
                                 }
                             } break;
-                        case Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.ICCPS:
+                        case Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.ICCP:
                             {
                                 // No ICCP data now means nothing can be new. No ICCP data before
                                 // means the first current server is reported.
@@ -286,7 +286,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                             return _iccp.name;
                                     } // foreach (PDP_CONFIG.PDP_CONFIGICCPServersICCPServer _iccp in _CurrentConfigData.iccp.ICCPServer)
                                 } // if (previous.iccp.ICCPServer.Count() < _CurrentConfigData.iccp.ICCPServer.Count())
-                            } break; // case Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.ICCPS
+                            } break; // case Siemens.Energy.Siguard.Engineer.Common.Library.TreeTypes.ICCP
                         default:
                             return null;
                     } // switch (tt)

@@ -92,10 +92,10 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
 
         public ProjectService()
         {
-            rootPath = Siemens.Energy.Siguard.Engineer.Common.Library.IniFileHandler.getPath(Common.Library.IniFileHandler.KeySelector.PROJECTPATH);
-            installpath = Siemens.Energy.Siguard.Engineer.Common.Library.IniFileHandler.getPath(Common.Library.IniFileHandler.KeySelector.INSTALLPATH);
-            archivePathPermanent = Siemens.Energy.Siguard.Engineer.Common.Library.IniFileHandler.getPath(Common.Library.IniFileHandler.KeySelector.PATHARCHIVEPERM);
-            archivePathRing = Siemens.Energy.Siguard.Engineer.Common.Library.IniFileHandler.getPath(Common.Library.IniFileHandler.KeySelector.PATHARCHIVERING);
+            rootPath = Siemens.Energy.Siguard.Engineer.Common.Library.IniFileHandler.getPath(Common.Library.IniFileHandler.KeySelector.ProjectPath);
+            installpath = Siemens.Energy.Siguard.Engineer.Common.Library.IniFileHandler.getPath(Common.Library.IniFileHandler.KeySelector.InstallPath);
+            archivePathPermanent = Siemens.Energy.Siguard.Engineer.Common.Library.IniFileHandler.getPath(Common.Library.IniFileHandler.KeySelector.PermanentArchivePath);
+            archivePathRing = Siemens.Energy.Siguard.Engineer.Common.Library.IniFileHandler.getPath(Common.Library.IniFileHandler.KeySelector.RingArchivePath);
             // A blank config wrapped in the undo history exists from construction, so the data
             // properties never return null, even before a project is opened.
             ConfigData config = new ConfigData();
@@ -1015,9 +1015,9 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                     existingReader.Close();
 
                     // adapt the paths to the path of the installation computer
-                    configData.Common.Archive.pathToRingBuffer  = IniFileHandler.getPath( IniFileHandler.KeySelector.PATHARCHIVERING );
-                    configData.Common.Archive.pathToPermanentBuffer = IniFileHandler.getPath(IniFileHandler.KeySelector.PATHARCHIVEPERM); 
-                    configData.Common.Archive.pathToCSV         = IniFileHandler.getPath(IniFileHandler.KeySelector.PATHARCHIVECSV); 
+                    configData.Common.Archive.pathToRingBuffer  = IniFileHandler.getPath( IniFileHandler.KeySelector.RingArchivePath );
+                    configData.Common.Archive.pathToPermanentBuffer = IniFileHandler.getPath(IniFileHandler.KeySelector.PermanentArchivePath); 
+                    configData.Common.Archive.pathToCSV         = IniFileHandler.getPath(IniFileHandler.KeySelector.ExportPath); 
 
                     StreamWriter newConfigReader = new StreamWriter(pdpConfigPath);
                     configReader.Serialize(newConfigReader, configData);

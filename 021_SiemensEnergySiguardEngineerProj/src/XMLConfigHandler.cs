@@ -401,9 +401,9 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
             ConfigData cd = new ConfigData();
             // The archive paths come from the ini file. Version 2.00 and 1.00 files do not carry
             // them, so these defaults are what gets written back.
-            cd.CommonV20Deprecated.Archive.PathToRingBuffer = IniFileHandler.getPath(IniFileHandler.KeySelector.enPathRingBuffer);
-            cd.CommonV20Deprecated.Archive.PathToPermanentBuffer = IniFileHandler.getPath(IniFileHandler.KeySelector.enPathPermBuffer);
-            cd.CommonV20Deprecated.Archive.PathToCSV = IniFileHandler.getPath(IniFileHandler.KeySelector.enPathCSV);
+            cd.CommonV20Deprecated.Archive.PathToRingBuffer = IniFileHandler.getPath(IniFileHandler.KeySelector.RingArchivePath);
+            cd.CommonV20Deprecated.Archive.PathToPermanentBuffer = IniFileHandler.getPath(IniFileHandler.KeySelector.PermanentArchivePath);
+            cd.CommonV20Deprecated.Archive.PathToCSV = IniFileHandler.getPath(IniFileHandler.KeySelector.ExportPath);
 
             // open the XML config file
             try
@@ -1020,7 +1020,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                             cd.PDCServers[cd.NoPDCServers].CommType = ReadString(xr, kePDCServer, kacommType);
                             // A remote port is only present for UDP servers. For other comm types
                             // it keeps its previous value.
-                            if (cd.PDCServers[cd.NoPDCServers].CommType == Siguard.Engineer.Common.Interfaces.PMUDev.eCommTypes.eUDP.ToString())
+                            if (cd.PDCServers[cd.NoPDCServers].CommType == Siguard.Engineer.Common.Interfaces.PMUDev.eCommTypes.udp.ToString())
                             {
                                 cd.PDCServers[cd.NoPDCServers].remotePort = ReadUInt16(xr, kePDCServer, karemotePort);
                             }
@@ -1775,7 +1775,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
 
                             cd.NoPDCServers++;
                             cd.PDCServers[cd.NoPDCServers].CommType = ReadString(xr, kePDCServer, kacommType);
-                            if (cd.PDCServers[cd.NoPDCServers].CommType == Siguard.Engineer.Common.Interfaces.PMUDev.eCommTypes.eUDP.ToString())
+                            if (cd.PDCServers[cd.NoPDCServers].CommType == Siguard.Engineer.Common.Interfaces.PMUDev.eCommTypes.udp.ToString())
                             {
                                 cd.PDCServers[cd.NoPDCServers].remotePort = ReadUInt16(xr, kePDCServer, karemotePort);
                             }
@@ -3087,7 +3087,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                     {
                         xw.WriteStartElement(kePDCServer);
                         xw.WriteAttributeString(kalocalPort, cd.PDCServers[j].localPort.ToString(ifp));
-                        if (cd.PDCServers[j].CommType == Siguard.Engineer.Common.Interfaces.PMUDev.eCommTypes.eUDP.ToString())
+                        if (cd.PDCServers[j].CommType == Siguard.Engineer.Common.Interfaces.PMUDev.eCommTypes.udp.ToString())
                         {
                             xw.WriteAttributeString(karemotePort, cd.PDCServers[j].remotePort.ToString(ifp));
                         }
@@ -3505,32 +3505,32 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
         /// </summary>
         private static Func.EInOutType ToType(string tstr)
         {
-            Func.EInOutType t = Func.EInOutType.eNULL;
+            Func.EInOutType t = Func.EInOutType.NULL;
             switch (tstr)
             {
                 case "NULL":
-                    t = Func.EInOutType.eNULL;
+                    t = Func.EInOutType.NULL;
                     break;
                 case kePhasor:
-                    t = Func.EInOutType.ePhasor;
+                    t = Func.EInOutType.Phasor;
                     break;
                 case "CPhasor":
-                    t = Func.EInOutType.eCPhasor;
+                    t = Func.EInOutType.CPhasor;
                     break;
                 case "VPhasor":
-                    t = Func.EInOutType.eVPhasor;
+                    t = Func.EInOutType.VPhasor;
                     break;
                 case keAnalog:
-                    t = Func.EInOutType.eAnalog;
+                    t = Func.EInOutType.Analog;
                     break;
                 case keDigital:
-                    t = Func.EInOutType.eDigital;
+                    t = Func.EInOutType.Digital;
                     break;
                 case "AnalogOrConstant":
-                    t = Func.EInOutType.eAnalogOrConstant;
+                    t = Func.EInOutType.AnalogOrConstant;
                     break;
                 case keAnalogConstant:
-                    t = Func.EInOutType.eAnalogConstant;
+                    t = Func.EInOutType.AnalogConstant;
                     break;
             }
             return t;

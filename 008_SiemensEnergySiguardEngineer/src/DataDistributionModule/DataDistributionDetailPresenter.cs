@@ -139,12 +139,12 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
                     }
                 }
             }
-            else if ((what.IndexOf(DD_LEVEL.PMUSERVER.ToString()) == 0) || what.IndexOf(DD_LEVEL.NAMEPLATE.ToString()) == 0)
+            else if ((what.IndexOf(DD_LEVEL.PMUServer.ToString()) == 0) || what.IndexOf(DD_LEVEL.NAMEPLATE.ToString()) == 0)
             {
-                // does the string contain DD_LEVEL.PMUSERVER
+                // does the string contain DD_LEVEL.PMUServer
                 // - at the first place of the string
                 what = what.Substring(
-                    DD_LEVEL.PMUSERVER.ToString().Length, what.Length - DD_LEVEL.PMUSERVER.ToString().Length -
+                    DD_LEVEL.PMUServer.ToString().Length, what.Length - DD_LEVEL.PMUServer.ToString().Length -
                                                           1);
                 int internalPDCServerID = ExtractinternalPDCServerID(what);
                 if (t.NewPMUServer(internalPDCServerID))
@@ -230,12 +230,12 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
                     return true;
                 }
             }
-            else if (what.IndexOf(DD_LEVEL.PMUSERVER.ToString()) == 0)
+            else if (what.IndexOf(DD_LEVEL.PMUServer.ToString()) == 0)
             {
-                // does the string contain DD_LEVEL.PMUSERVER
+                // does the string contain DD_LEVEL.PMUServer
                 // - at the first place of the string
                 what = what.Substring(
-                    DD_LEVEL.PMUSERVER.ToString().Length, what.Length - DD_LEVEL.PMUSERVER.ToString().Length -
+                    DD_LEVEL.PMUServer.ToString().Length, what.Length - DD_LEVEL.PMUServer.ToString().Length -
                                                           1);
                 int internalPDCServerID = ExtractinternalPDCServerID(what);
                 int index_pmu = ExtractIndex4PMUServer(what);
@@ -310,7 +310,7 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
 
                 // Events are removed with no incidence key, no element type and null as the last
                 // argument.
-                if (t.iccp_helper.DeleteSIGUARDEvents_4_2ndPage(t, tag_1, ftag.Replace(parent, "").Replace("\\", ""), PDP_CONFIG.tIncidenceKey.IK_None, PDP_CONFIG.tElementType.NONE, null))
+                if (t.iccp_helper.DeleteSIGUARDEvents_4_2ndPage(t, tag_1, ftag.Replace(parent, "").Replace("\\", ""), PDP_CONFIG.tIncidenceKey.IK_None, PDP_CONFIG.tElementType.NoElem, null))
                 {
                     View.EggPtr();
                     t.SaveChanges(eProjectUpdateType.DATA_DISTRIBUTION);
@@ -343,12 +343,12 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
                     return true;
                 }
             }
-            else if (what.IndexOf(DD_LEVEL.PMUSERVER.ToString()) == 0)
+            else if (what.IndexOf(DD_LEVEL.PMUServer.ToString()) == 0)
             {
-                // does the string contain DD_LEVEL.PMUSERVER
+                // does the string contain DD_LEVEL.PMUServer
                 // - at the first place of the string
                 what = what.Substring(
-                    DD_LEVEL.PMUSERVER.ToString().Length, what.Length - DD_LEVEL.PMUSERVER.ToString().Length -
+                    DD_LEVEL.PMUServer.ToString().Length, what.Length - DD_LEVEL.PMUServer.ToString().Length -
                                                           1);
                 int internalPDCServerID = ExtractinternalPDCServerID(what);
                 int index_pmu = ExtractIndex4PMUServer(what);
@@ -845,12 +845,12 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
                 {
                     switch (m.Type)
                     {
-                        case Measurement.MTypes.AI:
-                        case Measurement.MTypes.DI:
-                        case Measurement.MTypes.SPC:
+                        case Measurement.MTypes.Analog:
+                        case Measurement.MTypes.Phasor:
+                        case Measurement.MTypes.Digital:
                             return m.Type;
                         default:
-                            return Measurement.MTypes.SPC;
+                            return Measurement.MTypes.Digital;
                     }
                 }
             }
@@ -865,17 +865,17 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
                     switch (c.Type)
                     {
                         case Calculation.CTypes.DERIVED_COMPLEX:
-                            return Measurement.MTypes.DI;
+                            return Measurement.MTypes.Phasor;
                         case Calculation.CTypes.DERIVED_REAL:
-                            return Measurement.MTypes.AI;
+                            return Measurement.MTypes.Analog;
                         case Calculation.CTypes.SPC:
-                            return Measurement.MTypes.SPC;
+                            return Measurement.MTypes.Digital;
                         default:
-                            return Measurement.MTypes.SPC;
+                            return Measurement.MTypes.Digital;
                     }
                 }
             }
-            return Measurement.MTypes.SPC;
+            return Measurement.MTypes.Digital;
         }
         /// <summary>
         /// Derives a channel's type from the linked item. An SPC measurement gives DigitalStatus,
@@ -900,7 +900,7 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
                     {
                         // The SPC check comes before the unit checks, so a binary measurement is
                         // DigitalStatus whatever its unit.
-                        if (m.Type == Measurement.MTypes.SPC)
+                        if (m.Type == Measurement.MTypes.Digital)
                         {
                             return ChannelType.DigitalStatus;
                         }
@@ -989,7 +989,7 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
                 this.donotlistentotextchange = false;
                 return true;
             }
-            else if (what.IndexOf(DD_LEVEL.NAMEPLATE.ToString()) == 0 || what.IndexOf(DD_LEVEL.PMUSERVER.ToString()) == 0)
+            else if (what.IndexOf(DD_LEVEL.NAMEPLATE.ToString()) == 0 || what.IndexOf(DD_LEVEL.PMUServer.ToString()) == 0)
             {
                 // pdcserver is set only in this branch. The PMU branch further down reads
                 // pdcserver.PMUServers, so it relies on the same prefix check having found the
@@ -1039,8 +1039,8 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
             }
 
             // extract PMU index
-            // check if string contains DD_LEVEL.PMUSERVER - value
-            if (what.IndexOf(DD_LEVEL.PMUSERVER.ToString()) == 0)
+            // check if string contains DD_LEVEL.PMUServer - value
+            if (what.IndexOf(DD_LEVEL.PMUServer.ToString()) == 0)
             {
                 try
                 {
@@ -1052,7 +1052,7 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
                     // prefix of length 9 and a string of length 15, the 5 characters after the
                     // prefix are kept. Both indices were already taken from the full string above.
                     what = what.Substring(
-                        DD_LEVEL.PMUSERVER.ToString().Length, what.Length - DD_LEVEL.PMUSERVER.ToString().Length -
+                        DD_LEVEL.PMUServer.ToString().Length, what.Length - DD_LEVEL.PMUServer.ToString().Length -
                                                               1);
 
                     // clear output data (PMU)

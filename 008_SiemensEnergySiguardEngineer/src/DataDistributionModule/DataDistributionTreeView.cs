@@ -205,12 +205,12 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule {
         }
 
         /// <summary>
-        /// Only the COMMUNICATION and CORE tree types are drawn by this view; any other type leaves
+        /// Only the communication tree (bigtree4Communication) and CORE are drawn by this view; any other type leaves
         /// the tree unchanged.
         /// </summary>
         public void FillTreeView4LeftHandSide(TreeNode<Leaf> tree, TreeTypes eTypeOfTree) {
             switch (eTypeOfTree) {
-                case TreeTypes.COMMUNICATION:
+                case TreeTypes.bigtree4Communication:
                 case TreeTypes.CORE:
                     FillTreeView4Communication(treeViewDD, tree, eTypeOfTree);
                     break;

@@ -86,11 +86,11 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
             {
                 // The application trees must be refreshed before the communication tree is read,
                 // or the view is filled from stale data.
-                DDService.UpdateApplicationTrees(TreeTypes.eTreeTypeCommunication);
+                DDService.UpdateApplicationTrees(TreeTypes.bigtree4Communication);
                 // The update record in the event arguments is not read; every update reason
                 // triggers the same full rebuild.
-                TreeNode<Leaf> commTree = DDService.GetTree4Communication(TreeTypes.eTreeApplication);
-                View.FillTreeView4LeftHandSide(commTree, TreeTypes.eTreeTypeCommunication);
+                TreeNode<Leaf> commTree = DDService.GetTree4Communication(TreeTypes.bigtree4Communication);
+                View.FillTreeView4LeftHandSide(commTree, TreeTypes.bigtree4Communication);
             }
             catch (Exception exception)
             {

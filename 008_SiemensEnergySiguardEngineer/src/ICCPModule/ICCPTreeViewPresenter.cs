@@ -89,14 +89,14 @@ namespace Siemens.Energy.Siguard.Engineer.ICCPModule
             try
             {
                 // Calculate the application service trees
-                DDService.UpdateApplicationTrees(TreeTypes.tAllICCPServerObjects);
+                DDService.UpdateApplicationTrees(TreeTypes.tree4_2nd_page_EventObjects);
 
                 // Get one of the actual trees
                 TreeNode<Leaf> tree =
-                DDService.GetTree4Communication(TreeTypes.tAllICCPServerObjects);
+                DDService.GetTree4Communication(TreeTypes.tree4_2nd_page_EventObjects);
 
                 // Actually display tree view
-                View.FillTreeView2(tree, TreeTypes.tAllICCPServerObjects);
+                View.FillTreeView2(tree, TreeTypes.tree4_2nd_page_EventObjects);
             }
             catch (Exception ex)
             {

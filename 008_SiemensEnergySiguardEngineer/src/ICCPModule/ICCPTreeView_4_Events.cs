@@ -154,14 +154,14 @@ namespace Siemens.Energy.Siguard.Engineer.ICCPModule
         #region IICCPTreeView Members
 
         /// <summary>
-        /// Only the Islands tree type fills this panel. Any other type is ignored and leaves the
+        /// Only the event-object tree (tree4_2nd_page_EventObjects) fills this panel. Any other type is ignored and leaves the
         /// tree as it is.
         /// </summary>
         public void FillTreeView2(TreeNode<Leaf> tree, TreeTypes eTypeOfTree)
         {
             switch (eTypeOfTree)
             {
-                case TreeTypes.Islands:
+                case TreeTypes.tree4_2nd_page_EventObjects:
                     FillTreeView2(iccpTree_2ndPage, tree, eTypeOfTree);
                     break;
             }
@@ -330,7 +330,7 @@ namespace Siemens.Energy.Siguard.Engineer.ICCPModule
                             node.ImageIndex = INDEX_4_OPC;
                             node.SelectedImageIndex = INDEX_4_OPC;
                             break;
-                        case PDP_CONFIG.tElementType.PMUDevice:
+                        case PDP_CONFIG.tElementType.PMUdevice:
                             node.ImageIndex = 0;
                             node.SelectedImageIndex = 0;
                             break;

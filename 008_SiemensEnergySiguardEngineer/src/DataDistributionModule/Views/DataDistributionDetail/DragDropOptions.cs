@@ -107,15 +107,15 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule.Views.DataDistr
             // Start from no flags, so with every box unticked the published value is the enum's
             // zero value.
             flags = (ICCP_1stPage_FLAGS)0;
-            flags = (cbMagnitude.Checked ? (flags | ICCP_1stPage_FLAGS.DD_MAGNITUDE) : flags);
-            flags = (cbAngle.Checked ? (flags | ICCP_1stPage_FLAGS.DD_ANGLE) : flags);
-            flags = (cbMin1.Checked ? (flags | ICCP_1stPage_FLAGS.DD_MIN_BAND_1) : flags);
-            flags = (cbMin2.Checked ? (flags | ICCP_1stPage_FLAGS.DD_MIN_BAND_2) : flags);
-            flags = (cbMin3.Checked ? (flags | ICCP_1stPage_FLAGS.DD_MIN_BAND_3) : flags);
-            flags = (cbMax1.Checked ? (flags | ICCP_1stPage_FLAGS.DD_MAX_BAND_1) : flags);
-            flags = (cbMax2.Checked ? (flags | ICCP_1stPage_FLAGS.DD_MAX_BAND_2) : flags);
-            flags = (cbMax3.Checked ? (flags | ICCP_1stPage_FLAGS.DD_MAX_BAND_3) : flags);
-            flags = (cbOutOfService.Checked ? (flags | ICCP_1stPage_FLAGS.DD_OUT_OF_SERVICE) : flags);
+            flags = (cbMagnitude.Checked ? (flags | ICCP_1stPage_FLAGS.Magnitude) : flags);
+            flags = (cbAngle.Checked ? (flags | ICCP_1stPage_FLAGS.Angle) : flags);
+            flags = (cbMin1.Checked ? (flags | ICCP_1stPage_FLAGS.Min1) : flags);
+            flags = (cbMin2.Checked ? (flags | ICCP_1stPage_FLAGS.Min2) : flags);
+            flags = (cbMin3.Checked ? (flags | ICCP_1stPage_FLAGS.Min3) : flags);
+            flags = (cbMax1.Checked ? (flags | ICCP_1stPage_FLAGS.Max1) : flags);
+            flags = (cbMax2.Checked ? (flags | ICCP_1stPage_FLAGS.Max2) : flags);
+            flags = (cbMax3.Checked ? (flags | ICCP_1stPage_FLAGS.Max3) : flags);
+            flags = (cbOutOfService.Checked ? (flags | ICCP_1stPage_FLAGS.OutOfService) : flags);
 
             // Subscribers receive the flags as the enum's ToString text, not as the enum value.
             // Global scope delivers it to subscribers in any work item.
