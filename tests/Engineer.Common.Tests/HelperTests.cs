@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using PDP_CONFIG;
+using Siemens.Energy.Siguard.Engineer.Common.Interfaces;
+using Siemens.Energy.Siguard.Engineer.ProjectService;
+using Xunit;
+
+/// <summary>An interface whose properties keep what is set; methods answer through Calls.</summary>
+class Fake<T> : RealProxy where T : class
+{
+    public readonly Dictionary<string, object> Values = new Dictionary<string, object>();
+    public readonly Dictionary<string, Func<object>> Calls = new Dictionary<string, Func<object>>();
+    public Fake() : base(typeof(T)) { }
+    public T Object { get { return (T)GetTransparentProxy(); } }
+
+    public override IMessage Invoke(IMessage msg)
+    {
+        var call = (IMethodCallMessage)msg;
+        var method = (MethodInfo)call.MethodBase;
+        object ret = null;
+        if (method.Name.StartsWith("set_")) Values[method.Name.Substring(4)] = call.InArgs[0];
+        else if (method.Name.StartsWith("get_")) Values.TryGetValue(method.Name.Substring(4), out ret);
+        else if (Calls.ContainsKey(method.Name)) ret = Calls[method.Name]();
+        if (ret == null && method.ReturnType.IsValueType && method.ReturnType != typeof(void))
+            ret = Activator.CreateInstance(method.ReturnType);
+        return new ReturnMessage(ret, null, 0, call.LogicalCallContext, call);
+    }
+}
+
+public class HelperTests
+{
+    readonly Fake<IConfigData> data = new Fake<IConfigData>();
+    readonly Fake<IProjectService> project = new Fake<IProjectService>();
+
+    public HelperTests()
+    {
+        uint id = 5000;
+        project.Calls["GetUniqueId"] = () => ++id;
+        project.Values["ApplicationConfigData"] = data.Object;
+        project.Values["DataDistributionData"] = data.Object;
+        data.Calls["GetNameOfMeasurement"] = () => "U1";
+    }
+
+    [Fact]
+    public void ICCP_deletes_only_the_object_of_the_flag_it_is_given()
+    {
+        var helper = new ICCP_HELPER { ProjectService = project.Object };
+        data.Values["iccp_helper"] = helper;
+        data.Values["iccp"] = new PDP_CONFIGICCPServers
+        {
+            ICCPServer = new[] { new PDP_CONFIGICCPServersICCPServer { iccpID = 21, ICCPServerData = new PDP_CONFIGICCPServersICCPServerICCPServerData() } }
+        };
+
+        Assert.False(helper.CreateICCPServerObject(data.Object, true, 1001, "21", ICCP_1stPage_FLAGS.Magnitude));
+        Assert.False(helper.CreateICCPServerObject(data.Object, true, 1001, "21", ICCP_1stPage_FLAGS.Angle));
+        Assert.True(helper.DeleteICCPServerObject(data.Object, "21", "1001", ICCP_1stPage_FLAGS.Magnitude));
+
+        var objects = data.Object.iccp.ICCPServer[0].ICCPServerData.ICCPServerObjects;
+        Assert.Single(objects);
+        Assert.Equal(PDP_CONFIGICCPServersICCPServerICCPServerDataICCPServerObjectRefType.Angle, objects[0].refType);
+        Assert.Equal(tICCPScopeType.System, objects[0].scope);
+    }
+
+    [Fact]
+    public void PSR_job_is_deleted_with_its_modes_and_application_results()
+    {
+        var helper = new PSR_HELPER { ProjectService = project.Object };
+        data.Values["psr_helper"] = helper;
+        data.Values["ApplicationResults"] = new[] { new ApplicationResult { ID = 1300 }, new ApplicationResult { ID = 1301 }, new ApplicationResult { ID = 1302 } };
+        data.Values["NoApplicationResults"] = 2;
+        PDP_CONFIGApplicationsPSRsPSRJob Job(int id, string output, params string[] modeOutputs) => new PDP_CONFIGApplicationsPSRsPSRJob
+        {
+            psrID = id,
+            Output = new PDP_CONFIGApplicationsPSRsPSRJobOutput { refID = output },
+            PSModes = new PDP_CONFIGApplicationsPSRsPSRJobPSModes
+            {
+                PSMode = new[] { new PDP_CONFIGApplicationsPSRsPSRJobPSModesPSMode { psrID = "13", Outputs = Array.ConvertAll(modeOutputs, o => new PDP_CONFIGApplicationsPSRsPSRJobPSModesPSModeOutput { refID = o }) } }
+            }
+        };
+        data.Values["psrs"] = new PDP_CONFIGApplicationsPSRs
+        {
+            PSR = new[] { new PDP_CONFIGApplicationsPSRsPSR { psrID = 11, Jobs = new[] { Job(12, "1300", "1301"), Job(14, "1302") } } }
+        };
+
+        Assert.True(helper.DeleteJob(data.Object, 11, 12, true));
+
+        Assert.Equal(new[] { 14 }, Array.ConvertAll(data.Object.psrs.PSR[0].Jobs, j => j.psrID));
+        Assert.Equal(0, data.Object.NoApplicationResults);
+        Assert.Equal(1302u, data.Object.ApplicationResults[0].ID);
+    }
+
+    [Fact]
+    public void OPC_item_is_added_once_updated_and_deleted()
+    {
+        var helper = new OPC_HELPER { ProjectService = project.Object };
+
+        helper.UpdateOPCMeasurement(data.Object, 1001, false);
+        helper.UpdateOPCMeasurement(data.Object, 1002, false);
+        helper.UpdateOPCMeasurement(data.Object, 1002, true);
+        Assert.True(helper.DeleteOPCMeasurement(data.Object, 1001));
+
+        var items = data.Object.opc.OPCDAServer.OPCDAItems;
+        Assert.Single(items);
+        Assert.Equal(1002, items[0].refID);
+        Assert.True(items[0].invert && items[0].invertSpecified);
+    }
+
+    [Fact]
+    public void Statistics_block_gets_one_object_per_statistic_type()
+    {
+        var helper = new STATISTICS_HELPER { ProjectService = project.Object };
+        string[] names = { "undefined", "Current", "Voltage", "Active power", "Reactive power", "Apparent power", "Angle", "Frequency", "Frequency change", "noUnit", "Deprecated", "Time" };
+        for (short i = 0; i < names.Length; i++) { UnitTypes.Name[i] = names[i]; UnitTypes.UnitTypeId[i] = i; }
+        data.Values["UT"] = new UnitTypes();
+        data.Values["PMUDevs"] = new[] { new PMUDev() };
+
+        Assert.True(helper.checkStatisticsBlock(0, "Dev1", true, data.Object));
+
+        var refs = data.Object.PMUDevs[0].Statistic.RefSObject;
+        var objects = data.Object.statistics.Items;
+        Assert.Equal(Enum.GetValues(typeof(tRefTypeStatistics)).Length, refs.Length);
+        Assert.Equal(refs.Length, objects.Length);
+        for (int i = 0; i < refs.Length; i++)
+        {
+            Assert.Equal(refs[i].refID, objects[i].id);
+            Assert.Equal(refs[i].statisticType == tRefTypeStatistics.Latency ? "11" : "9", objects[i].refUnitTypeID);
+        }
+    }
+}
