@@ -12,7 +12,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
     /// Maps this helper's runtime type name to the common settings data type and the "Common" tag,
     /// which the base class uses to find its section.
     /// </summary>
-    public class COMMON_HELPER : XSD_HELPER
+    public class COMMON_HELPER : XSD_HELPER, IApplicationCommonHelper
     {
         public static String keTag = "Common";
 

@@ -16,7 +16,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
     /// arrays, so adding or removing an entry replaces the array, and callers must re-read it from
     /// iconfigdata afterwards.
     /// </summary>
-    public sealed class ICCP_HELPER : XSD_HELPER
+    public sealed class ICCP_HELPER : XSD_HELPER, IICCPServersHelper
     {
         /// <summary>
         /// XML tag of the ICCP section. Create2Tables registers it in tag_table.

@@ -17,7 +17,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
     /// removal shifts deep copies of the later entries down by one, nulls the last slot and shrinks
     /// the array, so the remaining entries keep their order.
     /// </summary>
-    public sealed class PSR_HELPER : XSD_HELPER
+    public sealed class PSR_HELPER : XSD_HELPER, IPPSH_HELPER
     {
         /// <summary>
         /// Used for every id and number conversion to and from text, so the values do not depend on

@@ -12,7 +12,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
     /// Maps this helper's runtime type name to the single events data type and the "Events" tag;
     /// unlike functions and unit types, it is not an array.
     /// </summary>
-    public class TEMPLATE_EVENTS_HELPER : XSD_HELPER
+    public class TEMPLATE_EVENTS_HELPER : XSD_HELPER, ITemplateEventsHelper
     {
         public static String keTag = "Events";
 

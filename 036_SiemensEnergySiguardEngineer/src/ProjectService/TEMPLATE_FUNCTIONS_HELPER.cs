@@ -12,7 +12,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
     /// Maps this helper's runtime type name to an array of function entries and the "Functions"
     /// tag, so the section is handled as a list.
     /// </summary>
-    public class TEMPLATE_FUNCTIONS_HELPER : XSD_HELPER
+    public class TEMPLATE_FUNCTIONS_HELPER : XSD_HELPER, ITemplateFunctionsHelper
     {
         public static String keTag = "Functions";
 

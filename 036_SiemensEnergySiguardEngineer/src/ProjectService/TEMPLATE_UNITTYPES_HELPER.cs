@@ -12,7 +12,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
     /// Maps this helper's runtime type name to an array of unit type entries and the "UnitTypes"
     /// tag, so the section is handled as a list.
     /// </summary>
-    public class TEMPLATE_UNITTYPES_HELPER : XSD_HELPER
+    public class TEMPLATE_UNITTYPES_HELPER : XSD_HELPER, ITemplateUnittypesHelper
     {
         public static String keTag = "UnitTypes";
 

@@ -140,6 +140,10 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
 
         // Template Dir access
         string GetTemplateXmlFileName();
+        /// <summary>
+        /// Folder of the configuration tools (fiedit.exe), the installation folder.
+        /// </summary>
+        string GetConfigDirectoryName();
 
 #region for V21 Stuff
 		string GetGraphicTemplateXmlFileName ();
