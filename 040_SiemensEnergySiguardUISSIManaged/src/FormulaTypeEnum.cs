@@ -10,7 +10,8 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         FACTOR         = 1,
         PHASOR_CONSTANT= 2,
         ANALOG_CONSTANT = 3,
-        DIGITAL_CONSTANT= 4
+        DIGITAL_CONSTANT= 4,
+        eMeas = MEASUREMENT_ID
     }
     // formula return unit and valid formula unit check
     public enum FormulaTypeEnum
@@ -24,7 +25,10 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         DigitalValue = 6,
         DigitalOrValue = 7,
         PhasorValue = 8,
-        PhasorOrValue = 9
+        PhasorOrValue = 9,
+        eForOperator = Digital,
+        eString = 10,
+        eFphasor = Phasor
     }
     public enum UnitEnum
     {               

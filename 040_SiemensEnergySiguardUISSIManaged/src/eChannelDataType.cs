@@ -28,6 +28,10 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         /// <summary>
         /// Swing value, evaluate "Value" (analog swing value), digital and discrete accessors will be zero and minimumum and maximum values are available
         /// </summary>
-        Swing = 5
+        Swing = 5,
+        eForBoolean = Digital,
+        eForString = 6,
+        eForDouble = Analog,
+        eForVoltagePhasor = Phasor
     }
 }

@@ -10,6 +10,11 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         Up,
         Down,
         NoLicense,
-        Restart
+        Restart,
+        // The names the SSI wrapper uses, by ordinal.
+        ePdpIsNormal = Up,
+        ePdpIsStandby = Down,
+        ePdpIsShutdown = NoLicense,
+        ePdpIsDisconnected = Restart
     }
 }
