@@ -211,7 +211,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedWrapper
         }
     }
 
-    public class ManagedFormula : Siemens.Energy.Siguard.UI.SSIManagedLibrary.IxFormula, System.IDisposable
+    public partial class ManagedFormula : Siemens.Energy.Siguard.UI.SSIManagedLibrary.IxFormula, System.IDisposable
     {
         private System.Collections.Generic.List<Siemens.Energy.Siguard.UI.SSIManagedLibrary.ParamData> _Parameter;
         private System.Collections.Generic.List<Siemens.Energy.Siguard.UI.SSIManagedLibrary.FunctionTypeInfo> _TypeInfos;
@@ -314,7 +314,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedWrapper
         }
     }
 
-    public class ManagedSSICommand : Siemens.Energy.Siguard.UI.SSIManagedLibrary.IxSsiCommandFacade, System.IDisposable
+    public partial class ManagedSSICommand : Siemens.Energy.Siguard.UI.SSIManagedLibrary.IxSsiCommandFacade, System.IDisposable
     {
         private Siemens.Energy.Siguard.UI.SSIManagedLibrary.IxSsiCommandClient m_pCallback;
         private System.Collections.Generic.List<Siemens.Energy.Siguard.UI.SSIManagedLibrary.CommandInfo> m_pCommandInfos;
@@ -479,7 +479,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedWrapper
         }
     }
 
-    public class SsiManagedObjectFactory : Siemens.Energy.Siguard.UI.SSIManagedLibrary.IxSsiManagedFactory, System.IDisposable
+    public partial class SsiManagedObjectFactory : Siemens.Energy.Siguard.UI.SSIManagedLibrary.IxSsiManagedFactory, System.IDisposable
     {
         private string m_ServerName;
         private int m_PortNumber;
