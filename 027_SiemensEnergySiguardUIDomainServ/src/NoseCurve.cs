@@ -4,9 +4,9 @@ using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types;
 namespace Siemens.Energy.Siguard.UI.Domain.Services
 {
     /// <summary>
-    /// Nose curve.
+    /// Nose curve of the configuration (named apart from the calculation namespace ...Services.NoseCurve).
     /// </summary>
-    internal class NoseCurve : INoseCurve
+    internal class NoseCurveConfig : INoseCurve
     {
         #region Members
 
