@@ -1,0 +1,191 @@
+// Stand-in for WeifenLuo.WinFormsUI.Docking (DockPanel Suite), written from the project's callers: a panel with a document
+// pane in the middle and a pane on each side (shown while it holds contents, resized by a splitter), plus floating windows.
+// SaveAsXml/LoadFromXml keep the layout in a <DockPanel> element for the favourites (saved window layouts).
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using System.Windows.Forms;
+using System.Xml;
+
+namespace WeifenLuo.WinFormsUI.Docking
+{
+    public class DockPanel : Panel
+    {
+        static readonly DockState[] Sides = { DockState.DockLeft, DockState.DockRight, DockState.DockTop, DockState.DockBottom };
+        static readonly TypeConverter RectangleConverter = TypeDescriptor.GetConverter(typeof(Rectangle));
+
+        readonly List<IDockContent> _contents = new List<IDockContent>();
+        readonly Dictionary<DockState, DockPane> _panes = new Dictionary<DockState, DockPane>();
+        IDockContent _activeContent;
+
+        public DockPanel()
+        {
+            // Docked controls are laid out from the last added to the first: the sides (each after its splitter)
+            // take the edges, the document pane fills the rest.
+            AddPane(DockState.Document, DockStyle.Fill);
+            AddPane(DockState.DockLeft, DockStyle.Left);
+            AddPane(DockState.DockRight, DockStyle.Right);
+            AddPane(DockState.DockTop, DockStyle.Top);
+            AddPane(DockState.DockBottom, DockStyle.Bottom);
+        }
+
+        void AddPane(DockState state, DockStyle dock)
+        {
+            var pane = new DockPane(this, state, null) { Dock = dock, Visible = false };
+            if (dock != DockStyle.Fill)
+            {
+                pane.Splitter = new Splitter { Dock = dock, Visible = false };
+                Controls.Add(pane.Splitter);
+            }
+            Controls.Add(pane);
+            _panes[state] = pane;
+        }
+
+        public DockPanelSkin Skin { get; set; } = new DockPanelSkin();
+        /// <summary>Documents are always shown as tabs in the panel, whatever the style.</summary>
+        public DocumentStyle DocumentStyle { get; set; } = DocumentStyle.DockingWindow;
+        /// <summary>Auto-hide contents are shown docked, so none is ever slid out; the value is only kept.</summary>
+        public IDockContent ActiveAutoHideContent { get; set; }
+        public Size DefaultFloatWindowSize { get; set; } = new Size(300, 300);
+
+        /// <summary>The colour of the panel where no pane covers it.</summary>
+        public Color DockBackColor
+        {
+            get { return BackColor; }
+            set { BackColor = value; }
+        }
+
+        /// <summary>The contents shown in this panel, in the order they were first shown; the index is the ID SaveAsXml writes.</summary>
+        public IList<IDockContent> Contents { get { return _contents.AsReadOnly(); } }
+
+        public IDockContent ActiveContent { get { return _activeContent; } }
+        public event EventHandler ActiveContentChanged;
+
+        internal DockPane GetPane(DockState state)
+        {
+            switch (state)
+            {
+                case DockState.DockTopAutoHide: return _panes[DockState.DockTop];
+                case DockState.DockLeftAutoHide: return _panes[DockState.DockLeft];
+                case DockState.DockBottomAutoHide: return _panes[DockState.DockBottom];
+                case DockState.DockRightAutoHide: return _panes[DockState.DockRight];
+                default: return _panes[state];
+            }
+        }
+
+        internal Rectangle DefaultFloatBounds()
+        {
+            Rectangle screen = RectangleToScreen(ClientRectangle);
+            Size size = DefaultFloatWindowSize;
+            return new Rectangle(screen.X + (screen.Width - size.Width) / 2, screen.Y + (screen.Height - size.Height) / 2, size.Width, size.Height);
+        }
+
+        internal void AddContent(IDockContent content)
+        {
+            _contents.Add(content);
+        }
+
+        internal void RemoveContent(IDockContent content)
+        {
+            _contents.Remove(content);
+            if (_activeContent == content)
+            {
+                SetActiveContent(null);
+            }
+        }
+
+        internal void SetActiveContent(IDockContent content)
+        {
+            if (_activeContent != content)
+            {
+                _activeContent = content;
+                if (ActiveContentChanged != null)
+                {
+                    ActiveContentChanged(this, EventArgs.Empty);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Writes the layout: the side pane sizes, and per content (ID = index in Contents) its persist string, its state
+        /// and, when floating, its window's bounds.
+        /// </summary>
+        public void SaveAsXml(Stream stream, Encoding encoding)
+        {
+            var settings = new XmlWriterSettings { Encoding = encoding, Indent = true, CloseOutput = false };
+            using (XmlWriter writer = XmlWriter.Create(stream, settings))
+            {
+                writer.WriteStartDocument();
+                writer.WriteStartElement("DockPanel");
+                foreach (DockState side in Sides)
+                {
+                    DockPane pane = _panes[side];
+                    int size = pane.Dock == DockStyle.Left || pane.Dock == DockStyle.Right ? pane.Width : pane.Height;
+                    writer.WriteAttributeString(side + "Size", size.ToString(CultureInfo.InvariantCulture));
+                }
+                for (int id = 0; id < _contents.Count; id++)
+                {
+                    DockContentHandler handler = _contents[id].DockHandler;
+                    writer.WriteStartElement("Content");
+                    writer.WriteAttributeString("ID", id.ToString(CultureInfo.InvariantCulture));
+                    writer.WriteAttributeString("PersistString", handler.PersistString);
+                    writer.WriteAttributeString("DockState", handler.DockState.ToString());
+                    if (handler.DockState == DockState.Float)
+                    {
+                        writer.WriteAttributeString("FloatBounds", RectangleConverter.ConvertToInvariantString(handler.Pane.FloatWindow.Bounds));
+                    }
+                    writer.WriteEndElement();
+                }
+                writer.WriteEndElement();
+            }
+        }
+
+        /// <summary>
+        /// Restores a layout written by SaveAsXml: calls deserializeContent once per Content element, in ID order, and shows
+        /// each content it returns as saved.
+        /// </summary>
+        public void LoadFromXml(Stream stream, DeserializeDockContent deserializeContent)
+        {
+            var doc = new XmlDocument { XmlResolver = null };
+            doc.Load(stream);
+            XmlElement root = doc.DocumentElement;
+            foreach (DockState side in Sides)
+            {
+                string size = root.GetAttribute(side + "Size");
+                if (size.Length > 0)
+                {
+                    DockPane pane = _panes[side];
+                    if (pane.Dock == DockStyle.Left || pane.Dock == DockStyle.Right)
+                    {
+                        pane.Width = int.Parse(size, CultureInfo.InvariantCulture);
+                    }
+                    else
+                    {
+                        pane.Height = int.Parse(size, CultureInfo.InvariantCulture);
+                    }
+                }
+            }
+            foreach (XmlElement element in root.SelectNodes("Content"))
+            {
+                IDockContent content = deserializeContent(element.GetAttribute("PersistString"));
+                var state = (DockState)Enum.Parse(typeof(DockState), element.GetAttribute("DockState"));
+                if (content == null || state == DockState.Unknown)
+                {
+                    continue;
+                }
+                if (state == DockState.Float)
+                {
+                    content.DockHandler.Show(this, (Rectangle)RectangleConverter.ConvertFromInvariantString(element.GetAttribute("FloatBounds")));
+                }
+                else
+                {
+                    content.DockHandler.Show(this, state);
+                }
+            }
+        }
+    }
+}
