@@ -17,6 +17,7 @@ using Siemens.Energy.Siguard.Engineer.Infrastructure.Library;
 using Siemens.Energy.Siguard.Engineer.Infrastructure.Library.CABExtension;
 using Siemens.Energy.Siguard.Engineer.ProjectModule;
 using Siemens.Energy.Siguard.Engineer.ProjectModule.Constants;
+using EventTopicNames = Siemens.Energy.Siguard.Engineer.ProjectModule.Constants.EventTopicNames;
 using Siemens.Energy.Siguard.Engineer.ProjectModule.Properties;
 using Siemens.Energy.Siguard.Engineer.ProjectService;
 using System.Diagnostics.CodeAnalysis;

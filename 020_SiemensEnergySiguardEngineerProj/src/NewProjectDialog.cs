@@ -73,7 +73,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectModule
                 wspi.MinimizeBox = false;
                 wspi.Modal = true;
                 wspi.Keys["StartPosition"] = FormStartPosition.CenterParent;
-                wspi.Keys["FormBorderStyle"] = BorderStyle.FixedSingle;
+                wspi.Keys["FormBorderStyle"] = FormBorderStyle.FixedSingle;
                 wspi.Keys["ShowIcon"] = false;
                 return wspi;
             }
