@@ -1,0 +1,98 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.CompositeUI.EventBroker;
+using Microsoft.Practices.CompositeUI.Services;
+using Microsoft.Practices.CompositeUI.WinForms;
+using Moq;
+using Siemens.Energy.Siguard.Engineer.Common.Interfaces;
+using Siemens.Energy.Siguard.Engineer.Domain.Services.Interfaces;
+using Siemens.Energy.Siguard.Engineer.Infrastructure.Interface;
+using Siemens.Energy.Siguard.Engineer.Infrastructure.Interface.Services;
+using Siemens.Energy.Siguard.Engineer.Infrastructure.Shell;
+using Xunit;
+
+namespace Engineer.Infrastructure.Tests
+{
+    public class ShellStartTests
+    {
+        // The Engineer's start without the message loop; the services of modules not yet in the catalog are mocks.
+        private class TestShell : ShellApplication
+        {
+            protected override void AddServices()
+            {
+                base.AddServices();
+                // An empty project: no measurements, calculations or application results.
+                Mock<IConfigData> data = new Mock<IConfigData>();
+                data.Setup(d => d.NoMeasurements).Returns(-1);
+                data.Setup(d => d.NoCalculations).Returns(-1);
+                data.Setup(d => d.NoApplicationResults).Returns(-1);
+                Mock<IProjectService> project = new Mock<IProjectService>();
+                project.Setup(p => p.PMUConfigData).Returns(data.Object);
+                RootWorkItem.Services.Add<IProjectService>(project.Object);
+                RootWorkItem.Services.Add<IValidationService>(new Mock<IValidationService>().Object);
+                RootWorkItem.Services.Add<IGEService>(new Mock<IGEService>().Object);
+            }
+
+            protected override void Start()
+            {
+            }
+        }
+
+        public class Publisher
+        {
+            [EventPublication(EventTopicNames.Titlebar, PublicationScope.Global)]
+            public event EventHandler<EventArgs> Titlebar;
+
+            [EventPublication(EventTopicNames.PROJECTEVENTDATAREADY, PublicationScope.Global)]
+            public event EventHandler<EventArgs> ProjectReady;
+
+            public void Fire(string title)
+            {
+                Titlebar(this, new EventArgs<string>(title));
+                ProjectReady(this, EventArgs.Empty);
+            }
+        }
+
+        private static TestShell Start()
+        {
+            TestShell app = new TestShell();
+            app.Run();
+            return app;
+        }
+
+        [Fact]
+        public void StartWiresSitesServicesWorkspacesAndCatalogModules()
+        {
+            TestShell app = Start();
+            WorkItem root = app.RootWorkItem;
+
+            Assert.True(new[] { "MainMenu", "MainToolbar", "MainStatus" }.All(root.UIExtensionSites.Contains));
+            Assert.NotNull(root.Services.Get<IShellService>());
+            Assert.Same(app.Shell.skinObject, root.Services.Get<ISkinObject>());
+            Assert.IsType<DeckWorkspace>(root.Workspaces["MainWorkspace"]);
+            Assert.IsType<TabWorkspace>(root.Workspaces["MainTabWorkspace"]);
+            Assert.Equal("Siemens.Energy.Siguard.Engineer.Infrastructure.Module.dll",
+                new FileCatalogModuleEnumerator().EnumerateModules().First().AssemblyFile);
+            Assert.Contains(root.WorkItems, w => w.Value is ControlledWorkItem<Siemens.Energy.Siguard.Engineer.Infrastructure.Module.ModuleController>);
+
+            root.Items.AddNew<Publisher>().Fire("Project: \"P1\"");
+            Assert.Equal("Project: \"P1\"", app.Shell.Text);
+        }
+
+        [Fact]
+        public void ProjectModuleGoesFromJustStartedToWorking()
+        {
+            TestShell app = Start();
+            WorkItem root = app.RootWorkItem;
+            root.Services.Get<IModuleLoaderService>().Load(root, new ModuleInfo("Siemens.Energy.Siguard.Engineer.ProjectModule.dll"));
+            Func<string, bool> enabled = text => root.UIExtensionSites["MainToolbar"].OfType<ToolStripItem>().Single(i => i.Text == text).Enabled;
+
+            Assert.Equal(new[] { true, true, false, false, false }, new[] { "New...", "Open", "Save", "Validate", "Print" }.Select(enabled));
+
+            root.Items.AddNew<Publisher>().Fire("");
+            Assert.Equal(new[] { false, false, false, true, true }, new[] { "New...", "Open", "Save", "Validate", "Print" }.Select(enabled));
+        }
+    }
+}
