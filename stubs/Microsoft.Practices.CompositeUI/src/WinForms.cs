@@ -339,6 +339,14 @@ namespace Microsoft.Practices.CompositeUI.WinForms
                     ActiveSmartPart = null;
                 }
             };
+            // A smart part that disposes itself (a dialog's Close) takes its open window with it.
+            smartPart.Disposed += (sender, e) =>
+            {
+                if (_windows.ContainsKey(smartPart))
+                {
+                    form.Close();
+                }
+            };
             _windows.Add(smartPart, form);
             return form;
         }
