@@ -25,7 +25,6 @@ namespace Siemens.Energy.Siguard.Engineer.Infrastructure.Shell
 
             ShellLayoutView layout = RootWorkItem.SmartParts.AddNew<ShellLayoutView>();
             RootWorkItem.Workspaces[WorkspaceNames.MainWorkspace].Show(layout);
-            Shell.MainMenuStrip = layout.MainMenu;
             RootWorkItem.UIExtensionSites.RegisterSite(UIExtensionSiteNames.MainMenu, layout.MainMenu);
             RootWorkItem.UIExtensionSites.RegisterSite(UIExtensionSiteNames.MainToolbar, layout.MainToolbar);
             RootWorkItem.UIExtensionSites.RegisterSite(UIExtensionSiteNames.MainStatus, layout.MainStatus);
