@@ -61,8 +61,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                     m_AlarmClientCount++;
                     // Opening a real alarm view stops the indicator, because while a view is open
                     // no notices are wanted. The indicator's own AddClient call is excluded so
-                    // that Start does not stop itself.
-                    if (callback != m_AlarmIndicator && m_AlarmIndicator.Running)
+                    // that Start does not stop itself. Before StartAlarmEventNotification there is
+                    // no indicator.
+                    if (m_AlarmIndicator != null && callback != m_AlarmIndicator && m_AlarmIndicator.Running)
                     {
                         m_AlarmIndicator.Stop();
                     }
@@ -84,7 +85,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                     // When the last real alarm view closes, the indicator starts again and takes
                     // over watching for new alarms. Its own RemoveClient call inside Stop is
                     // excluded so that stopping does not start it again.
-                    if (callback != m_AlarmIndicator && m_AlarmClientCount == 0 && !m_AlarmIndicator.Running)
+                    if (m_AlarmIndicator != null && callback != m_AlarmIndicator && m_AlarmClientCount == 0 && !m_AlarmIndicator.Running)
                     {
                         m_AlarmIndicator.Start();
                     }
@@ -161,7 +162,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             m_EventDataProviderConfigChange.UnsubscribeConfigChange(this);
             // This runs before the copy is taken. Stop goes through RemoveClient, so the indicator
             // is already gone from the list when the remaining clients are released.
-            m_AlarmIndicator.Stop();
+            if (m_AlarmIndicator != null)
+            {
+                m_AlarmIndicator.Stop();
+            }
             if (m_EventDataProvider != null)
             {
                 // The list is copied first because RemoveClient removes entries from it during the

@@ -995,12 +995,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                                 if (PSRPhysType.Frequency == ouput.PhysicalType)
                                 {
                                     // Keyed by mode ID. A second frequency output in the same
-                                    // mode, or a mode ID repeated across jobs, throws on Add.
-                                    result.FrequencyIdList.Add(mode.ModeId, ouput.OutputId);
+                                    // mode, or a mode ID repeated across jobs, replaces the first.
+                                    result.FrequencyIdList[mode.ModeId] = ouput.OutputId;
                                 }
                                 if (PSRPhysType.DampingRatio == ouput.PhysicalType)
                                 {
-                                    result.DampingRatioIdList.Add(mode.ModeId, ouput.OutputId);
+                                    result.DampingRatioIdList[mode.ModeId] = ouput.OutputId;
                                 }
                             }
                         }

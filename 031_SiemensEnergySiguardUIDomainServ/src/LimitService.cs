@@ -68,9 +68,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         private int _limitEditorRefCounter;
 
         /// <summary>
-        /// Delegates registered by the limit views through the Callback methods below. Only _fn5
-        /// and _fn6 are null-checked before use; _fn7 is null-checked only in GetChangedLimits, and
-        /// every other call throws if nothing is registered.
+        /// Delegates registered by the limit views through the Callback methods below. Without a
+        /// table view (_fn7) the limit tables are those of the curve limit views (_curveLimList),
+        /// and the table view's updates (_fn8, _fn9, _fn11) are left out.
         /// </summary>
         private SetCurveLimCallback _fn1;
         private ChangeCurveLimCallback _fn2;
@@ -219,35 +219,32 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         public List<LimitTable> GetChangedLimits()
         {
             List<LimitTable> changedTables = new List<LimitTable>();
-            if (_fn7 != null)
+            List<LimitTable> limitTables = TableLimits();
+            bool changed;
+            // A table is added at most once: the inner break stops at the first matching limit
+            // type, and the outer break stops after the first difference. Class C measurements
+            // are never reported as changed.
+            foreach (LimitTable table in limitTables)
             {
-                List<LimitTable> limitTables = _fn7();
-                bool changed;
-                // A table is added at most once: the inner break stops at the first matching limit
-                // type, and the outer break stops after the first difference. Class C measurements
-                // are never reported as changed.
-                foreach (LimitTable table in limitTables)
+                changed = false;
+                foreach (LimitData configLimit in table.ConfigLimits)
                 {
-                    changed = false;
-                    foreach (LimitData configLimit in table.ConfigLimits)
+                    foreach (LimitData newLimit in table.NewLimits)
                     {
-                        foreach (LimitData newLimit in table.NewLimits)
+                        if (configLimit.Type == newLimit.Type)
                         {
-                            if (configLimit.Type == newLimit.Type)
+                            if ((configLimit.Enabled != newLimit.Enabled || configLimit.Value != newLimit.Value) &&
+                                GetMeasurementClass(table.MeasId) != eChannelDataClass.C)
                             {
-                                if ((configLimit.Enabled != newLimit.Enabled || configLimit.Value != newLimit.Value) &&
-                                    GetMeasurementClass(table.MeasId) != eChannelDataClass.C)
-                                {
-                                    changedTables.Add(table);
-                                    changed = true;
-                                }
-                                break;
+                                changedTables.Add(table);
+                                changed = true;
                             }
-                        }
-                        if (changed)
-                        {
                             break;
                         }
+                    }
+                    if (changed)
+                    {
+                        break;
                     }
                 }
             }
@@ -299,8 +296,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                     newLimits.Add(limit);
                 }
 
-                // Throws if no GetTableLimCallback is registered.
-                List<LimitTable> tables = _fn7();
+                List<LimitTable> tables = TableLimits();
 
                 foreach (LimitTable table in tables)
                 {
@@ -392,7 +388,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 		/// </summary>
 		public void SaveCurveLimitValues()
 		{
-			_fn9(_curveLimList);
+			if (_fn9 != null)
+			{
+				_fn9(_curveLimList);
+			}
 		}
 
 		/// <summary>
@@ -405,7 +404,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             bool checkLimits = false;
 		    
             //read old values from the data model
-            limitTables = _fn7();
+            limitTables = TableLimits();
 
 			// newLimitList is reused for every table and cleared after each persist, so limits are
 			// persisted per measurement. A changed limit on a class C measurement is not
@@ -442,7 +441,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 
 			// The table view is cleared after persisting, regardless of whether anything was
 			// persisted.
-			_fn8();
+			if (_fn8 != null)
+			{
+				_fn8();
+			}
 
             if (checkLimits)
             {                
@@ -468,7 +470,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 }
             }
 
-            _fn11(measId);
+            if (_fn11 != null)
+            {
+                _fn11(measId);
+            }
 
             if (LimitChangedEvent != null)
             {
@@ -492,7 +497,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 
 		public bool CheckTableLimitValues()
 		{
-			List<LimitTable> limitTables = _fn7();
+			List<LimitTable> limitTables = TableLimits();
 			foreach (LimitTable table in limitTables)
 			{
 				foreach (LimitData configLimit in table.ConfigLimits)
@@ -640,6 +645,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 		#endregion
 
 		#region Private Methods
+
+		private List<LimitTable> TableLimits()
+		{
+			return _fn7 != null ? _fn7() : _curveLimList;
+		}
 
 		/// <summary>
 		/// Update the curve limit member list

@@ -28,7 +28,14 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         PhasorOrValue = 9,
         eForOperator = Digital,
         eString = 10,
-        eFphasor = Phasor
+        eFphasor = Phasor,
+        String = eString,
+        NoChannelData = 11,
+        Numeric = 12,
+        Integer = 13,
+        Integer64 = 14,
+        Double = 15,
+        Float = 16
     }
     public enum UnitEnum
     {               
@@ -42,6 +49,8 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         Frequency = 7,
         Freq_Deviation = 8,
         No_Unit = 9,
-        Binary = 10
+        Binary = 10,
+        Dimensionless = No_Unit,
+        Angle = Phase
     }
 }

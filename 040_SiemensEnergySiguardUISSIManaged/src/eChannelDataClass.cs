@@ -32,6 +32,8 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         /// <summary>
         /// Application PSR.
         /// </summary>
-        POWER_SWING_RECOGNITION_APP = 6
+        POWER_SWING_RECOGNITION_APP = 6,
+        Undefined = UNDEF,
+        C = CLASS_C
     }
 }

@@ -32,6 +32,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         eForBoolean = Digital,
         eForString = 6,
         eForDouble = Analog,
-        eForVoltagePhasor = Phasor
+        eForVoltagePhasor = Phasor,
+        Binary = Digital
     }
 }

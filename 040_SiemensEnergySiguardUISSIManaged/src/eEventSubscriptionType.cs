@@ -19,6 +19,27 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         /// <summary>
         /// Subscription type for ps alarms filtering in eAlarms
         /// </summary>
-        eAlarmsPsr
+        eAlarmsPsr,
+        // The names the services and modules use, by meaning. Alarm clients get the latest alarm
+        // list, event clients the events of their time range.
+        Alarm = eAlarms,
+        all = eAlarms,
+        eAlarm = eAlarms,
+        eLatestFiltered = eAlarms,
+        MEASUREMENT = eAlarms,
+        Presentation = eEvents,
+        REQUEST_EVENTLIST_SUBSCRIPTION = eEvents,
+        ePresentation = eEvents,
+        eTimeRangeFiltered = eEvents,
+        // EventDataProvider.SubscribeFiltered gives ePsr a FilteredIsdEventClient and ePmu a
+        // FilteredPsrEventClient; both kinds then receive the alarm list.
+        ePsr = eAlarmsIsd,
+        eIsdEventFiltered = eAlarmsIsd,
+        INTER_PSR_DISTURBANCE = eAlarmsIsd,
+        ePmu = eAlarmsPsr,
+        ePsrEventFiltered = eAlarmsPsr,
+        PSR = eAlarmsPsr,
+        RelayDataAndWarning = eAlarmsPsr,
+        ActiveEvents = eAlarmsPsr
     }
 }

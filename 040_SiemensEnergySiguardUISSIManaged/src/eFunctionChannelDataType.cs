@@ -16,6 +16,16 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         DigitalOrConstant = 8,
         DigitalConstant = 9,
         PhasorOrConstant = 10,
-        PhasorConstant = 11
+        PhasorConstant = 11,
+        // Types of function results and inputs the chart service maps to formula types.
+        PhasorMagnitude = 12,
+        PhasorAngle = 13,
+        NoChannelData = 14,
+        String = 15,
+        Angle = 16,
+        Integer = 17,
+        Integer64 = 18,
+        Double = 19,
+        Float = 20
     }
 }

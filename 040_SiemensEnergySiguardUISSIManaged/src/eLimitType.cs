@@ -15,6 +15,13 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         NOMINAL =  0,
         HIGH_1  =  1,
         HIGH_2  =  2,
-        HIGH_3  =  3
+        HIGH_3  =  3,
+        // The names of the limit service.
+        LowAlarm = LOW_3,
+        LowLimitError = LOW_2,
+        NominalLimit = NOMINAL,
+        HighLimitWarning = HIGH_1,
+        HighLimitError = HIGH_2,
+        HighAlarm = HIGH_3
     }
 }

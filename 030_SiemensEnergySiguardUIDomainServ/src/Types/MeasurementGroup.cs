@@ -8,6 +8,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types
         /// <summary>
         /// Selects which measurements an action applies to.
         /// </summary>
-        SelectedMeasurements, AllMeasurements, ApplicationData, Statistics
+        SelectedMeasurements, AllMeasurements, ApplicationData, Statistics,
+        Selected = SelectedMeasurements, Power = SelectedMeasurements, Results = ApplicationData
     }
 }

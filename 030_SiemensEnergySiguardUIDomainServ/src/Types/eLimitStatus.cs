@@ -14,6 +14,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types
         SUSPENDED,
         UPDATED,
         UPDATED_CLASS_C,
-        TERMINATED
+        TERMINATED,
+        // Whether the edited limit tables differ from the configuration (limit service, curve
+        // limit view).
+        Dirty,
+        Clean,
+        INVALID = Dirty,
+        VALID = Clean
     }
 }

@@ -11,6 +11,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types
         /// Nose curve computed from one PMU or from two PMUs.
         /// </summary>
         NC_1PMU,
-        NC_2PMU
+        NC_2PMU,
+        Method2Channels = NC_1PMU,
+        Method4Channels = NC_2PMU
     }
 }
