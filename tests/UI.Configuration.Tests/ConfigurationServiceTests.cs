@@ -132,8 +132,9 @@ public class ConfigurationServiceTests
     public void LimitsAreReadFreshForEachRequest()
     {
         IConfigurationService config = Sample();
-        Assert.Equal(new[] { "HIGH_1 True 240", "LOW_1 True 220", "NOMINAL True 230" }, config.GetLimit(1).Limits.Select(l => l.Type + " " + l.Enabled + " " + l.Value));
-        Assert.Equal(new[] { "HIGH_2 True 50.2", "LOW_2 False 49.8" }, config.GetLimit(3).Limits.Select(l => l.Type + " " + l.Enabled + " " + l.Value.ToString(System.Globalization.CultureInfo.InvariantCulture)));
+        // eLimitType has alias names, so the values are compared, not their text
+        Assert.Equal(new[] { (eLimitType.HIGH_1, true, 240.0), (eLimitType.LOW_1, true, 220.0), (eLimitType.NOMINAL, true, 230.0) }, config.GetLimit(1).Limits.Select(l => (l.Type, l.Enabled, l.Value)));
+        Assert.Equal(new[] { (eLimitType.HIGH_2, true, 50.2), (eLimitType.LOW_2, false, 49.8) }, config.GetLimit(3).Limits.Select(l => (l.Type, l.Enabled, l.Value)));
         config.GetLimit(2).Limits.Add(new LimitData(eLimitType.HIGH_3));
         Assert.Empty(config.GetLimit(2).Limits);
     }

@@ -152,11 +152,11 @@ public class DomainServicesTests
         Assert.True(limits.CheckTableLimitValues());
 
         // the service reuses its list after each call, so it is read at once
-        string persisted = null;
-        dp.On["PersistDynamicLimit"] = a => persisted = a[0] + ": " + string.Join(" ", ((List<ILimitData>)a[1]).Select(l => l.Type + " " + l.Value));
+        List<(long, eLimitType, double)> persisted = null;
+        dp.On["PersistDynamicLimit"] = a => persisted = ((List<ILimitData>)a[1]).Select(l => ((long)a[0], l.Type, l.Value)).ToList();
         limits.SaveCurveLimitValues();
         limits.FinishLimitValues();
-        Assert.Equal("3: HIGH_2 50.1", persisted);
+        Assert.Equal(new[] { (3L, eLimitType.HIGH_2, 50.1) }, persisted);
     }
 
     [Fact]
