@@ -128,12 +128,12 @@ namespace Siemens.Energy.Siguard.PDP.PMU_Comm_UI_cs
             strPort = ((UInt16)Marshal.ReadInt32(ptr)).ToString();      //2Byte
             ptr = nativePointer + offset + 2 + 2;     			        //+4
             Marshal.Copy(ptr, buffer, 0, 16);                           //-
-            // All 16 bytes become characters, so trailing zero bytes stay in the string.
-            strIPAddr = ascii.GetString(buffer);                        //16Byte +4
+            // All 16 bytes become characters; the zero bytes that pad the text are cut off.
+            strIPAddr = ascii.GetString(buffer).TrimEnd('\0');          //16Byte +4
 
             ptr = nativePointer + offset + 2 + 2 + 16;		            //+20
             Marshal.Copy(ptr, buffer, 0, 16);                           //-
-            strPDCName = ascii.GetString(buffer);                       //16Byte +4
+            strPDCName = ascii.GetString(buffer).TrimEnd('\0');         //16Byte +4
         }
         public eConnStatPDC getConnStatus(int pdcIndx)
         {
@@ -153,7 +153,7 @@ namespace Siemens.Energy.Siguard.PDP.PMU_Comm_UI_cs
             IntPtr ptr = nativePointer + offset;
             return (ulong)Marshal.ReadInt32(ptr);                                   //UInt32
         }
-        public void setAction(int pdcIndx, eConnStat Action)
+        public void setAction(int pdcIndx, eConnStatPDC Action)
         {
             int offset = 4 + pdc2entry[pdcIndx] * ConnDataSize() + offsetAction;   //+46
             IntPtr ptr = nativePointer + offset;

@@ -104,13 +104,13 @@ namespace Siemens.Energy.Siguard.PDP.PMU_Comm_UI_cs
             strPort = ((UInt16) Marshal.ReadInt32(ptr)).ToString();     //2Byte
             ptr = nativePointer + offset + 2 + 2;     			      //+4
             Marshal.Copy(ptr, buffer, 0, 16);                           //-
-            // Code page 1252 turns all 16 bytes into characters, so trailing zero bytes stay in
-            // the string.
-            strIPAddr = ascii.GetString(buffer);                        //16Byte +4
+            // Code page 1252 turns all 16 bytes into characters; the zero bytes that pad the
+            // text are cut off.
+            strIPAddr = ascii.GetString(buffer).TrimEnd('\0');          //16Byte +4
 
             ptr = nativePointer + offset + 2 + 2 + 16;		          //+20
             Marshal.Copy(ptr, buffer, 0, 16);                           //-
-            strPMUName = ascii.GetString(buffer);                       //16Byte +4
+            strPMUName = ascii.GetString(buffer).TrimEnd('\0');         //16Byte +4
 	    }
         public eConnStat getConnStatus(int Indx)
         {
