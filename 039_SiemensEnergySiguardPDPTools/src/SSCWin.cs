@@ -222,6 +222,7 @@ namespace Siemens.Energy.Siguard.PDP.Tools
                 return;
             }
             string scp = "", opt = "";
+            bool installed = false;
             // Non-OPC services are registered through sc.exe against this computer's name. OPC
             // registers itself through its own executable.
             if (sidx != (short)ServiceID.OPC)
@@ -231,7 +232,7 @@ namespace Siemens.Energy.Siguard.PDP.Tools
                 // sc.exe requires a space after each "option=" and no space before it. The display
                 // name is quoted because it contains spaces.
                 opt = @"\\" + servername + " create " + si[sidx].Name + " start= auto DisplayName= \"" + si[sidx].Display + "\" binPath= " + si[sidx].BinPath;
-                start(scp, opt);
+                installed = start(scp, opt);
 
                 opt = @"\\" + servername + " description " + si[sidx].Name + " \"" + si[sidx].Description + "\"";
                 start(scp, opt);
@@ -249,12 +250,11 @@ namespace Siemens.Energy.Siguard.PDP.Tools
                 // The OPC server reads its XML config and registers itself with -regserver. The
                 // path is quoted in case it contains spaces.
                 param = @"-xml:""" + ServiceInfo.getConfigFilePath() + @""" -regserver";
-                start(cmd, param);
+                installed = start(cmd, param);
             }
             Trace.WriteLine("Info: Service " + si[sidx].Name + " installed on server " + servername);
-            // Set regardless of the exit codes returned by start, so the flag follows the attempt
-            // rather than sc.exe's result.
-            si[sidx].IsInstalled = true;
+            // Set from the exit code of sc.exe create (or of the OPC -regserver call).
+            si[sidx].IsInstalled = installed;
 
             // sc create already requested automatic start, so autoService does nothing if
             // StartupType already reads eAutomatic. Otherwise it reissues the same setting.
@@ -282,9 +282,8 @@ namespace Siemens.Energy.Siguard.PDP.Tools
                 string scp = getsc();
 
                 string command = @"\\" + servername + " delete " + serviceName;
-                // This call does not wait for sc.exe to finish, unlike the helper start used
-                // elsewhere.
-                Process.Start(scp, command);
+                // Waits for sc.exe to finish, like the other sc.exe calls.
+                start(scp, command);
             }
             else
             {
@@ -361,7 +360,7 @@ namespace Siemens.Energy.Siguard.PDP.Tools
             }
             catch (System.ServiceProcess.TimeoutException)
             {
-                Trace.WriteLine("Error: Could not start service " + servername + " due to time out exception. Contact your system administator or SIGUARD PDP expert");
+                Trace.WriteLine("Error: Could not start service " + serviceName + " due to time out exception. Contact your system administator or SIGUARD PDP expert");
             }
         }
 
@@ -415,7 +414,7 @@ namespace Siemens.Energy.Siguard.PDP.Tools
             }
             catch (System.ServiceProcess.TimeoutException)
             {
-                Trace.WriteLine("Error: Could not stop service " + servername + " due to time out exception. Try to stop corresponding exe with task manager");
+                Trace.WriteLine("Error: Could not stop service " + serviceName + " due to time out exception. Try to stop corresponding exe with task manager");
             }
         }
         #endregion
