@@ -1,0 +1,18 @@
+namespace Siemens.Energy.Siguard.UI.Infrastructure.Interface.Constants
+{
+    /// <summary>
+    /// Names of the shell's workspaces in the root WorkItem.
+    /// </summary>
+    public class WorkspaceNames
+    {
+        /// <summary>
+        /// The dock workspace (the shell names its control so).
+        /// </summary>
+        public const string DockingWorkspace = "DockingWorkspace";
+
+        /// <summary>
+        /// The shell's window workspace for dialogs.
+        /// </summary>
+        public const string ModalWindows = "ModalWindows";
+    }
+}
