@@ -58,7 +58,6 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Library
                 .GetManifestResourceStream(
                     String.Format(m_CultureInfo, "{1}.{0}", xsdResourceName, typeof(XmlValidationHelper).Namespace));
             XmlTextReader schemaReader = new XmlTextReader(xsdSchemaStream);
-            xsdSchemaStream.Dispose();
 
             //Create reader settings holding the schema.
             XmlReaderSettings xmlSettings = new XmlReaderSettings();
@@ -66,6 +65,8 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Library
             // schemaReader at this point.
             xmlSettings.Schemas.Add(schemaUri,
                                     schemaReader);
+            xsdSchemaStream.Dispose();
+            xmlSettings.ValidationType = ValidationType.Schema;
             StringReader stringReader = new StringReader(xml);
             // The caller owns the returned reader; DeserializeXml disposes it with a using block.
             XmlReader xmlReader = XmlReader.Create(stringReader, xmlSettings);

@@ -30,14 +30,14 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Library.UI
         private String _selectedFavoriteName = "";
         private String _favoritePath = "";
         private String _DefaultFavoriteName = "StartUpFavorite";
-        private String _ApplicationPath = "\\Siemens\\Energy\\Siguard-UI\\Favorites";
+        private String _ApplicationPath = Path.Combine("Siemens", "Energy", "Siguard-UI", "Favorites");
         private bool bBusy = false;
 
         public FavoriteManager(SiguardDockPanelWorkspace SiguardDockWorkspace)
         {
             this._workspace = SiguardDockWorkspace;
             // Gives a folder like "<roaming ApplicationData>\Siemens\Energy\Siguard-UI\Favorites".
-            SetFavoritePath(System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + this._ApplicationPath);
+            SetFavoritePath(Path.Combine(System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), this._ApplicationPath));
         }
 
         /// <summary>
@@ -321,8 +321,8 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Library.UI
 
         private String fqFileName(String FavoriteName)
         {
-            // The name is trimmed, so " Shift A " and "Shift A" both map to "<path>\Shift A.xml".
-            return this._favoritePath + "\\" + FavoriteName.Trim() + ".xml";
+            // The name is trimmed, so " Shift A " and "Shift A" both map to "<path>/Shift A.xml".
+            return Path.Combine(this._favoritePath, FavoriteName.Trim() + ".xml");
         }
     }
 }
