@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml;
+using Microsoft.Practices.CompositeUI.SmartParts;
+using Siemens.Energy.Siguard.UI.Infrastructure.Interface.Services;
+using Siemens.Energy.Siguard.UI.Infrastructure.Library.UI;
+using WeifenLuo.WinFormsUI.Docking;
+using Xunit;
+
+// WinForms under Mono must not build windows on two threads at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class FavoriteTests
+{
+    private class View : UserControl, ISmartPartInfoProvider
+    {
+        public eSiguardDocType Place;
+
+        public ISmartPartInfo GetSmartPartInfo(Type smartPartInfoType)
+        {
+            return new SiguardDockPanelSmartPartInfo { Title = Text, SiguardDockType = Place, SmartPartType = eSiguardSmartPartType.Kernel };
+        }
+    }
+
+    // Keeps each view's title and place under the id the workspace gives it, as the modules do.
+    private class Serializer : IxFavSerializer
+    {
+        public IxFavManager Manager;
+        public List<View> Views = new List<View>();
+
+        public string FavId { get { return "Test"; } }
+
+        public void Serialize(XmlDocument xmlDoc)
+        {
+            foreach (View view in Views.Where(v => !v.IsDisposed))
+            {
+                XmlElement element = xmlDoc.CreateElement("View");
+                element.SetAttribute("id", Manager.GetIdOfSmartPart(view).ToString());
+                element.SetAttribute("title", view.Text);
+                element.SetAttribute("place", view.Place.ToString());
+                xmlDoc.DocumentElement.AppendChild(element);
+            }
+        }
+
+        public Dictionary<long, Control> Deserialize(XmlDocument xmlDoc)
+        {
+            Dictionary<long, Control> views = new Dictionary<long, Control>();
+            foreach (XmlElement element in xmlDoc.GetElementsByTagName("View"))
+            {
+                View view = new View { Text = element.GetAttribute("title"), Place = (eSiguardDocType)Enum.Parse(typeof(eSiguardDocType), element.GetAttribute("place")) };
+                Views.Add(view);
+                views.Add(long.Parse(element.GetAttribute("id")), view);
+            }
+            return views;
+        }
+    }
+
+    private static DockState StateOf(Control view)
+    {
+        return ((DockContent)view.FindForm()).DockState;
+    }
+
+    [Fact]
+    public void AFavoriteIsSavedListedLoadedWithItsLayoutAndDeleted()
+    {
+        string home = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
+        using (Form shell = new Form())
+        {
+            SiguardDockPanelWorkspace workspace = new SiguardDockPanelWorkspace { Dock = DockStyle.Fill };
+            shell.Controls.Add(workspace);
+            shell.Show();
+            List<object> senders = new List<object>();
+            workspace.SmartPartDockStateChanged += (sender, e) => senders.Add(sender);
+
+            FavoriteManager favorites = new FavoriteManager(workspace);
+            Serializer serializer = new Serializer { Manager = favorites };
+            favorites.RegisterFavSerializer(serializer);
+            View chart = new View { Text = "Chart", Place = eSiguardDocType.Document };
+            View events = new View { Text = "Events", Place = eSiguardDocType.OperationalLogDock };
+            serializer.Views.AddRange(new[] { chart, events });
+            workspace.Show(chart);
+            workspace.Show(events);
+            Assert.Equal(DockState.DockBottom, StateOf(events));
+            ((DockContent)events.FindForm()).DockState = DockState.DockRight;
+            Assert.All(senders, sender => Assert.IsType<DockContentHandler>(sender));
+
+            favorites.SaveFavorite("Shift A");
+            Assert.True(File.Exists(Path.Combine(home, "Siemens", "Energy", "Siguard-UI", "Favorites", "Shift A.xml")));
+            Assert.Contains("Shift A", new FavoriteManager(workspace).FavoriteNames);
+
+            workspace.Close(chart);
+            favorites.LoadFavorite("Shift A");
+            Assert.True(chart.IsDisposed && events.IsDisposed);
+            View[] restored = workspace.SmartParts.Cast<View>().OrderBy(v => v.Text).ToArray();
+            Assert.Equal(new[] { "Chart", "Events" }, restored.Select(v => v.Text));
+            Assert.Equal(new[] { DockState.Document, DockState.DockRight }, restored.Select(StateOf).ToArray());
+            Assert.Equal("Shift A", favorites.SelectedFavoriteName);
+
+            favorites.DeleteFavorite("Shift A");
+            Assert.Empty(favorites.FavoriteNames);
+            Assert.Empty(new FavoriteManager(workspace).FavoriteNames);
+        }
+    }
+}
