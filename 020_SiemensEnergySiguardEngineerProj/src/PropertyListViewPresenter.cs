@@ -30,18 +30,12 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectModule
         }
 
         /// <summary>
-        /// Update the measurementlist if a new database is downloaded from PMU or a new instance of the database is opened from file
+        /// Update the measurementlist on every edit, undo and redo of the project: each may add, rename or remove measurements
         /// </summary>
         [EventSubscription("ProjectUpdate")]
         public void OnProjectUpdate(object sender, DataEventArgs<sProjectUpdateData> e)
         {
-            // Any other update type is ignored, so the list keeps its current rows.
-            if (e.Data.UpdateType == eProjectUpdateType.DownloadFinished ||
-                e.Data.UpdateType == eProjectUpdateType.DatabaseReload ||
-                e.Data.UpdateType == eProjectUpdateType.SynchronizeFinished)
-            {
-                GetMeasurements();
-            }
+            GetMeasurements();
         }
 
 

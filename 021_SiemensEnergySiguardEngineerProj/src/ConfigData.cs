@@ -1970,7 +1970,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                     // first three voltage RefIDs, for example 101, 102 and 103 for
                                     // device 10. Changing cMaxPDCServers would redirect these
                                     // operands.
-                                    this.Calculations[iRefIDPosition].Operands[j] = (Operand)((this.PMUDevs[NoPMUDevs].PMUDevID * cMaxPDCServers) + (j + 1));
+                                    this.Calculations[iRefIDPosition].Operands[j] = new Operand((uint)((this.PMUDevs[NoPMUDevs].PMUDevID * cMaxPDCServers) + (j + 1)));
                                 }
                                 break;
                             case 1:
@@ -1980,7 +1980,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                 this.Calculations[iRefIDPosition].NoRefIDs = 2;
                                 for (short j = 0; j < 3; j++)
                                 {
-                                    this.Calculations[iRefIDPosition].Operands[j] = (Operand)((this.PMUDevs[NoPMUDevs].PMUDevID * cMaxPDCServers) + (j + 1));
+                                    this.Calculations[iRefIDPosition].Operands[j] = new Operand((uint)((this.PMUDevs[NoPMUDevs].PMUDevID * cMaxPDCServers) + (j + 1)));
                                 }
                                 break;
                             case 2:
@@ -1990,7 +1990,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                 this.Calculations[iRefIDPosition].NoRefIDs = 2;
                                 for (short j = 0; j < 3; j++)
                                 {
-                                    this.Calculations[iRefIDPosition].Operands[j] = (Operand)((this.PMUDevs[NoPMUDevs].PMUDevID * cMaxPDCServers) + (j + 1));
+                                    this.Calculations[iRefIDPosition].Operands[j] = new Operand((uint)((this.PMUDevs[NoPMUDevs].PMUDevID * cMaxPDCServers) + (j + 1)));
                                 }
                                 break;
                             case 3:
@@ -2005,7 +2005,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                     // GetRefIDfromCalc interleaves voltage and current offsets
                                     // (1,21,2,22,3,23). For device 10 the six operands are
                                     // 101,121,102,122,103,123.
-                                    this.Calculations[iRefIDPosition].Operands[j] = (Operand)((this.PMUDevs[NoPMUDevs].PMUDevID * cMaxPDCServers) + GetRefIDfromCalc(j));
+                                    this.Calculations[iRefIDPosition].Operands[j] = new Operand((uint)((this.PMUDevs[NoPMUDevs].PMUDevID * cMaxPDCServers) + GetRefIDfromCalc(j)));
                                 }
                                 break;
                             case 4:
@@ -2017,7 +2017,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                 this.Calculations[iRefIDPosition].NoRefIDs = 5;
                                 for (short j = 0; j < 6; j++)
                                 {
-                                    this.Calculations[iRefIDPosition].Operands[j] = (Operand)((this.PMUDevs[NoPMUDevs].PMUDevID * cMaxPDCServers) + GetRefIDfromCalc(j));
+                                    this.Calculations[iRefIDPosition].Operands[j] = new Operand((uint)((this.PMUDevs[NoPMUDevs].PMUDevID * cMaxPDCServers) + GetRefIDfromCalc(j)));
                                 }
                                 break;
                             case 5:
@@ -2029,7 +2029,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                 this.Calculations[iRefIDPosition].NoRefIDs = 5;
                                 for (short j = 0; j < 6; j++)
                                 {
-                                    this.Calculations[iRefIDPosition].Operands[j] = (Operand)((this.PMUDevs[NoPMUDevs].PMUDevID * cMaxPDCServers) + GetRefIDfromCalc(j));
+                                    this.Calculations[iRefIDPosition].Operands[j] = new Operand((uint)((this.PMUDevs[NoPMUDevs].PMUDevID * cMaxPDCServers) + GetRefIDfromCalc(j)));
                                 }
                                 break;
                             case 6:
@@ -2037,8 +2037,8 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                 this.Calculations[iRefIDPosition].RefUnitTypeId = 2;
                                 this.Calculations[iRefIDPosition].RefFunctionID = 01;
                                 this.Calculations[iRefIDPosition].NoRefIDs = 1;
-                                this.Calculations[iRefIDPosition].Operands[0] = (Operand)((this.PMUDevs[NoPMUDevs].PMUDevID * cMaxPDCServers) + 1);
-                                this.Calculations[iRefIDPosition].Operands[1] = (Operand)((this.PMUDevs[NoPMUDevs].PMUDevID * cMaxPDCServers) + 2);
+                                this.Calculations[iRefIDPosition].Operands[0] = new Operand((uint)((this.PMUDevs[NoPMUDevs].PMUDevID * cMaxPDCServers) + 1));
+                                this.Calculations[iRefIDPosition].Operands[1] = new Operand((uint)((this.PMUDevs[NoPMUDevs].PMUDevID * cMaxPDCServers) + 2));
                                 // The IDs of the three line-to-line calculations are kept so that
                                 // case 9 can use them as operands. This depends on cases 6 to 8
                                 // running before case 9 within the same device.
@@ -2049,8 +2049,8 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                 this.Calculations[iRefIDPosition].RefUnitTypeId = 2;
                                 this.Calculations[iRefIDPosition].RefFunctionID = 01;
                                 this.Calculations[iRefIDPosition].NoRefIDs = 1;
-                                this.Calculations[iRefIDPosition].Operands[0] = (Operand)((this.PMUDevs[NoPMUDevs].PMUDevID * cMaxPDCServers) + 2);
-                                this.Calculations[iRefIDPosition].Operands[1] = (Operand)((this.PMUDevs[NoPMUDevs].PMUDevID * cMaxPDCServers) + 3);
+                                this.Calculations[iRefIDPosition].Operands[0] = new Operand((uint)((this.PMUDevs[NoPMUDevs].PMUDevID * cMaxPDCServers) + 2));
+                                this.Calculations[iRefIDPosition].Operands[1] = new Operand((uint)((this.PMUDevs[NoPMUDevs].PMUDevID * cMaxPDCServers) + 3));
                                 iRefID_b = iRefID;
                                 break;
                             case 8:
@@ -2058,8 +2058,8 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                 this.Calculations[iRefIDPosition].RefUnitTypeId = 2;
                                 this.Calculations[iRefIDPosition].RefFunctionID = 01;
                                 this.Calculations[iRefIDPosition].NoRefIDs = 1;
-                                this.Calculations[iRefIDPosition].Operands[0] = (Operand)((this.PMUDevs[NoPMUDevs].PMUDevID * cMaxPDCServers) + 3);
-                                this.Calculations[iRefIDPosition].Operands[1] = (Operand)((this.PMUDevs[NoPMUDevs].PMUDevID * cMaxPDCServers) + 1);
+                                this.Calculations[iRefIDPosition].Operands[0] = new Operand((uint)((this.PMUDevs[NoPMUDevs].PMUDevID * cMaxPDCServers) + 3));
+                                this.Calculations[iRefIDPosition].Operands[1] = new Operand((uint)((this.PMUDevs[NoPMUDevs].PMUDevID * cMaxPDCServers) + 1));
                                 iRefID_c = iRefID;
                                 break;
                             case 9:

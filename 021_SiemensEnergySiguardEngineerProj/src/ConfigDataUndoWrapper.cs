@@ -74,13 +74,12 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
         public IGEService GraphicService { get { return gService; } set { gService = value; } }
 
         /// <summary>
-        /// Resets positions and both histories and leaves no current data. Undo, Redo and
-        /// Check_4_New_Item lock on _CurrentConfigData, so it has to be set again (for example
-        /// through AddNewGeneration(IConfigData)) before they are called.
+        /// Resets positions and both histories and leaves empty current data, which readers of
+        /// ProjectEmpty and the validators see until AddNewGeneration(IConfigData) sets the next.
         /// </summary>
         public void Clear()
         {
-            _CurrentConfigData = null;
+            _CurrentConfigData = new ConfigData();
             _CurrentPosition = 0;
             History.Clear();
             GeoHistory.Clear();
@@ -836,7 +835,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 _CurrentConfigData.PMUDevices = value;
             }
         }
-        public Siemens.Energy.Siguard.Engineer.Common.Interfaces.PSR_HELPER psr_helper
+        public Siemens.Energy.Siguard.Engineer.ProjectService.PSR_HELPER psr_helper
         {
             get
             {
@@ -847,7 +846,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 _CurrentConfigData.psr_helper = value;
             }
         }
-        public Siemens.Energy.Siguard.Engineer.Common.Interfaces.COMMON_HELPER commonV21_helper
+        public Siemens.Energy.Siguard.Engineer.ProjectService.COMMON_HELPER commonV21_helper
         {
             get
             {
@@ -858,7 +857,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 _CurrentConfigData.commonV21_helper = value;
             }
         }
-        public Siemens.Energy.Siguard.Engineer.Common.Interfaces.COMMON_HELPER common_helper
+        public Siemens.Energy.Siguard.Engineer.ProjectService.COMMON_HELPER common_helper
         {
             get
             {
@@ -869,7 +868,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 _CurrentConfigData.common_helper = value;
             }
         }
-        public Siemens.Energy.Siguard.Engineer.Common.Interfaces.TEMPLATE_EVENTS_HELPER template_events_helper
+        public Siemens.Energy.Siguard.Engineer.ProjectService.TEMPLATE_EVENTS_HELPER template_events_helper
         {
             get
             {
@@ -880,7 +879,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 _CurrentConfigData.template_events_helper = value;
             }
         }
-        public Siemens.Energy.Siguard.Engineer.Common.Interfaces.TEMPLATE_FUNCTIONS_HELPER template_functions_helper
+        public Siemens.Energy.Siguard.Engineer.ProjectService.TEMPLATE_FUNCTIONS_HELPER template_functions_helper
         {
             get
             {
@@ -891,7 +890,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 _CurrentConfigData.template_functions_helper = value;
             }
         }
-        public Siemens.Energy.Siguard.Engineer.Common.Interfaces.TEMPLATE_UNITTYPES_HELPER template_unittypes_helper
+        public Siemens.Energy.Siguard.Engineer.ProjectService.TEMPLATE_UNITTYPES_HELPER template_unittypes_helper
         {
             get
             {
@@ -902,7 +901,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 _CurrentConfigData.template_unittypes_helper = value;
             }
         }
-        public Siemens.Energy.Siguard.Engineer.Common.Interfaces.ICCP_HELPER iccp_helper
+        public Siemens.Energy.Siguard.Engineer.ProjectService.ICCP_HELPER iccp_helper
         {
             get
             {
@@ -913,7 +912,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 _CurrentConfigData.iccp_helper = value;
             }
         }
-        public Siemens.Energy.Siguard.Engineer.Common.Interfaces.STATISTICS_HELPER statistics_helper
+        public Siemens.Energy.Siguard.Engineer.ProjectService.STATISTICS_HELPER statistics_helper
         {
             get
             {
@@ -924,7 +923,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 _CurrentConfigData.statistics_helper = value;
             }
         }
-        public Siemens.Energy.Siguard.Engineer.Common.Interfaces.OPC_HELPER opc_helper
+        public Siemens.Energy.Siguard.Engineer.ProjectService.OPC_HELPER opc_helper
         {
             get
             {

@@ -165,6 +165,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
         /// <returns></returns>
         public bool CreatePerformanceTest(string projName)
         {
+#if PERFORMANCE_TEST
             PerformanceTest_HELPER pth = new PerformanceTest_HELPER();
             // No PMUs means no test project.
             if( pth.GetNoPMUs() <= 0 )
@@ -234,6 +235,10 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
             }
 
             return ret;
+#else
+            // PerformanceTest_HELPER needs its hidden (Base64) template and stays out of the build.
+            return false;
+#endif
         }
 
 
@@ -379,6 +384,15 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
         }
 
         /// <summary>
+        /// Get the installation directory, which holds the configuration tools
+        /// </summary>
+        /// <returns></returns>
+        public string GetConfigDirectoryName()
+        {
+            return installpath;
+        }
+
+        /// <summary>
         /// Get the Path and File of the Graphic Xml template
         /// </summary>
         /// <returns></returns>
@@ -446,6 +460,9 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
         /// <returns>true=Operation successful</returns>
         public bool OpenProject(string FileName)
         {
+            // Paths are cut at backslashes below; a path of this machine (e.g. from the file
+            // dialog) is turned into that form, which MONO_IOMAP=all opens on Linux.
+            FileName = FileName.Replace(System.IO.Path.DirectorySeparatorChar, '\\');
             string projdir = System.IO.Path.GetDirectoryName(FileName);
 
             // Only the last folder of the path is compared with the file name. For example,
@@ -595,7 +612,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
 
             if ( bret == true )
             {
-                string bindir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().CodeBase);
+                string bindir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
                 // The restart program is looked for next to the executing assembly.
                 string restartpath = System.IO.Path.Combine(bindir, _pgm2restart_UI);
 

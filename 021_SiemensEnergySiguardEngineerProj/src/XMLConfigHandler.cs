@@ -296,6 +296,8 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
 
         const string keFreq = "Freq";
         const string keDFreq = "DFreq";
+        const string keOther = "Other";
+        const string keUnknown = "Unknown";
 
         const string kaChannelName = "channelName";
         const string kalocalPort = "localPort";
@@ -514,7 +516,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
 
                                 // convert the attributes of the protocol element
                                 cd.commonV21.Protocol.timeSyncActive = cd.CommonV20Deprecated.Protocol.TimeSyncActive;
-                                cd.commonV21.Protocol.noOfThreads = cd.CommonV20Deprecated.Protocol.RecoveryDelay.ToString(m_Ci);
+                                cd.commonV21.Protocol.recoveryDelay = cd.CommonV20Deprecated.Protocol.RecoveryDelay.ToString(m_Ci);
                                 cd.commonV21.Protocol.rcvErrToleranceCount = cd.CommonV20Deprecated.Protocol.RcvErrToleranceCount.ToString(m_Ci);
                                 cd.commonV21.Protocol.noOfThreads = cd.CommonV20Deprecated.Protocol.NoOfThreads.ToString(m_Ci);
                                 cd.commonV21.Protocol.chatterBlockingDuration = cd.CommonV20Deprecated.Protocol.ChatterBlockingDuration.ToString(m_Ci);
@@ -1825,6 +1827,8 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                         case keFreq:
                         case keDFreq:
                         case keDigital:
+                        case keOther:
+                        case keUnknown:
                             if (xr.NodeType != XmlNodeType.Element)
                             {
                                 break;
@@ -1860,8 +1864,12 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                     case keDFreq:
                                         cd.PDCServers[cd.NoPDCServers].PMUServers[myCurrentPMUserver].PMUServerMCs[myCurrentMC].channelType = ChannelType.DFreq;
                                         break;
+                                    case keUnknown:
+                                        cd.PDCServers[cd.NoPDCServers].PMUServers[myCurrentPMUserver].PMUServerMCs[myCurrentMC].channelType = ChannelType.Unknown;
+                                        break;
                                     case keAnalog:
                                     case kePhasor:
+                                    case keOther:
                                     {
                                         string myBasicOrRmsOrLow = ReadString(xr, myName, katype);
                                         if (!String.IsNullOrEmpty(myBasicOrRmsOrLow))
