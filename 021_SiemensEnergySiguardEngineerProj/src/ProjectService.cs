@@ -41,7 +41,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
         public const string _StandardProjectsDir = @"Engineer\Projects\";
         public const string _RuntimeProjectDir = @"RT\";
         public const string _MyExtension = ".sef";
-        public const string _MyExtFilter = "SIGUARD Engineering File |* ";
+        public const string _MyExtFilter = "SIGUARD Engineering File |*";
         public const string _GraphicsConfigFileName = "GraphicConfig.xml";
         public const string _GraphicsSchemaFileName = "GraphicConfig.xsd";
         public const string _PDPConfigFileName = "PDP_Config.xml";
@@ -165,14 +165,20 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
         /// <returns></returns>
         public bool CreatePerformanceTest(string projName)
         {
-#if PERFORMANCE_TEST
             PerformanceTest_HELPER pth = new PerformanceTest_HELPER();
             // No PMUs means no test project.
             if( pth.GetNoPMUs() <= 0 )
             {
                 return false;
             }
+#if PERFORMANCE_TEST
             string figFN = pth.Build_XML_from_Base64();
+#else
+            // Build_XML_from_Base64 would decode the test's hidden (Base64) template: it stays out, so
+            // no test project is made.
+            return false;
+            string figFN;
+#endif
             figFN = pth.Generate_PerformanceTest(figFN, pth.GetNoPMUs() );
             if(figFN==null)
             {
@@ -235,10 +241,6 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
             }
 
             return ret;
-#else
-            // PerformanceTest_HELPER needs its hidden (Base64) template and stays out of the build.
-            return false;
-#endif
         }
 
 

@@ -17,12 +17,23 @@ namespace Engineer.Infrastructure.Tests
 {
     public class ShellStartTests
     {
-        // The Engineer's start without the message loop; the services of modules not yet in the catalog are mocks.
+        // The Engineer's start without the message loop; the project service of the catalog and the services of
+        // modules not yet in it are mocks.
         private class TestShell : ShellApplication
         {
+            private class CatalogWithoutProjectService : IModuleEnumerator
+            {
+                public IModuleInfo[] EnumerateModules()
+                {
+                    return new FileCatalogModuleEnumerator().EnumerateModules().Where(m => !m.AssemblyFile.Contains(".ProjectService.")).ToArray();
+                }
+            }
+
             protected override void AddServices()
             {
                 base.AddServices();
+                RootWorkItem.Services.Remove<IModuleEnumerator>();
+                RootWorkItem.Services.Add<IModuleEnumerator>(new CatalogWithoutProjectService());
                 // An empty project: no measurements, calculations or application results.
                 Mock<IConfigData> data = new Mock<IConfigData>();
                 data.Setup(d => d.NoMeasurements).Returns(-1);
@@ -31,7 +42,6 @@ namespace Engineer.Infrastructure.Tests
                 Mock<IProjectService> project = new Mock<IProjectService>();
                 project.Setup(p => p.PMUConfigData).Returns(data.Object);
                 RootWorkItem.Services.Add<IProjectService>(project.Object);
-                RootWorkItem.Services.Add<IValidationService>(new Mock<IValidationService>().Object);
                 RootWorkItem.Services.Add<IGEService>(new Mock<IGEService>().Object);
             }
 
@@ -73,8 +83,8 @@ namespace Engineer.Infrastructure.Tests
             Assert.Same(app.Shell.skinObject, root.Services.Get<ISkinObject>());
             Assert.IsType<DeckWorkspace>(root.Workspaces["MainWorkspace"]);
             Assert.IsType<TabWorkspace>(root.Workspaces["MainTabWorkspace"]);
-            Assert.Equal("Siemens.Energy.Siguard.Engineer.Infrastructure.Module.dll",
-                new FileCatalogModuleEnumerator().EnumerateModules().First().AssemblyFile);
+            Assert.Equal(new[] { "Siemens.Energy.Siguard.Engineer.ValidationModule.dll", "Siemens.Energy.Siguard.Engineer.ProjectService.dll", "Siemens.Energy.Siguard.Engineer.Infrastructure.Module.dll" },
+                new FileCatalogModuleEnumerator().EnumerateModules().Select(m => m.AssemblyFile));
             Assert.Contains(root.WorkItems, w => w.Value is ControlledWorkItem<Siemens.Energy.Siguard.Engineer.Infrastructure.Module.ModuleController>);
 
             root.Items.AddNew<Publisher>().Fire("Project: \"P1\"");
