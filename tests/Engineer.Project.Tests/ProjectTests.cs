@@ -10,6 +10,7 @@ using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Siemens.Energy.Siguard.Engineer.Common.Interfaces;
 using Siemens.Energy.Siguard.Engineer.Infrastructure.Interface;
+using Siemens.Energy.Siguard.Engineer.ProjectModule;
 using Siemens.Energy.Siguard.Engineer.ProjectService;
 using Siemens.Energy.Siguard.Engineer.ValidationModule;
 using Xunit;
@@ -21,6 +22,13 @@ public class ActivationListener
 
     [EventSubscription("You may activate now. ")]
     public void OnActivate(object sender, EventArgs<DateTime> e) { Count++; }
+}
+
+class MeasurementList : IPropertyListView
+{
+    public string[,] Rows;
+    public void UpdateAllMeasurementList(string[,] arr) { Rows = arr; }
+    public string WorkspaceName { get { return ""; } }
 }
 
 class FixedValidator : IValidator
@@ -127,6 +135,21 @@ public class ProjectTests : IDisposable
         Assert.True(service.CanRedo());
         service.RedoProject();
         Assert.Equal("A", Data.PSS.Name);
+    }
+
+    [Fact]
+    public void Available_measurements_follow_each_edit()
+    {
+        var list = new MeasurementList();
+        workItem.Items.AddNew<PropertyListViewPresenter>().View = list;
+        service.CreateProject("Alpha");
+        int rows = list.Rows.GetLength(0);
+
+        Data.AddNewCalculation(new Calculation { ID = 1200, Name = "C1" });
+        Data.SaveChanges(eProjectUpdateType.eCalculation);
+
+        Assert.Equal(rows + 1, list.Rows.GetLength(0));
+        Assert.Equal("C1", list.Rows[rows, 1]);
     }
 
     [Fact]
