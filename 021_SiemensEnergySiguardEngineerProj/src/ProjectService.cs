@@ -41,7 +41,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
         public const string _StandardProjectsDir = @"Engineer\Projects\";
         public const string _RuntimeProjectDir = @"RT\";
         public const string _MyExtension = ".sef";
-        public const string _MyExtFilter = "SIGUARD Engineering File |* ";
+        public const string _MyExtFilter = "SIGUARD Engineering File |*";
         public const string _GraphicsConfigFileName = "GraphicConfig.xml";
         public const string _GraphicsSchemaFileName = "GraphicConfig.xsd";
         public const string _PDPConfigFileName = "PDP_Config.xml";
@@ -171,7 +171,14 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
             {
                 return false;
             }
+#if PERFORMANCE_TEST
             string figFN = pth.Build_XML_from_Base64();
+#else
+            // Build_XML_from_Base64 would decode the test's hidden (Base64) template: it stays out, so
+            // no test project is made.
+            return false;
+            string figFN;
+#endif
             figFN = pth.Generate_PerformanceTest(figFN, pth.GetNoPMUs() );
             if(figFN==null)
             {
@@ -379,6 +386,15 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
         }
 
         /// <summary>
+        /// Get the installation directory, which holds the configuration tools
+        /// </summary>
+        /// <returns></returns>
+        public string GetConfigDirectoryName()
+        {
+            return installpath;
+        }
+
+        /// <summary>
         /// Get the Path and File of the Graphic Xml template
         /// </summary>
         /// <returns></returns>
@@ -446,6 +462,9 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
         /// <returns>true=Operation successful</returns>
         public bool OpenProject(string FileName)
         {
+            // Paths are cut at backslashes below; a path of this machine (e.g. from the file
+            // dialog) is turned into that form, which MONO_IOMAP=all opens on Linux.
+            FileName = FileName.Replace(System.IO.Path.DirectorySeparatorChar, '\\');
             string projdir = System.IO.Path.GetDirectoryName(FileName);
 
             // Only the last folder of the path is compared with the file name. For example,
@@ -595,7 +614,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
 
             if ( bret == true )
             {
-                string bindir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().CodeBase);
+                string bindir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
                 // The restart program is looked for next to the executing assembly.
                 string restartpath = System.IO.Path.Combine(bindir, _pgm2restart_UI);
 
