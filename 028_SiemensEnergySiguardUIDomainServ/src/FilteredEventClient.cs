@@ -10,7 +10,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
     /// <summary>
     ///  This class implemented the IxEventDataClient interface to receive subscription notifications from the DPService
     /// </summary>
-    public class FilteredEventClient : SSIManagedLibrary.IxEventDataClient
+    public class FilteredEventClient : IxEventDataClient
     {
         /// <summary>
         /// Receives OnReceiveEvent from Dispatch; it is never called while _busy is set.
@@ -203,15 +203,15 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         /// </summary>
         protected bool isFilteredData(IxEventData data)
         {
-            if (data.ElementType == eEventElement.eElementTypeChn)
+            if (data.ElementType == eEventElement.eChannel)
             {
                 if (_channels.Contains(data.ElementId))
                 {
                     return true;
                 }
             }
-            else if (data.ElementType == eEventElement.eElementTypePmu || 
-                     data.ElementType == eEventElement.eElementTypePha)
+            else if (data.ElementType == eEventElement.ePMU || 
+                     data.ElementType == eEventElement.ePMUdevice)
             {
                 if (_pmudevices.Contains(data.ElementId))
                 {
@@ -286,7 +286,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
     /// <summary>
     /// Accepts only ISD state-change events, and each container replaces the previous contents.
     /// </summary>
-    public class FilteredIsdEventClient : FilteredEventClient, SSIManagedLibrary.IxEventDataClient
+    public class FilteredIsdEventClient : FilteredEventClient, IxEventDataClient
     {
         public FilteredIsdEventClient(IxEventDataCallback callback, TimeRange tr)
             : base(eEventSubscriptionType.eIsdEventFiltered, null, null, callback, tr)
@@ -323,8 +323,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         /// </summary>
         new protected bool isFilteredData(IxEventData eventData)
         {
-            if ((eventData.ElementType == eEventElement.eElementTypeIsd) &&
-                (eventData.Transition == eEventTransition.eEventStateChange))
+            if ((eventData.ElementType == eEventElement.eISD) &&
+                (eventData.Transition == eEventTransition.Appearing))
             {
                 return true;
             }
@@ -334,7 +334,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
     /// <summary>
     /// Accepts only PSR state-change events, and each container replaces the previous contents.
     /// </summary>
-    public class FilteredPsrEventClient : FilteredEventClient, SSIManagedLibrary.IxEventDataClient
+    public class FilteredPsrEventClient : FilteredEventClient, IxEventDataClient
     {
         public FilteredPsrEventClient(IxEventDataCallback callback, TimeRange tr)
             : base(eEventSubscriptionType.ePsrEventFiltered, null, null, callback, tr)
@@ -365,8 +365,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         }
         new protected bool isFilteredData(IxEventData eventData)
         {
-            if ((eventData.ElementType == eEventElement.eElementTypePsr) &&
-                (eventData.Transition == eEventTransition.eEventStateChange))
+            if ((eventData.ElementType == eEventElement.ePSR) &&
+                (eventData.Transition == eEventTransition.Appearing))
             {
                 return true;
             }

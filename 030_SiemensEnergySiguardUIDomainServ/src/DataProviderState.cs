@@ -22,6 +22,15 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services.Interfaces
         SimulationMode = Online + WaitingForRequestFinished,
         Disconnected = 8,
         Ready = 16,
+        // The names the data providers and the status bar (028) use.
+        Busy = ClientBusy,
+        ViewBusy = ClientBusy,
+        ReadingData = WaitingForRequestFinished,
+        ReqBusy = WaitingForRequestFinished,
+        Simulation = SimulationMode,
+        ReqDisconnected = Disconnected,
+        ReqFinished = Ready,
+        undefined = None,
 
     }
 

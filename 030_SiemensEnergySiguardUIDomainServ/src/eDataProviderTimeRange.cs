@@ -7,6 +7,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services.Interfaces
         /// locators.
         /// </summary>
         fromLeftToRight,
-        fromLeftLocatorToRightLocator
+        fromLeftLocatorToRightLocator,
+        // The names the channel data provider (028) uses.
+        Absolute = fromLeftToRight,
+        Relative = fromLeftLocatorToRightLocator
     }
 }

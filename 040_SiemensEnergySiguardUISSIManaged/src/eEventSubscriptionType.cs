@@ -19,6 +19,16 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         /// <summary>
         /// Subscription type for ps alarms filtering in eAlarms
         /// </summary>
-        eAlarmsPsr
+        eAlarmsPsr,
+        // The names the data providers (028) use: alarm-list clients, event-range clients, and the ISD and PSR
+        // filtered clients (EventDataProvider.SubscribeFiltered).
+        eAlarm = eAlarms,
+        eLatestFiltered = eAlarms,
+        ePresentation = eEvents,
+        eTimeRangeFiltered = eEvents,
+        ePsr = eAlarmsIsd,
+        eIsdEventFiltered = eAlarmsIsd,
+        ePmu = eAlarmsPsr,
+        ePsrEventFiltered = eAlarmsPsr
     }
 }

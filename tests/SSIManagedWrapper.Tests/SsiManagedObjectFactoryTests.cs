@@ -8,8 +8,8 @@ using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
 using Siemens.Energy.Siguard.UI.SSIManagedWrapper;
 using Xunit;
 
-// The SSI wrapper against the PDP stand-in serving its sample data file (PdpStandInData.txt: 6 channels, a 20 s cycle of
-// samples one second apart, 4 events).
+// The SSI wrapper against the PDP stand-in serving its sample data file (PdpStandInData.txt: 12 channels, a 20 s cycle of
+// samples one second apart, 6 events).
 public class SsiManagedObjectFactoryTests
 {
     const long Second = 10000000;
@@ -130,7 +130,7 @@ public class SsiManagedObjectFactoryTests
     {
         long to = DateTime.UtcNow.Ticks - Second;
         List<IxEventData> events = Events(to - 20 * Second + 1, to).Events;
-        Assert.Equal(new[] { "Breaker closed", "Breaker opened", "PMU not synchronised", "PMU synchronised" }, events.Select(e => e.Message).OrderBy(m => m));
+        Assert.Equal(new[] { "Breaker closed", "Breaker opened", "Distinct power swing", "Distinct power swing", "PMU not synchronised", "PMU synchronised" }, events.Select(e => e.Message).OrderBy(m => m));
         IxEventData noSync = events.Single(e => e.Message == "PMU not synchronised");
         Assert.Equal(new object[] { eEventElement.ePMU, 1L, eEventIncidence.ePmuNoSync, eEventTransition.Appearing, "PMU1" },
             new object[] { noSync.ElementType, noSync.ElementId, noSync.Incidence, noSync.Transition, noSync.ElementName });
