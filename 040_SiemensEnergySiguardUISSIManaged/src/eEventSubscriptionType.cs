@@ -20,15 +20,26 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         /// Subscription type for ps alarms filtering in eAlarms
         /// </summary>
         eAlarmsPsr,
-        // The names the data providers (028) use: alarm-list clients, event-range clients, and the ISD and PSR
-        // filtered clients (EventDataProvider.SubscribeFiltered).
+        // The names the services and modules use, by meaning. Alarm clients get the latest alarm
+        // list, event clients the events of their time range.
+        Alarm = eAlarms,
+        all = eAlarms,
         eAlarm = eAlarms,
         eLatestFiltered = eAlarms,
+        MEASUREMENT = eAlarms,
+        Presentation = eEvents,
+        REQUEST_EVENTLIST_SUBSCRIPTION = eEvents,
         ePresentation = eEvents,
         eTimeRangeFiltered = eEvents,
+        // EventDataProvider.SubscribeFiltered gives ePsr a FilteredIsdEventClient and ePmu a
+        // FilteredPsrEventClient; both kinds then receive the alarm list.
         ePsr = eAlarmsIsd,
         eIsdEventFiltered = eAlarmsIsd,
+        INTER_PSR_DISTURBANCE = eAlarmsIsd,
         ePmu = eAlarmsPsr,
-        ePsrEventFiltered = eAlarmsPsr
+        ePsrEventFiltered = eAlarmsPsr,
+        PSR = eAlarmsPsr,
+        RelayDataAndWarning = eAlarmsPsr,
+        ActiveEvents = eAlarmsPsr
     }
 }
