@@ -58,7 +58,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             }
         }
 
-        [SuppressMessage("Microsoft.Design", "CA1044:PropertiesShouldNotBeWriteOnly"), ServiceDependency]
+        [SuppressMessage("Microsoft.Design", "CA1044:PropertiesShouldNotBeWriteOnly"), ServiceDependency(Required = false)]
         public IGEService M_GEService
         {
             set

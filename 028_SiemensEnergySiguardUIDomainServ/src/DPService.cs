@@ -591,8 +591,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 
         #endregion
 
+        /// <summary>
+        /// What the server still sends after this is dropped.
+        /// </summary>
         public void Dispose()
         {
+            GlobalDisposeStarted = true;
             foreach (ChannelDataProvider provider in m_ChannelProviders)
             {
                 provider.Dispose();

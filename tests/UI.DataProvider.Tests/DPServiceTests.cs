@@ -14,6 +14,8 @@ using Xunit;
 
 // DPService, built as the services module builds it with the UI's sample configuration, against the PDP stand-in and its
 // sample data file (channels 1-12, a 20 s cycle of samples one second apart, breaker, PMU and power swing events).
+// Disposing a service ends the process' SSI runtime, so the tests that make one run one after another.
+[Collection("SSI runtime")]
 public class DPServiceTests : IDisposable
 {
     const long Second = 10000000;
@@ -66,12 +68,14 @@ public class DPServiceTests : IDisposable
         views = root.Items.AddNew<Views>();
     }
 
+    // (the stand-in must have told every client "connected" before they go)
     public void Dispose()
     {
+        WaitFor(() => service.IsPdpStateUp);
         service.Dispose();
     }
 
-    static void WaitFor(Func<bool> condition)
+    public static void WaitFor(Func<bool> condition)
     {
         for (int i = 0; i < 200 && !condition(); i++)
             Thread.Sleep(50);

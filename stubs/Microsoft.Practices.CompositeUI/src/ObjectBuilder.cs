@@ -2,9 +2,10 @@
 // [InjectionConstructor], [CreateNew], IBuilderAware and the Builder handed to AddBuilderStrategies. The Builder
 // makes and builds up the objects of a WorkItem tree: constructor ([InjectionConstructor], else the parameterless
 // one, else the only one) with its parameters resolved like [ServiceDependency] or [CreateNew] ones, then the
-// [ServiceDependency] properties (a WorkItem-typed one gets the WorkItem, a missing service is an error) and the
-// [CreateNew] properties (a new object built the same way), then the event broker, the command handlers, the
-// workspaces and smart part placeholders in a control's tree, and last OnBuiltUp. TearDown undoes the wiring.
+// [ServiceDependency] properties (a WorkItem-typed one gets the WorkItem, a missing service is an error unless the
+// dependency is not Required) and the [CreateNew] properties (a new object built the same way), then the event broker,
+// the command handlers, the workspaces and smart part placeholders in a control's tree, and last OnBuiltUp. TearDown
+// undoes the wiring.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -114,7 +115,8 @@ namespace Microsoft.Practices.ObjectBuilder
             foreach (PropertyInfo property in item.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public))
             {
                 bool createNew = Attribute.IsDefined(property, typeof(CreateNewAttribute));
-                if (createNew || Attribute.IsDefined(property, typeof(ServiceDependencyAttribute)))
+                ServiceDependencyAttribute dependency = (ServiceDependencyAttribute)Attribute.GetCustomAttribute(property, typeof(ServiceDependencyAttribute));
+                if (createNew || (dependency != null && (dependency.Required || workItem.Services.Get(property.PropertyType, false) != null)))
                 {
                     object value = Resolve(property.PropertyType, createNew, workItem, created);
                     Call(() => { property.SetValue(item, value, null); return null; });

@@ -19,6 +19,8 @@ namespace Microsoft.Practices.CompositeUI
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Parameter)]
     public sealed class ServiceDependencyAttribute : Attribute
     {
+        // false: a property whose service is not registered stays unset
+        public bool Required { get; set; } = true;
     }
 
     // Marks a class that is registered as the service RegisterAs when its module assembly loads.
