@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
 
-using Siemens.Energy.Siguard.UI.Domain.PSRModule.Resources;
 using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types;
 using Siemens.Energy.Siguard.UI.Domain.PSRModule.Types;
 

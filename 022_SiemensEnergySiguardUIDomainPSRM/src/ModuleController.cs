@@ -136,8 +136,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.PSRModule
     public void Serialize(XmlDocument xmlDoc)
     {
       int counter = 0;
-      // Settings are read by position: the n-th smart part found is paired with the n-th entry of
-      // TreeViewList.
+      // Each smart part writes its own settings; TreeViewList only tells how many views are open.
       PSRFavData smSettings = m_PSRService.PSRSettings;
       ICollection<PSRTreeView> psrTrees = WorkItem.SmartParts.FindByType<PSRTreeView>();
       // With no open trees no "PSRSmartParts" element is written, and Deserialize then leaves the
@@ -158,10 +157,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.PSRModule
             string type = m_ShellService.FavoriteManager.GetTypeOfSmartPart(psrTree);
             favTreeViewElement.SetAttribute("type", type);
             // psr specific attributes
-            bool measNames = smSettings.TreeViewList[counter].ShowMeasurementNames;
+            PSRFavTreeView treeSettings = psrTree.FavoriteSettings;
+            bool measNames = treeSettings.ShowMeasurementNames;
             favTreeViewElement.SetAttribute("measNames", measNames.ToString());
             favSmartPartsElement.AppendChild(favTreeViewElement);
-            List<PSRFavTreeNode> treeNodes = smSettings.TreeViewList[counter].NodeList;
+            List<PSRFavTreeNode> treeNodes = treeSettings.NodeList;
 
             // A view without a node list is written without a "Nodes" child; Deserialize relies on
             // that to leave its NodeList null.
@@ -199,7 +199,6 @@ namespace Siemens.Energy.Siguard.UI.Domain.PSRModule
                 }
               }
             }
-            // The counter must advance once per view to stay aligned with TreeViewList.
             counter++;
           }
         }

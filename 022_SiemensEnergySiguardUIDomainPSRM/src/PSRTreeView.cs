@@ -154,8 +154,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.PSRModule
         public string ModeName(double minFreq, double maxFreq)
         {
             return string.Format(m_CultureInfo, "{0:F5} ... {1:F5} Hz",
-                minFreq.ToString(m_CultureInfo),
-                maxFreq.ToString(m_CultureInfo));
+                minFreq,
+                maxFreq);
 
         }
 
@@ -655,7 +655,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.PSRModule
             if (disposing)
             {
                 // The presenter is created for this view by CreateNew and is disposed together
-                // with it.
+                // with it, after it has taken the view off the PSR service.
+                if (m_Presenter != null) m_Presenter.OnCloseView();
                 if (m_Presenter != null) m_Presenter.Dispose();
                 if (components != null) components.Dispose();
             }

@@ -148,6 +148,9 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         /// </summary>
         public bool EqualContainer(IxEventDataContainer oldContainer)
         {
+            // Containers with different numbers of events differ.
+            if (Count != oldContainer.Count)
+                return false;
             // Both empty counts as equal; this side empty and the other not counts as different.
             if (_eventIndex.Count == 0)
                 if (oldContainer.Count == 0)
@@ -158,8 +161,8 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
             {
                 foreach (KeyValuePair<Int64, List<IxEventData>> pair in _eventIndex)
                 {
-                    // Only keys present here are checked, so extra timestamps in oldContainer
-                    // still compare as equal.
+                    // With equal counts, a timestamp missing here shows up as a missing or
+                    // different event at one of the keys checked.
                     if (!oldContainer.Events().ContainsKey(pair.Key))
                     {
                         returnValue = false;

@@ -18,6 +18,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types
         Notified,
         Distinct,
         Critical,
-        UndampedCritical
+        UndampedCritical,
+        // The names the PSR tree (022) uses; its image list holds one icon per level, Idle first.
+        Healthy = Idle,
+        Unknown = Idle,
+        Info = Notified,
+        Warning = Distinct,
+        Fatal = UndampedCritical
     }
 }

@@ -13,6 +13,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types
         Frequency, 
         Magnitude, 
         DampingRatio,
-        DegreeOfExposure
+        DegreeOfExposure,
+        // The names the PSR tree (022) uses.
+        Freq = Frequency,
+        Mode = Magnitude,
+        Dmprat = DampingRatio,
+        Index = DegreeOfExposure
     }
 }
