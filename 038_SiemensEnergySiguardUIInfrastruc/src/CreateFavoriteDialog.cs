@@ -69,7 +69,10 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Shell
         {
             textBox1.Text = textBox1.Text.Trim();
             _presenter.Save(textBox1.Text);
-            _onSaveFavorite(this, new EventArgs());
+            if (_onSaveFavorite != null)
+            {
+                _onSaveFavorite(this, new EventArgs());
+            }
             Dispose(true);
         }
 

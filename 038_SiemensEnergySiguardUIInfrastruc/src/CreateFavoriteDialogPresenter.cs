@@ -33,12 +33,12 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Shell
         }
         /// <summary>
         /// Accepts a name only if it is not blank, contains no character invalid in file names, and
-        /// differs from every existing favorite ignoring case. For example, "Plant A" is rejected
-        /// when "plant a" already exists.
+        /// differs from every existing favorite ignoring case and the blanks around it, as it is
+        /// saved trimmed. For example, " Plant A" is rejected when "plant a" already exists.
         /// </summary>
         public bool CanAcceptName(string Text)
         {
-            if ((!_favNames.Contains(Text.ToLowerInvariant())) &&
+            if ((!_favNames.Contains(Text.Trim().ToLowerInvariant())) &&
                 (Text.Trim() != string.Empty) &&
                 (Text.IndexOfAny(Path.GetInvalidFileNameChars()) == -1))
 

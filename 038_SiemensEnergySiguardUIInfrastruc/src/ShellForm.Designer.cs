@@ -30,6 +30,11 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Shell
             this.deleteTimesliceToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
             this.exitToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.viewToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.favoritesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.saveFavoriteToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.loadFavoriteToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.deleteFavoriteToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.helpToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.contentsHelpMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.indexHelpMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -57,6 +62,8 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Shell
             this._mainMenuStrip.BackColor = System.Drawing.SystemColors.Control;
             this._mainMenuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.fileToolStripMenuItem,
+            this.viewToolStripMenuItem,
+            this.favoritesToolStripMenuItem,
             this.helpToolStripMenuItem});
             resources.ApplyResources(this._mainMenuStrip, "_mainMenuStrip");
             this._mainMenuStrip.Name = "_mainMenuStrip";
@@ -111,6 +118,44 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Shell
             resources.ApplyResources(this.exitToolStripMenuItem, "exitToolStripMenuItem");
             this.exitToolStripMenuItem.Click += new System.EventHandler(this.OnFileExit);
             // 
+            // viewToolStripMenuItem
+            // 
+            this.viewToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.maximizeChartAreaToolStripMenuItem,
+            this.toolStripSeparator1,
+            this.lockPowerSystemStatusAreaToolStripMenuItem,
+            this.defaultPowerSystemStatusAreaSizeToolStripMenuItem});
+            this.viewToolStripMenuItem.ForeColor = System.Drawing.SystemColors.Desktop;
+            this.viewToolStripMenuItem.Name = "viewToolStripMenuItem";
+            resources.ApplyResources(this.viewToolStripMenuItem, "viewToolStripMenuItem");
+            // 
+            // favoritesToolStripMenuItem
+            // 
+            this.favoritesToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.saveFavoriteToolStripMenuItem,
+            this.loadFavoriteToolStripMenuItem,
+            this.deleteFavoriteToolStripMenuItem});
+            this.favoritesToolStripMenuItem.ForeColor = System.Drawing.SystemColors.Desktop;
+            this.favoritesToolStripMenuItem.Name = "favoritesToolStripMenuItem";
+            resources.ApplyResources(this.favoritesToolStripMenuItem, "favoritesToolStripMenuItem");
+            this.favoritesToolStripMenuItem.DropDownOpening += new System.EventHandler(this.favoritesToolStripMenuItem_DropDownOpening);
+            // 
+            // saveFavoriteToolStripMenuItem
+            // 
+            this.saveFavoriteToolStripMenuItem.Name = "saveFavoriteToolStripMenuItem";
+            resources.ApplyResources(this.saveFavoriteToolStripMenuItem, "saveFavoriteToolStripMenuItem");
+            this.saveFavoriteToolStripMenuItem.Click += new System.EventHandler(this.saveFavoriteToolStripMenuItem_Click);
+            // 
+            // loadFavoriteToolStripMenuItem
+            // 
+            this.loadFavoriteToolStripMenuItem.Name = "loadFavoriteToolStripMenuItem";
+            resources.ApplyResources(this.loadFavoriteToolStripMenuItem, "loadFavoriteToolStripMenuItem");
+            // 
+            // deleteFavoriteToolStripMenuItem
+            // 
+            this.deleteFavoriteToolStripMenuItem.Name = "deleteFavoriteToolStripMenuItem";
+            resources.ApplyResources(this.deleteFavoriteToolStripMenuItem, "deleteFavoriteToolStripMenuItem");
+            // 
             // helpToolStripMenuItem
             // 
             this.helpToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
@@ -143,6 +188,7 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Shell
             // 
             this.maximizeChartAreaToolStripMenuItem.Name = "maximizeChartAreaToolStripMenuItem";
             resources.ApplyResources(this.maximizeChartAreaToolStripMenuItem, "maximizeChartAreaToolStripMenuItem");
+            this.maximizeChartAreaToolStripMenuItem.Click += new System.EventHandler(this.maximizeChartAreaToolStripMenuItem_Click);
             // 
             // toolStripSeparator1
             // 
@@ -292,6 +338,11 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Shell
         private System.Windows.Forms.ToolStripMenuItem exitToolStripMenuItem;
         private Siemens.Energy.Siguard.UI.Infrastructure.Library.UI.WindowWorkspace _windowWorkspace;
         private System.Windows.Forms.ToolStripStatusLabel _statusLabel;
+        private System.Windows.Forms.ToolStripMenuItem viewToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem favoritesToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem saveFavoriteToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem loadFavoriteToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem deleteFavoriteToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem helpToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem indexHelpMenuItem;
         private System.Windows.Forms.ToolStripMenuItem aboutSiGuardToolStripMenuItem;

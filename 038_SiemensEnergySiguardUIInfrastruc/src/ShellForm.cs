@@ -16,10 +16,8 @@ using Microsoft.Practices.CompositeUI.WinForms;
 using Microsoft.Practices.ObjectBuilder;
 using Siemens.Energy.Siguard.UI.Infrastructure.Library.UI;
 using Siemens.Energy.Siguard.UI.Infrastructure.Shell.Services;
-using Siemens.Energy.Siguard.UI.Infrastructure.Library.Managers;
 using Siemens.Energy.Siguard.UI.Infrastructure.Interface;
 using Siemens.Energy.Siguard.UI.Infrastructure.Interface.Services;
-using Siemens.Energy.Siguard.PDPServiceCommon;
 using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
 
 namespace Siemens.Energy.Siguard.UI.Infrastructure.Shell
@@ -87,7 +85,7 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Shell
         [EventSubscription("ShowLicenseCheckDialog", ThreadOption.UserInterface)]
         public void OnShowLicenseCheckDialog(object sender, EventArgs e)
         {
-            _windowWorkspace.Show(_licenseCheckDialog);
+            OnLicenseInvalide(sender, e);
         }
 
         protected virtual void OnSmartPartDockStateChanged(object sender, EventArgs e)
@@ -208,6 +206,28 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Shell
         {
             SaveToCsvDialog view = _rootWorkItem.SmartParts.AddNew<SaveToCsvDialog>();
             _windowWorkspace.Show(view);
+        }
+
+        private void saveFavoriteToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            CreateFavoriteDialog view = _rootWorkItem.SmartParts.AddNew<CreateFavoriteDialog>();
+            _windowWorkspace.Show(view);
+        }
+
+        /// <summary>
+        /// Lists the saved favorites under Load and Delete each time the menu opens.
+        /// </summary>
+        private void favoritesToolStripMenuItem_DropDownOpening(object sender, EventArgs e)
+        {
+            loadFavoriteToolStripMenuItem.DropDownItems.Clear();
+            deleteFavoriteToolStripMenuItem.DropDownItems.Clear();
+            foreach (string name in _presenter.FavoriteManager.FavoriteNames)
+            {
+                loadFavoriteToolStripMenuItem.DropDownItems.Add(name, null, delegate(object item, EventArgs args) { _presenter.FavoriteManager.LoadFavorite(((ToolStripItem)item).Text); });
+                deleteFavoriteToolStripMenuItem.DropDownItems.Add(name, null, delegate(object item, EventArgs args) { _presenter.FavoriteManager.DeleteFavorite(((ToolStripItem)item).Text); });
+            }
+            loadFavoriteToolStripMenuItem.Enabled = loadFavoriteToolStripMenuItem.HasDropDownItems;
+            deleteFavoriteToolStripMenuItem.Enabled = deleteFavoriteToolStripMenuItem.HasDropDownItems;
         }
 
         private void OnFileExit(object sender, EventArgs e)
@@ -342,17 +362,33 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Shell
 
                 _restartMessageBoxOpen = false;
 
-                string commandLine = Environment.CommandLine;
-                commandLine += String.Format(m_CultureInfo, " -restartui:{0}=pid", Process.GetCurrentProcess().Id);
-                // The command line must contain " -xml"; everything before it, including the
-                // executable path, is cut off. Example: "app.exe" -xml cfg.xml with process id
-                // 1234 becomes " -xml cfg.xml -restartui:1234=pid".
-                commandLine = commandLine.Remove(0, commandLine.IndexOf(@" -xml"));
+                string commandLine = RestartCommandLine(Environment.CommandLine, Process.GetCurrentProcess().Id);
                 // The form closes first, so the favorite save and the closing events run before
                 // the new instance starts.
                 this.Close();
                 Process.Start(Application.ExecutablePath, commandLine);
             }
+        }
+
+        /// <summary>
+        /// Everything before " -xml" (also quoted, " "-xml"), including the executable path, is
+        /// cut off, and the process id is added. Example: "app.exe" -xml cfg.xml with process id
+        /// 1234 becomes " -xml cfg.xml -restartui:1234=pid". Without " -xml" only the process id
+        /// is passed on.
+        /// </summary>
+        internal static string RestartCommandLine(string commandLine, int processId)
+        {
+            commandLine += String.Format(System.Globalization.CultureInfo.InvariantCulture, " -restartui:{0}=pid", processId);
+            int start = commandLine.IndexOf(@" -xml");
+            if (start < 0)
+            {
+                start = commandLine.IndexOf(@" ""-xml");
+            }
+            if (start < 0)
+            {
+                start = commandLine.LastIndexOf(@" -restartui:");
+            }
+            return commandLine.Remove(0, start);
         }
         #endregion
 
