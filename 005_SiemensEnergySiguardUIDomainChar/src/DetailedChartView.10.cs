@@ -5,23 +5,13 @@ using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Constants;
 using Microsoft.Practices.ObjectBuilder;
-using Siemens.Energy.Siguard.Common.Exception;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Properties;
 using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Types;
 using System.Collections.Generic;
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.ViewData;
 using System.Drawing;
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.Views.LimitsDialogView;
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.Views.ScrollDialogView;
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.Exceptions;
-using Siemens.Energy.Siguard.Infrastructure.Library.ThreadMessaging;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Views.AxisDialogView;
 using CTSCHARTLib_v02_01;
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.Types.LimitViolation;
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.Views.CustomDialog;
-using Siemens.Energy.Siguard.UI.InteropServiceLib;
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.Types.LogService;
 
 namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 {
@@ -158,16 +148,16 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             switch (item.Name)
             {
                 case "CLASS_A":
-                    signalTable.MeasurementClass = eChannelDataClass.MEASURE_CLASS_A;
+                    signalTable.MeasurementClass = eChannelDataClass.CLASS_A;
                     break;
                 case "CLASS_B":
-                    signalTable.MeasurementClass = eChannelDataClass.MEASURE_CLASS_B;
+                    signalTable.MeasurementClass = eChannelDataClass.CLASS_B;
                     break;
                 case "CLASS_C":
-                    signalTable.MeasurementClass = eChannelDataClass.MEASURE_CLASS_C;
+                    signalTable.MeasurementClass = eChannelDataClass.CLASS_C;
                     break;
                 default:
-                    signalTable.MeasurementClass = eChannelDataClass.NOT_USED;
+                    signalTable.MeasurementClass = eChannelDataClass.UNDEF;
                     break;
             }
 
@@ -179,7 +169,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 }
                 // Class C measurements are never averaged. For other classes the global flag
                 // applies first, and a saved favourite state then overrides it.
-                if (eChannelDataClass.MEASURE_CLASS_C != signalTable.MeasurementClass)
+                if (eChannelDataClass.CLASS_C != signalTable.MeasurementClass)
                 {
                     if (m_AllSignalsAveraged == true)
                     {
@@ -253,7 +243,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         diag0.AddContextMenuStrings(menuId, "Show average values  ");
                         // The average entry exists for every diagram but is greyed out when the
                         // first curve is class C.
-                        if (eChannelDataClass.MEASURE_CLASS_C == signalTable.MeasurementClass)
+                        if (eChannelDataClass.CLASS_C == signalTable.MeasurementClass)
                         {
                             diag0.DisableContextMenuItem(signalTable.MenuAverageId, true);
                         }
@@ -280,7 +270,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     signalTable.Diagram.DisableContextMenuItem(menuId, !_timeMarkerVisible);
                 }
 
-                if (eChannelDataClass.MEASURE_CLASS_C != signalTable.MeasurementClass)
+                if (eChannelDataClass.CLASS_C != signalTable.MeasurementClass)
                 {
                     menuId = (short)(menu.GetMenuId());
                     if (0 != menuId)
@@ -459,8 +449,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             signalTable.DetailedChartWorkspaceName = Parent.Name;
             signalTable.Row = row;
             // Phasors always use the polar curve and measurement type, and are never averaged.
-            signalTable.CurveType = eChannelDataType.eC_PHASOR_POLAR;
-            signalTable.MeasurementType = eChannelDataType.eC_PHASOR_POLAR;
+            signalTable.CurveType = eChannelDataType.Phasor;
+            signalTable.MeasurementType = eChannelDataType.Phasor;
             searchRow = row;
 
             KeyValuePair<long, SignalTable> signalFoundFromFavorites = signalList.Find(FindRow);
@@ -486,16 +476,16 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             switch (item.Name)
             {
                 case "CLASS_A":
-                    signalTable.MeasurementClass = eChannelDataClass.MEASURE_CLASS_A;
+                    signalTable.MeasurementClass = eChannelDataClass.CLASS_A;
                     break;
                 case "CLASS_B":
-                    signalTable.MeasurementClass = eChannelDataClass.MEASURE_CLASS_B;
+                    signalTable.MeasurementClass = eChannelDataClass.CLASS_B;
                     break;
                 case "CLASS_C":
-                    signalTable.MeasurementClass = eChannelDataClass.MEASURE_CLASS_C;
+                    signalTable.MeasurementClass = eChannelDataClass.CLASS_C;
                     break;
                 default:
-                    signalTable.MeasurementClass = eChannelDataClass.NOT_USED;
+                    signalTable.MeasurementClass = eChannelDataClass.UNDEF;
                     break;
             }
 

@@ -6,13 +6,11 @@ using System.Collections.Generic;
 using System.Security;
 using System.Security.Permissions;
 using System.Xml.Xsl;
-using Infra = Siemens.Energy.Siguard.UI.Infrastructure.Interface;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Properties;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Types;
 using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Views;
-using Siemens.Energy.Siguard.UI.Services.Interfaces.LimitEditor;
 using Microsoft.Practices.CompositeUI.WinForms;
 
 namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
@@ -69,8 +67,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 // The chart panel covers one table row per diagram.
                 this._detailedChartTableLayoutPanel.SetRowSpan(emptyPanel, cntDiagram);
 
-                if (SSIManagedLibrary.eChannelDataType.AnalogueChannel == findSt.Value.CurveType ||
-                    eChannelDataType.DerivedChannel == findSt.Value.CurveType)
+                if (SSIManagedLibrary.eChannelDataType.Analog == findSt.Value.CurveType ||
+                    eChannelDataType.Digital == findSt.Value.CurveType)
                 {
                     emptyPanel.Name = ChartPanelType.LineChart.ToString();
                 }
@@ -205,7 +203,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                             // The adapt button is enabled if at least one signal of the diagram
                             // uses a linear or maximized-aligned Y axis.
                             setEnabled = setEnabled ||
-                                YAxisSettingsEnum.LINEAR == sl.Value.YAxisSetting ||
+                                YAxisSettingsEnum.MAXIMIZED == sl.Value.YAxisSetting ||
                                 YAxisSettingsEnum.MAXIMIZED_ALIGNED == sl.Value.YAxisSetting;
                         }
                     }
@@ -348,7 +346,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         {
             // The class changes before the menus are rebuilt, so the signal already counts as
             // floating when its menu entries are set up.
-            fs.Signal.MeasurementClass = eChannelDataClass.FLOATING;
+            fs.Signal.MeasurementClass = eChannelDataClass.CLASS_B;
             ContextMenuHandler cmn = fs.Signal.ContextMenu;
             if (null != cmn)
             {
@@ -377,8 +375,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     SwitchMenuIds(fs);
                 }
 
-                if (fs.Signal.CurveType == eChannelDataType.AnalogueChannel ||
-                    fs.Signal.CurveType == eChannelDataType.DerivedChannel)
+                if (fs.Signal.CurveType == eChannelDataType.Analog ||
+                    fs.Signal.CurveType == eChannelDataType.Digital)
                 {
                     // An id of 0 means that no menu id was handed out, so the averaging entry is
                     // not added.
@@ -414,13 +412,13 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     // A PS-derived curve is unsubscribed only when CurveInDiagram is odd. For
                     // example, 3 gives (3/2)*2 = 2, which differs from 3, while 4 gives 4. Other
                     // curve types are always unsubscribed.
-                    if (eChannelDataType.DerivedChannelPS != table.Value.CurveType || table.Value.CurveInDiagram != (table.Value.CurveInDiagram/2)*2)
+                    if (eChannelDataType.Nose != table.Value.CurveType || table.Value.CurveInDiagram != (table.Value.CurveInDiagram/2)*2)
                     {
                         // t is only raised when a handler is attached.
-                        if (null != this.t)
+                        if (null != this.OnRemoveCurveEvent)
                         {
-                            this.t(this, new MeasRegData(table.Key, 
-                                     UnsubscribeUpdateType.SUBSCRIBER_RELAXATION, table.Value.CurveType));
+                            this.OnRemoveCurveEvent(this, new MeasRegData(table.Key, 
+                                     0, table.Value.CurveType));
                         }
                     }
                 }
@@ -443,12 +441,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             {
                 // Unlike the row-wide overload, a PS-derived curve is skipped here only when
                 // CurveInDiagram equals 2. The single & evaluates both key tests.
-                if ((table.Key == measId) & (-1 != table.Key) && (eChannelDataType.DerivedChannelPS != table.Value.CurveType|| 2 != table.Value.CurveInDiagram))
+                if ((table.Key == measId) & (-1 != table.Key) && (eChannelDataType.Nose != table.Value.CurveType|| 2 != table.Value.CurveInDiagram))
                 {
-                    if (null != this.t)
+                    if (null != this.OnRemoveCurveEvent)
                     {
-                        this.t(this, new MeasRegData(table.Key, 
-                                 UnsubscribeUpdateType.SUBSCRIBER_RELAXATION, table.Value.CurveType));
+                        this.OnRemoveCurveEvent(this, new MeasRegData(table.Key, 
+                                 0, table.Value.CurveType));
                     }
                 }
             }
@@ -494,13 +492,13 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                             ContextMenuHandler cmn = element.Value.ContextMenu;
                             if (null != cmn)
                             {
-                                if (findTable.Value.CurveType == eChannelDataType.AnalogueChannel ||
-                                    findTable.Value.CurveType == eChannelDataType.DerivedChannel)
+                                if (findTable.Value.CurveType == eChannelDataType.Analog ||
+                                    findTable.Value.CurveType == eChannelDataType.Digital)
                                 {
                                     pTSDiagram.DeleteContextMenuStrings(element.Value.SubMenuMeasureLineId);
                                     cmn.RemoveMenuId(element.Value.SubMenuMeasureLineId);
 
-                                    if (element.Value.MeasurementClass != eChannelDataClass.FORMULAR)
+                                    if (element.Value.MeasurementClass != eChannelDataClass.CLASS_C)
                                     {
                                         pTSDiagram.DeleteContextMenuStrings(element.Value.SubMenuAverageId);
                                         cmn.RemoveMenuId(element.Value.SubMenuAverageId);
@@ -510,7 +508,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                 pTSDiagram.DeleteContextMenuStrings(element.Value.SubMenuLimitId);
                                 cmn.RemoveMenuId(element.Value.SubMenuLimitId);
 
-                                if (element.Value.MeasurementClass == eChannelDataClass.FORMULAR)
+                                if (element.Value.MeasurementClass == eChannelDataClass.CLASS_C)
                                 {
                                     foreach (FormulaSignalTable fst in this.formulaSignalList)
                                     {
@@ -545,8 +543,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                             // diagram (CurveInDiagram 1).
                             if (1 == element.Value.CurveInDiagram)
                             {
-                                if (findTable.Value.CurveType == eChannelDataType.AnalogueChannel ||
-                                    findTable.Value.CurveType == eChannelDataType.DerivedChannel)
+                                if (findTable.Value.CurveType == eChannelDataType.Analog ||
+                                    findTable.Value.CurveType == eChannelDataType.Digital)
                                 {
                                     pTSDiagram.DeleteContextMenuStrings(element.Value.MenuShowCursorId);
                                     cnmn.RemoveMenuId(element.Value.MenuShowCursorId);
@@ -554,7 +552,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                     pTSDiagram.DeleteContextMenuStrings(element.Value.MenuMeasureLineId);
                                     cnmn.RemoveMenuId(element.Value.MenuMeasureLineId);
 
-                                    if (element.Value.MeasurementClass != eChannelDataClass.FORMULAR)
+                                    if (element.Value.MeasurementClass != eChannelDataClass.CLASS_C)
                                     {
                                         pTSDiagram.DeleteContextMenuStrings(element.Value.MenuAverageId);
                                         cnmn.RemoveMenuId(element.Value.MenuAverageId);
@@ -565,7 +563,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                 cnmn.RemoveMenuId(element.Value.MenuLimitId);
                             }
 
-                            if (element.Value.MeasurementClass == eChannelDataClass.FORMULAR)
+                            if (element.Value.MeasurementClass == eChannelDataClass.CLASS_C)
                             {
                                 foreach (FormulaSignalTable fst in this.formulaSignalList)
                                 {
@@ -644,11 +642,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                    this.signalList.FindAll(this.FindRow));
             foreach (KeyValuePair<long, SignalTable> table in findSTlist)
             {
-                if (eChannelDataType.AnalogueChannel == table.Value.CurveType || eChannelDataType.DerivedChannel == table.Value.CurveType)
+                if (eChannelDataType.Analog == table.Value.CurveType || eChannelDataType.Digital == table.Value.CurveType)
                 {
                     // Formula signals and entries with a negative key are not written to
                     // yAxisList.
-                    if (-1 < table.Key && eChannelDataClass.FORMULAR != table.Value.MeasurementClass)
+                    if (-1 < table.Key && eChannelDataClass.CLASS_C != table.Value.MeasurementClass)
                     {
                         aseh.WriteDataToYAxisList(yAxisList, table);
                     }
@@ -720,7 +718,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 // Only the first entry with this measurement id is removed.
                 if (measId == sigt.Key)
                 {
-                    if ((eChannelDataType.AnalogueChannel == sigt.Value.CurveType | eChannelDataType.DerivedChannel == sigt.Value.CurveType) && -1 < sigt.Key && eChannelDataClass.FORMULAR != sigt.Value.MeasurementClass)
+                    if ((eChannelDataType.Analog == sigt.Value.CurveType | eChannelDataType.Digital == sigt.Value.CurveType) && -1 < sigt.Key && eChannelDataClass.CLASS_C != sigt.Value.MeasurementClass)
                     {
                         aseh.WriteDataToYAxisList(yAxisList, sigt);
                     }

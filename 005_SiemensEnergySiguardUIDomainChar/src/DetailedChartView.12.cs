@@ -10,10 +10,7 @@ using Microsoft.Practices.CompositeUI.WinForms;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Constants;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Types;
 using Siemens.Energy.Siguard.UI.Infrastructure.Interface;
-using Siemens.Energy.Siguard.UI.Services.Interface;
 using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
-using ResultsModule.Constants;
-using Utilities;
 
 #endregion Using Directives
 
@@ -37,14 +34,14 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             // Only formula-class curves in the deleted row are handled. A key of -1 is skipped.
             foreach (KeyValuePair<long, SignalTable> curveData in signalList)
             {
-                if (((curveData.Value.Row == row) && (-1 != curveData.Key)) && (eChannelDataClass.DataClassFormula == curveData.Value.MeasurementClass))
+                if (((curveData.Value.Row == row) && (-1 != curveData.Key)) && (eChannelDataClass.CLASS_C == curveData.Value.MeasurementClass))
                 {
-                    if (l != null)
+                    if (CloseLimitViewEvent != null)
                     {
                         // A new, empty Control is passed instead of a workspace part, and both
                         // boolean flags are true.
-                        CloseLimitViewData cLim = new CloseLimitViewData(new Control(), curveData.Key, eChannelDataClass.DataClassFormula, true, ctsChartHandling);
-                        l(this, new DataEventArgs<CloseLimitViewData>(cLim));
+                        CloseLimitViewData cLim = new CloseLimitViewData(new Control(), curveData.Key, eChannelDataClass.CLASS_C, true, ctsChartHandling);
+                        CloseLimitViewEvent(this, new DataEventArgs<CloseLimitViewData>(cLim));
                     }
                 }
             }
@@ -81,10 +78,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     {
                         DeckWorkspace workspace = viewInfo.Value.LimitViewWorkspace;
                         Control cPart = workspace.ActiveSmartPart;
-                        if (l != null)
+                        if (CloseLimitViewEvent != null)
                         {
                             CloseLimitViewData cLim = new CloseLimitViewData(cPart, viewInfo.Value.Id, viewInfo.Value.Class, true, true);
-                            l(this, new DataEventArgs<CloseLimitViewData>(cLim));
+                            CloseLimitViewEvent(this, new DataEventArgs<CloseLimitViewData>(cLim));
                         }
                         break;
                     }
@@ -343,7 +340,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         ctsLimitSignal.YUnit = kvp.Value.YAxis.Unit;
 
                         // Use the limit values as signals for limit lines, but only if channel data type is float or double                                
-                        if ((eChannelDataType.CDT_FLOAT == curveData.Value.CurveType) || (eChannelDataType.CDT_DOUBLE == curveData.Value.CurveType))
+                        if ((eChannelDataType.Analog == curveData.Value.CurveType) || (eChannelDataType.Digital == curveData.Value.CurveType))
                         {
                             // The limit is drawn as two points with the same y-value, one at x = 0
                             // and one at x = 1e+99. The result is a horizontal line across any
@@ -377,7 +374,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     // Curves whose MeasurementType is double are not offered the limit editor.
                     if (chart == curveData.Value.Chart && diagram == curveData.Value.DiagramInChart
                         && signalNumber == curveData.Value.CurveInDiagram &&
-                        eChannelDataType.CDT_DOUBLE != curveData.Value.MeasurementType)
+                        eChannelDataType.Digital != curveData.Value.MeasurementType)
                     {
                         // Check whether limit editor for the selected diagram is open                        
                         bool limitViewDiagramIsOpen = false, workSpaceExists = false;
@@ -397,10 +394,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                     IEnumerator enumSmartParts = ((Control)workSpaceOld).Controls.GetEnumerator();
                                     enumSmartParts.MoveNext();
                                     object item = enumSmartParts.Current;
-                                    if (l != null)
+                                    if (CloseLimitViewEvent != null)
                                     {
                                         CloseLimitViewData cLim = new CloseLimitViewData((Control)item, viewInfo.Value.Id, viewInfo.Value.Class, false, true);
-                                        l(this, new DataEventArgs<CloseLimitViewData>(cLim));
+                                        CloseLimitViewEvent(this, new DataEventArgs<CloseLimitViewData>(cLim));
                                     }
                                     break;
                                 }
@@ -476,9 +473,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
                         finishLimitButton.Visible = true;
 
-                        if (k != null)
+                        if (CreateCurveLimitEvent != null)
                         {
-                            k(this, new DataEventArgs<LimitInfoViewData>(limitViewData));
+                            CreateCurveLimitEvent(this, new DataEventArgs<LimitInfoViewData>(limitViewData));
                         }
                         break;
                     }
@@ -545,7 +542,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             if (!signalTable.Diagram.GetCheckMarkStatusForContextMenuItem(signalTable.MenuShowCursorId))
             {
                 ctsChart.Cursor2Enabled = true;
-                ctsChart.Cursor2Color = (uint)DefaultChartSettings.SecondTimeCursorColor;
+                ctsChart.Cursor2Color = DefaultChartSettings.SecondTimeCursorColor;
                 ctsChart.Cursor2Interactive = true;
                 ctsChart.Cursor2LineStyle = 0;
                 ctsChart.Cursor2LineWidth = 2;

@@ -8,14 +8,10 @@ using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.ObjectBuilder;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Properties;
-using Services.Interfaces;
 using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces;
 using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types;
-using Siemens.Energy.Siguard.UI.Domain.PSR.Types;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Types;
-using Siemens.Energy.Siguard.UI.Infrastructure.Services.Interfaces;
 using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
-using Siemens.Energy.Siguard.UI.CustomControl.OrientedTextControls;
 using CTSCHARTLib_v02_01;
 using AxCTSCHARTLib_v02_01;
 
@@ -449,19 +445,19 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 {
                     //New chart -> set chart type (there can be more than one signal in the chart)
                     chart = new Chart();
-                    if (eChannelDataType.SSI_DATATYPE_MEND == s.CurveType || eChannelDataType.SSI_DATATYPE_IREND == s.CurveType)
+                    if (eChannelDataType.Analog == s.CurveType || eChannelDataType.Digital == s.CurveType)
                     {
                         chart.ChartPanelType = "Analog";
                     }
-                    else if (eChannelDataType.SSI_DATATYPE_PHASOR == s.CurveType)
+                    else if (eChannelDataType.Phasor == s.CurveType)
                     {
                         chart.ChartPanelType = "Phasor";
                     }
-                    else if (eChannelDataType.SSI_DATATYPE_VOSTD == s.CurveType)
+                    else if (eChannelDataType.Nose == s.CurveType)
                     {
                         chart.ChartPanelType = "VoltageStability";
                     }
-                    else if (eChannelDataType.SSI_DATATYPE_POWSWG == s.CurveType)
+                    else if (eChannelDataType.Swing == s.CurveType)
                     {
                         chart.ChartPanelType = "PowerSwing";
                     }
@@ -507,7 +503,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             {
                 dummyArraySignals = new Signal[1];
             }
-            else if (eChannelDataType.SSI_DATATYPE_VOSTD == sigTable.CurveType)
+            else if (eChannelDataType.Nose == sigTable.CurveType)
             {
                 // Voltage-stability diagrams hold two curves per saved signal, so the slot count
                 // is halved; an odd curve count drops its last slot.
@@ -525,7 +521,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             if (0 < sigTable.CurveInDiagram)
             {
                 // non-empty diagram: 1..n signals for saving favorites
-                if (eChannelDataType.SSI_DATATYPE_VOSTD == sigTable.CurveType)
+                if (eChannelDataType.Nose == sigTable.CurveType)
                 {
                     // Voltage-stability curves come in pairs, so only odd curve numbers are
                     // stored; curves 1 and 2 both map to signal slot 0 via 1 / 2, curves 3 and 4
@@ -603,7 +599,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             sig.FormulaParameters = new List<SSIManagedLibrary.ParamData>();
             // Only calculated channels get a formula parameter slot; the list stays empty for all
             // others.
-            if (eChannelDataClass.SSI_CHNLCLASS_CALC == sigTable.MeasurementClass)
+            if (eChannelDataClass.CLASS_C == sigTable.MeasurementClass)
             {
                 //we assume only one Formula parameter
                 SSIManagedLibrary.ParamData[] dummyArrayFormulas = new SSIManagedLibrary.ParamData[1];

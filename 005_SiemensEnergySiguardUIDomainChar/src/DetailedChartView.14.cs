@@ -20,52 +20,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
     /// <summary>
     /// Class which implements the user interface for the favorite charts.
     /// </summary>
-    [SmartPart()]
     public partial class DetailedChartView : UserControl, IDetailedChartView
     {
-        /// <summary>
-        /// One-based count of favourite charts built so far; CreateSignalsFromFavorites reads chart
-        /// _chartCount - 1 and continues with index _chartCount, so it has to be advanced before
-        /// that method runs for each chart.
-        /// </summary>
-        private int _chartCount;
-        private bool m_AllSignalsAveraged;
-
-        #region Member
-
-        TableLayoutPanel _detailedChartTableLayoutPanel;
-
-        private List<IChartMeasurement> _measurementsList;
-        private List<IChartMeasurement> _statisticsList;
-        private List<IChartMeasurement> _appResultList;
-        /// <summary>
-        /// Makes sure FavMeasIdCount is set on only the first item rebuilt from a favourite; it is
-        /// cleared when chart 0 starts and set once any item carries the count.
-        /// </summary>
-        private bool _isMeasCountSet;
-
-        private MeasCallback _fn6;
-        private StatCallback _fn7;
-        private AppResCallback _fn8;
-
-        private FormDataCallback _fn1;
-        private FormMeasurementDataCallback _fn2;
-        private FormUnitCallback _fn3;
-        private FormNameValidCallback _fn9;
-        private FormNameRemoveCallback _fn10;
-        private NoseCurveDataCallback _fn4;
-
-        private int _rowHeight;
-        private List<ChartTable> chartList;
-        private readonly CultureInfo m_CultureInfo;
-
-        #endregion Member
-
-        /// <summary>
-        /// The favourite being rebuilt, kept after BuildValidFav has pruned it so the later charts,
-        /// axis settings, enabled and averaged states are all read from the same cleaned lists.
-        /// </summary>
-        private FavTypes.DetChartView _favData;
         /// <summary>
         /// This functions sets the format options for the charts after pressing the 'view favorite chart' button.
         /// </summary>
@@ -132,7 +88,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                     newItem = new ListViewItem();
                                     //copy item
                                     newItem = new ListViewItem(new String[]{ 
-                                            data.Name, data.ChannelType.ToString(), data.UnitType.Unit, "" });
+                                            data.Name, ChannelTypeText.Of(data.ChannelType), data.UnitType.Unit, "" });
 
                                     //set tag data
                                     ListViewItemTagData newItemTagData = new ListViewItemTagData();
@@ -167,7 +123,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                     newItem = new ListViewItem();
                                     //copy item
                                     newItem = new ListViewItem(new String[]{ 
-                                            stat.Name, stat.ChannelType.ToString(), stat.UnitType.Unit });
+                                            stat.Name, ChannelTypeText.Of(stat.ChannelType), stat.UnitType.Unit });
 
                                     //set tag data
                                     ListViewItemTagData newItemTagData = new ListViewItemTagData();
@@ -191,14 +147,14 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                     // Statistic and app result items are both marked as
                                     // Measurement class so they pass the class check in
                                     // formulaDropBox_DragEnter.
-                                    newItem.Name = eChannelDataClass.Measurement.ToString();
+                                    newItem.Name = eChannelDataClass.CLASS_A.ToString();
                                 }
                                 else if(null != appResult)//av signal 
                                 {
                                     newItem = new ListViewItem();
                                     //copy item
                                     newItem = new ListViewItem(new String[]{ 
-                                            appResult.Name, appResult.ChannelType.ToString(), appResult.UnitType.Unit });
+                                            appResult.Name, ChannelTypeText.Of(appResult.ChannelType), appResult.UnitType.Unit });
 
                                     //set tag data
                                     ListViewItemTagData newItemTagData = new ListViewItemTagData();
@@ -219,7 +175,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                     }
                                     newItemTagData.RowOffset = GetRowOffset(fav.Charts, currentChart, currentDiagram, newSignal);
                                     newItem.Tag = newItemTagData;
-                                    newItem.Name = eChannelDataClass.Measurement.ToString();
+                                    newItem.Name = eChannelDataClass.CLASS_B.ToString();
                                 }
                             }
                             break;
@@ -246,7 +202,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                             itemTagData.RowOffset = GetRowOffset(fav.Charts, currentChart,
                                 currentDiagram, newSignal);
                             newItem.Tag = itemTagData;
-                            newItem.Name = eChannelDataClass.Vs.ToString();
+                            newItem.Name = ChartPanelType.VoltageStabilityChart.ToString();
                         }
                         break;
                     }
@@ -272,7 +228,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                             itemTagData.RowOffset = GetRowOffset(fav.Charts, currentChart,
                                 currentDiagram, newSignal);
                             newItem.Tag = itemTagData;
-                            newItem.Name = eChannelDataClass.PowerSwing.ToString();
+                            newItem.Name = ChartPanelType.PowerSwingChart.ToString();
                         }
                         break;
                     }
@@ -325,7 +281,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                     if (null != data)//measurement signal
                                     {
                                         newItem = new ListViewItem(new String[] {
-                                  data.Name, data.ChannelType.ToString(), data.UnitType.Unit, "" });
+                                  data.Name, ChannelTypeText.Of(data.ChannelType), data.UnitType.Unit, "" });
 
                                         //set tag data
                                         ListViewItemTagData newItemTagData = new ListViewItemTagData();
@@ -354,7 +310,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                     else if (null != stat)//statistics signal
                                     {
                                         newItem = new ListViewItem(new String[] {
-                                        stat.Name, stat.ChannelType.ToString(), stat.UnitType.Unit });
+                                        stat.Name, ChannelTypeText.Of(stat.ChannelType), stat.UnitType.Unit });
 
                                         //set tag data
                                         ListViewItemTagData newItemTagData = new ListViewItemTagData();
@@ -376,12 +332,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                         newItemTagData.RowOffset = GetRowOffset(_favData.Charts, currentChart,
                                             currentDiagram, currentSignal);
                                         newItem.Tag = newItemTagData;
-                                        newItem.Name = eChannelDataClass.Measurement.ToString();
+                                        newItem.Name = eChannelDataClass.CLASS_A.ToString();
                                     }
                                     else if (null != appResult)//av signal 
                                     {
                                         newItem = new ListViewItem(new String[] {
-                                        appResult.Name, appResult.ChannelType.ToString(), appResult.UnitType.Unit });
+                                        appResult.Name, ChannelTypeText.Of(appResult.ChannelType), appResult.UnitType.Unit });
 
                                         //set tag data
                                         ListViewItemTagData newItemTagData = new ListViewItemTagData();
@@ -403,7 +359,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                         newItemTagData.RowOffset = GetRowOffset(_favData.Charts, currentChart,
                                             currentDiagram, currentSignal);
                                         newItem.Tag = newItemTagData;
-                                        newItem.Name = eChannelDataClass.Measurement.ToString();
+                                        newItem.Name = eChannelDataClass.CLASS_B.ToString();
                                     }
                                     break;
                                 }
@@ -431,7 +387,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                             }
                                             itemTagData.RowOffset = 0;
                                             newItem.Tag = itemTagData;
-                                            newItem.Name = eChannelDataClass.Vs.ToString();
+                                            newItem.Name = ChartPanelType.VoltageStabilityChart.ToString();
                                         }
                                     }
                                     break;
@@ -523,7 +479,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             // A phase angle table appears as two curves per favourite signal, so the curve number
             // is halved to find it; curves 1 and 2 both map to signal 0, curves 3 and 4 to signal
             // 1.
-            if (eChannelDataType.PhaseAngle == sigTable.CurveType)
+            if (eChannelDataType.Nose == sigTable.CurveType)
             {
                 currentSignal = currentDiagram.Signals[(sigTable.CurveInDiagram - 1) / 2];
             }
@@ -763,10 +719,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 return;
             }
 
-            // Only items whose Name holds the Measurement or Statistic class are accepted; nose
+            // Only measurement items (line or phasor chart type) are accepted; formula, nose
             // curve and power swing items never are.
-            if(eChannelDataClass.Measurement.ToString() == droppedItem.Name ||
-                eChannelDataClass.Statistic.ToString() == droppedItem.Name)
+            if(ChartPanelType.LineChart == GetItemChartType(droppedItem) ||
+                ChartPanelType.PhasorChart == GetItemChartType(droppedItem))
             {
                 if (sender is System.Windows.Forms.Label)
                 {
@@ -788,12 +744,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         {
                             e.Effect = DragDropEffects.Copy;
                         }
-                        else if (functionData.TypeInfos[currentInputIdx].Type == FormulaTypeEnum.DigitalMeasurement ||
-                                 functionData.TypeInfos[currentInputIdx].Type == FormulaTypeEnum.TimeDependantDigitalMeasurement)
+                        else if (functionData.TypeInfos[currentInputIdx].Type == FormulaTypeEnum.Phasor ||
+                                 functionData.TypeInfos[currentInputIdx].Type == FormulaTypeEnum.PhasorOrValue)
                         {
                             // Sub item 1 holds the channel type and sub item 2 the unit, in the
                             // order the items are built from favourites and lists.
-                            if (FormulaTypeEnum.DigitalMeasurement.ToString() == droppedItem.SubItems[1].Text)
+                            if (ChannelTypeText.Of(eChannelDataType.Phasor) == droppedItem.SubItems[1].Text)
                             {
                                 // A unit of "?" on the input accepts any unit.
                                 if (functionData.TypeInfos[currentInputIdx].Unit == "?" ||
@@ -803,18 +759,18 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                 }
                             }
                         }
-                        else if (functionData.TypeInfos[currentInputIdx].Type == FormulaTypeEnum.FloatingPointNumericalValue ||
-                                 functionData.TypeInfos[currentInputIdx].Type == FormulaTypeEnum.TimeDependantFloatingPointNumericalValue)
+                        else if (functionData.TypeInfos[currentInputIdx].Type == FormulaTypeEnum.Analog ||
+                                 functionData.TypeInfos[currentInputIdx].Type == FormulaTypeEnum.AnalogOrValue)
                         {
                             // Floating point inputs compare the channel type only, not the unit.
-                            if (FormulaTypeEnum.FloatingPointNumericalValue.ToString() == droppedItem.SubItems[1].Text)
+                            if (ChannelTypeText.Of(eChannelDataType.Analog) == droppedItem.SubItems[1].Text)
                             {
                                 e.Effect = DragDropEffects.Copy;
                             }
                         }
-                        else if ((functionData.TypeInfos[currentInputIdx].Type == FormulaTypeEnum.IntegerNumericalValue ||
-                                 functionData.TypeInfos[currentInputIdx].Type == FormulaTypeEnum.TimeDependantIntegerNumericalValue) &&
-                                 FormulaTypeEnum.IntegerNumericalValue.ToString() == droppedItem.SubItems[1].Text)
+                        else if ((functionData.TypeInfos[currentInputIdx].Type == FormulaTypeEnum.DigitalOrValue ||
+                                 functionData.TypeInfos[currentInputIdx].Type == FormulaTypeEnum.DigitalValue) &&
+                                 ChannelTypeText.Of(eChannelDataType.Digital) == droppedItem.SubItems[1].Text)
                         {
                             if (functionData.TypeInfos[currentInputIdx].Unit == "?" ||
                                 functionData.TypeInfos[currentInputIdx].Unit == droppedItem.SubItems[2].Text)
@@ -842,10 +798,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         {
                             e.Effect = DragDropEffects.Copy;
                         }
-                        else if (functionData.TypeInfos[currentInputIdx].Type == FormulaTypeEnum.DigitalMeasurement ||
-                                 functionData.TypeInfos[currentInputIdx].Type == FormulaTypeEnum.TimeDependantDigitalMeasurement)
+                        else if (functionData.TypeInfos[currentInputIdx].Type == FormulaTypeEnum.Phasor ||
+                                 functionData.TypeInfos[currentInputIdx].Type == FormulaTypeEnum.PhasorOrValue)
                         {
-                            if (FormulaTypeEnum.DigitalMeasurement.ToString() == droppedItem.SubItems[1].Text)
+                            if (ChannelTypeText.Of(eChannelDataType.Phasor) == droppedItem.SubItems[1].Text)
                             {
                                 if (functionData.TypeInfos[currentInputIdx].Unit == "?" ||
                                     functionData.TypeInfos[currentInputIdx].Unit == droppedItem.SubItems[2].Text)
@@ -854,18 +810,18 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                 }
                             }
                         }
-                        else if (functionData.TypeInfos[currentInputIdx].Type == FormulaTypeEnum.FloatingPointNumericalValue ||
-                                 functionData.TypeInfos[currentInputIdx].Type == FormulaTypeEnum.TimeDependantFloatingPointNumericalValue)
+                        else if (functionData.TypeInfos[currentInputIdx].Type == FormulaTypeEnum.Analog ||
+                                 functionData.TypeInfos[currentInputIdx].Type == FormulaTypeEnum.AnalogOrValue)
                         {
-                            if (FormulaTypeEnum.FloatingPointNumericalValue.ToString() == droppedItem.SubItems[1].Text)
+                            if (ChannelTypeText.Of(eChannelDataType.Analog) == droppedItem.SubItems[1].Text)
                             {
                                 e.Effect = DragDropEffects.Copy;
                             }
                         }
-                        else if (functionData.TypeInfos[currentInputIdx].Type == FormulaTypeEnum.IntegerNumericalValue ||
-                            functionData.TypeInfos[currentInputIdx].Type == FormulaTypeEnum.TimeDependantIntegerNumericalValue)
+                        else if (functionData.TypeInfos[currentInputIdx].Type == FormulaTypeEnum.DigitalOrValue ||
+                            functionData.TypeInfos[currentInputIdx].Type == FormulaTypeEnum.DigitalValue)
                         {
-                            if(FormulaTypeEnum.IntegerNumericalValue.ToString() == droppedItem.SubItems[1].Text)
+                            if(ChannelTypeText.Of(eChannelDataType.Digital) == droppedItem.SubItems[1].Text)
                             {
                                 if (functionData.TypeInfos[currentInputIdx].Unit == "?" ||
                                     functionData.TypeInfos[currentInputIdx].Unit == droppedItem.SubItems[2].Text)

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Infrastructure.Interface;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.CompositeUI.Utility;
@@ -40,7 +39,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
 
             //check the drop
-            if (eChannelDataClass.Analog.ToString() == item.Name || eChannelDataClass.Digital.ToString() == item.Name)
+            if (ChartPanelType.LineChart == GetItemChartType(item) || ChartPanelType.PhasorChart == GetItemChartType(item))
             {
                 if (sender is Label)
                 {
@@ -52,7 +51,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     rsltLabelTagData = (FormulaLabelTagData)rsltLabel.Tag;
                     // A dropped measurement stores its measurement and unit ids.
                     // IsFormulaParamUnitAllowed later checks these ids across all fields.
-                    rsltLabelTagData.ParameterType = ParamTypeEnum.PARAM_MEAS;
+                    rsltLabelTagData.ParameterType = ParamTypeEnum.MEASUREMENT_ID;
                     rsltLabelTagData.MeasurementId = itemTagData.MeasurementId;
                     rsltLabelTagData.UnitId = itemTagData.UnitId;
                     rsltLabel.Tag = rsltLabelTagData;
@@ -66,7 +65,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     rsltTextBox.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular, GraphicsUnit.Point, 0);
                     rsltTextBox.Text = item.SubItems[0].Text;
                     rsltLabelTagData = (FormulaLabelTagData)rsltTextBox.Tag;
-                    rsltLabelTagData.ParameterType = ParamTypeEnum.PARAM_MEAS;
+                    rsltLabelTagData.ParameterType = ParamTypeEnum.MEASUREMENT_ID;
                     rsltLabelTagData.MeasurementId = itemTagData.MeasurementId;
                     rsltLabelTagData.UnitId = itemTagData.UnitId;
                     rsltTextBox.Tag = rsltLabelTagData;
@@ -122,24 +121,24 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             FormulaLabelTagData rsltLabelTagData = new FormulaLabelTagData();
 
             //check the drop
-            if ((eChannelDataClass.Analog.ToString() == item.Name || eChannelDataClass.Digital.ToString() == item.Name) && sender is Label)
+            if ((ChartPanelType.LineChart == GetItemChartType(item) || ChartPanelType.PhasorChart == GetItemChartType(item)) && sender is Label)
             {
                 rsltLabel = (Label)sender;
                 rsltLabel.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular, GraphicsUnit.Point, 0);
                 rsltLabel.Text = item.SubItems[0].Text;
                 rsltLabelTagData = (FormulaLabelTagData)rsltLabel.Tag;
-                rsltLabelTagData.ParameterType = ParamTypeEnum.PARAM_MEAS;
+                rsltLabelTagData.ParameterType = ParamTypeEnum.MEASUREMENT_ID;
                 rsltLabelTagData.MeasurementId = itemTagData.MeasurementId;
                 rsltLabelTagData.UnitId = itemTagData.UnitId;
                 rsltLabel.Tag = rsltLabelTagData;
             }
-            else if ((eChannelDataClass.Analog.ToString() == item.Name || eChannelDataClass.Digital.ToString() == item.Name) && sender is TextBox)
+            else if ((ChartPanelType.LineChart == GetItemChartType(item) || ChartPanelType.PhasorChart == GetItemChartType(item)) && sender is TextBox)
             {
                 rsltTextBox = (TextBox)sender;
                 rsltTextBox.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular, GraphicsUnit.Point, 0);
                 rsltTextBox.Text = item.SubItems[0].Text;
                 rsltLabelTagData = (FormulaLabelTagData)rsltTextBox.Tag;
-                rsltLabelTagData.ParameterType = ParamTypeEnum.PARAM_MEAS;
+                rsltLabelTagData.ParameterType = ParamTypeEnum.MEASUREMENT_ID;
                 rsltLabelTagData.MeasurementId = itemTagData.MeasurementId;
                 rsltLabelTagData.UnitId = itemTagData.UnitId;
                 rsltTextBox.Tag = rsltLabelTagData;
@@ -193,7 +192,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                 // Typed values clear the measurement and unit ids, so an earlier
                                 // dropped measurement in this field no longer counts toward the
                                 // unit check.
-                                rsltLabelTagData.ParameterType = ParamTypeEnum.PARAM_VALUE;
+                                rsltLabelTagData.ParameterType = ParamTypeEnum.FACTOR;
                                 rsltLabelTagData.MeasurementId = 0;
                                 rsltLabelTagData.UnitId = 0;
                                 rsltTextBox.Tag = rsltLabelTagData;
@@ -205,13 +204,13 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         {
                             // Index lies within parameters, so check for the type of parameter at this position
 
-                            if (function.TypeInfos[Convert.ToInt32(rsltTextBox.Name, m_CultureInfo)].Type == FormulaTypeEnum.eBOOL ||
-                                function.TypeInfos[Convert.ToInt32(rsltTextBox.Name, m_CultureInfo)].Type == FormulaTypeEnum.eDBOOL)
+                            if (function.TypeInfos[Convert.ToInt32(rsltTextBox.Name, m_CultureInfo)].Type == FormulaTypeEnum.DigitalValue ||
+                                function.TypeInfos[Convert.ToInt32(rsltTextBox.Name, m_CultureInfo)].Type == FormulaTypeEnum.DigitalOrValue)
                             {
                                 // Only accept '0' and '1' as valid input
                                 if (("0" == rsltTextBox.Text) || ("1" == rsltTextBox.Text))
                                 {
-                                    rsltLabelTagData.ParameterType = ParamTypeEnum.PARAM_BOOL;
+                                    rsltLabelTagData.ParameterType = ParamTypeEnum.DIGITAL_CONSTANT;
                                     rsltLabelTagData.MeasurementId = 0;
                                     rsltLabelTagData.UnitId = 0;
                                     rsltTextBox.Tag = rsltLabelTagData;
@@ -219,25 +218,25 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                 }
 
                             }
-                            else if (function.TypeInfos[Convert.ToInt32(rsltTextBox.Name, m_CultureInfo)].Type == FormulaTypeEnum.eFLOAT ||
-                              function.TypeInfos[Convert.ToInt32(rsltTextBox.Name, m_CultureInfo)].Type == FormulaTypeEnum.eDFLOAT)
+                            else if (function.TypeInfos[Convert.ToInt32(rsltTextBox.Name, m_CultureInfo)].Type == FormulaTypeEnum.AnalogValue ||
+                              function.TypeInfos[Convert.ToInt32(rsltTextBox.Name, m_CultureInfo)].Type == FormulaTypeEnum.AnalogOrValue)
                             {
                                 // Any content valid, so just check if it contains not only whitespace
                                 if (IsTextRegular(rsltTextBox.Text))
                                 {
-                                    rsltLabelTagData.ParameterType = ParamTypeEnum.PARAM_FLOAT;
+                                    rsltLabelTagData.ParameterType = ParamTypeEnum.ANALOG_CONSTANT;
                                     rsltLabelTagData.MeasurementId = 0;
                                     rsltLabelTagData.UnitId = 0;
                                     rsltTextBox.Tag = rsltLabelTagData;
                                     parameterValid = true;
                                 }
                             }
-                            else if (function.TypeInfos[Convert.ToInt32(rsltTextBox.Name, m_CultureInfo)].Type == FormulaTypeEnum.eINT ||
-                             function.TypeInfos[Convert.ToInt32(rsltTextBox.Name, m_CultureInfo)].Type == FormulaTypeEnum.eDINT) //For Phase angle settings
+                            else if (function.TypeInfos[Convert.ToInt32(rsltTextBox.Name, m_CultureInfo)].Type == FormulaTypeEnum.PhasorValue ||
+                             function.TypeInfos[Convert.ToInt32(rsltTextBox.Name, m_CultureInfo)].Type == FormulaTypeEnum.PhasorOrValue) //For Phase angle settings
                             {
                                 if (IsTextRegular(rsltTextBox.Text))
                                 {
-                                    rsltLabelTagData.ParameterType = ParamTypeEnum.PARAM_INT;
+                                    rsltLabelTagData.ParameterType = ParamTypeEnum.PHASOR_CONSTANT;
                                     rsltLabelTagData.MeasurementId = 0;
                                     rsltLabelTagData.UnitId = 0;
                                     rsltTextBox.Tag = rsltLabelTagData;
@@ -390,7 +389,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         {
                             if (IsTextRegular(rsltTextBox.Text))
                             {
-                                rsltLabelTagData.ParameterType = ParamTypeEnum.PARAM_VALUE;
+                                rsltLabelTagData.ParameterType = ParamTypeEnum.FACTOR;
                                 rsltLabelTagData.MeasurementId = 0;
                                 rsltLabelTagData.UnitId = 0;
                                 rsltTextBox.Tag = rsltLabelTagData;
@@ -399,33 +398,33 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         }
                         else
                         {
-                            if (function.TypeInfos[Convert.ToInt32(rsltTextBox.Name, m_CultureInfo)].Type == FormulaTypeEnum.eBOOL || function.TypeInfos[Convert.ToInt32(rsltTextBox.Name, m_CultureInfo)].Type == FormulaTypeEnum.eDBOOL)
+                            if (function.TypeInfos[Convert.ToInt32(rsltTextBox.Name, m_CultureInfo)].Type == FormulaTypeEnum.DigitalValue || function.TypeInfos[Convert.ToInt32(rsltTextBox.Name, m_CultureInfo)].Type == FormulaTypeEnum.DigitalOrValue)
                             {
                                 if ("0" == rsltTextBox.Text || "1" == rsltTextBox.Text)
                                 {
-                                    rsltLabelTagData.ParameterType = ParamTypeEnum.PARAM_BOOL;
+                                    rsltLabelTagData.ParameterType = ParamTypeEnum.DIGITAL_CONSTANT;
                                     rsltLabelTagData.MeasurementId = 0;
                                     rsltLabelTagData.UnitId = 0;
                                     rsltTextBox.Tag = rsltLabelTagData;
                                     parameterValue = true;
                                 }
                             }
-                            else if (function.TypeInfos[Convert.ToInt32(rsltTextBox.Name, m_CultureInfo)].Type == FormulaTypeEnum.eFLOAT || function.TypeInfos[Convert.ToInt32(rsltTextBox.Name, m_CultureInfo)].Type == FormulaTypeEnum.eDFLOAT)
+                            else if (function.TypeInfos[Convert.ToInt32(rsltTextBox.Name, m_CultureInfo)].Type == FormulaTypeEnum.AnalogValue || function.TypeInfos[Convert.ToInt32(rsltTextBox.Name, m_CultureInfo)].Type == FormulaTypeEnum.AnalogOrValue)
                             {
                                 if (IsTextRegular(rsltTextBox.Text))
                                 {
-                                    rsltLabelTagData.ParameterType = ParamTypeEnum.PARAM_FLOAT;
+                                    rsltLabelTagData.ParameterType = ParamTypeEnum.ANALOG_CONSTANT;
                                     rsltLabelTagData.MeasurementId = 0;
                                     rsltLabelTagData.UnitId = 0;
                                     rsltTextBox.Tag = rsltLabelTagData;
                                     parameterValue = true;
                                 }
                             }
-                            else if (function.TypeInfos[Convert.ToInt32(rsltTextBox.Name, m_CultureInfo)].Type == FormulaTypeEnum.eINT || function.TypeInfos[Convert.ToInt32(rsltTextBox.Name, m_CultureInfo)].Type == FormulaTypeEnum.eDINT)//For Phase angle settings
+                            else if (function.TypeInfos[Convert.ToInt32(rsltTextBox.Name, m_CultureInfo)].Type == FormulaTypeEnum.PhasorValue || function.TypeInfos[Convert.ToInt32(rsltTextBox.Name, m_CultureInfo)].Type == FormulaTypeEnum.PhasorOrValue)//For Phase angle settings
                             {
                                 if (IsTextRegular(rsltTextBox.Text))
                                 {
-                                    rsltLabelTagData.ParameterType = ParamTypeEnum.PARAM_INT;
+                                    rsltLabelTagData.ParameterType = ParamTypeEnum.PHASOR_CONSTANT;
                                     rsltLabelTagData.MeasurementId = 0;
                                     rsltLabelTagData.UnitId = 0;
                                     rsltTextBox.Tag = rsltLabelTagData;
@@ -514,27 +513,27 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             ChartTable chartTable = new ChartTable { Chart = chart, Panel = p, Items = new List<ListViewItem> { item }, Row = row };
 
             // Column 2 of the list item holds the data type name. Phasor gets a phasor panel.
-            // Point shares the line panel but keeps the Point curve type. Anything unknown falls
-            // back to Line.
-            if (eChannelDataType.Phasor.ToString() == item.SubItems[2].Text)
+            // Digital shares the line panel but keeps the Digital curve type. Anything unknown
+            // falls back to Analog.
+            if (FormulaTypeEnum.Phasor.ToString() == item.SubItems[2].Text)
             {
                 p.Name = ChartPanelType.FormulaPhasorChart.ToString();
                 chartTable.CurveType = eChannelDataType.Phasor;
             }
-            else if (eChannelDataType.Line.ToString() == item.SubItems[2].Text)
+            else if (FormulaTypeEnum.Analog.ToString() == item.SubItems[2].Text)
             {
                 p.Name = ChartPanelType.FormulaLineChart.ToString();
-                chartTable.CurveType = eChannelDataType.Line;
+                chartTable.CurveType = eChannelDataType.Analog;
             }
-            else if (eChannelDataType.Point.ToString() == item.SubItems[2].Text)
+            else if (FormulaTypeEnum.Digital.ToString() == item.SubItems[2].Text)
             {
                 p.Name = ChartPanelType.FormulaLineChart.ToString();
-                chartTable.CurveType = eChannelDataType.Point;
+                chartTable.CurveType = eChannelDataType.Digital;
             }
             else
             {
                 p.Name = ChartPanelType.FormulaLineChart.ToString();
-                chartTable.CurveType = eChannelDataType.Line;
+                chartTable.CurveType = eChannelDataType.Analog;
             }
 
             chartList.Add(chartTable);

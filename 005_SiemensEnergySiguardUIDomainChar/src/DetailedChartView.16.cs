@@ -1,14 +1,10 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using System.Reflection.Emit;
 
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.SignalNodes;
 using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
-using Siemens.Energy.Siguard.UI.Common.Library.Utilities;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Types;
 
-using Siemens.Energy.Siguard.UI.Domain.PhaseErrorModule;
 
 namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 {
@@ -116,35 +112,35 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         // empty.
                         switch (fnd.TypeInfos[i + 1].Type)
                         {
-                            case FormulaTypeEnum.IX_FORMULA_MEASUREMENT_ANALOG:
-                                commas[3] = FormulaTypeEnum.IX_FORMULA_MEASUREMENT_ANALOG.ToString();
+                            case FormulaTypeEnum.Analog:
+                                commas[3] = FormulaTypeEnum.Analog.ToString();
                                 break;
-                            case FormulaTypeEnum.IX_FORMULA_MEASUREMENT_ANALOG_SEQ:
-                                commas[3] = FormulaTypeEnum.IX_FORMULA_MEASUREMENT_ANALOG.ToString();
+                            case FormulaTypeEnum.AnalogOrValue:
+                                commas[3] = FormulaTypeEnum.Analog.ToString();
                                 break;
-                            case FormulaTypeEnum.IX_FORMULA_MEASUREMENT_ANALOG_SEQ_NEGATED:
-                                commas[3] = FormulaTypeEnum.IX_FORMULA_MEASUREMENT_ANALOG.ToString();
+                            case FormulaTypeEnum.AnalogValue:
+                                commas[3] = FormulaTypeEnum.Analog.ToString();
                                 break;
-                            case FormulaTypeEnum.IX_FORMULA_MEASUREMENT_DIGITAL:
-                                commas[3] = FormulaTypeEnum.IX_FORMULA_MEASUREMENT_DIGITAL.ToString();
+                            case FormulaTypeEnum.Digital:
+                                commas[3] = FormulaTypeEnum.Digital.ToString();
                                 break;
-                            case FormulaTypeEnum.IX_FORMULA_MEASUREMENT_DIGITAL_SEQ:
-                                commas[3] = FormulaTypeEnum.IX_FORMULA_MEASUREMENT_DIGITAL.ToString();
+                            case FormulaTypeEnum.DigitalOrValue:
+                                commas[3] = FormulaTypeEnum.Digital.ToString();
                                 break;
-                            case FormulaTypeEnum.IX_FORMULA_MEASUREMENT_DIGITAL_SIGN:
-                                commas[3] = FormulaTypeEnum.IX_FORMULA_MEASUREMENT_DIGITAL.ToString();
+                            case FormulaTypeEnum.DigitalValue:
+                                commas[3] = FormulaTypeEnum.Digital.ToString();
                                 break;
-                            case FormulaTypeEnum.IX_FORMULA_MEASUREMENT_MAGNITUDE:
-                                commas[3] = FormulaTypeEnum.IX_FORMULA_MEASUREMENT_MAGNITUDE.ToString();
+                            case FormulaTypeEnum.Phasor:
+                                commas[3] = FormulaTypeEnum.Phasor.ToString();
                                 break;
-                            case FormulaTypeEnum.IX_FORMULA_MEASUREMENT_MAGNITUDE_SEQ:
-                                commas[3] = FormulaTypeEnum.IX_FORMULA_MEASUREMENT_MAGNITUDE.ToString();
+                            case FormulaTypeEnum.PhasorOrValue:
+                                commas[3] = FormulaTypeEnum.Phasor.ToString();
                                 break;
-                            case FormulaTypeEnum.IX_FORMULA_MEASUREMENT_MAGNITUDE_SEQ_NEGATED:
-                                commas[3] = FormulaTypeEnum.IX_FORMULA_MEASUREMENT_MAGNITUDE.ToString();
+                            case FormulaTypeEnum.PhasorValue:
+                                commas[3] = FormulaTypeEnum.Phasor.ToString();
                                 break;
-                            case FormulaTypeEnum.IX_FORMULA_NONE:
-                                commas[3] = FormulaTypeEnum.IX_FORMULA_NONE.ToString();
+                            case FormulaTypeEnum.Any:
+                                commas[3] = FormulaTypeEnum.Any.ToString();
                                 break;
 
                         }
@@ -191,9 +187,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         p.Controls.Add(fT);
                         fT.BringToFront();
                     }
-                    else if (fnd.TypeInfos[i + 1].Type == FormulaTypeEnum.IX_FORMULA_MEASUREMENT_ANALOG_SEQ_NEGATED ||
-                        fnd.TypeInfos[i + 1].Type == FormulaTypeEnum.IX_FORMULA_MEASUREMENT_DIGITAL_SIGN ||
-                        fnd.TypeInfos[i + 1].Type == FormulaTypeEnum.IX_FORMULA_MEASUREMENT_MAGNITUDE_SEQ_NEGATED)
+                    else if (fnd.TypeInfos[i + 1].Type == FormulaTypeEnum.AnalogValue ||
+                        fnd.TypeInfos[i + 1].Type == FormulaTypeEnum.DigitalValue ||
+                        fnd.TypeInfos[i + 1].Type == FormulaTypeEnum.PhasorValue)
                     {
                         //2nd, For Analog sequence negated and magnitude sequence negated and Digital sign add a textbox for entering constants
 
@@ -217,10 +213,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         p.Controls.Add(fT);
                         fT.BringToFront();
                     }
-                    else if (fnd.TypeInfos[i + 1].Type == FormulaTypeEnum.IX_FORMULA_MEASUREMENT_ANALOG_SEQ ||
-                        fnd.TypeInfos[i + 1].Type == FormulaTypeEnum.IX_FORMULA_MEASUREMENT_MAGNITUDE_SEQ ||
-                        fnd.TypeInfos[i + 1].Type == FormulaTypeEnum.IX_FORMULA_MEASUREMENT_DIGITAL_SEQ ||
-                        fnd.TypeInfos[i + 1].Type == FormulaTypeEnum.IX_FORMULA_NONE)
+                    else if (fnd.TypeInfos[i + 1].Type == FormulaTypeEnum.AnalogOrValue ||
+                        fnd.TypeInfos[i + 1].Type == FormulaTypeEnum.PhasorOrValue ||
+                        fnd.TypeInfos[i + 1].Type == FormulaTypeEnum.DigitalOrValue ||
+                        fnd.TypeInfos[i + 1].Type == FormulaTypeEnum.Any)
                     {
                         //3rd, For Analog sequence and magnitude sequence and Digital sequence and generic type(FormulaTypeEnum.IX_FORMULA_NONE)
                         //add a textbox for entering constants or dropping measurements.
@@ -388,35 +384,35 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         // empty.
                         switch (fnd.TypeInfos[i + 1].Type)
                         {
-                            case FormulaTypeEnum.IX_FORMULA_MEASUREMENT_ANALOG:
-                                commas[3] = FormulaTypeEnum.IX_FORMULA_MEASUREMENT_ANALOG.ToString();
+                            case FormulaTypeEnum.Analog:
+                                commas[3] = FormulaTypeEnum.Analog.ToString();
                                 break;
-                            case FormulaTypeEnum.IX_FORMULA_MEASUREMENT_ANALOG_SEQ:
-                                commas[3] = FormulaTypeEnum.IX_FORMULA_MEASUREMENT_ANALOG.ToString();
+                            case FormulaTypeEnum.AnalogOrValue:
+                                commas[3] = FormulaTypeEnum.Analog.ToString();
                                 break;
-                            case FormulaTypeEnum.IX_FORMULA_MEASUREMENT_ANALOG_SEQ_NEGATED:
-                                commas[3] = FormulaTypeEnum.IX_FORMULA_MEASUREMENT_ANALOG.ToString();
+                            case FormulaTypeEnum.AnalogValue:
+                                commas[3] = FormulaTypeEnum.Analog.ToString();
                                 break;
-                            case FormulaTypeEnum.IX_FORMULA_MEASUREMENT_DIGITAL:
-                                commas[3] = FormulaTypeEnum.IX_FORMULA_MEASUREMENT_DIGITAL.ToString();
+                            case FormulaTypeEnum.Digital:
+                                commas[3] = FormulaTypeEnum.Digital.ToString();
                                 break;
-                            case FormulaTypeEnum.IX_FORMULA_MEASUREMENT_DIGITAL_SEQ:
-                                commas[3] = FormulaTypeEnum.IX_FORMULA_MEASUREMENT_DIGITAL.ToString();
+                            case FormulaTypeEnum.DigitalOrValue:
+                                commas[3] = FormulaTypeEnum.Digital.ToString();
                                 break;
-                            case FormulaTypeEnum.IX_FORMULA_MEASUREMENT_DIGITAL_SIGN:
-                                commas[3] = FormulaTypeEnum.IX_FORMULA_MEASUREMENT_DIGITAL.ToString();
+                            case FormulaTypeEnum.DigitalValue:
+                                commas[3] = FormulaTypeEnum.Digital.ToString();
                                 break;
-                            case FormulaTypeEnum.IX_FORMULA_MEASUREMENT_MAGNITUDE:
-                                commas[3] = FormulaTypeEnum.IX_FORMULA_MEASUREMENT_MAGNITUDE.ToString();
+                            case FormulaTypeEnum.Phasor:
+                                commas[3] = FormulaTypeEnum.Phasor.ToString();
                                 break;
-                            case FormulaTypeEnum.IX_FORMULA_MEASUREMENT_MAGNITUDE_SEQ:
-                                commas[3] = FormulaTypeEnum.IX_FORMULA_MEASUREMENT_MAGNITUDE.ToString();
+                            case FormulaTypeEnum.PhasorOrValue:
+                                commas[3] = FormulaTypeEnum.Phasor.ToString();
                                 break;
-                            case FormulaTypeEnum.IX_FORMULA_MEASUREMENT_MAGNITUDE_SEQ_NEGATED:
-                                commas[3] = FormulaTypeEnum.IX_FORMULA_MEASUREMENT_MAGNITUDE.ToString();
+                            case FormulaTypeEnum.PhasorValue:
+                                commas[3] = FormulaTypeEnum.Phasor.ToString();
                                 break;
-                            case FormulaTypeEnum.IX_FORMULA_NONE:
-                                commas[3] = FormulaTypeEnum.IX_FORMULA_NONE.ToString();
+                            case FormulaTypeEnum.Any:
+                                commas[3] = FormulaTypeEnum.Any.ToString();
                                 break;
 
                         }
@@ -448,7 +444,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         fT.Name = (i + 1).ToString(m_CultureInfo);
 
                         fnTagInfo.FunctionId = funcId;
-                        fnTagInfo.ParameterType = ParamTypeEnum.PARAM_TYPE_FACTOR;
+                        fnTagInfo.ParameterType = ParamTypeEnum.FACTOR;
                         fnTagInfo.MeasurementId = 0;
                         fnTagInfo.UnitId = 0;
                         fT.Tag = fnTagInfo;
@@ -466,7 +462,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         fp.Controls.Add(fT);
                         fT.BringToFront();
                     }
-                    else if (fs.ParameterList[i].ParamType != ParamTypeEnum.PARAM_TYPE_MEASUREMENT)
+                    else if (fs.ParameterList[i].ParamType != ParamTypeEnum.MEASUREMENT_ID)
                     {
                         TextBox fT = new TextBox();
                         fT.Name = (i + 1).ToString(m_CultureInfo);
@@ -478,17 +474,17 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         // previous row left them.
                         switch (fs.ParameterList[i].ParamType)
                         {
-                            case ParamTypeEnum.PARAM_TYPE_ANALOG:
+                            case ParamTypeEnum.ANALOG_CONSTANT:
                                 fT.Text = fs.ParameterList[i].ParamAnalogConstant.ToString(m_CultureInfo);
                                 fnTagInfo.MeasurementId = 0;
                                 fnTagInfo.UnitId = 0;
                                 break;
-                            case ParamTypeEnum.PARAM_TYPE_DIGITAL:
+                            case ParamTypeEnum.DIGITAL_CONSTANT:
                                 fT.Text = fs.ParameterList[i].ParamDigitalConstant.ToString(m_CultureInfo);
                                 fnTagInfo.MeasurementId = 0;
                                 fnTagInfo.UnitId = 0;
                                 break;
-                            case ParamTypeEnum.PARAM_TYPE_MAGNITUDE:
+                            case ParamTypeEnum.PHASOR_CONSTANT:
                                 fT.Text = fs.ParameterList[i].ParamMagnitudeConstant.ToString(m_CultureInfo);
                                 fnTagInfo.MeasurementId = 0;
                                 fnTagInfo.UnitId = 0;
@@ -516,7 +512,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         fL.Name = (i + 1).ToString(m_CultureInfo);
 
                         fnTagInfo.FunctionId = funcId;
-                        fnTagInfo.ParameterType = ParamTypeEnum.PARAM_TYPE_MEASUREMENT;
+                        fnTagInfo.ParameterType = ParamTypeEnum.MEASUREMENT_ID;
                         fnTagInfo.MeasurementId = fs.ParameterList[i].ParamMeasID;
                         // UnitList is indexed in step with ParameterList, so both must have an
                         // entry for row i.

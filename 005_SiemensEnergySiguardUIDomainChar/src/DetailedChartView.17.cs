@@ -7,10 +7,8 @@ using System.Windows.Forms;
 
 using Microsoft.Practices.CompositeUI.Utility;
 
-using Siemens.Energy.Siguard.UI.Common.ICommon;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Properties;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Types;
-using Siemens.Energy.Siguard.UI.InfrastructureInterface.Events;
 using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
 
 using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types;
@@ -49,7 +47,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
           if (0 < Convert.ToInt32(textBox.Name, m_CultureInfo))
           {
             fl = (FormulaLabelTagData)textBox.Tag;    
-            if (fl.ParameterType == ParamTypeEnum.REQUIRED)
+            if (fl.ParameterType == ParamTypeEnum.MEASUREMENT_ID)
             {              
               if(IsFormulaFinished(pan))
               {
@@ -61,7 +59,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
               }
             }
 
-            else if (fl.ParameterType == ParamTypeEnum.OPTIONAL_VALUE)
+            else if (fl.ParameterType == ParamTypeEnum.DIGITAL_CONSTANT)
             {
               // Only the literal texts "0" and "1" count as an OPTIONAL_VALUE entry; anything
               // else, including the prompt text, is rejected.
@@ -69,7 +67,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
               {
                 // The parameter type is set again to its current value; the entry becomes a typed
                 // constant, so its measurement and unit ids are reset to zero.
-                fl.ParameterType = ParamTypeEnum.OPTIONAL_VALUE;
+                fl.ParameterType = ParamTypeEnum.DIGITAL_CONSTANT;
                 fl.MeasurementId = 0;
                 fl.UnitId = 0;
                 textBox.Tag = fl;
@@ -99,11 +97,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 }
               }             
             }
-            else if (fl.ParameterType == ParamTypeEnum.OPTIONAL_NUMERIC)
+            else if (fl.ParameterType == ParamTypeEnum.ANALOG_CONSTANT)
             {
               if (IsTextRegular(textBox.Text))
               {
-                fl.ParameterType = ParamTypeEnum.OPTIONAL_NUMERIC;
+                fl.ParameterType = ParamTypeEnum.ANALOG_CONSTANT;
                 fl.MeasurementId = 0;
                 fl.UnitId = 0;
                 textBox.Tag = fl;
@@ -131,11 +129,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 }
               }
             }
-            else if (fl.ParameterType == ParamTypeEnum.OPTIONAL_STRING)
+            else if (fl.ParameterType == ParamTypeEnum.FACTOR)
             {
               if (IsTextRegular(textBox.Text))
               {
-                fl.ParameterType = ParamTypeEnum.OPTIONAL_STRING;
+                fl.ParameterType = ParamTypeEnum.FACTOR;
                 fl.MeasurementId = 0;
                 fl.UnitId = 0;
                 textBox.Tag = fl;
@@ -512,7 +510,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
           ListViewItemTagData fdlTag = (ListViewItemTagData)item.Tag;
           fdlTag.LoadedFromFavorites = false;
           fdlTag.FavMeasIdCount = 1;
-          item.Name = eChannelDataClass.FORMULA.ToString();
+          item.Name = eChannelDataClass.CLASS_C.ToString();
 
 
           // The input controls are removed before the panel's row is read, and this also changes
@@ -571,7 +569,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                   {
                     if(!autoAdapt)
                     {
-                      if (YAxisSettingsEnum.NONE == st.Value.YAxisSetting || 
+                      if (YAxisSettingsEnum.MAXIMIZED == st.Value.YAxisSetting || 
                         YAxisSettingsEnum.MAXIMIZED_ALIGNED == st.Value.YAxisSetting)
                       {
                         autoAdapt = true;
@@ -668,15 +666,15 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
       KeyValuePair<long, SignalTable> sigTable = signalList.Find(FindRow);
       if (sigTable.Value != null)
       {
-        if (eChannelDataType.DB_CHANNEL_DATA_TYPE_PDEFLECTION == sigTable.Value.CurveType)
+        if (eChannelDataType.Phasor == sigTable.Value.CurveType)
         {
           reinitializePhasorSignal(item, row, sigTable.Value.Chart, sigTable.Value.Diagram, sigIdx);
         }
-        else if (eChannelDataType.DB_CHANNEL_DATA_TYPE_CURVE == sigTable.Value.CurveType)
+        else if (eChannelDataType.Analog == sigTable.Value.CurveType)
         {
           reinitializeAnalogSignal(item, row, sigTable.Value.Chart, sigTable.Value.Diagram, sigIdx);
         }
-        else if (eChannelDataType.DB_CHANNEL_DATA_TYPE_FDOMAIN == sigTable.Value.CurveType)
+        else if (eChannelDataType.Digital == sigTable.Value.CurveType)
         {
           reinitializeAnalogSignal(item, row, sigTable.Value.Chart, sigTable.Value.Diagram, sigIdx);
         }
@@ -689,11 +687,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
       // If no signal is found, sigTable.Value is null and the CurveType access inside the event
       // arguments throws.
-      if (j != null)
+      if (AddCurveEvent != null)
       {
         try
         {
-          j(this, new DataEventArgs<MeasRegData>(new MeasRegData(fdlTag.MeasurementId, numOfItems, sigTable.Value.CurveType)));
+          AddCurveEvent(this, new DataEventArgs<MeasRegData>(new MeasRegData(fdlTag.MeasurementId, numOfItems, sigTable.Value.CurveType)));
         }
         catch (Microsoft.Practices.CompositeUI.EventBroker.EventBrokerException ex)
         {

@@ -6,34 +6,12 @@ using System.Windows.Forms;
 using AxCTSCHARTLib_v02_01;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.SmartParts;
-using Siemens.Energy.Siguard.UI.Presenters.ChartPresenter;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule;
-using Siemens.Energy.Siguard.UI.EventsAndCommands.Events.ChartEvents;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Constants;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Types;
-using Siemens.Energy.Siguard.UI.EventsAndCommands.Events.GeneralEvents;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Views.AxisDialogView;
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.Views.DiagramDialogView;
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.Views.TracelineDialogView;
-using Siemens.Energy.Siguard.UI.Services.Chart.FormulaModule;
 using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
-using CustomControl.OrientedTextControls;
 using CTSCHARTLib_v02_01;
-using Siemens.Energy.Siguard.UI.Presenters.ChartPresenter.WorkItemControllers;
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.Controller;
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.Views.SignalAddView;
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.Views.CurveSettingDialogView;
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.Controller.CurveDialogController;
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.Views.DigitalTraceEditDialogView;
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.Controller.AddDigitalTraceController;
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.Controller.AxisDialogController;
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.Controller.DiagramDialogController;
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.Controller.DigitalTraceEditDialogController;
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.Controller.TracelineDialogController;
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.Controller.SignalAddDialogController;
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.Controller.SignalEditingController;
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.Controller.ChartPanelsController;
-using Siemens.Energy.Siguard.UI.ApplicationAgents;
 
 namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 {
@@ -175,7 +153,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             sig.YAxisMax = yAxis.End;
             sig.Unit = yAxis.Unit;
             sig.Signal = signal;
-            sig.MeasurementClass = eChannelDataClass.ANALOG_DC_COMPONENT;
+            sig.MeasurementClass = eChannelDataClass.CLASS_C;
             sig.SignalLimitList = new List<SignalLimitTable>();
 
             // The new entry is appended to the end, so signalList[signalList.Count - 1] below
@@ -299,8 +277,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             sig.Row = row;
             // Phasor entries always take this curve type and do not copy it from another signal in
             // the row.
-            sig.CurveType = eChannelDataType.VECTOR_MAG_ANGLE;
-            sig.MeasurementType = eChannelDataType.VECTOR_MAG_ANGLE;
+            sig.CurveType = eChannelDataType.Phasor;
+            sig.MeasurementType = eChannelDataType.Phasor;
 
             searchRow = row;
 
@@ -325,7 +303,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             sig.YAxisMax = yAxis.End;
             sig.Unit = yAxis.Unit;
             sig.Signal = signal;
-            sig.MeasurementClass = eChannelDataClass.ANALOG_DC_COMPONENT;
+            sig.MeasurementClass = eChannelDataClass.CLASS_C;
             sig.SignalLimitList = new List<SignalLimitTable>();
 
             signalList.Add(new KeyValuePair<long, SignalTable>(lvItem.MeasurementId, sig));
@@ -365,24 +343,24 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     FormulaLabelTagData flTag = (FormulaLabelTagData)co.Tag;
 
                     pd.ParamType = flTag.ParameterType;
-                    if (flTag.ParameterType == ParamTypeEnum.MEAS_RESULT)
+                    if (flTag.ParameterType == ParamTypeEnum.MEASUREMENT_ID)
                     {
                         pd.ParamMeasID = flTag.MeasurementId;
                         pd.ParamName = co.Text;
                         unitId = flTag.UnitId;
                     }
-                    else if (ParamTypeEnum.ANALOG == flTag.ParameterType)
+                    else if (ParamTypeEnum.ANALOG_CONSTANT == flTag.ParameterType)
                     {
                         // Parsed with m_CultureInfo, so the decimal separator has to match that
                         // culture; text that cannot be parsed throws FormatException.
                         pd.ParamAnalogConstant = Convert.ToDouble(co.Text, m_CultureInfo);
                     }
-                    else if (ParamTypeEnum.DIGITAL == flTag.ParameterType)
+                    else if (ParamTypeEnum.DIGITAL_CONSTANT == flTag.ParameterType)
                     {
                         // Any text other than "0" counts as true.
                         pd.ParamDigitalConstant = (co.Text == "0" ? false : true);
                     }
-                    else if (ParamTypeEnum.MAG == flTag.ParameterType)
+                    else if (ParamTypeEnum.PHASOR_CONSTANT == flTag.ParameterType)
                     {
                         pd.ParamMagnitudeConstant = Convert.ToDouble(co.Text, m_CultureInfo);
                         // Only the magnitude is entered, so the angle is always zero.
@@ -403,7 +381,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     FormulaLabelTagData flTag;
                     flTag = (FormulaLabelTagData)co.Tag;
 
-                    pd.ParamType = ParamTypeEnum.MEAS_RESULT;
+                    pd.ParamType = ParamTypeEnum.MEASUREMENT_ID;
                     pd.ParamMeasID = flTag.MeasurementId;
                     pd.ParamName = co.Text;
                     ParamList.Add(new KeyValuePair<int, ParamData>(Convert.ToInt32(co.Name, m_CultureInfo), pd));
@@ -517,8 +495,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             {
                 fs.SubMenuEditId = menuId;
                 // Vector curves use sub-menu groups 4 and 5, and scalar curves use groups 1 and 2.
-                if (fs.Signal.CurveType == eChannelDataType.VECTOR_REAL_IMAGINARY
-                    || fs.Signal.CurveType == eChannelDataType.VECTOR_MAG_ANGLE)
+                if (fs.Signal.CurveType == eChannelDataType.Phasor
+                    || fs.Signal.CurveType == eChannelDataType.Phasor)
                 {
                     fs.Signal.Diagram.AddContextSubMenuStrings(menuId, 4, fs.MeasurementName);
                 }
@@ -532,8 +510,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             if (0 != menuId)
             {
                 fs.SubMenuSaveId = menuId;
-                if (fs.Signal.CurveType == eChannelDataType.VECTOR_REAL_IMAGINARY
-                    || fs.Signal.CurveType == eChannelDataType.VECTOR_MAG_ANGLE)
+                if (fs.Signal.CurveType == eChannelDataType.Phasor
+                    || fs.Signal.CurveType == eChannelDataType.Phasor)
                 {
                     fs.Signal.Diagram.AddContextSubMenuStrings(menuId, 5, fs.MeasurementName);
                 }
@@ -674,7 +652,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 else if (co is TextBox)
                 {
                     FormulaLabelTagData flTag = (FormulaLabelTagData)co.Tag;
-                    if (flTag.ParameterType == ParamTypeEnum.MEAS_RESULT)
+                    if (flTag.ParameterType == ParamTypeEnum.MEASUREMENT_ID)
                     {
                         paramUnitId = flTag.UnitId;
                     }

@@ -5,25 +5,14 @@ using System.Windows.Forms;
 using System.Diagnostics;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Constants;
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.Interfaces;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Types;
-using Siemens.Energy.Siguard.UI.Domain.Events;
 using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces;
-using Siemens.Energy.Siguard.UI.Domain.Services.Services;
-using Siemens.Energy.Siguard.UI.Infrastructure.Interface.Admin;
 using Siemens.Energy.Siguard.UI.Infrastructure.Interface.Services;
-using Siemens.Energy.Siguard.UI.Infrastructure.Interface.Security;
-using Siemens.Energy.Siguard.UI.Infrastructure.LanguageResource;
-using Siemens.Energy.Siguard.UI.Services.Interfaces.Chart;
-using Siemens.Energy.Siguard.UI.Services.Interfaces.MdiChart;
-using Siemens.Energy.Siguard.UI.Services.Interfaces.Icon;
 using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
 
 using CTS_CHART = CTSCHARTLib_v02_01;
 using AxCTS_CHART = AxCTSCHARTLib_v02_01;
-using OTFilesHandling = Siemens.Energy.Siguard.UI.Domain.ChartModule.Types.OTFilesHandling;
 using System.Drawing.Imaging;
-using CustomControl.OrientedTextControls;
 
 namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 {
@@ -49,27 +38,27 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     pd.ParamType = fl.ParameterType;
 
                     // if type is MEASUREMENT
-                    if (fl.ParameterType == ParamTypeEnum.MEASUREMENT)
+                    if (fl.ParameterType == ParamTypeEnum.MEASUREMENT_ID)
                     {
                         pd.ParamMeasID = fl.MeasurementId;
                         pd.ParamName = co.Text;
                     }
                     // if type is ANALOG
-                    else if (ParamTypeEnum.ANALOG == fl.ParameterType)
+                    else if (ParamTypeEnum.ANALOG_CONSTANT == fl.ParameterType)
                     {
                         // Parsed with m_CultureInfo; text that is not a number throws a
                         // FormatException.
                         pd.ParamAnalogConstant = Convert.ToDouble(co.Text, m_CultureInfo);
                     }
                     // if type is DIGITAL
-                    else if (ParamTypeEnum.DIGITAL == fl.ParameterType)
+                    else if (ParamTypeEnum.DIGITAL_CONSTANT == fl.ParameterType)
                     {
                         // Only the exact text "0" means false; any other text, including an empty
                         // box, means true.
                         pd.ParamDigitalConstant = (co.Text == "0") ? false : true;
                     }
                     // if type is PHASOR
-                    else if (ParamTypeEnum.PHASOR == fl.ParameterType)
+                    else if (ParamTypeEnum.PHASOR_CONSTANT == fl.ParameterType)
                     {
                         pd.ParamMagnitudeConstant = Convert.ToDouble(co.Text, m_CultureInfo);
                         // A phasor is edited as its magnitude only, so the angle is always
@@ -90,7 +79,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
                     FormulaLabelTagData fl = (FormulaLabelTagData)(co.Tag);
 
-                    pd.ParamType = ParamTypeEnum.MEASUREMENT;
+                    pd.ParamType = ParamTypeEnum.MEASUREMENT_ID;
                     pd.ParamMeasID = fl.MeasurementId;
                     pd.ParamName = co.Text;
 
@@ -490,8 +479,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             signalTable.MeasurementId = tag.NoseCurveId;
             signalTable.DetailedChartWorkspaceName = this.Parent.Name;
             signalTable.Row = row;
-            signalTable.CurveType = eChannelDataType.eChannelData_TIME; // time, xy or nose
-            signalTable.MeasurementType = eChannelDataType.eChannelData_TIME; // time, xy or nose
+            signalTable.CurveType = eChannelDataType.Nose; // time, xy or nose
+            signalTable.MeasurementType = eChannelDataType.Nose; // time, xy or nose
             signalTable.ChartInTable = _chartCount;
             signalTable.DiagramInChart = 1; // curveType == curve -> 2 diagrams  else -> 1 diagram
             // The curve gets the current count of this row, and the cross entry further down gets
@@ -509,7 +498,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             signalTable.YAxisMax = YAxis.End;
             signalTable.Unit = YAxis.Unit;
             signalTable.Signal = signal1;  // curve ? id: 0
-            signalTable.MeasurementClass = eChannelDataClass.eChannelDataClassMEASURED;
+            signalTable.MeasurementClass = eChannelDataClass.VOLTAGE_STABILITY_APP;
             signalTable.SignalLimitList = new List<SignalLimitTable>();
 
             signalList.Add(new KeyValuePair<long, SignalTable>(tag.NoseCurveId, signalTable));
@@ -521,8 +510,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             signalTableYMIN.MeasurementId = tag.NoseCurveId;
             signalTableYMIN.DetailedChartWorkspaceName = this.Parent.Name;
             signalTableYMIN.Row = row;
-            signalTableYMIN.CurveType = eChannelDataType.eChannelData_TIME; // time, xy or nose
-            signalTableYMIN.MeasurementType = eChannelDataType.eChannelData_TIME; // time, xy or nose
+            signalTableYMIN.CurveType = eChannelDataType.Nose; // time, xy or nose
+            signalTableYMIN.MeasurementType = eChannelDataType.Nose; // time, xy or nose
             signalTableYMIN.ChartInTable = _chartCount;
             signalTableYMIN.DiagramInChart = 1; // curveType == curve -> 2 diagrams  else -> 1 diagram
             signalTableYMIN.CurveInDiagram = (int)_curveCount[row];

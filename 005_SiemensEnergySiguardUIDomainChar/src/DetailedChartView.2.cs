@@ -10,13 +10,9 @@ using CTSCHARTLib_v02_01;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.SmartParts;
 
-using SCSFContrib.CompositeUI.WinForms.Mdi;
 
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Types;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Views;
-using Siemens.Energy.Siguard.UI.Infrastructure.Constants;
-using Siemens.Energy.Siguard.UI.Infrastructure.Exceptions;
-using Siemens.Energy.Siguard.UI.Infrastructure.Library.Controller;
 using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
 
 namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
@@ -47,7 +43,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 				// 3000-point base. Trimming in larger steps keeps it from running on every packet.
 				const int DELTA_SIGNALDATA_SAFETY_LIMIT = 200;
 
-				AxisDialogView.YAxisSettingHandler _yaxisSettingHandler = new AxisDialogView.YAxisSettingHandler();
+				Views.AxisDialogView.YAxisSettingHandler _yaxisSettingHandler = new Views.AxisDialogView.YAxisSettingHandler();
 
 				foreach (KeyValuePair<long, SignalTable> entry in signalList)
 				{
@@ -67,8 +63,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 							//	Update signal
 							if (chart != null)
 							{
-								if (eChannelDataType.CURVE_DIGITAL == entry.Value.CurveType ||
-									eChannelDataType.CURVE_ANALOG == entry.Value.CurveType)
+								if (eChannelDataType.Digital == entry.Value.CurveType ||
+									eChannelDataType.Analog == entry.Value.CurveType)
 								{
 									if (0 < measValues.Count)
 									{
@@ -91,7 +87,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 												{
 													switch (measValue.Quality)
 													{
-														case eChannelDataQualityEnum.Good:
+														case eChannelDataQualityEnum.NO_ERROR:
 															signal.SetValue(measValue.dTime, measValue.AvgValue);
 
 															// one time set of timestamp data flag
@@ -105,7 +101,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
 															dataReceived = true;
 															break;
-														case eChannelDataQualityEnum.Invalid:
+														case eChannelDataQualityEnum.DATA_INVALID_ERROR:
 															// InvalidY is set just for this point and restored
 															// to Double.MaxValue right after, so later SetValue
 															// calls are not marked invalid.
@@ -123,7 +119,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
 															dataReceived = true;
 															break;
-														case eChannelDataQualityEnum.Noisy:
+														case eChannelDataQualityEnum.SYNC_ERROR:
 															signal.SetValue(measValue.dTime, measValue.AvgValue);
 															// Noisy points are plotted like good ones, but their
 															// x position is also recorded and drawn as invalid.
@@ -145,7 +141,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 														// moves forward only while the marker flag is set
 														// and the last drawn point is still inside the
 														// visible range.
-														case eChannelDataQualityEnum.NotUpdated:
+														case eChannelDataQualityEnum.FILLING_DUMMY_DATA:
 															//	Retain last timestamp value if
 															//	* one time set of timestamp data flag
 															if (entry.Value.IsTimestampDraw &&
@@ -164,7 +160,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 												{
 													switch (measValue.Quality)
 													{
-														case eChannelDataQualityEnum.Good:
+														case eChannelDataQualityEnum.NO_ERROR:
 															// Two values at the same timestamp draw a vertical
 															// bar that spans the min/max range of the interval.
 															signal.SetValue(measValue.dTime, measValue.MaxValue);
@@ -181,7 +177,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
 															dataReceived = true;
 															break;
-														case eChannelDataQualityEnum.Invalid:
+														case eChannelDataQualityEnum.DATA_INVALID_ERROR:
 															// The invalid marker is tied to the min value, which
 															// is plotted first here, unlike the good case.
 															signal.InvalidY = measValue.MinValue;
@@ -194,7 +190,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
 															dataReceived = true;
 															break;
-														case eChannelDataQualityEnum.Noisy:
+														case eChannelDataQualityEnum.SYNC_ERROR:
 															signal.SetValue(measValue.dTime, measValue.MinValue);
 															signal.SetValue(measValue.dTime, measValue.MaxValue);
 															signal.AddInvalidX(measValue.dTime);
@@ -211,7 +207,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
 															dataReceived = true;
 															break;
-														case eChannelDataQualityEnum.NotUpdated:
+														case eChannelDataQualityEnum.FILLING_DUMMY_DATA:
 															//	Retain last timestamp value if
 															//	* one time set of timestamp data flag
 															if (entry.Value.IsTimestampDraw)
@@ -230,7 +226,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 											{
 												switch (measValue.Quality)
 												{
-													case eChannelDataQualityEnum.Good:
+													case eChannelDataQualityEnum.NO_ERROR:
 														signal.SetValue(measValue.dTime, measValue.Value);
 
 														// one time set of timestamp data flag
@@ -244,7 +240,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
 														dataReceived = true;
 														break;
-													case eChannelDataQualityEnum.Invalid:
+													case eChannelDataQualityEnum.DATA_INVALID_ERROR:
 														signal.InvalidY = measValue.Value;
 														signal.SetValue(measValue.dTime, measValue.Value);
 														signal.AddInvalidX(measValue.dTime);
@@ -254,7 +250,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
 														dataReceived = true;
 														break;
-													case eChannelDataQualityEnum.Noisy:
+													case eChannelDataQualityEnum.SYNC_ERROR:
 														signal.SetValue(measValue.dTime, measValue.Value);
 														signal.AddInvalidX(measValue.dTime);
 														signal.DrawInvalidX(measValue.dTime);
@@ -269,7 +265,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
 														dataReceived = true;
 														break;
-													case eChannelDataQualityEnum.NotUpdated:
+													case eChannelDataQualityEnum.FILLING_DUMMY_DATA:
 														//	Retain last timestamp value if
 														//	* one time set of timestamp data flag
 														if (entry.Value.IsTimestampDraw &&
@@ -478,7 +474,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 																	{
 																		switch (kvp.Value.CurveType)
 																		{
-																			case eChannelDataType.CURVE_DIGITAL:
+																			case eChannelDataType.Digital:
 																				if (YAxisSettingsEnum.MAXIMIZED_ALIGNED == entry.Value.YAxisSetting ||
 																					YAxisSettingsEnum.DYNAMIC_ALIGNED == entry.Value.YAxisSetting)
 																				{
@@ -529,7 +525,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
 																				break;
 
-																			case eChannelDataType.CURVE_ANALOG:
+																			case eChannelDataType.Analog:
 																				if (YAxisSettingsEnum.MAXIMIZED_ALIGNED == entry.Value.YAxisSetting ||
 																					YAxisSettingsEnum.DYNAMIC_ALIGNED == entry.Value.YAxisSetting)
 																				{
@@ -589,7 +585,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 														//	set min/max yaxis
 														switch (entry.Value.CurveType)
 														{
-															case eChannelDataType.CURVE_DIGITAL:
+															case eChannelDataType.Digital:
 																if (YAxisSettingsEnum.MAXIMIZED_ALIGNED == entry.Value.YAxisSetting ||
 																	YAxisSettingsEnum.DYNAMIC_ALIGNED == entry.Value.YAxisSetting)
 																{
@@ -634,7 +630,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
 																break;
 
-															case eChannelDataType.CURVE_ANALOG:
+															case eChannelDataType.Analog:
 																if (YAxisSettingsEnum.MAXIMIZED_ALIGNED == entry.Value.YAxisSetting ||
 																	YAxisSettingsEnum.DYNAMIC_ALIGNED == entry.Value.YAxisSetting)
 																{

@@ -4,13 +4,13 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Constants;
+using Siemens.Energy.Siguard.UI.Infrastructure.Interface.Services;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Types;
 using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces;
 using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types;
 using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
 using MultiType = System.Collections.Generic.KeyValuePair<long, Siemens.Energy.Siguard.UI.Domain.ChartModule.Types.SignalTable>;
 
-using Services = Siemens.Energy.Siguard.UI.Infrastructure.Interface.Services;
 using CTSCHARTLib_v02_01;
 using AxCTSCHARTLib_v02_01;
 
@@ -203,7 +203,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     foreach (PowerSwingChartData value in values)
                     {
                         sig = null;
-                        if (PSREventType.Init == value.EventType)
+                        if (PSREventType.Idle == value.EventType)
                         {
                             if (sigTable.Value.SwingChartSignalDataList.ContainsKey(value.ModeId))
                             {
@@ -336,7 +336,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             // Skin colours are compared by their ARGB hex name string. A skin that matches neither
             // string keeps index 3.
             short colIndex = 3;//use WHITESMOKE as no active skin is used
-            Services.ISkinObject iSkinObject = this._presenter.WorkItem.Services.Get<Services.ISkinObject>();
+            ISkinObject iSkinObject = this._presenter.WorkItem.Services.Get<ISkinObject>();
             if (iSkinObject != null)
             {
                 if ("ffc0c0ff" == iSkinObject.GetNormalButtonBackgoundSkinColor().Name.ToString())
@@ -491,7 +491,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         /// </summary>
         private void SetScaling(SignalTable sigTable, PowerSwingChartData val)
         {
-            if (eChannelDataQualityEnum.BAD == val.Quality) return; // we cannot get needed data
+            if (eChannelDataQualityEnum.PMU_ERROR == val.Quality) return; // we cannot get needed data
             
 
             //X - Axis
@@ -521,7 +521,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         /// </summary>
         private void SetDatapoint(SignalTable sigTable, TSSIGNAL sig, PowerSwingChartData val)
         {
-            if (eChannelDataQualityEnum.BAD == val.Quality) return; // we cannot get needed data
+            if (eChannelDataQualityEnum.PMU_ERROR == val.Quality) return; // we cannot get needed data
 
             sig.Color = SignalColor(val.EventType);
 
@@ -541,7 +541,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             sig.SetData(0, val.Damping - step, val.Frequency);
             sig.SetData(1, val.Damping + step, val.Frequency);
             // The LOW quality colour overrides the event colour set above.
-            if (eChannelDataQualityEnum.LOW == val.Quality)
+            if (eChannelDataQualityEnum.SYNC_ERROR == val.Quality)
             {
                 sig.Color = (uint)ColorTranslator.ToOle(Color.Black);
             }
@@ -557,16 +557,16 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
             switch (pSREventType)
             {
-                case PSREventType.Start:
-                    return (uint)ColorTranslator.ToOle(chartSettings.GetDOEColors()[(int)PSREventType.Start]);
-                case PSREventType.Cpr1:
-                    return (uint)ColorTranslator.ToOle(chartSettings.GetDOEColors()[(int)PSREventType.Cpr1]);
-                case PSREventType.Cpr2:
-                    return (uint)ColorTranslator.ToOle(chartSettings.GetDOEColors()[(int)PSREventType.Cpr2]);
-                case PSREventType.Detection:
-                    return (uint)ColorTranslator.ToOle(chartSettings.GetDOEColors()[(int)PSREventType.Detection]);
+                case PSREventType.Notified:
+                    return (uint)ColorTranslator.ToOle(chartSettings.GetDOEColors()[(int)PSREventType.Notified]);
+                case PSREventType.Distinct:
+                    return (uint)ColorTranslator.ToOle(chartSettings.GetDOEColors()[(int)PSREventType.Distinct]);
+                case PSREventType.Critical:
+                    return (uint)ColorTranslator.ToOle(chartSettings.GetDOEColors()[(int)PSREventType.Critical]);
+                case PSREventType.UndampedCritical:
+                    return (uint)ColorTranslator.ToOle(chartSettings.GetDOEColors()[(int)PSREventType.UndampedCritical]);
                 default:
-                    return (uint)ColorTranslator.ToOle(chartSettings.GetDOEColors()[(int)PSREventType.Init]);
+                    return (uint)ColorTranslator.ToOle(chartSettings.GetDOEColors()[(int)PSREventType.Idle]);
             }
         }
         #endregion

@@ -9,19 +9,11 @@ using Microsoft.Practices.CompositeUI.WinForms;
 using Microsoft.Practices.CompositeUI.SmartParts;
 
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Types;
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.Resources;
-using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Events;
 using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types;
-using Siemens.Energy.Siguard.UI.Domain.Services.Domain.Controller;
-using Siemens.Energy.Siguard.UI.Controls;
-using ChartInterface = Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types.ChartInterface;
 using Siemens.Energy.Siguard.UI.Common.Library;
 using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
-using Siemens.Energy.Siguard.UI.Common.Library.ChartModule.Types;
 using System;
-using Siemens.Energy.Siguard.UI.Control.ChartModule.Types;
 using System.Drawing;
-using Siemens.Energy.Siguard.UI.Controls.ChartModule;
 
 using AxCTSCHARTLib_v02_01;
 
@@ -70,12 +62,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         diagram = keyValuePair.Value.Diagram;
                         yAxis = keyValuePair.Value.YAxis;
                         signal = keyValuePair.Value.Signal;
-                        yMin = keyValuePair.Value.YMin;
-                        yMax = keyValuePair.Value.YMax;
+                        yMin = keyValuePair.Value.YMin.GetValueOrDefault();
+                        yMax = keyValuePair.Value.YMax.GetValueOrDefault();
 
                         // Only phasor curves are drawn here. Plain measurement and event curves
                         // with the same id are skipped.
-                        if (chart != null && eChannelDataType.MEAS_WITH_PHASOR == keyValuePair.Value.CurveType)
+                        if (chart != null && eChannelDataType.Phasor == keyValuePair.Value.CurveType)
                         {
 
                             try
@@ -190,18 +182,18 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                         // and TIMEGAPS keeps whatever is already drawn.
                                         switch ((eChannelDataQualityEnum)measData.Quality)
                                         {
-                                            case eChannelDataQualityEnum.GOOD:
+                                            case eChannelDataQualityEnum.NO_ERROR:
                                                 signal.ClearAll();
                                                 signal.DrawPointerTrail(0);
                                                 signal.SetData(1, x, measData.Imag);
                                                 retVal = true;
                                                 break;
 
-                                            case eChannelDataQualityEnum.BAD:
+                                            case eChannelDataQualityEnum.PMU_ERROR:
                                                 signal.ClearAll();
                                                 retVal = true;
                                                 break;
-                                            case eChannelDataQualityEnum.INVALID:
+                                            case eChannelDataQualityEnum.DATA_INVALID_ERROR:
                                                 signal.ClearAll();
                                                 signal.DrawPointerTrail(0);
                                                 signal.SetData(1, x, measData.Imag);
@@ -211,7 +203,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                                 signal.DrawInvalidX(x);
                                                 retVal = true;
                                                 break;
-                                            case eChannelDataQualityEnum.TIMEGAPS:
+                                            case eChannelDataQualityEnum.FILLING_DUMMY_DATA:
                                                 retVal = true;
                                                 break;
                                         }
@@ -309,7 +301,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
                                         switch ((eChannelDataQualityEnum)measData.Quality)
                                         {
-                                            case eChannelDataQualityEnum.GOOD:
+                                            case eChannelDataQualityEnum.NO_ERROR:
                                                 signal.ClearAll();
                                                 if (phasorTrailData.Enabled)
                                                 {
@@ -327,11 +319,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                                 retVal = true;
                                                 break;
 
-                                            case eChannelDataQualityEnum.BAD:
+                                            case eChannelDataQualityEnum.PMU_ERROR:
                                                 signal.ClearAll();
                                                 retVal = true;
                                                 break;
-                                            case eChannelDataQualityEnum.INVALID:
+                                            case eChannelDataQualityEnum.DATA_INVALID_ERROR:
                                                 signal.ClearAll();
                                                 if (phasorTrailData.Enabled)
                                                 {
@@ -346,7 +338,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                                 signal.DrawInvalidX(x);
                                                 retVal = true;
                                                 break;
-                                            case eChannelDataQualityEnum.TIMEGAPS:
+                                            case eChannelDataQualityEnum.FILLING_DUMMY_DATA:
                                                 retVal = true;
                                                 break;
                                         }
@@ -397,7 +389,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             {
                 foreach (ChartTable chartTable in chartList)
                 {
-                    if (chartTable.CurveType != eChannelDataType.MEAS_WITH_PHASOR || !_timeMarkerVisible)
+                    if (chartTable.CurveType != eChannelDataType.Phasor || !_timeMarkerVisible)
                         chartTable.Chart.Refresh();
                 }
             }
@@ -425,7 +417,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 _chartTimeEnd = XEnd;
                 foreach (KeyValuePair<long, SignalTable> keyValuePair in signalList)
                 {
-                    if (eChannelDataType.MEAS == keyValuePair.Value.CurveType || eChannelDataType.EVENT == keyValuePair.Value.CurveType)
+                    if (eChannelDataType.Analog == keyValuePair.Value.CurveType || eChannelDataType.Digital == keyValuePair.Value.CurveType)
                     {
                         // Only the entry that is the first diagram and at most the first curve of
                         // its chart is handled. Each chart therefore has its range set once, not
@@ -484,7 +476,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             _timeMarkerVisible = timeMarkerVisible;
             foreach (KeyValuePair<long, SignalTable> keyValuePair in signalList)
             {
-                if (eChannelDataType.MEAS == keyValuePair.Value.CurveType || eChannelDataType.EVENT == keyValuePair.Value.CurveType)
+                if (eChannelDataType.Analog == keyValuePair.Value.CurveType || eChannelDataType.Digital == keyValuePair.Value.CurveType)
                 {
                     if (1 == keyValuePair.Value.DiagramInChart && 1 >= keyValuePair.Value.CurveInDiagram)
                     {
@@ -530,7 +522,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             {
                 foreach (KeyValuePair<long, SignalTable> keyValuePair in signalList)
                 {
-                    if (eChannelDataType.MEAS == keyValuePair.Value.CurveType || eChannelDataType.EVENT == keyValuePair.Value.CurveType)
+                    if (eChannelDataType.Analog == keyValuePair.Value.CurveType || eChannelDataType.Digital == keyValuePair.Value.CurveType)
                     {
                         if (1 == keyValuePair.Value.DiagramInChart && 1 >= keyValuePair.Value.CurveInDiagram)
                         {
@@ -608,27 +600,27 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
                                     switch (limitData.LimitType)
                                     {
-                                        case eLimitType.LIMIT_MIN_3:
+                                        case eLimitType.LOW_3:
                                             signal.Name = "Min3";
                                             break;
 
-                                        case eLimitType.LIMIT_MIN_2:
+                                        case eLimitType.LOW_2:
                                             signal.Name = "Min2";
                                             break;
 
-                                        case eLimitType.LIMIT_MIN_1:
+                                        case eLimitType.LOW_1:
                                             signal.Name = "Min1";
                                             break;
 
-                                        case eLimitType.LIMIT_MAX_1:
+                                        case eLimitType.HIGH_1:
                                             signal.Name = "Max1";
                                             break;
 
-                                        case eLimitType.LIMIT_MAX_2:
+                                        case eLimitType.HIGH_2:
                                             signal.Name = "Max2";
                                             break;
 
-                                        case eLimitType.LIMIT_MAX_3:
+                                        case eLimitType.HIGH_3:
                                             signal.Name = "Max3";
                                             break;
                                     }
@@ -652,14 +644,14 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
                                 //add new curvepoints after signalinformations
 
-                                if (eChannelDataType.MEAS == keyValuePairSignal.Value.CurveType || eChannelDataType.EVENT == keyValuePairSignal.Value.CurveType)
+                                if (eChannelDataType.Analog == keyValuePairSignal.Value.CurveType || eChannelDataType.Digital == keyValuePairSignal.Value.CurveType)
                                 {
                                     // For time charts the flat line runs from x 0 to a very large
                                     // x, so it spans any visible time range.
                                     signal.SetValue(0.0, limitData.NewValue);
                                     signal.SetValue(1.0e99, limitData.NewValue);
                                 }
-                                else if (eChannelDataType.MEAS_WITH_PHASOR == keyValuePairSignal.Value.CurveType)
+                                else if (eChannelDataType.Phasor == keyValuePairSignal.Value.CurveType)
                                 {
                                     // For phasor charts the limit is drawn as 40 points around a
                                     // circle with radius NewValue. X gets the same real-to-X
@@ -692,12 +684,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                             ((TSSIGNAL)diagram.Signals((short)(recker - 1))).ClearAll();
 
                                             
-                                            if (eChannelDataType.MEAS == keyValuePairSignal.Value.CurveType || eChannelDataType.EVENT == keyValuePairSignal.Value.CurveType)
+                                            if (eChannelDataType.Analog == keyValuePairSignal.Value.CurveType || eChannelDataType.Digital == keyValuePairSignal.Value.CurveType)
                                             {
                                                 ((TSSIGNAL)diagram.Signals((short)(recker - 1))).SetValue(0.0, ((TSSIGNAL)diagram.Signals((short)recker)).GetValue(0.0));
                                                 ((TSSIGNAL)diagram.Signals((short)(recker - 1))).SetValue(1.0e99, ((TSSIGNAL)diagram.Signals((short)recker)).GetValue(0.0));
                                             }
-                                            else if (eChannelDataType.MEAS_WITH_PHASOR == keyValuePairSignal.Value.CurveType)
+                                            else if (eChannelDataType.Phasor == keyValuePairSignal.Value.CurveType)
                                             {
                                                 for (Int32 recker2 = 0; recker2 < 40; recker2++)
                                                 {

@@ -7,7 +7,6 @@ using Microsoft.Practices.CompositeUI.WinForms;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Types;
 using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types;
 using System.Drawing;
-using Siemens.Energy.Siguard.UI.Favorites.Types;
 using System.Linq;
 using System.Diagnostics;
 using AxCTSCHARTLib_v02_01;
@@ -18,13 +17,6 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 {
     public partial class DetailedChartView : UserControl, IDetailedChartView
     {
-        #region Fields
-
-        private bool chartCreateBusy = false;
-        private bool moveUp = false;
-
-        #endregion Fields
-
         #region Methods
 
         private void ReDrawLimitLine(SignalTable sigTable)
@@ -40,8 +32,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 // DiagramSignalNumber is 1-based and Signals() is 0-based, hence the -1.
                 sigLimit = diagram.Signals((short)(signalLimitTable.DiagramSignalNumber - 1));
                 sigLimit.ClearAll();
-                if (eChannelDataType.Current == sigTable.CurveType
-                   || eChannelDataType.Power == sigTable.CurveType)
+                if (eChannelDataType.Analog == sigTable.CurveType
+                   || eChannelDataType.Digital == sigTable.CurveType)
                 {
                     ////fill curve from start to end x wise
                     sigLimit.SetValue(0, signalLimitTable.LimitValue);
@@ -49,7 +41,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     // across any visible x range.
                     sigLimit.SetValue(1e99, signalLimitTable.LimitValue);
                 }
-                else if (eChannelDataType.Impedance == sigTable.CurveType)
+                else if (eChannelDataType.Phasor == sigTable.CurveType)
                 {
                     // Draws the limit as a circle of radius LimitValue from 40 points, 9 degrees
                     // apart (PI/20). i runs 0..39, so the points cover 0 to 351 degrees.
@@ -181,10 +173,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                             {
                                 DeckWorkspace limitViewWorkspace = workspaceData.Value.LimitViewWorkspace;
                                 Control limitView = limitViewWorkspace.ActiveSmartPart;
-                                if (null != this.CloseLimitView)
+                                if (null != this.CloseLimitViewEvent)
                                 {
                                     CloseLimitViewData limitViewData = new CloseLimitViewData(limitView, workspaceData.Value.Id, workspaceData.Value.Class, true, false);
-                                    this.CloseLimitView(this, new DataEventArgs<CloseLimitViewData>(limitViewData));
+                                    this.CloseLimitViewEvent(this, new DataEventArgs<CloseLimitViewData>(limitViewData));
                                 }
                                 // At most one limit view per row is closed.
                                 break;
@@ -232,8 +224,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 {
                     if (false == selections.Contains(signal.Key) && -1 < signal.Key)
                     {
-                        if (eChannelDataType.Current == signal.Value.CurveType
-                            || eChannelDataType.Power == signal.Value.CurveType)
+                        if (eChannelDataType.Analog == signal.Value.CurveType
+                            || eChannelDataType.Digital == signal.Value.CurveType)
                         {
                             selections.Add(signal.Key);
                         }
@@ -257,7 +249,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 {
                     if (false == selections.Contains(signal.Key) && -1 < signal.Key)
                     {
-                        if (eChannelDataType.Impedance == signal.Value.CurveType)
+                        if (eChannelDataType.Phasor == signal.Value.CurveType)
                         {
                             selections.Add(signal.Key);
                         }
@@ -282,7 +274,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     // Keys of -1 and below mark placeholder charts and are skipped.
                     if (false == selections.Contains(signal.Key) && -1 < signal.Key)
                     {
-                        if (eChannelDataType.DPA == signal.Value.CurveType)
+                        if (eChannelDataType.Nose == signal.Value.CurveType)
                         {
                             selections.Add(signal.Key);
                         }
@@ -303,7 +295,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 List<long> selections = new List<long>();
                 foreach (var signal in this.signalList)
                 {
-                    if (false == selections.Contains(signal.Key) && eChannelDataType.PowerSwing == signal.Value.CurveType)
+                    if (false == selections.Contains(signal.Key) && eChannelDataType.Swing == signal.Value.CurveType)
                     {
                         selections.Add(signal.Key);
                     }
@@ -340,7 +332,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 return signal.Value.MeasurementClass;
             }
 
-            return eChannelDataClass.None;
+            return eChannelDataClass.UNDEF;
         }
 
         #region Phasortrail
@@ -354,7 +346,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             {
                 if (null != signal.Value
                     && 1 == signal.Value.DiagramInChart
-                    && eChannelDataType.Impedance == signal.Value.CurveType
+                    && eChannelDataType.Phasor == signal.Value.CurveType
                     && null != signal.Value.Signal)
                 {
                     // A trail length of 0 erases the drawn trail.
@@ -378,7 +370,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 this.chartCreateBusy = true;
                 // RowCount - 1 is the spare empty row at the bottom, which the new chart fills.
                 int rows = _detailedChartTableLayoutPanel.RowCount - 1;
-                ListViewItem item = new ListViewItem(new string[] { "default", eChannelDataType.Current.ToString(), "", "" });
+                ListViewItem item = new ListViewItem(new string[] { "default", ChannelTypeText.Of(eChannelDataType.Analog), "", "" });
                 ListViewItemTagData tagData = new ListViewItemTagData();
                 // MeasurementId -1 marks a placeholder chart. The id lists skip it because of this
                 // value.
@@ -392,7 +384,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 }
 
                 item.Tag = tagData;
-                item.Name = eChannelDataClass.Current.ToString();
+                item.Name = eChannelDataClass.CLASS_A.ToString();
                 Control control = (Panel)_detailedChartTableLayoutPanel.GetControlFromPosition(0, rows);
                 if (control is Panel)
                 {
@@ -441,7 +433,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     AxCTSChart chart = keyValuePair.Value.Chart;
                     // Phasor trails are cleared because points drawn at the old size would no
                     // longer match the resized chart.
-                    if (eChannelDataType.Impedance == keyValuePair.Value.CurveType)
+                    if (eChannelDataType.Phasor == keyValuePair.Value.CurveType)
                     {
                         for (short ix = 0; ix < chart.NumDiagrams; ++ix)
                         {
@@ -542,7 +534,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 if (null != keyValuePair.Value && 1 == keyValuePair.Value.DiagramInChart)
                 {
                     AxCTSChart chart = keyValuePair.Value.Chart;
-                    if (eChannelDataType.Impedance == keyValuePair.Value.CurveType)
+                    if (eChannelDataType.Phasor == keyValuePair.Value.CurveType)
                     {
                         for (short ix = 0; ix < chart.NumDiagrams; ++ix)
                         {
@@ -608,17 +600,17 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
         private void setPhasorTrailButton_Click(object sender, EventArgs e)
         {
-            if (null != this.PhasorTrailBtnClicked)
+            if (null != this.CallPhasorTrailDialogEvent)
             {
-                this.PhasorTrailBtnClicked(this, new DataEventArgs<PhasorTrailData>(phasorTrailData));
+                this.CallPhasorTrailDialogEvent(this, new DataEventArgs<PhasorTrailData>(phasorTrailData));
             }
         }
 
         private void editLimitButton_Click(object sender, EventArgs e)
         {
-            if (null != this.EditLimit)
+            if (null != this.CallLimitEditorEvent)
             {
-                this.EditLimit(this, new EventArgs());
+                this.CallLimitEditorEvent(this, new EventArgs());
             }
         }
 
@@ -628,9 +620,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
         private void finishLimitButton_Click(object sender, EventArgs e)
         {
-            if (null != this.EndLimit)
+            if (null != this.FinishCurveLimitEvent)
             {
-                this.EndLimit(this, new EventArgs());
+                this.FinishCurveLimitEvent(this, new EventArgs());
             }
 
             // Called after EndLimit has been raised, so subscribers handle the end of editing
@@ -698,9 +690,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             if ((null == selectedListViewItems) || (1 == selectedListViewItems.Length))
             {
                 allowDrop = true;
-                if (eChannelDataClass.Current.ToString() == item.Name
-                    || eChannelDataClass.Power.ToString() == item.Name
-                    || eChannelDataClass.Impedance.ToString() == item.Name)
+                if (ChartPanelType.LineChart == GetItemChartType(item)
+                    || ChartPanelType.FormulaLineChart == GetItemChartType(item)
+                    || ChartPanelType.PhasorChart == GetItemChartType(item))
                 {
                     if (ChartPanelType.Empty.ToString() == panel.Name
                         || ChartPanelType.LineChart.ToString() == panel.Name
@@ -756,13 +748,13 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         e.Effect = DragDropEffects.None;
                     }
                 }
-                else if (eChannelDataClass.DPA.ToString() == item.Name)
+                else if (ChartPanelType.VoltageStabilityChart == GetItemChartType(item))
                 {
                     this.searchRow = row;
                     KeyValuePair<long, SignalTable> curDia = this.signalList.Find(new Predicate<KeyValuePair<long, SignalTable>>(FindRow));
                     List<KeyValuePair<long, SignalTable>> curList = this.signalList.FindAll(new Predicate<KeyValuePair<long, SignalTable>>(FindRow));
                     ListViewItemTagData tag = (ListViewItemTagData)item.Tag;
-                    if ((curDia.Value == null) || (eChannelDataType.DPA == curDia.Value.CurveType))
+                    if ((curDia.Value == null) || (eChannelDataType.Nose == curDia.Value.CurveType))
                     {
                         foreach (var signal in curList)
                         {
@@ -793,7 +785,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         e.Effect = DragDropEffects.None;
                     }
                 }
-                else if (eChannelDataClass.PowerSwing.ToString() == item.Name)
+                else if (ChartPanelType.PowerSwingChart == GetItemChartType(item))
                 {
                     this.searchRow = row;
                     KeyValuePair<long, SignalTable> curDia = this.signalList.Find(new Predicate<KeyValuePair<long, SignalTable>>(FindRow));
@@ -817,8 +809,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             }
             else
             {
-                if (eChannelDataClass.Current.ToString() == item.Name
-                    || eChannelDataClass.Power.ToString() == item.Name)
+                if (ChartPanelType.LineChart == GetItemChartType(item)
+                    || ChartPanelType.FormulaLineChart == GetItemChartType(item))
                 {
                     if (ChartPanelType.Empty.ToString() == panel.Name
                         || ChartPanelType.LineChart.ToString() == panel.Name
@@ -839,8 +831,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         e.Effect = DragDropEffects.None;
                     }
                 }
-                else if (eChannelDataClass.Impedance.ToString() == item.Name
-                   || eChannelDataClass.DPA.ToString() == item.Name)
+                else if (ChartPanelType.PhasorChart == GetItemChartType(item)
+                   || ChartPanelType.VoltageStabilityChart == GetItemChartType(item))
                     {
                         this.searchRow = row;
                         KeyValuePair<long, SignalTable> curDia = this.signalList.Find(new Predicate<KeyValuePair<long, SignalTable>>(FindRow));

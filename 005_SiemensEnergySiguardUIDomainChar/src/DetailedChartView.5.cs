@@ -11,7 +11,6 @@ using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.CompositeUI.Utility;
 using Siemens.Energy.Siguard.UI.Domain.PSRModule;
-using Siemens.Energy.Siguard.UI.Domain.Infrastructure.Interface.UIProcessModule;
 using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Constants;
 
 namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
@@ -150,11 +149,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             // through to the branches further down.
             if (itemArray == null || itemArray.Length == 1)
             {
-                // The item Name holds the channel data class as text, and that text decides which
-                // kind of chart or curve the drop builds.
-                if (Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataClass.STANDARD.ToString() == item.Name
-                    ||
-                    Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataClass.TRENDED.ToString() == item.Name)
+                // The chart type of the item (its name, or for a measurement its channel type)
+                // decides which kind of chart or curve the drop builds.
+                if (ChartPanelType.LineChart == GetItemChartType(item))
                 {
                     // this is a analog signal 
                     if (ChartPanelType.Empty.ToString() != pan.Name)
@@ -208,9 +205,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                             channelNumber == (int)childControl.Tag)
                                         {
                                             // enable the ScaleAdapter tool button for analog and pressure signal only
-                                            if (Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.ANALOGUE ==
+                                            if (Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.Analog ==
                                                 pair.Value.CurveType ||
-                                                Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.PRESSURE ==
+                                                Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.Digital ==
                                                 pair.Value.CurveType)
                                             {
                                                 Panel _diagramToolBarControl = (Panel)childControl;
@@ -329,7 +326,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         return;
                     }
                 }
-                else if (Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataClass.FORMULA.ToString() == item.Name)
+                else if (ChartPanelType.FormulaLineChart == GetItemChartType(item))
                 {
                     // this is a Formula
                     if (ChartPanelType.Empty.ToString() != pan.Name)
@@ -442,9 +439,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         return;
                     }
                 }
-                else if (Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataClass.SPECTRUM.ToString() == item.Name)
+                else if (ChartPanelType.PhasorChart == GetItemChartType(item) || ChartPanelType.VoltageStabilityChart == GetItemChartType(item))
                 {
-                    // this is a FFT Spectrum
+                    // this is a phasor or a nose curve
                     if (ChartPanelType.Empty.ToString() != pan.Name)
                     {
                         itemTagData = (ListViewItemTagData)item.Tag;
@@ -493,7 +490,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         return;
                     }
                 }
-                else if (Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataClass.NOISE.ToString() == item.Name)
+                else if (ChartPanelType.PowerSwingChart == GetItemChartType(item))
                 {
                     // prepare the children of panel for the new chart
                     preparePanel(pan, item);
@@ -520,9 +517,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     return;
                 }
             }
-            else if (Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataClass.STANDARD.ToString() == item.Name
-                    ||
-                    Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataClass.TRENDED.ToString() == item.Name)
+            else if (ChartPanelType.LineChart == GetItemChartType(item))
             {
                 // this is a analog signal 
                 if (ChartPanelType.Empty.ToString() != pan.Name)
@@ -562,9 +557,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                         channelNumber == (int)childControl.Tag)
                                     {
                                         // enable the ScaleAdapter tool button for analog and pressure signal only
-                                        if (Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.ANALOGUE ==
+                                        if (Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.Analog ==
                                             pair.Value.CurveType ||
-                                            Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.PRESSURE ==
+                                            Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.Digital ==
                                             pair.Value.CurveType)
                                         {
                                             Panel _diagramToolBarControl = (Panel)childControl;
@@ -649,12 +644,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     createChart(itemList, row, pan);
                 }
             }
-            else if (Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataClass.FORMULA.ToString() == item.Name)
+            else if (ChartPanelType.FormulaLineChart == GetItemChartType(item))
             {
                 // drop Formula to empty area is not allowed!
                 return;
             }
-            else if (Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataClass.SPECTRUM.ToString() == item.Name)
+            else if (ChartPanelType.PhasorChart == GetItemChartType(item) || ChartPanelType.VoltageStabilityChart == GetItemChartType(item))
             {
                 // Spectra in a multi-selection follow the same rules as analog signals: an
                 // existing diagram receives a curve, and any other drop position creates a new
@@ -696,9 +691,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                         channelNumber == (int)childControl.Tag)
                                     {
                                         // enable the ScaleAdapter tool button for analog and pressure signal only
-                                        if (Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.ANALOGUE ==
+                                        if (Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.Analog ==
                                             pair.Value.CurveType ||
-                                            Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.PRESSURE ==
+                                            Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.Digital ==
                                             pair.Value.CurveType)
                                         {
                                             Panel _diagramToolBarControl = (Panel)childControl;
@@ -804,11 +799,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 // go in. The non-short-circuit & has no side effects here.
                 if (0 < channelCount & 16 > channelCount)
                 {
-                    if (Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataClass.STANDARD.ToString() == item.Name
+                    if (ChartPanelType.LineChart == GetItemChartType(item)
                     ||
-                    Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataClass.TRENDED.ToString() == item.Name
-                    ||
-                    Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataClass.SPECTRUM.ToString() == item.Name)
+                    ChartPanelType.PhasorChart == GetItemChartType(item) || ChartPanelType.VoltageStabilityChart == GetItemChartType(item))
                     {
                         // this is a analog signal 
                         if (ChartPanelType.Empty.ToString() != pan.Name)
@@ -840,9 +833,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                                 channelNumber == (int)childControl.Tag)
                                             {
                                                 // enable the ScaleAdapter tool button for analog and pressure signal only
-                                                if (Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.ANALOGUE ==
+                                                if (Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.Analog ==
                                                     pair.Value.CurveType ||
-                                                    Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.PRESSURE ==
+                                                    Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.Digital ==
                                                     pair.Value.CurveType)
                                                 {
                                                     Panel _diagramToolBarControl = (Panel)childControl;
@@ -866,7 +859,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                             }
                         }
                     }
-                    else if (Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataClass.FORMULA.ToString() == item.Name)
+                    else if (ChartPanelType.FormulaLineChart == GetItemChartType(item))
                     {
                         // drop Formula to empty area is not allowed!
                         continue;
@@ -900,28 +893,28 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 {
                     ct = table;
                     item = table.Items[0];
-                    if (Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.SPECTRUM == table.CurveType)
+                    if (Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.Phasor == table.CurveType)
                     {
                         initializePhasorChart(item, table.Row, chart);
                         break;
                     }
-                    else if (Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.ANALOGUE == table.CurveType)
+                    else if (Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.Analog == table.CurveType)
                     {
                         initializeAnalogChart(item, table.Row, chart);
                         break;
                     }
-                    else if (Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.PRESSURE == table.CurveType)
+                    else if (Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.Digital == table.CurveType)
                     {
                         initializeAnalogChart(item, table.Row, chart);
                         break;
                     }
-                    else if (Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.NOSE == table.CurveType)
+                    else if (Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.Nose == table.CurveType)
                     {
                         initializeNoseCurveChart(item, table.Row, chart);
                         isNoseCurve = true;
                         break;
                     }
-                    else if (Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.POWER_SWING == table.CurveType)
+                    else if (Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.Swing == table.CurveType)
                     {
                         initializePowerSwingChart(item, table.Row, chart);
                         isPowerSwing = true;
@@ -938,7 +931,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 itemTag = (ListViewItemTagData)item.Tag;
 
                 // Measurements are reported only when a handler is attached to j.
-                if (null != j)
+                if (null != AddCurveEvent)
                 {
                     try
                     {
@@ -956,7 +949,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         if (isNoseCurve) // this is an special case for NoseCurves
                         {
                             // Dispatch D-CTS NoseCurve event
-                            j(this, new DataEventArgs<Siemens.Energy.Siguard.UI.Domain.ChartModule.Types.MeasRegData>(new Siemens.Energy.Siguard.UI.Domain.ChartModule.Types.MeasRegData(itemTag.NoseCurveId, count, Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.NOSE)));
+                            AddCurveEvent(this, new DataEventArgs<Siemens.Energy.Siguard.UI.Domain.ChartModule.Types.MeasRegData>(new Siemens.Energy.Siguard.UI.Domain.ChartModule.Types.MeasRegData(itemTag.NoseCurveId, count, Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.Nose)));
                         }
 
                         // A power-swing chart reports the fixed ID -2 instead of its measurement
@@ -964,12 +957,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         if (isPowerSwing) // this is an special case for PowerSwings
                         {
                             // Dispatch D-CTS PowerSwing event
-                            j(this, new DataEventArgs<Siemens.Energy.Siguard.UI.Domain.ChartModule.Types.MeasRegData>(new Siemens.Energy.Siguard.UI.Domain.ChartModule.Types.MeasRegData(-2L, count, Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.POWER_SWING)));
+                            AddCurveEvent(this, new DataEventArgs<Siemens.Energy.Siguard.UI.Domain.ChartModule.Types.MeasRegData>(new Siemens.Energy.Siguard.UI.Domain.ChartModule.Types.MeasRegData(-2L, count, Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.Swing)));
                         }
                         // Dispatch D-CTS AddCurve event
                         else if (0 < itemTag.MeasurementId)
                         {
-                            j(this, new DataEventArgs<Siemens.Energy.Siguard.UI.Domain.ChartModule.Types.MeasRegData>(new Siemens.Energy.Siguard.UI.Domain.ChartModule.Types.MeasRegData(itemTag.MeasurementId, count, ct.CurveType)));
+                            AddCurveEvent(this, new DataEventArgs<Siemens.Energy.Siguard.UI.Domain.ChartModule.Types.MeasRegData>(new Siemens.Energy.Siguard.UI.Domain.ChartModule.Types.MeasRegData(itemTag.MeasurementId, count, ct.CurveType)));
                         }
                     }
                     catch (Microsoft.Practices.CompositeUI.EventBroker.EventBrokerException evBrokerEx)

@@ -193,9 +193,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 			}
 
 			// The copy is handed to the subscriber, which opens the Y axis dialog.
-			if (o != null)
+			if (CallAxisDialogEvent != null)
 			{
-				o(this, new DataEventArgs<List<KeyValuePair<long, SignalTable>>>(DetailListCopy));
+				CallAxisDialogEvent(this, new DataEventArgs<List<KeyValuePair<long, SignalTable>>>(DetailListCopy));
 			}
 		}
 
@@ -221,12 +221,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 				{
 					// Entries with a negative key are skipped.
 					if (-1 < pair.Key)
-						if (pair.Value.CurveType == eChannelDataType.eSETNORMAL || pair.Value.CurveType == eChannelDataType.eMEASUREMENT)
+						if (pair.Value.CurveType == eChannelDataType.Analog || pair.Value.CurveType == eChannelDataType.Digital)
 						{
 							TSSIGNAL detailSignal = pair.Value.Signal;
 							TSDIAGRAM detailDiag = pair.Value.Diagram;
 							if (detailSignal != null)
-								if (pair.Value.MeasurementClass != eChannelDataClass.eSTATIC && pair.Value.IsAveraged == false)
+								if (pair.Value.MeasurementClass != eChannelDataClass.UNDEF && pair.Value.IsAveraged == false)
 								{
 									// The signal name and its average, limit and measure-line menu
 									// entries are renamed together, so the menus match the legend.
@@ -249,12 +249,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 				foreach (KeyValuePair<long, SignalTable> pair  in signalList)
 				{
 					if (-1 < pair.Key)
-						if (pair.Value.CurveType == eChannelDataType.eSETNORMAL || pair.Value.CurveType == eChannelDataType.eMEASUREMENT)
+						if (pair.Value.CurveType == eChannelDataType.Analog || pair.Value.CurveType == eChannelDataType.Digital)
 						{
 							TSSIGNAL detailSignal = pair.Value.Signal;
 							TSDIAGRAM detailDiag = pair.Value.Diagram;
 							if (detailSignal != null)
-								if (pair.Value.MeasurementClass != eChannelDataClass.eSTATIC && pair.Value.IsAveraged == true)
+								if (pair.Value.MeasurementClass != eChannelDataClass.UNDEF && pair.Value.IsAveraged == true)
 								{
 									pair.Value.Diagram.SetCheckMarkStatusForContextMenuItem(pair.Value.SubMenuAverageId, false); //average
 									// The last six characters are stripped. This relies on
@@ -272,11 +272,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 				}
 			}
 
-			if (s != null)
+			if (SetAverageEvent != null)
 			{
 				// The flag true and key -1 report a change that applies to all signals, not to
 				// one.
-				s(this, new DataEventArgs<AvgSetData>(new AvgSetData(showAverageMeasButton.Checked, true, -1L)));
+				SetAverageEvent(this, new DataEventArgs<AvgSetData>(new AvgSetData(showAverageMeasButton.Checked, true, -1L)));
 			}
 		}
 
@@ -327,9 +327,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 				currentLocator.MouseUp = false;
 				currentLocator.CurrentLocator = SiguardTimeConverter.UtcTickFromUtcDouble(detailChart.Cursor1XValue);
 
-				if (r != null)
+				if (ChartLocatorChanged != null)
 				{
-					r(this, new DataEventArgs<LocatorInformation>(currentLocator));
+					ChartLocatorChanged(this, new DataEventArgs<LocatorInformation>(currentLocator));
 				}
 			}
 		}
@@ -348,9 +348,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 			currentLocator.MouseUp = true;
 			currentLocator.CurrentLocator = SiguardTimeConverter.UtcTickFromUtcDouble(detailChart.Cursor1XValue);
 
-			if (r != null)
+			if (ChartLocatorChanged != null)
 			{
-				r(this, new DataEventArgs<LocatorInformation>(currentLocator));
+				ChartLocatorChanged(this, new DataEventArgs<LocatorInformation>(currentLocator));
 			}
 		}
 
@@ -421,11 +421,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 							detailDiag.ModifyContextMenuStrings(found.Value.SubMenuMeasureLineId, sigName);
 						}
 
-						if (s != null)
+						if (SetAverageEvent != null)
 						{
 							// The flag false together with found.Key reports a change for this one
 							// signal only.
-							s(this, new DataEventArgs<AvgSetData>(new AvgSetData(found.Value.IsAveraged, false, found.Key)));
+							SetAverageEvent(this, new DataEventArgs<AvgSetData>(new AvgSetData(found.Value.IsAveraged, false, found.Key)));
 						}
 					}
 
@@ -473,11 +473,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 								formTable = formulaSignalList.Find(FindSaveFormulaSignalWithMenuId);
 								if (null != formTable)
 								{
-									if (u != null)
+									if (OnSaveFormulaMeasurementEvent != null)
 									{
 										// Subscribers receive the edited formula before its old
 										// limits are removed and its class changes.
-										u(formTable);
+										OnSaveFormulaMeasurementEvent(formTable);
 									}
 
 									// remove existing limits
@@ -521,12 +521,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
 			// Use the first element of the found list to assume this is a line chart or
 			// phasor chart where we need to display all the Y Axis for each curve
-			if (found[0].Value.CurveType == eChannelDataType.eSETNORMAL || found[0].Value.CurveType == eChannelDataType.eMEASUREMENT)
+			if (found[0].Value.CurveType == eChannelDataType.Analog || found[0].Value.CurveType == eChannelDataType.Digital)
 			{
 				YAxisSettingHandler adaptAxis = new YAxisSettingHandler();
 				adaptAxis.SetYAxis(found, found, _curveCount, true, unit); 
 			}
-			else if (found[0].Value.CurveType == eChannelDataType.ePHASOR)
+			else if (found[0].Value.CurveType == eChannelDataType.Phasor)
 			{
 				YAxisSettingHandler adaptAxis = new YAxisSettingHandler();
 				adaptAxis.SetPhasorAxis(found); 

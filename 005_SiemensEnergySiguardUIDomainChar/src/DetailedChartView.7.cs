@@ -234,29 +234,29 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 CTS_DataClass.CLASS_B.ToString() == item.Name)
             {
                 // Class A and B read the data type from column 1 while class C reads it from
-                // column 2; any text other than ANALOG gives SLOPED.
-                if (item.SubItems[1].Text == CTS_DataType.ANALOG.ToString())
+                // column 2; any text other than Analog gives Digital.
+                if (item.SubItems[1].Text == ChannelTypeText.Of(CTS_DataType.Analog))
                 {
-                    signalTable.CurveType = CTS_DataType.ANALOG;
-                    signalTable.MeasurementType = CTS_DataType.ANALOG;
+                    signalTable.CurveType = CTS_DataType.Analog;
+                    signalTable.MeasurementType = CTS_DataType.Analog;
                 }
                 else
                 {
-                    signalTable.CurveType = CTS_DataType.SLOPED;
-                    signalTable.MeasurementType = CTS_DataType.SLOPED;
+                    signalTable.CurveType = CTS_DataType.Digital;
+                    signalTable.MeasurementType = CTS_DataType.Digital;
                 }
             }
             else if (CTS_DataClass.CLASS_C.ToString() == item.Name)
             {
-                if (item.SubItems[2].Text == CTS_DataType.ANALOG.ToString())
+                if (item.SubItems[2].Text == ChannelTypeText.Of(CTS_DataType.Analog))
                 {
-                    signalTable.CurveType = CTS_DataType.ANALOG;
-                    signalTable.MeasurementType = CTS_DataType.ANALOG;
+                    signalTable.CurveType = CTS_DataType.Analog;
+                    signalTable.MeasurementType = CTS_DataType.Analog;
                 }
                 else
                 {
-                    signalTable.CurveType = CTS_DataType.SLOPED;
-                    signalTable.MeasurementType = CTS_DataType.SLOPED;
+                    signalTable.CurveType = CTS_DataType.Digital;
+                    signalTable.MeasurementType = CTS_DataType.Digital;
                 }
             }
 

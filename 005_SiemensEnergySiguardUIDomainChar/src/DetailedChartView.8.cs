@@ -210,8 +210,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             // NullReferenceException is thrown.
             signalTable.DetailedChartWorkspaceName = this.Parent.Name;
             signalTable.Row = row;
-            signalTable.CurveType = eChannelDataType.REPLAY;
-            signalTable.MeasurementType = eChannelDataType.REPLAY;
+            signalTable.CurveType = eChannelDataType.Phasor;
+            signalTable.MeasurementType = eChannelDataType.Phasor;
             signalTable.ChartInTable = _chartCount;
             signalTable.DiagramInChart = 1;
             // A row with no curve count yet starts at curve index 0.
@@ -247,7 +247,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     signalTable.MeasurementClass = eChannelDataClass.CLASS_C;
                     break;
                 default: 
-                    signalTable.MeasurementClass = eChannelDataClass.NONE; 
+                    signalTable.MeasurementClass = eChannelDataClass.UNDEF; 
                     break;
             }
           

@@ -6,18 +6,9 @@ using AxCTSCHARTLib_v02_01;
 using CTSCHARTLib_v02_01;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.SmartParts;
-using Infrastructure.Interface.Service;
-using Infrastructure.Interface.Service.PropertyService;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Constants;
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.Events;
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.Handler;
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.Repositories;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Types;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Views.AxisDialogView;
-using Siemens.Energy.Siguard.UI.Services.Interface;
-using Siemens.Energy.Siguard.UI.WindowsControls;
-using Siemens.Energy.Siguard.UI.WindowsControls.GlobalToolTip;
-using Siemens.Energy.Siguard.UI.PSRModule;
 using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
 
 namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
@@ -170,7 +161,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             }
             else
             {
-                chartInformationData.MeasurementClass = eChannelDataClass.UNKNOWN;
+                chartInformationData.MeasurementClass = eChannelDataClass.UNDEF;
             }
 
             if (null != chartInformationData.Signal)

@@ -12,6 +12,8 @@ using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.CompositeUI.Utility;
 using Microsoft.Practices.CompositeUI.WinForms;
+using Siemens.Energy.Siguard.UI.Domain.ChartModule.Constants;
+using Siemens.Energy.Siguard.UI.Domain.ChartModule.Properties;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Types;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Views;
 using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces;
@@ -29,6 +31,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         private double _chartTimeEnd;
         private double _currentTime;
         private double _oldTimeMarkerPos;
+        /// <summary>
+        /// One-based count of favourite charts built so far; CreateSignalsFromFavorites reads chart
+        /// _chartCount - 1 and continues with index _chartCount, so it has to be advanced before
+        /// that method runs for each chart.
+        /// </summary>
         private int _chartCount;
         private bool _timeMarkerVisible = true;
         private List<KeyValuePair<long, SignalTable>> signalList = new List<KeyValuePair<long, SignalTable>>();
@@ -41,9 +48,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         private Point _ScrollPos;
         private static Thread s_dropThread;
         private static Thread s_resizeThread;
-        private bool chartCreateBusy;
+        private bool chartCreateBusy = false;
         private bool m_AllSignalsAveraged;
-        private bool moveUp;
+        private bool moveUp = false;
         private Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types.PhasorTrailData phasorTrailData = new Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types.PhasorTrailData();
 
         private System.Collections.ArrayList _curveCount = new System.Collections.ArrayList();
@@ -67,6 +74,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         private List<IChartMeasurement> _measurementsList;
         private List<IChartMeasurement> _statisticsList;
         private List<IChartMeasurement> _appResultList;
+        /// <summary>
+        /// Makes sure FavMeasIdCount is set on only the first item rebuilt from a favourite; it is
+        /// cleared when chart 0 starts and set once any item carries the count.
+        /// </summary>
         private bool _isMeasCountSet;
         private MeasCallback _fn6;
         private StatCallback _fn7;
@@ -101,6 +112,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         /// label messages.
         /// </summary>
         private readonly string m_ClassName = string.Concat(MethodBase.GetCurrentMethod().DeclaringType.Name, ": ");
+
+        /// <summary>
+        /// The favourite being rebuilt, kept after BuildValidFav has pruned it so the later charts,
+        /// axis settings, enabled and averaged states are all read from the same cleaned lists.
+        /// </summary>
         private DetChartView _favData = new DetChartView();
         private readonly string m_PromptName = " Enter result name";
 
@@ -162,7 +178,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 // The adapt-axis button is enabled as soon as one valid signal (key above -1) is
                 // NORMAL or MAXIMIZED_ALIGNED. The flag never returns to false once set, so the
                 // rest of the loop cannot change the result.
-                if (keyValPair.Key > -1 && !stateMaxAligned && (keyValPair.Value.YAxisSetting == YAxisSettingsEnum.NORMAL || keyValPair.Value.YAxisSetting == YAxisSettingsEnum.MAXIMIZED_ALIGNED))
+                if (keyValPair.Key > -1 && !stateMaxAligned && (keyValPair.Value.YAxisSetting == YAxisSettingsEnum.MAXIMIZED || keyValPair.Value.YAxisSetting == YAxisSettingsEnum.MAXIMIZED_ALIGNED))
                     stateMaxAligned = true;
             }
 
@@ -264,42 +280,19 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         [Microsoft.Practices.CompositeUI.EventBroker.EventSubscription("LimitChangedEvent", ThreadOption.UserInterface)]
         public void OnLimitChangedEvent(object sender, DataEventArgs<eLimitStatus> eventArgs)
         {
-            // Every status starts with editing disabled. Only REMOVED, IMPORT, APPSETTING and
-            // LOADED turn it back on, and any status not listed leaves both buttons as they are.
+            // Every status starts with editing disabled. An invalid (Dirty) limit table cannot be
+            // finished, a valid (Clean) one can.
             editLimitButton.Enabled = false;
             switch (eventArgs.Data)
             {
-                case eLimitStatus.SAVED:
+                case eLimitStatus.Dirty:
                     {
                         finishLimitButton.Enabled = false;
                         break;
                     }
-                case eLimitStatus.CANCEL:
+                case eLimitStatus.Clean:
                     {
                         finishLimitButton.Enabled = true;
-                        break;
-                    }
-                case eLimitStatus.REMOVED:
-                    {
-                        editLimitButton.Enabled = true;
-                        break;
-                    }
-                case eLimitStatus.IMPORT:
-                    {
-                        editLimitButton.Enabled = true;
-                        finishLimitButton.Enabled = false;
-                        break;
-                    }
-                case eLimitStatus.APPSETTING:
-                    {
-                        editLimitButton.Enabled = true;
-                        finishLimitButton.Enabled = false;
-                        break;
-                    }
-                case eLimitStatus.LOADED:
-                    {
-                        editLimitButton.Enabled = true;
-                        finishLimitButton.Enabled = false;
                         break;
                     }
                 default:
@@ -407,18 +400,18 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 {
                     if (signalList[index].Key == id)
                     {
-                        if (signalList[index].Value.CurveType == eChannelDataType.RMS_VALUE || signalList[index].Value.CurveType == eChannelDataType.SAMPLE_VALUE)
+                        if (signalList[index].Value.CurveType == eChannelDataType.Analog || signalList[index].Value.CurveType == eChannelDataType.Digital)
                         {
                             signalList[index].Value.Signal.ClearAll();
                             signalList[index].Value.Signal.RemoveAllInvalidX();
                             signalList[index].Value.Signal.RemoveAllDrawInvalidX();
                         }
-                        else if (signalList[index].Value.CurveType == eChannelDataType.FOURIER_COEFF)
+                        else if (signalList[index].Value.CurveType == eChannelDataType.Phasor)
                         {
                             signalList[index].Value.Signal.ClearAll();
                             signalList[index].Value.Signal.RemoveAllInvalidX();
                             signalList[index].Value.Signal.RemoveAllDrawInvalidX();
-                            // Only Fourier curves force a chart refresh here. Other cleared curves
+                            // Only phasor curves force a chart refresh here. Other cleared curves
                             // wait for the chart's next repaint.
                             signalList[index].Value.Chart.Refresh();
                         }
@@ -436,5 +429,295 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             }
         }
 
+        #region Chart building
+
+        /// <summary>
+        /// The chart an item makes when dropped. Formula items carry a function id, nose curve and
+        /// power swing items carry the chart type as name, and measurements carry their class: a
+        /// phasor measurement (type column) makes a phasor chart, any other a line chart.
+        /// </summary>
+        private static ChartPanelType GetItemChartType(ListViewItem item)
+        {
+            if (0 < ((ListViewItemTagData)item.Tag).FunctionId)
+            {
+                return ChartPanelType.FormulaLineChart;
+            }
+            if (Enum.IsDefined(typeof(ChartPanelType), item.Name))
+            {
+                return (ChartPanelType)Enum.Parse(typeof(ChartPanelType), item.Name);
+            }
+            return ChannelTypeText.Of(eChannelDataType.Phasor) == item.SubItems[1].Text ? ChartPanelType.PhasorChart : ChartPanelType.LineChart;
+        }
+
+        /// <summary>
+        /// Appends the empty drop row at the bottom of the table.
+        /// </summary>
+        private void createNewPanel()
+        {
+            int row = _detailedChartTableLayoutPanel.RowCount;
+            _detailedChartTableLayoutPanel.RowCount = row + 1;
+            _detailedChartTableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, _rowHeight));
+            _curveCount.Add(null);
+
+            Panel emptyPanel = new Panel();
+            _detailedChartTableLayoutPanel.Controls.Add(emptyPanel, 0, row);
+            _detailedChartTableLayoutPanel.SetColumnSpan(emptyPanel, 2);
+            emptyPanel.Dock = DockStyle.Fill;
+            emptyPanel.BackColor = System.Drawing.SystemColors.AppWorkspace;
+            emptyPanel.Margin = new Padding(0);
+            emptyPanel.Name = ChartPanelType.Empty.ToString();
+            emptyPanel.AllowDrop = true;
+            emptyPanel.DragEnter += new DragEventHandler(emptyPanel_DragEnter);
+            emptyPanel.DragDrop += new DragEventHandler(emptyPanel_DragDrop);
+            emptyPanel.DragOver += new DragEventHandler(emptyPanel_DragOver);
+        }
+
+        /// <summary>
+        /// Turns the empty drop panel into a chart panel named by the item's chart type, with the
+        /// grey separator line and the toolbar of its first diagram. A chart panel is left as it
+        /// is; addDiagram and addFormulaDiagram add the toolbars of further diagrams.
+        /// </summary>
+        private void preparePanel(Panel pan, ListViewItem item)
+        {
+            if (ChartPanelType.Empty.ToString() != pan.Name)
+            {
+                return;
+            }
+            pan.Name = GetItemChartType(item).ToString();
+            _detailedChartTableLayoutPanel.RowStyles[_detailedChartTableLayoutPanel.GetRow(pan)].Height = _rowHeight;
+
+            Panel line = new Panel();
+            line.Height = 1;
+            line.BackColor = Color.Gray;
+            line.Dock = DockStyle.Bottom;
+            pan.Controls.Add(line);
+
+            addDiagramToolBar(pan, 1);
+        }
+
+        /// <summary>
+        /// Adds the toolbar of diagram number diagram (1-based; the Tag of the panel and of each
+        /// button) with the close, adapt axis and set axis buttons at the top right of pan.
+        /// </summary>
+        private void addDiagramToolBar(Panel pan, int diagram)
+        {
+            ToolStripButton closeButton = new ToolStripButton(null, Resources.WindowClose_br, closeButton_Click, "closeDiagramButton");
+            closeButton.ToolTipText = "Close diagram";
+            ToolStripButton adaptAxisButton = new ToolStripButton(null, Resources.MinimizeScale, adaptAxisButton_Click, "adaptAxisButton");
+            adaptAxisButton.ToolTipText = "Adapt axis to signals";
+            adaptAxisButton.Enabled = false;
+            ToolStripButton setAxisButton = new ToolStripButton(null, Resources.AdjustAxis, setYaxisButton_Click, "setYaxisButton");
+            setAxisButton.ToolTipText = "Set axis";
+            foreach (ToolStripButton button in new ToolStripButton[] { closeButton, adaptAxisButton, setAxisButton })
+            {
+                button.DisplayStyle = ToolStripItemDisplayStyle.Image;
+                button.ImageTransparentColor = Color.Magenta;
+                button.Tag = diagram;
+            }
+
+            Panel diagramToolBarPanel = new Panel();
+            pan.Controls.Add(diagramToolBarPanel);
+            diagramToolBarPanel.Name = "diagramToolBarPanel";
+            diagramToolBarPanel.Tag = diagram;
+            diagramToolBarPanel.Size = new Size(84, 28);
+            diagramToolBarPanel.Location = new Point(pan.Width - 84, _rowHeight * (diagram - 1));
+            diagramToolBarPanel.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            diagramToolBarPanel.BringToFront();
+
+            ToolStrip diagramToolBar = new ToolStrip(closeButton, adaptAxisButton, setAxisButton);
+            diagramToolBarPanel.Controls.Add(diagramToolBar);
+            diagramToolBar.Name = "diagramToolBar";
+            diagramToolBar.RightToLeft = RightToLeft.Yes;
+            diagramToolBar.BackColor = SystemColors.AppWorkspace;
+            diagramToolBar.Dock = DockStyle.Fill;
+            diagramToolBar.GripStyle = ToolStripGripStyle.Hidden;
+            diagramToolBar.RenderMode = ToolStripRenderMode.Professional;
+            diagramToolBar.MouseEnter += new EventHandler(diagramToolBar_MouseEnter);
+        }
+
+        /// <summary>
+        /// Creates the chart of a new chart row from the dropped items (as createFormulaChart does
+        /// for formulas). The chart is set up once its window exists (axCTSChart_HandleExists),
+        /// from the first item; the other items are added to it then.
+        /// </summary>
+        private void createChart(List<ListViewItem> items, int row, Panel pan)
+        {
+            _chartCount++;
+            _diagCount.Add(1);
+            // A placeholder chart (measurement id -1) has no curve yet.
+            _curveCount[row] = -1 < ((ListViewItemTagData)items[0].Tag).MeasurementId ? 1 : 0;
+
+            AxCTSChart chart = new AxCTSChart();
+            chart.HandleExists += axCTSChart_HandleExists;
+            pan.Controls.Add(chart);
+
+            ChartTable chartTable = new ChartTable { Chart = chart, Panel = pan, Items = items, Row = row };
+            switch (GetItemChartType(items[0]))
+            {
+                case ChartPanelType.PhasorChart:
+                    chartTable.CurveType = eChannelDataType.Phasor;
+                    break;
+                case ChartPanelType.VoltageStabilityChart:
+                    chartTable.CurveType = eChannelDataType.Nose;
+                    break;
+                case ChartPanelType.PowerSwingChart:
+                    chartTable.CurveType = eChannelDataType.Swing;
+                    break;
+                default:
+                    chartTable.CurveType = eChannelDataType.Analog;
+                    break;
+            }
+            chartList.Add(chartTable);
+
+            var componentResourceManager = new System.ComponentModel.ComponentResourceManager(typeof(DetailedChartView));
+            chart.OcxState = (AxHost.State)(componentResourceManager.GetObject("axCTSChart.OcxState"));
+
+            _detailedChartTableLayoutPanel.ScrollControlIntoView(pan);
+        }
+
+        /// <summary>
+        /// Adds a diagram below the last one of the chart in pan (as addFormulaDiagram does for
+        /// formulas): the empty row at row becomes the diagram's row, and the item its first
+        /// curve.
+        /// </summary>
+        private void addDiagram(ListViewItem item, int row, Panel pan, int diagram, int favMeasIdCount)
+        {
+            searchRow = diagram;
+            KeyValuePair<long, SignalTable> sigTable = signalList.Find(FindRow);
+            if (null == sigTable.Value)
+            {
+                return;
+            }
+            int chartInTable = sigTable.Value.ChartInTable;
+            int numberOfRows = (int)_diagCount[chartInTable - 1] + 1;
+            _diagCount[chartInTable - 1] = numberOfRows;
+
+            _detailedChartTableLayoutPanel.Controls.Remove(_detailedChartTableLayoutPanel.GetControlFromPosition(0, row));
+            _detailedChartTableLayoutPanel.RowStyles[row].Height = _rowHeight;
+            _detailedChartTableLayoutPanel.SetRowSpan(pan, numberOfRows);
+            addDiagramToolBar(pan, numberOfRows);
+
+            _curveCount[row] = 1;
+            initializeAnalogDiagram(item, row, sigTable.Value.Chart, chartInTable, numberOfRows);
+            setDiagramToolStripLocation(sigTable.Value.Chart, pan, numberOfRows);
+            RaiseAddCurveEvent(((ListViewItemTagData)item.Tag).MeasurementId, favMeasIdCount, sigTable.Value.CurveType);
+        }
+
+        /// <summary>
+        /// Adds the item as a further curve to the diagram of row, in the form of the chart: a
+        /// line, a phasor or a nose curve with its operation point.
+        /// </summary>
+        private void addCurve(ListViewItem item, int row, int favMeasIdCount)
+        {
+            searchRow = row;
+            KeyValuePair<long, SignalTable> sigTable = signalList.Find(FindRow);
+            if (null == sigTable.Value)
+            {
+                return;
+            }
+            ListViewItemTagData tag = (ListViewItemTagData)item.Tag;
+            long id = tag.MeasurementId;
+            _curveCount[row] = (null == _curveCount[row] ? 0 : (int)_curveCount[row]) + 1;
+            switch (sigTable.Value.CurveType)
+            {
+                case eChannelDataType.Phasor:
+                    initializePhasorSignal(item, row, sigTable.Value.Chart, sigTable.Value.Diagram);
+                    break;
+                case eChannelDataType.Nose:
+                    initializeNoseCurveSignal(item, row, sigTable.Value.Chart, sigTable.Value.Diagram);
+                    id = tag.NoseCurveId;
+                    break;
+                default:
+                    initializeAnalogSignal(item, row, sigTable.Value.Chart, sigTable.Value.Diagram);
+                    break;
+            }
+            RaiseAddCurveEvent(id, favMeasIdCount, sigTable.Value.CurveType);
+        }
+
+        private void RaiseAddCurveEvent(long id, int itemCount, eChannelDataType curveType)
+        {
+            if (null != AddCurveEvent)
+            {
+                AddCurveEvent(this, new DataEventArgs<MeasRegData>(new MeasRegData(id, itemCount, curveType)));
+            }
+        }
+
+        /// <summary>
+        /// Places the toolbar of each diagram at the top right of the diagram. Runs on the UI
+        /// thread; RepositionButtons calls it from its worker thread.
+        /// </summary>
+        private void setDiagramToolStripLocation(AxCTSChart chart, Panel pan, int diagCount)
+        {
+            if (pan.InvokeRequired)
+            {
+                pan.Invoke((MethodInvoker)delegate { setDiagramToolStripLocation(chart, pan, diagCount); });
+                return;
+            }
+            foreach (Control control in pan.Controls)
+            {
+                if ("diagramToolBarPanel" == control.Name && (int)control.Tag <= diagCount)
+                {
+                    // The bottom of the diagram above (0 for the first) is the top of this one.
+                    control.Location = new Point(pan.Width - control.Width, getDiagramHeight(chart, (short)((int)control.Tag - 2)));
+                }
+            }
+        }
+
+        /// <summary>
+        /// A diagram of a chart with several diagrams was closed, and DeleteAllCurves took it and
+        /// the diagrams below it off the chart. These are built again one place up, with their
+        /// curves, and subscribed again (plusOrMinus measurements). Their entries keep the old
+        /// row and diagram numbers, which RemoveElementsFromSignalList then moves up.
+        /// </summary>
+        private void HandleDiagrams(KeyValuePair<long, SignalTable> found, int button, int plusOrMinus)
+        {
+            AxCTSChart chart = found.Value.Chart;
+            List<KeyValuePair<long, SignalTable>> below = signalList.FindAll(pair => chart == pair.Value.Chart && found.Value.DiagramInChart < pair.Value.DiagramInChart);
+            below.Sort((a, b) => a.Value.Row == b.Value.Row ? a.Value.CurveInDiagram - b.Value.CurveInDiagram : a.Value.Row - b.Value.Row);
+            signalList.RemoveAll(below.Contains);
+            int itemCount = plusOrMinus;
+            int diagramRow = -1;
+            foreach (KeyValuePair<long, SignalTable> pair in below)
+            {
+                SignalTable old = pair.Value;
+                string name = null == old.Signal ? "" : old.Signal.Name.Replace(DefaultChartSettings.SignalnameAverageExtension, "");
+                ListViewItem item = new ListViewItem(new string[] { name, ChannelTypeText.Of(old.MeasurementType), old.Unit, "" });
+                item.Name = (-1 < pair.Key ? old.MeasurementClass : eChannelDataClass.CLASS_A).ToString();
+                item.Tag = new ListViewItemTagData(pair.Key, 0);
+                if (diagramRow != old.Row)
+                {
+                    diagramRow = old.Row;
+                    _curveCount[diagramRow] = 1;
+                    initializeAnalogDiagram(item, diagramRow, chart, old.ChartInTable, old.DiagramInChart - 1);
+                    signalList[signalList.Count - 1].Value.DiagramInChart = old.DiagramInChart;
+                }
+                else
+                {
+                    _curveCount[diagramRow] = (int)_curveCount[diagramRow] + 1;
+                    initializeAnalogSignal(item, diagramRow, chart, chart.Diagram((short)(old.DiagramInChart - 2)));
+                }
+                if (-1 < pair.Key)
+                {
+                    RaiseAddCurveEvent(pair.Key, itemCount, old.CurveType);
+                    itemCount = 0;
+                }
+            }
+        }
+
+        /// <summary>
+        /// After a closed row's panels moved up, drops the last table row, which is now empty, so
+        /// the empty drop row is the last one again.
+        /// </summary>
+        private void HandleTableLayoutPanel(int row)
+        {
+            int lastRow = _detailedChartTableLayoutPanel.RowCount - 1;
+            if (0 < lastRow && null == _detailedChartTableLayoutPanel.GetControlFromPosition(0, lastRow))
+            {
+                _detailedChartTableLayoutPanel.RowStyles.RemoveAt(lastRow);
+                _detailedChartTableLayoutPanel.RowCount = lastRow;
+            }
+        }
+
+        #endregion
     }
 }

@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.CompositeUI.Utility;
-using AxCTSChart_v02_01;
 using Siemens.Energy.Siguard.UI.Common.Library;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Constants;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Types;
@@ -198,10 +197,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 Int64 channelId = eventArgs.Data.MeasurementId;
                 eChannelDataType curveType = eventArgs.Data.CurveType;
 
-                if ((eChannelDataType.LINE == curveType) || (eChannelDataType.LINEARIZED == curveType)
-                    || (eChannelDataType.INSTANT == curveType))
+                if ((eChannelDataType.Analog == curveType) || (eChannelDataType.Digital == curveType)
+                    || (eChannelDataType.Phasor == curveType))
                 {
-                    if ((eChannelDataType.LINE == curveType) || (eChannelDataType.LINEARIZED == curveType))
+                    if ((eChannelDataType.Analog == curveType) || (eChannelDataType.Digital == curveType))
                     {
                         m_AddLineChannelIdList.Add(channelId);
                     }
@@ -210,19 +209,19 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         m_AddInstantChannelIdList.Add(channelId);
                     }
                 }
-                else if (eChannelDataType.NOSECURVE == curveType)
+                else if (eChannelDataType.Nose == curveType)
                 {
                     List<Int64> noseChannelList = m_ChartService.GetNoseCurveChannelIdList(channelId);
 
                     m_AddInstantChannelIdList.AddRange(noseChannelList);
                 }
 
-                else if (eChannelDataType.POWERSWING == curveType)
+                else if (eChannelDataType.Swing == curveType)
                 {
                     // Frequency and damping-ratio channels are subscribed only when power-swing
                     // values are calculated from channels; in the event-message mode, values come
                     // from the event text.
-                    if (DefaultChartSettings.PsrDataCalculation == PsrDataCalcMode.CalcAndGetDataFromChannels)
+                    if (DefaultChartSettings.PsrDataCalculation == PsrDataCalcMode.GetDataFromChannelsAndEvents)
                     {
                         m_PowerSwingChannelIdList = m_ChartService.GetPowerSwingChannelIdList();
                         m_AddInstantChannelIdList.AddRange(m_PowerSwingChannelIdList.FrequencyIdList.Values);
@@ -271,15 +270,15 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         {
             if (m_ChartService != null)
             {
-                if ((eChannelDataType.LINE == measRegData.CurveType) || (eChannelDataType.LINEARIZED == measRegData.CurveType))
+                if ((eChannelDataType.Analog == measRegData.CurveType) || (eChannelDataType.Digital == measRegData.CurveType))
                 {
                     m_ChartService.StopLineChannelId(measRegData.MeasurementId);
                 }
-                else if (eChannelDataType.INSTANT == measRegData.CurveType)
+                else if (eChannelDataType.Phasor == measRegData.CurveType)
                 {
                     m_ChartService.StopInstantChannelId(measRegData.MeasurementId);
                 }
-                else if (eChannelDataType.NOSECURVE == measRegData.CurveType)
+                else if (eChannelDataType.Nose == measRegData.CurveType)
                 {
                     List<Int64> noseChannelList = m_ChartService.GetNoseCurveChannelIdList(measRegData.MeasurementId);
 
@@ -289,7 +288,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     }
                 }
 
-                else if (eChannelDataType.POWERSWING == measRegData.CurveType)
+                else if (eChannelDataType.Swing == measRegData.CurveType)
                 {
                     // Stops the channels from the last stored power-swing list, i.e. the one
                     // fetched when the curve was added.
@@ -460,7 +459,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 viewItem.Tag = tagData;
                 viewItem.Text = chartMeasurement.Name;
 
-                viewItem.SubItems.Add(((eChannelDataType)chartMeasurement.ChannelType).ToString());
+                viewItem.SubItems.Add(ChannelTypeText.Of(chartMeasurement.ChannelType));
                 viewItem.SubItems.Add(chartMeasurement.UnitType.Unit.ToString());
             }
             return viewItem;
@@ -494,11 +493,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     ListViewItemTagData measTag = new ListViewItemTagData(measTagData.MeasurementId, chartMeasurement.UnitType.Id);
 
                     ListViewItem viewItem = new ListViewItem();
-                    viewItem.Name = ((eChannelDataClass)eChannelDataClass.DERIVED_MEASUREMENT).ToString();
+                    viewItem.Name = ((eChannelDataClass)eChannelDataClass.CLASS_B).ToString();
                     viewItem.Tag = measTag;
                     viewItem.Text = chartMeasurement.Name;
 
-                    viewItem.SubItems.Add(((eChannelDataType)chartMeasurement.ChannelType).ToString());
+                    viewItem.SubItems.Add(ChannelTypeText.Of(chartMeasurement.ChannelType));
                     viewItem.SubItems.Add(((IUnitType)chartMeasurement.UnitType).Unit.ToString());
                     viewItemList.Add(viewItem);
                 }
@@ -531,11 +530,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 // so its possible not to send the chart view a tagData object
                 ListViewItemTagData tagData = new ListViewItemTagData(0, 0);
 
-                viewItem.Name = ((eChannelDataClass)eChannelDataClass.POWER_SWING_CHANNEL).ToString();
+                viewItem.Name = ChartPanelType.PowerSwingChart.ToString();
                 viewItem.Tag = tagData;
                 viewItem.Text = "Power swing overview";
 
-                viewItem.SubItems.Add(((eChannelDataType)eChannelDataType.POWERSWING).ToString());
+                viewItem.SubItems.Add(ChannelTypeText.Of(eChannelDataType.Swing));
             }
             return viewItem;
         }
@@ -661,7 +660,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                             }
                         }
                     }
-                    if (powerSwingDataChanged && DefaultChartSettings.PsrDataCalculation == PsrDataCalcMode.CalcAndGetDataFromChannels)
+                    if (powerSwingDataChanged && DefaultChartSettings.PsrDataCalculation == PsrDataCalcMode.GetDataFromChannelsAndEvents)
                     {
                         // The OR keeps a true result from the phasor updates above.
                         result = UpdatePowerSwingData() || result;
@@ -864,13 +863,13 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
                 // Bad operational power quality clears the curve. OK draws it with the flag true;
                 // any other quality draws it with the flag false.
-                if (eChannelDataQualityEnum.EQ_BAD == noseCurveValues.OperationalPower.Quality)
+                if (eChannelDataQualityEnum.PMU_ERROR == noseCurveValues.OperationalPower.Quality)
                 {
                     View.ClearCurve(ncid);
                     return;
                 }
 
-                if (eChannelDataQualityEnum.EQ_OK == noseCurveValues.OperationalPower.Quality)
+                if (eChannelDataQualityEnum.NO_ERROR == noseCurveValues.OperationalPower.Quality)
                 {
                     View.UpdateNoseCurve(ncid, noseCurveTable, true);
                     View.UpdateOperationPoint(ncid, opPointX, opPointY);
@@ -1040,7 +1039,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                             disappearedEvents.Add(eData);
                             // A disappearing event is drawn as OK with zero values and EQ_INVALID
                             // quality, which resets the element on the chart.
-                            chartData.Add(new PowerSwingChartData(eData.EventData.ElementId, eData.EventData.ElementName, PSREventType.OK, 0, 0, eChannelDataQualityEnum.EQ_INVALID));
+                            chartData.Add(new PowerSwingChartData(eData.EventData.ElementId, eData.EventData.ElementName, PSREventType.Idle, 0, 0, eChannelDataQualityEnum.DATA_INVALID_ERROR));
                         }
                     }
 
@@ -1058,10 +1057,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         Double freq = 0;
                         Double dampRatio = 0;
                         
-                        eChannelDataQualityEnum quality = eChannelDataQualityEnum.EQ_INVALID;
+                        eChannelDataQualityEnum quality = eChannelDataQualityEnum.DATA_INVALID_ERROR;
                        
 
-                        if (DefaultChartSettings.PsrDataCalculation == PsrDataCalcMode.CalcAndGetDataFromChannels)
+                        if (DefaultChartSettings.PsrDataCalculation == PsrDataCalcMode.GetDataFromChannelsAndEvents)
                         {
                             Double timemarkerTimestamp;
                             if (m_ChartService.Online)
@@ -1103,14 +1102,14 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                     }
                                     else
                                     {
-                                        quality = eChannelDataQualityEnum.EQ_BAD;
+                                        quality = eChannelDataQualityEnum.PMU_ERROR;
                                     }
                                 }
                                 else
                                 {
-                                    quality = eChannelDataQualityEnum.EQ_BAD;
+                                    quality = eChannelDataQualityEnum.PMU_ERROR;
                                 }
-                                if (quality != eChannelDataQualityEnum.EQ_BAD)
+                                if (quality != eChannelDataQualityEnum.PMU_ERROR)
                                 {
                                     Int64 lastValidTimestamp_Ratio = 0;
                                     // The damping ratio is read only when a frequency sample was
@@ -1135,18 +1134,18 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                         }
                                         else
                                         {
-                                            quality = eChannelDataQualityEnum.EQ_BAD;
+                                            quality = eChannelDataQualityEnum.PMU_ERROR;
                                         }
                                     }
                                     else
                                     {
-                                        quality = eChannelDataQualityEnum.EQ_BAD;
+                                        quality = eChannelDataQualityEnum.PMU_ERROR;
                                     }
                                 }
                             }
                             else
                             {
-                                quality = eChannelDataQualityEnum.EQ_BAD;
+                                quality = eChannelDataQualityEnum.PMU_ERROR;
                             }
                         }
                         else if (DefaultChartSettings.PsrDataCalculation == PsrDataCalcMode.GetDataFromEvents)
@@ -1223,11 +1222,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
                     // A result is produced only when the channel count matches the curve type: 4
                     // channels for PEPCO, 2 for SIEMENS. Any other combination returns null.
-                    if (4 == noseChannelValues.Count & eNoseCurveType.PEPCO == m_ChartService.GetNoseCurveData(ncid).NoseCurveType)
+                    if (4 == noseChannelValues.Count & eNoseCurveType.NC_2PMU == m_ChartService.GetNoseCurveData(ncid).NoseCurveType)
                     {
                         return m_ChartService.GetNoseCurveResult(noseChannelValues);
                     }
-                    else if (2 == noseChannelValues.Count & eNoseCurveType.SIEMENS == m_ChartService.GetNoseCurveData(ncid).NoseCurveType)
+                    else if (2 == noseChannelValues.Count & eNoseCurveType.NC_1PMU == m_ChartService.GetNoseCurveData(ncid).NoseCurveType)
                     {
                         List<Double> noseCurveParams = m_ChartService.GetNoseCurveParamList(ncid);
                         return m_ChartService.GetNoseCurveResult(noseChannelValues, noseCurveParams);
@@ -1286,8 +1285,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
         private Boolean ContainsErrorEvent(EventQueueData eventQueueData)
         {
-            if (eventQueueData.EventData.Incidence == eEventIncidence.DISTANCE_PROTECTION_STATUS_ERROR
-                || eventQueueData.EventData.Incidence == eEventIncidence.DISTANCE_PROTECTION_SETTING_ERROR)
+            if (eventQueueData.EventData.Incidence == eEventIncidence.ePSRStopOnError
+                || eventQueueData.EventData.Incidence == eEventIncidence.ePSRError)
             {
                 return true;
             }
@@ -1322,20 +1321,20 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             // from the queue.
             switch (incidence)
             {
-                case eEventIncidence.DISTANCE_PROTECTION_SETTING_ERROR:
-                    return PSREventType.OK;
-                case eEventIncidence.DISTANCE_PROTECTION_STATUS_ERROR:
-                    return PSREventType.OK;
-                case eEventIncidence.DISTANCE_PROTECTION_TO_SLOW_SWING:
-                    return PSREventType.TOO_SLOW;
-                case eEventIncidence.DISTANCE_PROTECTION_TO_FAST_SWING:
-                    return PSREventType.TOO_FAST;
-                case eEventIncidence.DISTANCE_PROTECTION_NOT_IN_SWING:
-                    return PSREventType.NOT_IN_SWING;
-                case eEventIncidence.DISTANCE_PROTECTION_SWING_TO_FAST_TO_TRACE:
-                    return PSREventType.TOO_FAST_TO_TRACE;
+                case eEventIncidence.ePSRError:
+                    return PSREventType.Idle;
+                case eEventIncidence.ePSRStopOnError:
+                    return PSREventType.Idle;
+                case eEventIncidence.ePSRNotifiedPowerSwing:
+                    return PSREventType.Notified;
+                case eEventIncidence.ePSRDistinctPowerSwing:
+                    return PSREventType.Distinct;
+                case eEventIncidence.ePSRCriticalPowerSwing:
+                    return PSREventType.Critical;
+                case eEventIncidence.ePSRUndampedCriticalPowerSwing:
+                    return PSREventType.UndampedCritical;
                 default:
-                    return PSREventType.OK;
+                    return PSREventType.Idle;
             }
         }
 
@@ -1343,13 +1342,13 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         {
             // EQ_UNDEFINED is treated as EQ_INVALID, and the larger numeric enum value wins, so
             // the result is the worse of the two qualities by enum order.
-            if (quality1 == eChannelDataQualityEnum.EQ_UNDEFINED)
+            if (quality1 == eChannelDataQualityEnum.FILLING_DUMMY_DATA)
             {
-                quality1 = eChannelDataQualityEnum.EQ_INVALID;
+                quality1 = eChannelDataQualityEnum.DATA_INVALID_ERROR;
             }
-            if (quality2 == eChannelDataQualityEnum.EQ_UNDEFINED)
+            if (quality2 == eChannelDataQualityEnum.FILLING_DUMMY_DATA)
             {
-                quality2 = eChannelDataQualityEnum.EQ_INVALID;
+                quality2 = eChannelDataQualityEnum.DATA_INVALID_ERROR;
             }
             return (eChannelDataQualityEnum)Enum.ToObject(typeof(eChannelDataQualityEnum), Math.Max((Int32)quality1, (Int32)quality2));
         }
@@ -1358,7 +1357,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         {
             // Returns the last key at or before the time whose quality is not EQ_UNDEFINED, or 0
             // when there is none. Callers treat 0 as no sample.
-            return dic.Keys.LastOrDefault(elem => elem <= time && dic[elem].Quality != eChannelDataQualityEnum.EQ_UNDEFINED);
+            return dic.Keys.LastOrDefault(elem => elem <= time && dic[elem].Quality != eChannelDataQualityEnum.FILLING_DUMMY_DATA);
         }
 
         private void UpdateDetailedChartViewSettings(String id)

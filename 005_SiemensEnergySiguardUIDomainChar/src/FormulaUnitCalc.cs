@@ -1,3 +1,4 @@
+using Siemens.Energy.Siguard.UI.Domain.ChartModule.Types;
 using System.Collections.Generic;
 
 namespace Siemens.Energy.Siguard.UI.Domain.ChartModule

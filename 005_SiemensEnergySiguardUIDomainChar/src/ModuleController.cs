@@ -18,8 +18,6 @@ using Siemens.Energy.Siguard.UI.Domain.ChartModule.PhasorTrailDialogForm;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.PropertyWI;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Types;
 using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces;
-using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Events;
-using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Events.Params;
 using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types;
 using Siemens.Energy.Siguard.UI.Infrastructure.Interface;
 using Siemens.Energy.Siguard.UI.Infrastructure.Interface.Constants;

@@ -16,13 +16,11 @@ using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces;
 
 using Siemens.Energy.Siguard.UI.Domain.ChartModule;
 using Siemens.Energy.Siguard.UI.Infrastructure.Interface;
-using Siemens.Energy.Siguard.UI.Domain.Common;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Types;
 using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
 using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types;
 using System.Collections;
 using System.Runtime.InteropServices;
-using Siemens.Energy.Siguard.UI.Domain.ChartModule.Presenters;
 
 namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 {
@@ -345,8 +343,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 itemTagData.FunctionId = Convert.ToInt32(listArray[i, 0], m_CultureInfo);
                 items[i].Tag = itemTagData;
 
-                //There's no difference in types for Function items, set name property to FUNCTIONAL in all cases
-                items[i].Name = eChannelDataClass.FUNCTIONAL.ToString();
+                //There's no difference in types for Function items, set name property to class C (formulas) in all cases
+                items[i].Name = eChannelDataClass.CLASS_C.ToString();
             }
             PredefinedListView.Items.Clear();
             PredefinedListView.Items.AddRange(items);
@@ -377,8 +375,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 itemTagData.NoseCurveId = Convert.ToInt32(listArray[i, 0], m_CultureInfo);
                 items[i].Tag = itemTagData;
 
-                //There's no difference in types for Nose-curves, set name property to NOSECURVE in all cases
-                items[i].Name = eChannelDataClass.NOSECURVE.ToString();
+                //There's no difference in types for Nose-curves, set name property to the voltage stability chart type in all cases
+                items[i].Name = ChartPanelType.VoltageStabilityChart.ToString();
             }
             NoseCurveListView.Items.Clear();
             NoseCurveListView.Items.AddRange(items);
@@ -417,8 +415,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 itagData.IsStatistic = true;
                 items[i].Tag = itagData;
 
-                //Statistics always use the conventional data class.
-                items[i].Name = eChannelDataClass.CONVENTIONAL.ToString();
+                //Statistics are class A measurements.
+                items[i].Name = eChannelDataClass.CLASS_A.ToString();
             }
             StatisticListView.Items.Clear();
             StatisticListView.Items.AddRange(items);
@@ -1172,7 +1170,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             if (null != item)
             {
                 //Only be able to set reference phasor if Type is Phasor
-                if (eChannelDataType.PHASOR.ToString() == item.SubItems[1].Text)
+                if (ChannelTypeText.Of(eChannelDataType.Phasor) == item.SubItems[1].Text)
                 {
                     // Any non-empty RefPhasor text counts as marked, so the menu item shows as
                     // checked.
@@ -1209,7 +1207,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             if (null != item)
             {
                 //Only be able to set reference phasor if Type is Phasor
-                if (eChannelDataType.PHASOR.ToString() == item.SubItems[1].Text)
+                if (ChannelTypeText.Of(eChannelDataType.Phasor) == item.SubItems[1].Text)
                 {
                     if ("" != item.SubItems[3].Text)
                     {
@@ -1244,7 +1242,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             if (null != item)
             {
                 //Only be able to set reference phasor if Type is Phasor
-                if (eChannelDataType.PHASOR.ToString() == item.SubItems[1].Text)
+                if (ChannelTypeText.Of(eChannelDataType.Phasor) == item.SubItems[1].Text)
                 {
                     if ("" != item.SubItems[3].Text)
                     {

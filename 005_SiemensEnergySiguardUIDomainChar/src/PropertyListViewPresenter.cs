@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Diagnostics.CodeAnalysis;
 using Microsoft.Practices.CompositeUI;
 using Siemens.Energy.Siguard.UI.Infrastructure.Interface;
+using Siemens.Energy.Siguard.UI.Domain.ChartModule.Types;
 using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces;
 using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types;
 using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
@@ -101,8 +102,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
         /// <summary>
         /// Column layout: 0 ID, 1 name, 2 channel type, 3 multiplier plus unit text, 4 "x" on the
-        /// reference phasor row, 5 class, 6 multiplier plus unit ID. Example: multiplier "k" with
-        /// unit "V" and unit ID 3 gives "kV" and "k3".
+        /// reference phasor row, 5 class, 6 unit ID. Example: multiplier "k" with unit "V" and unit
+        /// ID 2 gives "kV" and "2".
         /// </summary>
         private void UpdateSelectedMeasurement(List<IChartMeasurement> mList)
         {
@@ -114,12 +115,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             {
                 arr[i, 0] = a[i].ID.ToString(m_CultureInfo);
                 arr[i, 1] = a[i].Name;
-                arr[i, 2] = a[i].ChannelType.ToString();
+                arr[i, 2] = ChannelTypeText.Of(a[i].ChannelType);
                 // Measurements without a unit type leave columns 3 and 6 null instead of failing.
                 if (a[i].UnitType != null)
                 {
                     arr[i, 3] = a[i].Multiplier + a[i].UnitType.Unit;
-                    arr[i, 6] = a[i].Multiplier + a[i].UnitType.Id.ToString(m_CultureInfo);
+                    arr[i, 6] = a[i].UnitType.Id.ToString(m_CultureInfo);
                 }
 
                 // At most one row matches, since a single reference phasor ID is compared with
@@ -149,9 +150,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             {
                 arr[i, 0] = a[i].ID.ToString(m_CultureInfo);
                 arr[i, 1] = a[i].Name;
-                arr[i, 2] = a[i].ChannelType.ToString();
+                arr[i, 2] = ChannelTypeText.Of(a[i].ChannelType);
                 arr[i, 3] = a[i].Multiplier + a[i].UnitType.Unit;
-                arr[i, 6] = a[i].Multiplier + a[i].UnitType.Id.ToString(m_CultureInfo);
+                arr[i, 6] = a[i].UnitType.Id.ToString(m_CultureInfo);
                 if (refPhasor == a[i].ID)
                     arr[i, 4] = "x";
                 else
@@ -215,7 +216,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             {
                 arr[i, 0] = a[i].ID.ToString(m_CultureInfo);
                 arr[i, 1] = a[i].Name;
-                arr[i, 2] = a[i].ChannelType.ToString();
+                arr[i, 2] = ChannelTypeText.Of(a[i].ChannelType);
                 arr[i, 3] = a[i].UnitType.Unit;
                 arr[i, 4] = a[i].UnitType.Id.ToString(m_CultureInfo);
             }

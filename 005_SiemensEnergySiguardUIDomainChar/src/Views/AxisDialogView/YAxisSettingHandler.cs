@@ -107,7 +107,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule.Views.AxisDialogView
 
                                     if ((YAxisSettingsEnum.DYNAMIC == kvp.Value.YAxisSetting
                                             || YAxisSettingsEnum.DYNAMIC_ALIGNED == kvp.Value.YAxisSetting
-                                            || YAxisSettingsEnum.NONE == kvp.Value.YAxisSetting
+                                            || YAxisSettingsEnum.MAXIMIZED == kvp.Value.YAxisSetting
                                             || YAxisSettingsEnum.MAXIMIZED_ALIGNED == kvp.Value.YAxisSetting))
                                     {
                                         // The min and max are taken only over the visible window
@@ -166,11 +166,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule.Views.AxisDialogView
                                             && kvp.Value.LastTimestampDraw >= aChart.XBegin)
                                 {
                                     if ((YAxisSettingsEnum.DYNAMIC == kvp.Value.YAxisSetting)
-                                          || (YAxisSettingsEnum.NONE == kvp.Value.YAxisSetting)
+                                          || (YAxisSettingsEnum.MAXIMIZED == kvp.Value.YAxisSetting)
                                           || (YAxisSettingsEnum.DYNAMIC_ALIGNED == kvp.Value.YAxisSetting)
                                           || (YAxisSettingsEnum.MAXIMIZED_ALIGNED == kvp.Value.YAxisSetting))
                                     {
-                                        if ((eChannelDataType.k_LiveData == kvp.Value.CurveType) || (eChannelDataType.k_analogOutput == kvp.Value.CurveType))
+                                        if ((eChannelDataType.Digital == kvp.Value.CurveType) || (eChannelDataType.Analog == kvp.Value.CurveType))
                                         {
                                             if (null != aAxis && 0 < kvp.Value.NumberOfReceivedDataPoints)
                                             {
@@ -228,7 +228,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule.Views.AxisDialogView
                                                             {
                                                                 switch (kvpRow.Value.CurveType)
                                                                 {
-                                                                    case eChannelDataType.k_LiveData:
+                                                                    case eChannelDataType.Digital:
                                                                         if ((YAxisSettingsEnum.MAXIMIZED_ALIGNED == kvp.Value.YAxisSetting) ||
                                                                              (YAxisSettingsEnum.DYNAMIC_ALIGNED == kvp.Value.YAxisSetting))
                                                                         {
@@ -280,7 +280,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule.Views.AxisDialogView
                                                                             }
                                                                         }
                                                                         break;
-                                                                    case eChannelDataType.k_analogOutput:
+                                                                    case eChannelDataType.Analog:
                                                                         if ((YAxisSettingsEnum.MAXIMIZED_ALIGNED == kvp.Value.YAxisSetting) ||
                                                                              (YAxisSettingsEnum.DYNAMIC_ALIGNED == kvp.Value.YAxisSetting))
                                                                         {
@@ -340,7 +340,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule.Views.AxisDialogView
                                                 // one curve in the row, it uses only its own range.
                                                 switch (kvp.Value.CurveType)
                                                 {
-                                                    case eChannelDataType.k_LiveData:
+                                                    case eChannelDataType.Digital:
                                                         if ((YAxisSettingsEnum.MAXIMIZED_ALIGNED == kvp.Value.YAxisSetting) ||
                                                             (YAxisSettingsEnum.DYNAMIC_ALIGNED == kvp.Value.YAxisSetting))
                                                         {
@@ -378,7 +378,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule.Views.AxisDialogView
                                                             }
                                                         }
                                                         break;
-                                                    case eChannelDataType.k_analogOutput:
+                                                    case eChannelDataType.Analog:
                                                         if ((YAxisSettingsEnum.MAXIMIZED_ALIGNED == kvp.Value.YAxisSetting) ||
                                                             (YAxisSettingsEnum.DYNAMIC_ALIGNED == kvp.Value.YAxisSetting))
                                                         {
@@ -427,8 +427,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule.Views.AxisDialogView
                                     // the curve itself and, when the row has several curves, to
                                     // every other curve of the same unit in the same diagram.
                                     if ((YAxisSettingsEnum.MANUAL == kvp.Value.YAxisSetting) && (0 <= kvp.Key) &&
-                                        ((eChannelDataType.k_LiveData == kvp.Value.CurveType) ||
-                                        (eChannelDataType.k_analogOutput == kvp.Value.CurveType)))
+                                        ((eChannelDataType.Digital == kvp.Value.CurveType) ||
+                                        (eChannelDataType.Analog == kvp.Value.CurveType)))
                                     {
                                         if (null != aAxis)
                                         {
