@@ -654,9 +654,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.PSRModule
         {
             if (disposing)
             {
+                // A closed view leaves the PSR service, which would otherwise keep calling it.
+                if (m_PSRService != null) m_PSRService.CloseView(TreeViewName);
                 // The presenter is created for this view by CreateNew and is disposed together
-                // with it, after it has taken the view off the PSR service.
-                if (m_Presenter != null) m_Presenter.OnCloseView();
+                // with it.
                 if (m_Presenter != null) m_Presenter.Dispose();
                 if (components != null) components.Dispose();
             }

@@ -10,7 +10,6 @@ using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces;
 using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types;
 using Siemens.Energy.Siguard.UI.Infrastructure.Interface;
 using Siemens.Energy.Siguard.UI.Infrastructure.Interface.Services;
-using Siemens.Energy.Siguard.UI.Infrastructure.Library.Services;
 using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
 using Xunit;
 
@@ -48,7 +47,6 @@ public class PSRTreeTests
         root.Services.Add<IDPService>(dp.Object);
         root.Services.Add<IPSSService>(pss.Object);
         root.Services.Add<IShellService>(shell.Object);
-        root.Services.AddNew<WorkspaceLocatorService, IWorkspaceLocatorService>();
         root.Services.AddNew<ConfigurationService, IConfigurationService>();
         psr = root.Services.AddNew<PSRService, IPSRService>();
         controller = root.WorkItems.AddNew<ControlledWorkItem<ModuleController>>().Controller;
