@@ -43,7 +43,6 @@ public class PSRTreeTests
         Fake<IShellService> shell = new Fake<IShellService>();
         shell.On["get_FavoriteManager"] = a => favorites.Object;
         shell.On["ShowInDockWorkspace"] = a => { Form form = new Form(); form.Controls.Add((Control)a[0]); form.Show(); return null; };
-        favorites.On["GetIdOfSmartPart"] = a => 7;
         root.Services.Add<IDPService>(dp.Object);
         root.Services.Add<IPSSService>(pss.Object);
         root.Services.Add<IShellService>(shell.Object);
