@@ -10,7 +10,6 @@ using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces;
 using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types;
 using Siemens.Energy.Siguard.UI.Infrastructure.Interface;
 using Siemens.Energy.Siguard.UI.Infrastructure.Interface.Services;
-using Siemens.Energy.Siguard.UI.Infrastructure.Library.Services;
 using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
 using Xunit;
 
@@ -44,11 +43,9 @@ public class PSRTreeTests
         Fake<IShellService> shell = new Fake<IShellService>();
         shell.On["get_FavoriteManager"] = a => favorites.Object;
         shell.On["ShowInDockWorkspace"] = a => { Form form = new Form(); form.Controls.Add((Control)a[0]); form.Show(); return null; };
-        favorites.On["GetIdOfSmartPart"] = a => 7;
         root.Services.Add<IDPService>(dp.Object);
         root.Services.Add<IPSSService>(pss.Object);
         root.Services.Add<IShellService>(shell.Object);
-        root.Services.AddNew<WorkspaceLocatorService, IWorkspaceLocatorService>();
         root.Services.AddNew<ConfigurationService, IConfigurationService>();
         psr = root.Services.AddNew<PSRService, IPSRService>();
         controller = root.WorkItems.AddNew<ControlledWorkItem<ModuleController>>().Controller;
