@@ -62,6 +62,8 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Library.CABExtension
             splashForm.Show();
             //Direct redraw of the splash form is needed
             splashForm.Update();
+            // Under Mono the window is painted only once its expose event has been handled.
+            Application.DoEvents();
 
             // "Standard" run procedure without configuration
             base.Run();
