@@ -11,11 +11,12 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Shell
     /// Lists the stored time slices; Delete removes the selected one.
     /// </summary>
     [SmartPart]
-    public partial class DeleteSnapShotDialog : UserControl, IDeleteSnapShotDialog, ISmartPartInfoProvider
+    public partial class DeleteSnapShotDialog : ShellDialog, IDeleteSnapShotDialog
     {
         private DeleteSnapShotDialogPresenter _presenter;
 
         public DeleteSnapShotDialog()
+            : base("Delete timeslice")
         {
             InitializeComponent();
         }
@@ -49,16 +50,6 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Shell
                 _presenter.Dispose();
             }
             base.Dispose(disposing);
-        }
-
-        public ISmartPartInfo GetSmartPartInfo(Type SmartPartInfoType)
-        {
-            WindowSmartPartInfo WindowSmartPartInfo = new WindowSmartPartInfo();
-            WindowSmartPartInfo.Title = "SIGUARD PDP UI - Delete timeslice";
-            WindowSmartPartInfo.MaximizeBox = false;
-            WindowSmartPartInfo.MinimizeBox = false;
-            WindowSmartPartInfo.Keys["StartPosition"] = FormStartPosition.CenterParent;
-            return WindowSmartPartInfo;
         }
 
         [CreateNew]

@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.SmartParts;
-using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces;
 
 namespace Siemens.Energy.Siguard.UI.Infrastructure.Shell
 {
@@ -11,18 +9,17 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Shell
     /// proposes or one the user types.
     /// </summary>
     [SmartPart]
-    public partial class ExportSnapShotDialog : UserControl, ISmartPartInfoProvider
+    public partial class ExportSnapShotDialog : ShellDialog
     {
-        private IDPService _dpService;
-
         public ExportSnapShotDialog()
+            : base("Save timeslice")
         {
             InitializeComponent();
         }
 
         protected override void OnLoad(EventArgs e)
         {
-            textName.Text = _dpService.TimeSliceNameProposal().Name;
+            textName.Text = DpService.TimeSliceNameProposal().Name;
             base.OnLoad(e);
         }
 
@@ -33,29 +30,8 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Shell
 
         private void buttonOk_Click(object sender, EventArgs e)
         {
-            _dpService.ExportTimeSlice(textName.Text.Trim(), _dpService.CurrentPermanentNumber());
+            DpService.ExportTimeSlice(textName.Text.Trim(), DpService.CurrentPermanentNumber());
             Dispose(true);
-        }
-
-        private void buttonCancel_Click(object sender, EventArgs e)
-        {
-            Dispose(true);
-        }
-
-        public ISmartPartInfo GetSmartPartInfo(Type SmartPartInfoType)
-        {
-            WindowSmartPartInfo WindowSmartPartInfo = new WindowSmartPartInfo();
-            WindowSmartPartInfo.Title = "SIGUARD PDP UI - Save timeslice";
-            WindowSmartPartInfo.MaximizeBox = false;
-            WindowSmartPartInfo.MinimizeBox = false;
-            WindowSmartPartInfo.Keys["StartPosition"] = FormStartPosition.CenterParent;
-            return WindowSmartPartInfo;
-        }
-
-        [ServiceDependency]
-        public IDPService DpService
-        {
-            set { _dpService = value; }
         }
     }
 }

@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.SmartParts;
-using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces;
 using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
 
 namespace Siemens.Energy.Siguard.UI.Infrastructure.Shell
@@ -11,20 +9,19 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Shell
     /// Lists the stored time slices; Load shows the selected one in all views.
     /// </summary>
     [SmartPart]
-    public partial class ImportSnapShotDialog : UserControl, ISmartPartInfoProvider
+    public partial class ImportSnapShotDialog : ShellDialog
     {
-        private IDPService _dpService;
-
         public ImportSnapShotDialog()
+            : base("Load timeslice")
         {
             InitializeComponent();
         }
 
         protected override void OnLoad(EventArgs e)
         {
-            if (_dpService.AllTimeSlices != null)
+            if (DpService.AllTimeSlices != null)
             {
-                foreach (IxTimeSliceInfo timeSlice in _dpService.AllTimeSlices)
+                foreach (IxTimeSliceInfo timeSlice in DpService.AllTimeSlices)
                 {
                     listTimeSlices.Items.Add(timeSlice.Name);
                 }
@@ -39,29 +36,8 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Shell
 
         private void buttonOk_Click(object sender, EventArgs e)
         {
-            _dpService.LoadTimeSlice((string)listTimeSlices.SelectedItem);
+            DpService.LoadTimeSlice((string)listTimeSlices.SelectedItem);
             Dispose(true);
-        }
-
-        private void buttonCancel_Click(object sender, EventArgs e)
-        {
-            Dispose(true);
-        }
-
-        public ISmartPartInfo GetSmartPartInfo(Type SmartPartInfoType)
-        {
-            WindowSmartPartInfo WindowSmartPartInfo = new WindowSmartPartInfo();
-            WindowSmartPartInfo.Title = "SIGUARD PDP UI - Load timeslice";
-            WindowSmartPartInfo.MaximizeBox = false;
-            WindowSmartPartInfo.MinimizeBox = false;
-            WindowSmartPartInfo.Keys["StartPosition"] = FormStartPosition.CenterParent;
-            return WindowSmartPartInfo;
-        }
-
-        [ServiceDependency]
-        public IDPService DpService
-        {
-            set { _dpService = value; }
         }
     }
 }

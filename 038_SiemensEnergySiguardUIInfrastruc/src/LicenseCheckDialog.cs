@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.SmartParts;
-using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces;
 
 namespace Siemens.Energy.Siguard.UI.Infrastructure.Shell
 {
@@ -11,11 +9,10 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Shell
     /// again on every licence event, so the text is read each time it becomes visible.
     /// </summary>
     [SmartPart]
-    public partial class LicenseCheckDialog : UserControl, ISmartPartInfoProvider
+    public partial class LicenseCheckDialog : ShellDialog
     {
-        private IDPService _dpService;
-
         public LicenseCheckDialog()
+            : base("Licence check")
         {
             InitializeComponent();
         }
@@ -24,7 +21,7 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Shell
         {
             if (Visible)
             {
-                labelLicense.Text = _dpService.IsLicenseInvalid
+                labelLicense.Text = DpService.IsLicenseInvalid
                     ? "The PDP server reports that the licence is invalid."
                     : "The PDP server reports a valid licence.";
             }
@@ -34,23 +31,6 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Shell
         private void buttonOk_Click(object sender, EventArgs e)
         {
             ParentForm.Hide();
-        }
-
-        public ISmartPartInfo GetSmartPartInfo(Type SmartPartInfoType)
-        {
-            WindowSmartPartInfo WindowSmartPartInfo = new WindowSmartPartInfo();
-            WindowSmartPartInfo.Title = "SIGUARD PDP UI - Licence check";
-            WindowSmartPartInfo.ShowOnTop(true);
-            WindowSmartPartInfo.MaximizeBox = false;
-            WindowSmartPartInfo.MinimizeBox = false;
-            WindowSmartPartInfo.Keys["StartPosition"] = FormStartPosition.CenterParent;
-            return WindowSmartPartInfo;
-        }
-
-        [ServiceDependency]
-        public IDPService DpService
-        {
-            set { _dpService = value; }
         }
     }
 }

@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.SmartParts;
-using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces;
 
 namespace Siemens.Energy.Siguard.UI.Infrastructure.Shell
 {
@@ -10,11 +8,10 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Shell
     /// Writes the data between the locators to a CSV file chosen by the user.
     /// </summary>
     [SmartPart]
-    public partial class SaveToCsvDialog : UserControl, ISmartPartInfoProvider
+    public partial class SaveToCsvDialog : ShellDialog
     {
-        private IDPService _dpService;
-
         public SaveToCsvDialog()
+            : base("Save to CSV")
         {
             InitializeComponent();
         }
@@ -39,29 +36,8 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Shell
 
         private void buttonOk_Click(object sender, EventArgs e)
         {
-            _dpService.SaveToCsv(textFileName.Text.Trim());
+            DpService.SaveToCsv(textFileName.Text.Trim());
             Dispose(true);
-        }
-
-        private void buttonCancel_Click(object sender, EventArgs e)
-        {
-            Dispose(true);
-        }
-
-        public ISmartPartInfo GetSmartPartInfo(Type SmartPartInfoType)
-        {
-            WindowSmartPartInfo WindowSmartPartInfo = new WindowSmartPartInfo();
-            WindowSmartPartInfo.Title = "SIGUARD PDP UI - Save to CSV";
-            WindowSmartPartInfo.MaximizeBox = false;
-            WindowSmartPartInfo.MinimizeBox = false;
-            WindowSmartPartInfo.Keys["StartPosition"] = FormStartPosition.CenterParent;
-            return WindowSmartPartInfo;
-        }
-
-        [ServiceDependency]
-        public IDPService DpService
-        {
-            set { _dpService = value; }
         }
     }
 }
