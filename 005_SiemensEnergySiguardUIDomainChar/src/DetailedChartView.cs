@@ -524,8 +524,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             diagramToolBarPanel.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             diagramToolBarPanel.BringToFront();
 
-            ToolStrip diagramToolBar = new ToolStrip(closeButton, adaptAxisButton, setAxisButton);
+            ToolStrip diagramToolBar = new ToolStrip();
             diagramToolBarPanel.Controls.Add(diagramToolBar);
+            diagramToolBar.Items.AddRange(new ToolStripItem[] { closeButton, adaptAxisButton, setAxisButton });
             diagramToolBar.Name = "diagramToolBar";
             diagramToolBar.RightToLeft = RightToLeft.Yes;
             diagramToolBar.BackColor = SystemColors.AppWorkspace;

@@ -1752,8 +1752,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
         private void propertyListViewPanel_SizeChanged(object sender, EventArgs e)
         {
-            // Panels are re-balanced whenever the available height changes.
-            ResizeListPanels(null, null);
+            // Panels are re-balanced whenever the available height changes. Mono scales the view
+            // while InitializeComponent still runs, before the panel list exists.
+            if (null != listPanels)
+            {
+                ResizeListPanels(null, null);
+            }
         }
 
 
@@ -2375,11 +2379,17 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         /// <returns>ScrollBars enumeration value.</returns>
         protected static ScrollBars GetVisibleScrollbars(Control ctl)
         {
-            // Reading Handle creates the window handle if none exists yet. The scroll bar state
-            // comes from the WS_HSCROLL and WS_VSCROLL style bits.
-            int wndStyle = Win32.GetWindowLong(ctl.Handle, Win32.GWL_STYLE);
-            bool horzScrollVisible = ((wndStyle & Win32.WS_HSCROLL) != 0);
-            bool vertScrollVisible = ((wndStyle & Win32.WS_VSCROLL) != 0);
+            // The window style bits (user32 GetWindowLong) cannot be read under Mono: a list shows
+            // a horizontal scroll bar when its columns are wider than its client area, and a
+            // vertical one when its rows reach below it.
+            ListView listView = (ListView)ctl;
+            int columnsWidth = 0;
+            foreach (ColumnHeader column in listView.Columns)
+            {
+                columnsWidth += column.Width;
+            }
+            bool horzScrollVisible = columnsWidth > listView.ClientSize.Width;
+            bool vertScrollVisible = 0 < listView.Items.Count && listView.Items[listView.Items.Count - 1].Bounds.Bottom > listView.ClientSize.Height;
             if (horzScrollVisible)
             {
                 if (!vertScrollVisible)

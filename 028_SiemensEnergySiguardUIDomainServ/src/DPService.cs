@@ -130,6 +130,18 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             ChangeLocator(e.Data);
         }
 
+        /// <summary>
+        /// A chart's time cursor was dragged: the current locator moves, the rest stays.
+        /// </summary>
+        [EventSubscription("CurrentTimeChangedByChartView", ThreadOption.UserInterface)]
+        public void OnCurrentTimeChangedByChartView(object sender, DataEventArgs<LocatorInformation> e)
+        {
+            LocatorInformation locator = new LocatorInformation(m_CurrentLocator);
+            locator.CurrentLocator = e.Data.CurrentLocator;
+            locator.MouseUp = e.Data.MouseUp;
+            ChangeLocator(locator);
+        }
+
         [EventSubscription("PSSSiguardContextChange", ThreadOption.UserInterface)]
         public void OnPssSiguardContextChange(object sender, DataEventArgs<bool> e)
         {

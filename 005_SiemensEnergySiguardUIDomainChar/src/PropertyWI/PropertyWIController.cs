@@ -29,7 +29,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule.PropertyWI
             set { m_ChartService = value; }
         }
 
-        [ServiceDependency]
+        // Not used here; the geo service (029) is not built yet, so it may be missing.
+        [ServiceDependency(Required = false)]
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1044:PropertiesShouldNotBeWriteOnly")]
         public IGEService M_GEService
         {
