@@ -494,9 +494,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             if (0 != menuId)
             {
                 fs.SubMenuEditId = menuId;
-                // Vector curves use sub-menu groups 4 and 5, and scalar curves use groups 1 and 2.
-                if (fs.Signal.CurveType == eChannelDataType.Phasor
-                    || fs.Signal.CurveType == eChannelDataType.Phasor)
+                // Line curves hang their entries under positions 4 and 5 (after measure line, second
+                // cursor, average and limits), phasor curves under 1 and 2 (after limits).
+                if (fs.Signal.CurveType != eChannelDataType.Phasor)
                 {
                     fs.Signal.Diagram.AddContextSubMenuStrings(menuId, 4, fs.MeasurementName);
                 }
@@ -510,8 +510,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             if (0 != menuId)
             {
                 fs.SubMenuSaveId = menuId;
-                if (fs.Signal.CurveType == eChannelDataType.Phasor
-                    || fs.Signal.CurveType == eChannelDataType.Phasor)
+                if (fs.Signal.CurveType != eChannelDataType.Phasor)
                 {
                     fs.Signal.Diagram.AddContextSubMenuStrings(menuId, 5, fs.MeasurementName);
                 }

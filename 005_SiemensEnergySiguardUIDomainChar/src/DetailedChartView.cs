@@ -651,7 +651,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         {
             if (pan.InvokeRequired)
             {
-                pan.Invoke((MethodInvoker)delegate { setDiagramToolStripLocation(chart, pan, diagCount); });
+                // A panel whose window is being made again (its view moves to another window) is
+                // placed by the resize that follows.
+                if (pan.IsHandleCreated)
+                {
+                    pan.Invoke((MethodInvoker)delegate { setDiagramToolStripLocation(chart, pan, diagCount); });
+                }
                 return;
             }
             foreach (Control control in pan.Controls)

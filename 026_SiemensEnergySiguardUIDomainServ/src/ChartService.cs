@@ -765,9 +765,30 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                                 }
                                 break;
                             case eFunctionChannelDataType.Phasor:
+                            case eFunctionChannelDataType.VPhasor:
+                            case eFunctionChannelDataType.CPhasor:
                                 {
                                     function.TypeInfos[i + 1].Type = FormulaTypeEnum.Phasor;
                                 }
+                                break;
+                            // Inputs that take a measurement or a value, or a value only.
+                            case eFunctionChannelDataType.AnalogOrConstant:
+                                function.TypeInfos[i + 1].Type = FormulaTypeEnum.AnalogOrValue;
+                                break;
+                            case eFunctionChannelDataType.AnalogConstant:
+                                function.TypeInfos[i + 1].Type = FormulaTypeEnum.AnalogValue;
+                                break;
+                            case eFunctionChannelDataType.DigitalOrConstant:
+                                function.TypeInfos[i + 1].Type = FormulaTypeEnum.DigitalOrValue;
+                                break;
+                            case eFunctionChannelDataType.DigitalConstant:
+                                function.TypeInfos[i + 1].Type = FormulaTypeEnum.DigitalValue;
+                                break;
+                            case eFunctionChannelDataType.PhasorOrConstant:
+                                function.TypeInfos[i + 1].Type = FormulaTypeEnum.PhasorOrValue;
+                                break;
+                            case eFunctionChannelDataType.PhasorConstant:
+                                function.TypeInfos[i + 1].Type = FormulaTypeEnum.PhasorValue;
                                 break;
                             case eFunctionChannelDataType.PhasorMagnitude:
                                 {

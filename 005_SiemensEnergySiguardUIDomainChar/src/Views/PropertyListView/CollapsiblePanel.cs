@@ -67,6 +67,14 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule.Views.PropertyListView
         }
 
         /// <summary>
+        /// The height follows the state, whatever height the cell of the panel has.
+        /// </summary>
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+        {
+            base.SetBoundsCore(x, y, width, TitleBarHeight + (_panelState == PanelStateOptions.Expanded ? _expandedHeight : 0), specified);
+        }
+
+        /// <summary>
         /// The title bar lies over the content, whose first row keeps its place free.
         /// </summary>
         protected override void OnControlAdded(ControlEventArgs e)
