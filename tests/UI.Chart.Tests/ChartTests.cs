@@ -1,0 +1,174 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using AxCTSCHARTLib_v02_01;
+using CTSCHARTLib_v02_01;
+using Microsoft.Practices.CompositeUI;
+using Siemens.Energy.Siguard.UI.Domain.ChartModule;
+using Siemens.Energy.Siguard.UI.Domain.ChartModule.Types;
+using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
+using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces;
+using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types;
+using Siemens.Energy.Siguard.UI.Infrastructure.Interface;
+using Siemens.Energy.Siguard.UI.Infrastructure.Interface.Constants;
+using Siemens.Energy.Siguard.UI.Infrastructure.Interface.Services;
+using Xunit;
+
+// The chart module on the service module (037) and the PDP stand-in with the sample data, offline on the last two
+// minutes; each chart area is shown in a form.
+public class ChartTests : IDisposable
+{
+    const long Second = 10000000L;
+    readonly WorkItem root = new WorkItem();
+    readonly Fake<IxFavManager> favorites = new Fake<IxFavManager>();
+    readonly List<Form> forms = new List<Form>();
+    readonly IDPService dp;
+    readonly ModuleController controller;
+    readonly long now = DateTime.UtcNow.Ticks;
+
+    public ChartTests()
+    {
+        root.Items.AddNew<Siemens.Energy.Siguard.UI.Domain.Services.SiGuardServiceModule.Module>().Load();
+        dp = root.Services.Get<IDPService>();
+        for (int i = 0; i < 200 && !dp.IsPdpStateUp; i++)
+        {
+            Thread.Sleep(50);
+        }
+        Fake<IShellService> shell = new Fake<IShellService>();
+        shell.On["get_FavoriteManager"] = a => favorites.Object;
+        shell.On["ShowInDockWorkspace"] = a => Show((Control)a[0]);
+        root.Services.Add<IShellService>(shell.Object);
+        root.UIExtensionSites.RegisterSite(UIExtensionSiteNames.MainToolbar, new ToolStrip());
+        controller = root.WorkItems.AddNew<ControlledWorkItem<ModuleController>>().Controller;
+        controller.Run();
+        dp.ChangeOnline(false);
+        dp.ChangeLocator(new LocatorInformation(now - 120 * Second, now - 120 * Second, now - 60 * Second, now, now) { MouseUp = true });
+    }
+
+    public void Dispose()
+    {
+        forms.ForEach(f => f.Dispose());
+        ((IDisposable)dp).Dispose();
+    }
+
+    object Show(Control view)
+    {
+        Form form = new Form { Width = 1000, Height = 700 };
+        form.Controls.Add(view);
+        form.Show();
+        forms.Add(form);
+        return null;
+    }
+
+    static T Find<T>(Control parent, string name = null) where T : Control
+    {
+        return parent.Controls.OfType<Control>().Select(c => c is T && (name == null || c.Name == name) ? (T)c : Find<T>(c, name)).FirstOrDefault(c => c != null);
+    }
+
+    static object Field(object owner, string name)
+    {
+        return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+    }
+
+    static bool Until(Func<bool> condition, int seconds = 20)
+    {
+        for (DateTime end = DateTime.Now.AddSeconds(seconds); DateTime.Now < end; Thread.Sleep(20))
+        {
+            Application.DoEvents();
+            if (condition())
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    DetailedChartView OpenChartArea()
+    {
+        controller.OnOpenChartArea(null, EventArgs.Empty);
+        DetailedChartView view = Find<DetailedChartView>(forms.Last());
+        Until(() => view.Created);
+        return view;
+    }
+
+    // Drops data (as a list view drags its selection) on the empty row at the bottom of the view.
+    static void Drop(DetailedChartView view, object data)
+    {
+        TableLayoutPanel table = (TableLayoutPanel)Field(view, "_detailedChartTableLayoutPanel");
+        Control empty = table.GetControlFromPosition(0, table.RowCount - 1);
+        DragEventArgs args = new DragEventArgs(new DataObject(data), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
+        typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(empty, new object[] { args });
+    }
+
+    // Drops the rows of one list of the property list view.
+    static void DropFromList(DetailedChartView view, string list, params string[] names)
+    {
+        ListView listView = Find<ListView>(view.Parent.Parent.Parent.Parent, list);
+        foreach (ListViewItem item in listView.Items)
+        {
+            item.Selected = names.Contains(item.Text);
+        }
+        Drop(view, listView.SelectedItems);
+    }
+
+    static TSSIGNAL Signal(DetailedChartView view, int chart, short diagram, short signal)
+    {
+        AxCTSChart control = ((List<ChartTable>)Field(view, "chartList"))[chart].Chart;
+        return control.Diagram(diagram).Signals(signal);
+    }
+
+    [Fact]
+    public void AMeasurementDrawsItsLineChartOfTheWindow()
+    {
+        DetailedChartView view = OpenChartArea();
+        DropFromList(view, "AllMeasurementListView", "PMU1_F");
+
+        Assert.True(Until(() => Signal(view, 0, 0, 0).GetNumData() > 50));
+        TSSIGNAL signal = Signal(view, 0, 0, 0);
+        Assert.Equal("PMU1_F", signal.Name);
+        // The sample frequency lies between 49.95 and 50.05 Hz; the points lie in the locator's window.
+        Assert.InRange(signal.GetMinYValue(0, double.MaxValue), 49.9, 50.1);
+        Assert.InRange(signal.GetXData(0), SiguardTimeConverter.UtcDoubleFromUtcTicks(now - 121 * Second), SiguardTimeConverter.UtcDoubleFromUtcTicks(now));
+    }
+
+    [Fact]
+    public void APhasorDrawsItsPointerAtTheTimeMarker()
+    {
+        DetailedChartView view = OpenChartArea();
+        DropFromList(view, "AllMeasurementListView", "PMU1_U1");
+
+        Assert.True(Until(() => Signal(view, 0, 0, 0).GetNumData() > 0));
+        // 228 to 232 kV at 5 to 15 degrees: the imaginary part lies between 19 and 61 kV.
+        Assert.InRange(Signal(view, 0, 0, 0).GetYData(Signal(view, 0, 0, 0).GetNumData() - 1), 19, 61);
+    }
+
+    [Fact]
+    public void ANoseCurveDrawsItsCurve()
+    {
+        DetailedChartView view = OpenChartArea();
+        DropFromList(view, "NoseCurveListView", "Line1 nose curve");
+
+        Assert.True(Until(() => Signal(view, 0, 0, 0).GetNumData() > 10));
+    }
+
+    [Fact]
+    public void ThePowerSwingOverviewShowsTheSwingingMode()
+    {
+        DetailedChartView view = OpenChartArea();
+        Drop(view, new Label { Name = "PSROverviewChart" });
+        Func<TSDIAGRAM> diagram = () => ((List<ChartTable>)Field(view, "chartList"))[0].Chart.Diagram(0);
+        // The two dashed damping ratio lines.
+        Assert.True(Until(() => 2 == diagram().NumSignals));
+        // Mode1 swings for 5 s of each 20 s cycle of the sample; the marker is moved through a cycle.
+        bool shown = false;
+        for (int s = 0; s < 20 && !shown; s++)
+        {
+            dp.ChangeLocator(new LocatorInformation(now - 120 * Second, now - 120 * Second, now - (60 + s) * Second, now, now) { MouseUp = true });
+            shown = Until(() => 2 < diagram().NumSignals, 1);
+        }
+        Assert.True(shown);
+    }
+}
