@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml;
 using AxCTSCHARTLib_v02_01;
 using CTSCHARTLib_v02_01;
 using Microsoft.Practices.CompositeUI;
@@ -170,5 +171,27 @@ public class ChartTests : IDisposable
             shown = Until(() => 2 < diagram().NumSignals, 1);
         }
         Assert.True(shown);
+    }
+
+    [Fact]
+    public void AFavoriteRestoresTheCharts()
+    {
+        DetailedChartView view = OpenChartArea();
+        DropFromList(view, "AllMeasurementListView", "PMU1_F");
+        Assert.True(Until(() => Signal(view, 0, 0, 0).GetNumData() > 0));
+        DropFromList(view, "AllMeasurementListView", "PMU1_U1");
+        Assert.True(Until(() => Signal(view, 1, 0, 0).GetNumData() > 0));
+        XmlDocument favorite = new XmlDocument();
+        favorite.LoadXml("<Favorite/>");
+        controller.Serialize(favorite);
+
+        foreach (Control restored in controller.Deserialize(favorite).Values)
+        {
+            Show(restored);
+        }
+        DetailedChartView again = Find<DetailedChartView>(forms.Last());
+        Assert.True(Until(() => 2 == ((List<ChartTable>)Field(again, "chartList")).Count && Signal(again, 1, 0, 0).GetNumData() > 0));
+        Assert.Equal("PMU1_F", Signal(again, 0, 0, 0).Name);
+        Assert.Equal("PMU1_U1", Signal(again, 1, 0, 0).Name);
     }
 }

@@ -1,0 +1,60 @@
+using System.Collections;
+using System.Collections.Generic;
+using AxCTSCHARTLib_v02_01;
+using CTSCHARTLib_v02_01;
+using Siemens.Energy.Siguard.UI.Domain.ChartModule;
+using Siemens.Energy.Siguard.UI.Domain.ChartModule.Types;
+using Siemens.Energy.Siguard.UI.Domain.ChartModule.Views.AxisDialogView;
+using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
+using Xunit;
+
+public class RuleTests
+{
+    const int NoUnit = 0, Voltage = 2, ReactivePower = 4, Celsius = 14, Fahrenheit = 15;
+
+    [Theory]
+    [InlineData(20, Voltage, Voltage, true)]
+    [InlineData(20, Voltage, 1, false)]
+    [InlineData(20, NoUnit, 1, true)]             // a unitless E takes any F
+    [InlineData(20, ReactivePower, ReactivePower, false)]
+    [InlineData(20, ReactivePower, NoUnit, true)]
+    [InlineData(1, Celsius, Fahrenheit, false)]   // sums only of equal temperatures
+    [InlineData(3, Voltage, 1, true)]             // functions without a rule take any units
+    public void FormulaParametersMustHaveFittingUnits(int function, int e, int f, bool allowed)
+    {
+        Assert.Equal(allowed, FormulaUnitCalc.CheckParameterUnits(function, new List<int> { e, f }));
+    }
+
+    [Theory]
+    [InlineData(20, Voltage, NoUnit, Voltage)]
+    [InlineData(21, Voltage, Voltage, 9)]          // a quotient of equal units is dimensionless
+    [InlineData(1, Celsius, Celsius, Celsius)]
+    [InlineData(1, Celsius, Fahrenheit, NoUnit)]
+    public void TheFormulaResultTakesTheUnitOfItsParameters(int function, int e, int f, int result)
+    {
+        Assert.Equal(result, FormulaUnitCalc.GetResultUnitId(function, new List<int> { e, f }));
+    }
+
+    // One analog curve with values 3 to 8 in the visible window.
+    [Theory]
+    [InlineData(YAxisSettingsEnum.DYNAMIC, 2.4, 9.6)]
+    [InlineData(YAxisSettingsEnum.DYNAMIC_ALIGNED, 0, 9.6)]
+    [InlineData(YAxisSettingsEnum.MANUAL, -1, 20)]
+    public void TheYAxisFollowsItsScalingMode(YAxisSettingsEnum mode, double begin, double end)
+    {
+        AxCTSChart chart = new AxCTSChart { XBegin = 0, XEnd = 10 };
+        TSDIAGRAM diagram = chart.Diagram(0);
+        TSSIGNAL signal = diagram.Signals(0);
+        signal.SetValue(1, 3);
+        signal.SetValue(2, 8);
+        SignalTable curve = new SignalTable { Chart = chart, Diagram = diagram, Signal = signal, YAxis = diagram.YAxis(0),
+            CurveType = eChannelDataType.Analog, NumberOfReceivedDataPoints = 2, LastTimestampDraw = 2 };
+        SignalTable setting = new SignalTable { Signal = signal, YAxisSetting = mode, YAxisMin = -1, YAxisMax = 20 };
+        List<KeyValuePair<long, SignalTable>> curves = new List<KeyValuePair<long, SignalTable>> { new KeyValuePair<long, SignalTable>(3, curve) };
+
+        new YAxisSettingHandler().SetYAxis(curves, new List<KeyValuePair<long, SignalTable>> { new KeyValuePair<long, SignalTable>(3, setting) }, new ArrayList { 1 }, false, "");
+
+        Assert.Equal(begin, curve.YAxis.Begin, 6);
+        Assert.Equal(end, curve.YAxis.End, 6);
+    }
+}
