@@ -154,8 +154,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.PSRModule
         public string ModeName(double minFreq, double maxFreq)
         {
             return string.Format(m_CultureInfo, "{0:F5} ... {1:F5} Hz",
-                minFreq.ToString(m_CultureInfo),
-                maxFreq.ToString(m_CultureInfo));
+                minFreq,
+                maxFreq);
 
         }
 
@@ -654,6 +654,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.PSRModule
         {
             if (disposing)
             {
+                // A closed view leaves the PSR service, which would otherwise keep calling it.
+                if (m_PSRService != null) m_PSRService.CloseView(TreeViewName);
                 // The presenter is created for this view by CreateNew and is disposed together
                 // with it.
                 if (m_Presenter != null) m_Presenter.Dispose();
