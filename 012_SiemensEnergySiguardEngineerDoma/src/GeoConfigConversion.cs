@@ -22,9 +22,8 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
 			ParseConfig();
 
 			GetConfVersionInfo();
+			GetCurrentVersionInfo();
 
-			// The current version fields are only filled by GetCurrentVersionInfo, which is not
-			// called here, so they stay 0.
 			if (!IsMatching())
 			{
 				ConversionSteps();

@@ -43,8 +43,8 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
             if (m_RootView != null)
             {
                 m_RootView.delete();
+                m_RootView.SetGeoItemUpdateSink(this);
             }
-            m_RootView.SetGeoItemUpdateSink(this);
             m_GeoModel = model;
         }
 

@@ -119,7 +119,7 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
 		#endregion IxGeoItem Methods
 
 		#region IxGeoItemEdit Methods
-		public void setGeoItemUpdateSink(IxGeoItemUpdateSink sink)
+		public void SetGeoItemUpdateSink(IxGeoItemUpdateSink sink)
 		{
 			_updateSink = sink;
 		}

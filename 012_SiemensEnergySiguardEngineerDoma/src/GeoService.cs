@@ -6,7 +6,6 @@ using Siemens.Energy.Siguard.Engineer.Common.Interfaces;
 using System.Diagnostics;
 using System.Threading;
 
-using Interop.EARTHLib;
 using System.Diagnostics.CodeAnalysis;
 using Microsoft.Practices.CompositeUI.Utility;
 using System.Runtime.CompilerServices;
@@ -513,6 +512,11 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
             {
                 m_ConfigService.GraphicData.SaveChanges(eProjectUpdateType.XY);
                 return;
+            }
+            // A user's edit is stored as a new generation of the graphics, for undo.
+            if (reason == eProjectUpdateReason.DataModified)
+            {
+                m_ConfigService.GraphicData.SaveChanges(eProjectUpdateType.ECSPECIFICATION);
             }
 
             m_GeoItemTypeModel.Reload();

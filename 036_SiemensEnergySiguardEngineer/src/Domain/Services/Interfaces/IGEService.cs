@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 namespace Siemens.Energy.Siguard.Engineer.Domain.Services.Interfaces
 {
     /// <summary>
@@ -26,11 +27,72 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services.Interfaces
 
     // The geo model and controllers behind IGEService, implemented by the graphics service (012).
     // Members are added here as their callers need them.
-    public interface IxGeoMainWidgetCtrl { }
+    public interface IxGeoMainWidgetCtrl
+    {
+        IxGeoCameraData GetCamera();
+        void SetCamera(IxGeoCameraData camera);
+    }
     public interface IxGeoSelectionCtrl { }
     public interface IxGeoItemTypeModel { }
-    public interface IxGeoItemModel { }
     public interface IxKmlModel { }
+
+    /// <summary>
+    /// The items and views as a tree; the selected node's item is the current one the properties
+    /// panel edits.
+    /// </summary>
+    public interface IxGeoItemModel
+    {
+        System.Windows.Forms.TreeNode RootNode { get; }
+        void SetSelectedNode(System.Windows.Forms.TreeNode node);
+        IxGeoItemProperties GetCurrentProperties();
+        /// <summary>
+        /// leave marks the end of an edit, which is then recorded for undo.
+        /// </summary>
+        bool UpdateProperties(IxGeoItemProperties properties, bool leave);
+        void ImportKml(IxGeoItemProperties properties, System.Xml.XmlElement element);
+    }
+
+    /// <summary>
+    /// Editable properties of one map item. GPS holds the coordinates as KML text
+    /// ("lon,lat,alt"); channels are the measurements shown by the item.
+    /// </summary>
+    public interface IxGeoItemProperties
+    {
+        string Id { get; set; }
+        string TypeId { get; set; }
+        string TypeName { get; set; }
+        string Name { get; set; }
+        string DisplayedName { get; set; }
+        string Description { get; set; }
+        bool IsSelectable { get; set; }
+        bool IsDecoration { get; set; }
+        bool IsHiddenOnStart { get; set; }
+        IEnumerable<string> GPS { get; }
+        void SetCoordinates(IEnumerable<IxGpsData> coordinates);
+        void CreateCoordinate(int index);
+        void RemoveCoordinate(int index);
+        List<long> ChannelIds { get; }
+        void AddChannel(long channelId);
+        void RemoveChannel(long channelId);
+        List<long> PmuIds { get; set; }
+        IxLevelOfDetail LevelOfDetails { get; }
+        IxGeoCameraData CameraInfo { get; set; }
+        System.Windows.Forms.ImageList Images { get; set; }
+        IEnumerable<Siemens.Energy.Siguard.Engineer.Common.Interfaces.ValidationInfo> Validate();
+    }
+
+    public interface IxGpsData
+    {
+        double Lon { get; }
+        double Lat { get; }
+        double Alt { get; }
+        string ToKmlString();
+    }
+
+    public interface IxLevelOfDetail
+    {
+        System.Xml.XmlElement CreateRegion(System.Xml.XmlDocument document);
+    }
 
     /// <summary>
     /// The geo configuration; a generation is a snapshot of it for undo and redo.
