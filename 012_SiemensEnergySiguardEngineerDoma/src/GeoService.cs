@@ -440,7 +440,10 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
         /// <param name="e"></param>
         /// 
 
-        [EventSubscription("ProjectLoad", ThreadOption.Background)]
+        // The graphics file is loaded before ProjectLoad returns, because the project service takes
+        // the first undo generation of the graphics right after it; only Google Earth starts in the
+        // background.
+        [EventSubscription("ProjectLoad", ThreadOption.Publisher)]
         public void OnProjectLoad(object sender, EventArgs e)
         {
             m_Instance = GoogleEarthInstance.Instance;
@@ -453,7 +456,7 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
                 m_Loaded = true;
 
                 // deferred after model readable 
-                Start();        // launches Google Earth (blocking, up to 5 attempts)
+                ThreadPool.QueueUserWorkItem(state => Start());        // launches Google Earth (blocking, up to 5 attempts)
             }
         }
 

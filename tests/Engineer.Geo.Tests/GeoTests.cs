@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using Microsoft.Practices.CompositeUI;
@@ -75,6 +76,8 @@ public class GeoTests : IDisposable
 
     public void Dispose()
     {
+        // Google Earth starts in the background after the load.
+        SpinWait.SpinUntil(service.Ready, 10000);
         service.Dispose();
         Environment.CurrentDirectory = cwd;
         Directory.Delete(dir, true);

@@ -7,7 +7,6 @@ using Microsoft.Practices.CompositeUI.Services;
 using Microsoft.Practices.CompositeUI.WinForms;
 using Moq;
 using Siemens.Energy.Siguard.Engineer.Common.Interfaces;
-using Siemens.Energy.Siguard.Engineer.Domain.Services.Interfaces;
 using Siemens.Energy.Siguard.Engineer.Infrastructure.Interface;
 using Siemens.Energy.Siguard.Engineer.Infrastructure.Interface.Services;
 using Siemens.Energy.Siguard.Engineer.Infrastructure.Shell;
@@ -17,8 +16,7 @@ namespace Engineer.Infrastructure.Tests
 {
     public class ShellStartTests
     {
-        // The Engineer's start without the message loop; the project service of the catalog and the services of
-        // modules not yet in it are mocks.
+        // The Engineer's start without the message loop; the project service of the catalog is a mock.
         private class TestShell : ShellApplication
         {
             private class CatalogWithoutProjectService : IModuleEnumerator
@@ -42,7 +40,6 @@ namespace Engineer.Infrastructure.Tests
                 Mock<IProjectService> project = new Mock<IProjectService>();
                 project.Setup(p => p.PMUConfigData).Returns(data.Object);
                 RootWorkItem.Services.Add<IProjectService>(project.Object);
-                RootWorkItem.Services.Add<IGEService>(new Mock<IGEService>().Object);
             }
 
             protected override void Start()
@@ -83,7 +80,8 @@ namespace Engineer.Infrastructure.Tests
             Assert.Same(app.Shell.skinObject, root.Services.Get<ISkinObject>());
             Assert.IsType<DeckWorkspace>(root.Workspaces["MainWorkspace"]);
             Assert.IsType<TabWorkspace>(root.Workspaces["MainTabWorkspace"]);
-            Assert.Equal(new[] { "Siemens.Energy.Siguard.Engineer.ValidationModule.dll", "Siemens.Energy.Siguard.Engineer.ProjectService.dll", "Siemens.Energy.Siguard.Engineer.Infrastructure.Module.dll" },
+            Assert.Equal(new[] { "Siemens.Energy.Siguard.Engineer.ValidationModule.dll", "Siemens.Energy.Siguard.Engineer.ProjectService.dll", "Siemens.Energy.Siguard.Engineer.Domain.Services.GEService.dll",
+                "Siemens.Energy.Siguard.Engineer.Infrastructure.Module.dll", "Siemens.Energy.Siguard.Engineer.ProjectModule.dll" },
                 new FileCatalogModuleEnumerator().EnumerateModules().Select(m => m.AssemblyFile));
             Assert.Contains(root.WorkItems, w => w.Value is ControlledWorkItem<Siemens.Energy.Siguard.Engineer.Infrastructure.Module.ModuleController>);
 
@@ -96,7 +94,6 @@ namespace Engineer.Infrastructure.Tests
         {
             TestShell app = Start();
             WorkItem root = app.RootWorkItem;
-            root.Services.Get<IModuleLoaderService>().Load(root, new ModuleInfo("Siemens.Energy.Siguard.Engineer.ProjectModule.dll"));
             Func<string, bool> enabled = text => root.UIExtensionSites["MainToolbar"].OfType<ToolStripItem>().Single(i => i.Text == text).Enabled;
 
             Assert.Equal(new[] { true, true, false, false, false }, new[] { "New...", "Open", "Save", "Validate", "Print" }.Select(enabled));
