@@ -115,7 +115,7 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
                 }
             }
             // Only an exception in startAsyncInit causes a retry. In the worst case this blocks
-            // the ProjectLoad background thread for about 5 × 120 s plus 4 × 1 s, roughly ten
+            // the pool thread it runs on for about 5 × 120 s plus 4 × 1 s, roughly ten
             // minutes.
             for (int i = 0; i < 5; i++)
             {
