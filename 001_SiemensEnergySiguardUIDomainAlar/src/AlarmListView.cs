@@ -517,7 +517,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.AlarmEventModule
                 if (m_Presenter != null)
                 {
                     // The view owns the presenter created for it, so disposing the view also
-                    // disposes the presenter.
+                    // disposes the presenter, after ending its subscription at the service.
+                    m_Presenter.OnCloseView();
                     m_Presenter.Dispose();
                 }
                 if (components != null)

@@ -591,6 +591,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.AlarmEventModule
             {
                 if (this.m_Presenter != null)
                 {
+                    // Closing the list ends its subscription at the alarm event service.
+                    m_Presenter.OnCloseView();
                     m_Presenter.Dispose();
                 }
 

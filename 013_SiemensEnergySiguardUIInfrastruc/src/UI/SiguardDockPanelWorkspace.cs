@@ -92,7 +92,9 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Library.UI
         public void Close(object smartPart)
         {
             SiguardDockContent content;
-            if (_contents.TryGetValue((Control)smartPart, out content))
+            // A content being disposed (the shell closing) goes anyway; closing it again would
+            // dispose it again from within its own disposal.
+            if (_contents.TryGetValue((Control)smartPart, out content) && !content.Disposing)
             {
                 content.Close();
             }
