@@ -593,11 +593,40 @@ namespace Siemens.Energy.Siguard.UI.Domain.AlarmEventModule
       {
          
          SortOrderDirection = direction;
-         base.Sort(dataGridViewColumn, direction);
+         // Mono's column sort compares the formatted texts (the time strings) as numbers and moves
+         // the filter row, so the rows are sorted by their values here.
+         base.Sort(new RowComparer(dataGridViewColumn.Index, direction));
+         dataGridViewColumn.HeaderCell.SortGlyphDirection = direction == ListSortDirection.Ascending ? SortOrder.Ascending : SortOrder.Descending;
          // CheckTimeFrame runs after the base sort, because the locator row indexes depend on the
          // new row order.
          CheckTimeFrame();
          _sortNeeded = true;
+      }
+
+      /// <summary>
+      /// Orders the rows by the values of one column; the filter row, which has none, stays first.
+      /// </summary>
+      private class RowComparer : System.Collections.IComparer
+      {
+         private int _column;
+         private int _sign;
+
+         public RowComparer(int column, ListSortDirection direction)
+         {
+            _column = column;
+            _sign = direction == ListSortDirection.Ascending ? 1 : -1;
+         }
+
+         public int Compare(object x, object y)
+         {
+            object a = ((DataGridViewRow)x).Cells[_column].Value;
+            object b = ((DataGridViewRow)y).Cells[_column].Value;
+            if (a == null || b == null)
+            {
+               return (a == null ? 0 : 1) - (b == null ? 0 : 1);
+            }
+            return _sign * ((IComparable)a).CompareTo(b);
+         }
       }
 
       protected override void OnSortCompare(DataGridViewSortCompareEventArgs e)
@@ -988,20 +1017,14 @@ namespace Siemens.Energy.Siguard.UI.Domain.AlarmEventModule
       /// <param name="e"></param>
       protected override void OnColumnHeaderMouseClick(DataGridViewCellMouseEventArgs e)
       {
+         ListSortDirection previous = _sortOrderDirection;
          base.OnColumnHeaderMouseClick(e);
 
          if (e.Button == MouseButtons.Left && Columns[e.ColumnIndex].SortMode == DataGridViewColumnSortMode.Automatic)
          {
-            // SortOrder has already been updated by the base click handling, so the new direction
-            // is copied here.
-            if (SortOrder == SortOrder.Descending)
-            {
-               _sortOrderDirection = ListSortDirection.Descending;
-            }
-            else
-            {
-               _sortOrderDirection = ListSortDirection.Ascending;
-            }
+            // The base click asks for the direction after the grid's SortOrder, which the sort by
+            // rows leaves at None, so the list turns its own direction.
+            Sort(Columns[e.ColumnIndex], previous == ListSortDirection.Descending ? ListSortDirection.Ascending : ListSortDirection.Descending);
          }
          if (e.Button == MouseButtons.Right)
          {

@@ -130,6 +130,18 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             ChangeLocator(e.Data);
         }
 
+        /// <summary>
+        /// "Move locator" of an event list: only the current locator moves.
+        /// </summary>
+        [EventSubscription("AlarmEventListLocatorChanged", ThreadOption.UserInterface)]
+        public void OnAlarmEventListLocatorChanged(object sender, DataEventArgs<LocatorInformation> e)
+        {
+            LocatorInformation locator = new LocatorInformation(m_CurrentLocator);
+            locator.CurrentLocator = e.Data.CurrentLocator;
+            locator.MouseUp = true;
+            ChangeLocator(locator);
+        }
+
         [EventSubscription("PSSSiguardContextChange", ThreadOption.UserInterface)]
         public void OnPssSiguardContextChange(object sender, DataEventArgs<bool> e)
         {

@@ -135,6 +135,21 @@ public class AlarmEventTests : IDisposable
     }
 
     [Fact]
+    public void EachClickOnTheTimeHeaderTurnsTheOrderAndKeepsTheFilterRowFirst()
+    {
+        IxEventPresentationCallback presenter;
+        AlarmEventList grid = Open("Open alarm", out presenter);
+        presenter.OnReceive(Batch(Events(Event(100, 7, "A"), Event(300000000000, 8, "B"), Event(200000000000, 9, "C")), null, null), false);
+        DataGridViewCellMouseEventArgs click = new DataGridViewCellMouseEventArgs(0, -1, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
+        System.Reflection.MethodInfo onClick = typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        onClick.Invoke(grid, new object[] { click });
+        Assert.Equal(new object[] { 100L, 200000000000L, 300000000000L }, Column(grid, 0));
+        onClick.Invoke(grid, new object[] { click });
+        Assert.Equal(new object[] { 300000000000L, 200000000000L, 100L }, Column(grid, 0));
+        Assert.Null(grid.Rows[0].Cells[0].Value);
+    }
+
+    [Fact]
     public void RowsLaterThanTheLocatorAreGreyed()
     {
         IxEventPresentationCallback presenter;

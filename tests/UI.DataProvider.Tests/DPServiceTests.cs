@@ -33,6 +33,13 @@ public class DPServiceTests : IDisposable
         public event EventHandler<DataEventArgs<LocatorInformation>> Locator;
         [EventPublication("PSSSiguardContextChange", PublicationScope.Global)]
         public event EventHandler<DataEventArgs<bool>> Context;
+        [EventPublication("AlarmEventListLocatorChanged", PublicationScope.Global)]
+        public event EventHandler<DataEventArgs<LocatorInformation>> MoveLocator;
+
+        public void Move(long current)
+        {
+            MoveLocator(this, new DataEventArgs<LocatorInformation>(new LocatorInformation(0, 0, current, 0, 0)));
+        }
 
         public void Window(long left, long right, bool online = false)
         {
@@ -95,6 +102,16 @@ public class DPServiceTests : IDisposable
         Assert.True(views.Data.TimeStamps().All(t => t >= now - 30 * Second && t <= now - 10 * Second));
         Assert.All(views.Data.TimeSlice(8).Values, v => Assert.InRange(v.Value, 0.4, 1.1));
         Assert.True(views.Has("LocatorChanged") && views.Has("SiguardContextChanged False"));
+    }
+
+    [Fact]
+    public void MoveLocatorOfAnEventListMovesOnlyTheCurrentLocator()
+    {
+        long now = DateTime.UtcNow.Ticks;
+        views.Window(now - 30 * Second, now - 10 * Second);
+        views.Move(now - 20 * Second);
+        LocatorInformation locator = service.CurrentLocator;
+        Assert.Equal(new[] { now - 30 * Second, now - 20 * Second, now - 10 * Second }, new[] { locator.LeftLocator, locator.CurrentLocator, locator.RightLocator });
     }
 
     [Fact]
