@@ -367,8 +367,8 @@ namespace Siemens.Energy.Siguard.Engineer.PMUService
             if (null != pConfigData.statistics && null != pConfigData.statistics.Items &&
                 0 < pConfigData.statistics.Items.Length)
             {
-                // The new array is one shorter, so exactly one item must match stoId; each kept
-                // item is copied across in order.
+                // The new array is one shorter, for the one item that matches stoId; each kept
+                // item is copied across in order. When no item matches, nothing is deleted.
                 PDP_CONFIG.tTypifiedMeasurement[] newStatisticalMeasSetPointRangeRMSValues = 
                     new PDP_CONFIG.tTypifiedMeasurement[pConfigData.statistics.Items.Length-1];
 
@@ -378,6 +378,10 @@ namespace Siemens.Energy.Siguard.Engineer.PMUService
                     // if the index is found, i skip the content
                     if (((PDP_CONFIG.tMeasurement)pConfigData.statistics.Items[i]).id != stoId)
                     {
+                        if (count == newStatisticalMeasSetPointRangeRMSValues.Length)
+                        {
+                            return;
+                        }
                         newStatisticalMeasSetPointRangeRMSValues[count] = 
                             pConfigData.statistics.Items[i];
 
@@ -399,7 +403,7 @@ namespace Siemens.Energy.Siguard.Engineer.PMUService
             }
             // The count is raised first so the new device index is known; the duplicated
             // measurements below are tagged with this index as their RefPMUDev.
-            Int16 newIdxPMUDev = ++pConfigData.NoPMUDevs;
+            Int16 newIdxPMUDev = (Int16)(++pConfigData.NoPMUDevs);
             PMUDev pmuDev = pConfigData.PMUDevs[idxPMUDev];
             PMUDev newPMUDev = HCloner.DeepCopy(pmuDev);
             // Each unit of the copy gets fresh measurements with new unique IDs, so the copy never

@@ -16,13 +16,14 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
         ALL = UndoRedo,
         DATA = UserEdit,
         DataModified = UserEdit,
+        // The project service sends every change of the data as DATA, a change of the PMU structure too.
+        PROJ_STRUCT = UserEdit,
         // Reasons of single modules.
         DATA_SAVE,
         Delete,
         LIMON_CHANGED,
         NewProject,
         OPEN_FROM_PROJECT_MANAGER,
-        PROJ_STRUCT,
         ProjectSave,
         UI_Changed,
         Update,
@@ -64,11 +65,12 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
         // Updates of single modules.
         AddData,
         DATA,
+        // A new, deleted or duplicated PMU device or PMU (016), on which the PMU tree is rebuilt (017).
+        Forced = DATA,
         DEHY,
         DERY,
         DatabaseReload,
         DownloadFinished,
-        Forced,
         INVALID,
         MeasureChannels,
         NewName,
