@@ -1358,6 +1358,8 @@ namespace Siemens.Energy.Siguard.Engineer.PMUConfigModule
             }
             switch (mType)
             {
+                // Phasors (the type of every new measurement) take current and voltage like Analog.
+                case Measurement.MTypes.Phasor:
                 case Measurement.MTypes.Analog:
                     cell.Items.Add(UnitTypes.Unit[1]);
                     cell.Items.Add(UnitTypes.Unit[2]);

@@ -26,6 +26,7 @@ namespace Engineer.Infrastructure.Tests
                 // An empty project: no measurements, calculations or application results.
                 Mock<IConfigData> data = new Mock<IConfigData>();
                 data.Setup(d => d.NoMeasurements).Returns(-1);
+                data.Setup(d => d.NoPMUDevs).Returns(-1);
                 data.Setup(d => d.NoCalculations).Returns(-1);
                 data.Setup(d => d.NoApplicationResults).Returns(-1);
                 Mock<IProjectService> project = new Mock<IProjectService>();
@@ -73,8 +74,8 @@ namespace Engineer.Infrastructure.Tests
             Assert.Same(app.Shell.skinObject, root.Services.Get<ISkinObject>());
             Assert.IsType<DeckWorkspace>(root.Workspaces["MainWorkspace"]);
             Assert.IsType<TabWorkspace>(root.Workspaces["MainTabWorkspace"]);
-            Assert.Equal("Siemens.Energy.Siguard.Engineer.Infrastructure.Module.dll",
-                new FileCatalogModuleEnumerator().EnumerateModules().First().AssemblyFile);
+            Assert.Equal(new[] { "Siemens.Energy.Siguard.Engineer.PMUService.dll", "Siemens.Energy.Siguard.Engineer.Infrastructure.Module.dll", "Siemens.Energy.Siguard.Engineer.PMUConfigModule.dll" },
+                new FileCatalogModuleEnumerator().EnumerateModules().Select(m => m.AssemblyFile));
             Assert.Contains(root.WorkItems, w => w.Value is ControlledWorkItem<Siemens.Energy.Siguard.Engineer.Infrastructure.Module.ModuleController>);
 
             root.Items.AddNew<Publisher>().Fire("Project: \"P1\"");
