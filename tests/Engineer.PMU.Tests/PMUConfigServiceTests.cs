@@ -1,0 +1,201 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Microsoft.Practices.CompositeUI;
+using Siemens.Energy.Siguard.Engineer.Common.Interfaces;
+using Siemens.Energy.Siguard.Engineer.PMUConfigModule;
+using Siemens.Energy.Siguard.Engineer.PMUService;
+using Siemens.Energy.Siguard.Engineer.ProjectService;
+using Siemens.Energy.Siguard.Engineer.ValidationModule;
+using Xunit;
+
+/// <summary>
+/// The PMU service joined with the project and validation services in one WorkItem as the Engineer's
+/// catalog joins them, on a new project "Alpha" made from the template below the temp folder (set up as in
+/// Engineer.Project.Tests). Every message box is answered with Yes.
+/// </summary>
+public class PMUConfigServiceTests : IDisposable
+{
+    readonly string root = Path.Combine(Path.GetTempPath(), "EngineerPMU" + Guid.NewGuid().ToString("N")) + "/";
+    readonly Timer answer = new Timer { Interval = 50 };
+    readonly WorkItem workItem = new WorkItem();
+    readonly ValidationService validation;
+    readonly ProjectService project;
+    readonly IPMUConfigService pmu;
+    readonly string cwd = Environment.CurrentDirectory;
+
+    public PMUConfigServiceTests()
+    {
+        string start = AppDomain.CurrentDomain.BaseDirectory;
+        while (!File.Exists(Path.Combine(start, Environment.GetCommandLineArgs()[1]))) start = Path.GetDirectoryName(start);
+        Environment.CurrentDirectory = start;
+        answer.Tick += (s, e) => { foreach (Form f in new ArrayList(Application.OpenForms)) if (f.Modal) f.DialogResult = DialogResult.Yes; };
+        answer.Start();
+        string template = root + "Engineer/_Template/";
+        Directory.CreateDirectory(template);
+        foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Engineer/_Template")))
+            File.Copy(file, template + Path.GetFileName(file));
+        File.WriteAllText(template + "GraphicConfig.xml", "<GeoConfiguration />");
+        File.WriteAllText(template + "GraphicConfig.xsd", "");
+        validation = workItem.Services.AddNew<ValidationService, IValidationService>();
+        project = workItem.Services.AddNew<ProjectService, IProjectService>();
+        typeof(ProjectService).GetField("rootPath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(project, root.Replace('/', '\\'));
+        pmu = workItem.Services.AddNew<PMUConfigService, IPMUConfigService>();
+        Assert.True(project.CreateProject("Alpha"));
+    }
+
+    public void Dispose()
+    {
+        answer.Dispose();
+        Environment.CurrentDirectory = cwd;
+        foreach (string file in Directory.GetFiles(root, "*", SearchOption.AllDirectories)) File.SetAttributes(file, FileAttributes.Normal);
+        Directory.Delete(root, true);
+    }
+
+    string Dir { get { return root + "Engineer/Projects/Alpha/"; } }
+
+    IConfigData Data { get { return project.PMUConfigData; } }
+
+    /// <summary>A valid device with one PMU and one measurement, entered as the PMU tab enters them.</summary>
+    void AddDevice(string name, short id)
+    {
+        pmu.CreateNewPMUDev();
+        int d = Data.NoPMUDevs;
+        PMUDev device = Data.PMUDevs[d];
+        device.name = name;
+        device.PMUDevID = id;
+        device.IPAddr = IPAddress.Loopback;
+        device.IPPort = (ushort)(4000 + id);
+        device.RepRate = 50;
+        device.Timeout = 5;
+        pmu.CreateNewPMU(d);
+        device.PMUs[0].name = name + "P";
+        device.PMUs[0].PMUID = id;
+        pmu.CreateNewMeasurement(d, 0);
+        Measurement measurement = Data.Measurements[Data.NoMeasurements];
+        measurement.Name = name + "U";
+        measurement.RefUnitTypeId = 2;
+        device.PMUs[0].NoRef = 0;
+        device.PMUs[0].Ref[0].RefID = measurement.ID;
+        device.PMUs[0].Ref[0].Index = 1;
+        Data.SaveChanges(eProjectUpdateType.Forced);
+    }
+
+    [Fact]
+    public void Tree_follows_new_devices_and_reopened_projects_and_marks_invalid_ones_critical()
+    {
+        AddDevice("D1", 1);
+        pmu.CreateNewPMUDev();
+        Data.SaveChanges(eProjectUpdateType.Forced);
+
+        TreeNode device = pmu.FindTreeNodeByTag(Data.PMUDevs[0]);
+        Assert.Equal(new[] { "D1", "[ 0 ]" }, pmu.RootNode.Nodes.Cast<TreeNode>().Select(n => n.Text));
+        Assert.Equal("D1P", device.Nodes[0].Text);
+        Assert.Same(Data.PMUDevs[0].PMUs[0], device.Nodes[0].Tag);
+        Assert.Equal(new[] { 1, 3 }, pmu.RootNode.Nodes.Cast<TreeNode>().Select(n => n.ImageIndex));
+
+        project.SaveProject();
+        project.CloseProject();
+        project.OpenProject(Dir + "Alpha.sef");
+        Assert.Equal(new[] { "D1", "[ 0 ]" }, pmu.RootNode.Nodes.Cast<TreeNode>().Select(n => n.Text));
+    }
+
+    [Fact]
+    public void Devices_and_PMUs_are_duplicated_with_new_measurements_deleted_with_theirs_and_saved()
+    {
+        AddDevice("D1", 1);
+        Assert.True(pmu.DuplicatePMUDev(0));
+        Assert.True(pmu.DuplicatePMU(1, 0));
+        Data.SaveChanges(eProjectUpdateType.Forced);
+        Assert.Equal(new uint[] { 1000, 1001, 1002 }, Enumerable.Range(0, 3).Select(i => Data.Measurements[i].ID));
+        Assert.Equal(new uint[] { 1001, 1002 }, Data.PMUDevs[1].PMUs.Take(2).Select(p => p.Ref[0].RefID));
+        project.SaveProject();
+        int statistics = Data.statistics.Items.Length;
+
+        pmu.DeletePMU(1, 1, true);
+        // A statistic reference without its object deletes nothing.
+        Data.PMUDevs[0].Statistic.RefSObject[0].refID = 99999;
+        pmu.DeletePMUDev(0, true);
+        Data.SaveChanges(eProjectUpdateType.Forced);
+        project.SaveProject();
+
+        XElement config = XElement.Load(Dir + "PDP_Config.xml");
+        Assert.Equal(new[] { "1" }, config.Descendants("PMUDevice").Select(e => (string)e.Attribute("pmuDeviceID")));
+        Assert.Equal(new[] { "1001" }, config.Element("Measurements").Elements().Select(e => (string)e.Attribute("id")));
+        Assert.Equal(statistics - 5, config.Element("StatisticObjects").Elements().Count());
+    }
+
+    [Fact]
+    public void Names_IDs_and_addresses_are_unique_when_only_their_own_item_has_them()
+    {
+        AddDevice("D1", 1);
+        AddDevice("D2", 2);
+        string name;
+        Assert.True(pmu.IsPMUDevNameUnique("D1") && pmu.IsPMUDevIDUnique(1) && pmu.IsPMUNameUnique("D1P") && pmu.IsPMUIDUnique(1));
+        Assert.True(pmu.IsMeasurementNameUnique(Data.Measurements[0].ID, out name));
+
+        pmu.DuplicatePMUDev(0);
+        Data.SaveChanges(eProjectUpdateType.Forced);
+        Assert.False(pmu.IsPMUDevNameUnique("D1") || pmu.IsPMUDevIDUnique(1) || pmu.IsPMUNameUnique("D1P") || pmu.IsPMUIDUnique(1));
+        Assert.False(pmu.IsMeasurementNameUnique(Data.Measurements[2].ID, out name));
+        Assert.Equal("D1U", name);
+        Assert.False(pmu.IsIPAddrPortCombinationUnique("tcp", IPAddress.Loopback, 4001, 0));
+        // UDP devices on one address and port differ by their UDP port.
+        Data.PMUDevs[0].CommType = Data.PMUDevs[2].CommType = "udp";
+        Data.PMUDevs[2].UDPPort = 5000;
+        Assert.True(pmu.IsIPAddrPortCombinationUnique("udp", IPAddress.Loopback, 4001, 5000));
+    }
+
+    [Fact]
+    public void Validation_reports_the_duplicates_as_PMU_errors_and_marks_them_in_the_tree()
+    {
+        AddDevice("D1", 1);
+        validation.StartValidation();
+        Assert.DoesNotContain(validation.GetValidationInfo(), v => v.Topic == eValidationTopic.PMU);
+
+        pmu.DuplicatePMUDev(0);
+        Data.PMUDevs[1].name = "D2";
+        Data.SaveChanges(eProjectUpdateType.SaveData);
+        validation.StartValidation();
+        Assert.Equal(new[] { " ID 1 of PMU device D1 is not unique!", " IP Address / Port of PMU device D1 is not unique", " ID 1 of PMU D1P is not unique! (PMU device D1)" },
+            validation.GetValidationInfo().Where(v => v.Topic == eValidationTopic.PMU).Select(v => v.Message).Take(3));
+        Assert.Equal(3, pmu.RootNode.Nodes[0].ImageIndex);
+    }
+
+    /// <summary>A cell edited as the user edits it: the value commits when the edit ends.</summary>
+    static void Edit(DataGridView grid, string column, int row, string text)
+    {
+        grid.CurrentCell = grid[column, row];
+        grid.BeginEdit(true);
+        grid.EditingControl.Text = text;
+        grid.EndEdit();
+        Application.DoEvents();
+    }
+
+    [Fact]
+    public void PMU_tab_adds_a_measurement_edits_a_limit_and_colours_a_duplicate_name()
+    {
+        AddDevice("D1", 1);
+        using (Form form = new Form())
+        {
+            PMUView view = workItem.SmartParts.AddNew<PMUView>();
+            form.Controls.Add(view);
+            form.Show();
+            view.PmuTreeView.SelectedNode = pmu.FindTreeNodeByTag(Data.PMUDevs[0].PMUs[0]);
+            DataGridView grid = view.MeasurementGrid;
+            Edit(grid, "MmName", grid.NewRowIndex, "D1U");
+            Edit(grid, "MmHigh1Val", 0, "55.5");
+
+            Assert.Equal(1, Data.NoMeasurements);
+            Assert.Equal(new[] { "D1U", "D1U" }, Data.PMUDevs[0].PMUs[0].Ref.Take(2).Select(r => Data.Measurements.First(m => m.ID == r.RefID).Name));
+            Assert.Equal(55.5, Data.Measurements[0].Limit[3].Value);
+            Assert.Equal(Color.Yellow, grid["MmName", 1].Style.BackColor);
+        }
+    }
+}
