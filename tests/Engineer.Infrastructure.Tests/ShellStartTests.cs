@@ -35,6 +35,7 @@ namespace Engineer.Infrastructure.Tests
                 // An empty project: no measurements, calculations or application results.
                 Mock<IConfigData> data = new Mock<IConfigData>();
                 data.Setup(d => d.NoMeasurements).Returns(-1);
+                data.Setup(d => d.NoPMUDevs).Returns(-1);
                 data.Setup(d => d.NoCalculations).Returns(-1);
                 data.Setup(d => d.NoApplicationResults).Returns(-1);
                 Mock<IProjectService> project = new Mock<IProjectService>();
@@ -80,8 +81,7 @@ namespace Engineer.Infrastructure.Tests
             Assert.Same(app.Shell.skinObject, root.Services.Get<ISkinObject>());
             Assert.IsType<DeckWorkspace>(root.Workspaces["MainWorkspace"]);
             Assert.IsType<TabWorkspace>(root.Workspaces["MainTabWorkspace"]);
-            Assert.Equal(new[] { "Siemens.Energy.Siguard.Engineer.ValidationModule.dll", "Siemens.Energy.Siguard.Engineer.ProjectService.dll", "Siemens.Energy.Siguard.Engineer.Domain.Services.GEService.dll",
-                "Siemens.Energy.Siguard.Engineer.Infrastructure.Module.dll", "Siemens.Energy.Siguard.Engineer.ProjectModule.dll" },
+            Assert.Equal(new[] { "Siemens.Energy.Siguard.Engineer.ValidationModule.dll", "Siemens.Energy.Siguard.Engineer.ProjectService.dll", "Siemens.Energy.Siguard.Engineer.Domain.Services.GEService.dll", "Siemens.Energy.Siguard.Engineer.PMUService.dll", "Siemens.Energy.Siguard.Engineer.Infrastructure.Module.dll", "Siemens.Energy.Siguard.Engineer.ProjectModule.dll", "Siemens.Energy.Siguard.Engineer.PMUConfigModule.dll" },
                 new FileCatalogModuleEnumerator().EnumerateModules().Select(m => m.AssemblyFile));
             Assert.Contains(root.WorkItems, w => w.Value is ControlledWorkItem<Siemens.Energy.Siguard.Engineer.Infrastructure.Module.ModuleController>);
 
