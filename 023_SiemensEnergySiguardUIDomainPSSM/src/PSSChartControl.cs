@@ -816,8 +816,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.PSSModule
                                 curveSignal.InvalidY = double.MaxValue;
                                 break;
 
-                            // Data not OK at all
+                            // Data not OK at all (and any other quality)
                             case eChannelDataQualityEnum.SIGUARD_BAD_DAQ:
+                            default:
                                 curveSignal.SetValue(element.dTime, element.MinValue);
                                 curveSignal.SetValue(element.dTime, element.MaxValue);
                                 curveSignal.AddInvalidX(element.dTime);
@@ -843,8 +844,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.PSSModule
                                 curveSignal.InvalidY = double.MaxValue;
                                 break;
 
-                            // Data not OK at all
+                            // Data not OK at all (and any other quality)
                             case eChannelDataQualityEnum.SIGUARD_BAD_DAQ:
+                            default:
                                 curveSignal.SetValue(element.dTime, element.Value);
                                 curveSignal.AddInvalidX(element.dTime);
                                 curveSignal.DrawInvalidX(element.dTime);

@@ -85,7 +85,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.PSSModule
             this.__chartTableLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 85F));
             this.__chartTableLayoutPanel.Controls.Add(this.__PSSChartControl, 0, 2);
             this.__chartTableLayoutPanel.Controls.Add(this.__RealTime, 1, 2);
-            this.__chartTableLayoutPanel.Controls.Add(this.__buttonTableLayoutPanel, 2, 2);
+            this.__chartTableLayoutPanel.Controls.Add(this.__buttonTableLayoutPanel, 1, 3);
             this.__chartTableLayoutPanel.Controls.Add(this.__headerTableLayoutPanel, 0, 1);
             this.__chartTableLayoutPanel.Controls.Add(this.panel1, 0, 0);
             this.__chartTableLayoutPanel.Dock = System.Windows.Forms.DockStyle.Fill;

@@ -884,7 +884,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.PSSModule
             if ((_PSSService.IsOnline) && (right > _lastTimestamp))
             {
                 _lastTimestamp = right;
-                double blocked = GetBlockedTime(_span, right);
+                // Blocked in local time like the other call sites, then converted back to UTC.
+                double blocked = SiguardTimeConverter.UtcDoubleFromLocalDouble(GetBlockedTime(_span, SiguardTimeConverter.LocalDoubleFromUtcDouble(right)));
                 // Range, selection start and date selection all shift by the same delta, so the
                 // window keeps its width. The selection end and cursor stay on the right edge.
                 double delta = blocked - View.RangeRight;

@@ -31,6 +31,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services.Interfaces
         ReqDisconnected = Disconnected,
         ReqFinished = Ready,
         undefined = None,
+        // The names the power system status view (023) uses.
+        OpenSimulation = SimulationMode,
+        Close = Disconnected,
+        Open = WaitingForRequestFinished,
+        OpenLive = Ready,
 
     }
 

@@ -125,8 +125,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         /// </summary>
         private bool _bfirst = true;
         /// <summary>
-        /// Seven entries are added by the constructor, so RangeSelectorIndex values 0 to 6 address
-        /// a time range, from "1 Month" at index 0 to "1 Second" at index 6.
+        /// Eight entries are added by the constructor, the time periods of the PSS chart's calendar,
+        /// so RangeSelectorIndex values 0 to 7 address a time range, from "30 Days" at index 0 to
+        /// "10 Seconds" at index 7.
         /// </summary>
         private List<TimeRangeItem> _TimeRangeItems = new List<TimeRangeItem> { };
         /// <summary>
@@ -151,14 +152,15 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             _TimeRangeItems = new List<TimeRangeItem> { };
             // Each item pairs the visible span with a tick unit, for example one hour split into
             // ten minute steps.
-            _TimeRangeItems.Add(new TimeRangeItem("1 Month", TimeSpan.FromDays(30), TimeSpan.FromDays(1)));
+            _TimeRangeItems.Add(new TimeRangeItem("30 Days", TimeSpan.FromDays(30), TimeSpan.FromDays(1)));
+            _TimeRangeItems.Add(new TimeRangeItem("7 Days", TimeSpan.FromDays(7), TimeSpan.FromDays(1)));
             _TimeRangeItems.Add(new TimeRangeItem("1 Day", TimeSpan.FromDays(1), TimeSpan.FromHours(1)));
+            _TimeRangeItems.Add(new TimeRangeItem("6 Hours", TimeSpan.FromHours(6), TimeSpan.FromHours(1)));
             _TimeRangeItems.Add(new TimeRangeItem("1 Hour", TimeSpan.FromHours(1), TimeSpan.FromMinutes(10)));
             _TimeRangeItems.Add(new TimeRangeItem("10 Minutes", TimeSpan.FromMinutes(10), TimeSpan.FromMinutes(1)));
             _TimeRangeItems.Add(new TimeRangeItem("1 Minute", TimeSpan.FromMinutes(1), TimeSpan.FromSeconds(1)));
             _TimeRangeItems.Add(new TimeRangeItem("10 Seconds", TimeSpan.FromSeconds(10), TimeSpan.FromSeconds(1)));
-            _TimeRangeItems.Add(new TimeRangeItem("1 Second", TimeSpan.FromSeconds(1), TimeSpan.FromMilliseconds(100)));
-            // Must run after the range list is built, because init selects index 5 ("10 Seconds")
+            // Must run after the range list is built, because init selects index 5 ("10 Minutes")
             // from this list.
             init();
         }
@@ -543,7 +545,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             // This is only a starting value; the PSSLimit getter overwrites it from the
             // configuration.
             _Limit = 1.0f;
-            // Index 5 selects "10 Seconds" from the list built in the constructor.
+            // Index 5 selects "10 Minutes" from the list built in the constructor, the span of the
+            // window below.
             _RangeSelectorIndex = 5;
             _PSSResolution = 1000;
 

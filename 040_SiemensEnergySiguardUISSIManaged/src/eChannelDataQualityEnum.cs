@@ -24,6 +24,11 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         /// <summary>
         /// Filling with dummy data, value willl be zero.
         /// </summary>
-        FILLING_DUMMY_DATA = 4
+        FILLING_DUMMY_DATA = 4,
+        // The names the power system status view (023) uses: good, supposed good (sync error),
+        // bad (data invalid; it draws the other qualities as bad too).
+        SIGUARD_GOOD_DAQ = NO_ERROR,
+        SIGUARD_SUPPOSED_GOOD_DAQ = SYNC_ERROR,
+        SIGUARD_BAD_DAQ = DATA_INVALID_ERROR
     }
 }

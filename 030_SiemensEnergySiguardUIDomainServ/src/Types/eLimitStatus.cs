@@ -20,6 +20,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types
         Dirty,
         Clean,
         INVALID = Dirty,
-        VALID = Clean
+        VALID = Clean,
+        // The power system status view: PUT_REQUEST (limits changed) sets its "limits changed"
+        // state, GET_REQUEST and POST_REQUEST leave it as it was.
+        PUT_REQUEST = Dirty,
+        GET_REQUEST,
+        POST_REQUEST
     }
 }

@@ -14,5 +14,10 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Interface.Constants
         /// The shell's window workspace for dialogs.
         /// </summary>
         public const string ModalWindows = "ModalWindows";
+
+        /// <summary>
+        /// The shell's top deck workspace, the power system status area (the shell names its control so).
+        /// </summary>
+        public const string DeckWorkspace = "_deckWorkspace";
     }
 }
