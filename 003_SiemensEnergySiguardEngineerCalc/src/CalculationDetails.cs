@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Windows.Forms;
-using Engineer.Infrastructure.Interface;
+using Siemens.Energy.Siguard.Engineer.Infrastructure.Interface;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.ObjectBuilder;
 using Siemens.Energy.Siguard.Engineer.Common.Interfaces;

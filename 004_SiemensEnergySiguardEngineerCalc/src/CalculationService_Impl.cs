@@ -662,16 +662,19 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationService
                                             }
                                         }
                                         break;
-                                    // Other input kinds take the value from the first table entry
-                                    // with this calculation's ID.
+                                    // The input kinds of the project file (Phasor, VPhasor, CPhasor,
+                                    // Analog, Digital, ...): the first operand of the same kind
+                                    // gives the unit of every input of that kind, as the details
+                                    // set it when a measurement is dropped.
                                     default:
-                                        for (jx = 0; jx < m_cMaxCalculations; jx++)
+                                        for (jx = 0; jx < m_AllFunctions[iy].InputCount; jx++)
                                         {
-                                            if (this.m_CalculationInputUnitType[jx].CalcID ==
-                                                m_AllCalculations[ix].ID)
+                                            GetUnitTypeByMeasOrCalIDAsString((uint)m_AllCalculations[ix].Operands[jx],
+                                                out shUnitType);
+                                            if (m_AllFunctions[iy].InType[jx] == m_AllFunctions[iy].InType[iy1]
+                                                && shUnitType != (short)EUnitTypeAlias.UnitUnspecified)
                                             {
-                                                m_CalculationInputUnitType[ix].ParameterUnitTypeID[iy1]
-                                                    = m_CalculationInputUnitType[jx].ParameterUnitTypeID[iy1];
+                                                m_CalculationInputUnitType[ix].ParameterUnitTypeID[iy1] = shUnitType;
                                                 break;
                                             }
                                         }
@@ -1346,7 +1349,8 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationService
                                 // InType is indexed by operand position, so the function's input
                                 // list must be at least NoRefIDs + 1 long. Frequency and Angle
                                 // slots accept only Hertz and Degree. The electric, thermal and
-                                // binary slots are compared with the expected types that
+                                // binary slots, and those of the kinds of the project file, are
+                                // compared with the expected types that
                                 // FillCalculationInputUnitType or the Set… methods worked out
                                 // earlier.
                                 switch (MyFunction.InType[iy])
@@ -1374,6 +1378,12 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationService
                                     case Func.EInOutType.CurrentIn:
                                     case Func.EInOutType.PowerIn:
                                     case Func.EInOutType.BinaryStatus:
+                                    case Func.EInOutType.Phasor:
+                                    case Func.EInOutType.VPhasor:
+                                    case Func.EInOutType.CPhasor:
+                                    case Func.EInOutType.Analog:
+                                    case Func.EInOutType.AnalogOrConstant:
+                                    case Func.EInOutType.Digital:
                                         GetCalculationInputUnitType(MyCalc, out OpElecThermalUnitType);
 
                                         if (OpUnitType != OpElecThermalUnitType[iy])

@@ -2788,6 +2788,8 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                 myName = keCalculatedPhasor;
                                 break;
                             case Calculation.CTypes.Analog:
+                            // A calculation without a formula yet is kept as an analog one.
+                            case Calculation.CTypes.Undefined:
                                 myName = keCalculatedAnalog;
                                 break;
                             case Calculation.CTypes.Digital:

@@ -1,0 +1,139 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Microsoft.Practices.CompositeUI;
+using Siemens.Energy.Siguard.Engineer.CalculationService;
+using Siemens.Energy.Siguard.Engineer.Common.Interfaces;
+using Siemens.Energy.Siguard.Engineer.ProjectService;
+using Siemens.Energy.Siguard.Engineer.ValidationModule;
+using Xunit;
+
+/// <summary>
+/// The calculation service joined with the project and validation services in one WorkItem, on a new
+/// project below the temp folder holding a voltage (U1) and a current phasor (I1); set up as in
+/// tests/Engineer.Project.Tests. Every message box is answered with Yes.
+/// </summary>
+public class CalculationTests : IDisposable
+{
+    readonly string root = Path.Combine(Path.GetTempPath(), "Engineer" + Guid.NewGuid().ToString("N")) + "/";
+    readonly Timer answer = new Timer { Interval = 50 };
+    readonly WorkItem workItem = new WorkItem();
+    readonly ProjectService project;
+    readonly ICalculationService service;
+    readonly string cwd = Environment.CurrentDirectory;
+
+    public CalculationTests()
+    {
+        string start = AppDomain.CurrentDomain.BaseDirectory;
+        while (!File.Exists(Path.Combine(start, Environment.GetCommandLineArgs()[1]))) start = Path.GetDirectoryName(start);
+        Environment.CurrentDirectory = start;
+        answer.Tick += (s, e) => { foreach (Form f in new ArrayList(Application.OpenForms)) if (f.Modal) f.DialogResult = DialogResult.Yes; };
+        answer.Start();
+        string template = root + "Engineer/_Template/";
+        Directory.CreateDirectory(template);
+        foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Engineer/_Template")))
+            File.Copy(file, template + Path.GetFileName(file));
+        File.WriteAllText(template + "GraphicConfig.xml", "<GeoConfiguration />");
+        File.WriteAllText(template + "GraphicConfig.xsd", "");
+        workItem.Services.AddNew<ValidationService, IValidationService>();
+        project = workItem.Services.AddNew<ProjectService, IProjectService>();
+        typeof(ProjectService).GetField("rootPath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(project, root.Replace('/', '\\'));
+        service = workItem.Services.AddNew<CalculationService, ICalculationService>();
+        project.CreateProject("Alpha");
+        Data.Measurements[0] = new Measurement { ID = 901, Name = "U1", RefUnitTypeId = 2 };
+        Data.Measurements[1] = new Measurement { ID = 902, Name = "I1", RefUnitTypeId = 1 };
+        Data.NoMeasurements = 1;
+        Data.SaveChanges(eProjectUpdateType.eCalculation);
+    }
+
+    public void Dispose()
+    {
+        answer.Dispose();
+        Environment.CurrentDirectory = cwd;
+        Directory.Delete(root, true);
+    }
+
+    IConfigData Data { get { return project.CalculationConfigData; } }
+
+    /// <summary>A calculation as the details leave it: the function's operands dropped, the unit of the first.</summary>
+    Calculation Add(string name, short function, params uint[] operands)
+    {
+        var calc = new Calculation { ID = service.GetNewID(), Name = name, Factor = 1, RefFunctionID = function, NoRefIDs = (short)(operands.Length - 1) };
+        for (int i = 0; i < Calculation.cMaxRefIDs; i++) calc.Operands[i] = new Operand(i < operands.Length ? operands[i] : 0);
+        ((CalculationService)service).GetUnitTypeByMeasOrCalIDAsString(operands.FirstOrDefault(), out calc.RefUnitTypeId);
+        calc.Type = function == 0 ? Calculation.CTypes.Undefined : Calculation.CTypes.Analog;
+        service.AddNewCalculationToConfigData(calc);
+        return calc;
+    }
+
+    string[] Errors()
+    {
+        return service.Validate().Where(v => v.ValidationType == eValidationMsgType.Error).Select(v => v.Message).ToArray();
+    }
+
+    [Fact]
+    public void New_calculation_without_formula_is_listed_and_saved()
+    {
+        Calculation calc = Add(service.GetANewCalcName(0), 0);
+
+        Assert.Equal("[1]", calc.Name);
+        Assert.Equal(new[] { "[1]" }, service.RootNodeCalculations.Nodes.Cast<TreeNode>().Select(n => n.Text));
+        Assert.True(project.SaveProject());
+        Assert.Contains(XElement.Load(root + "Engineer/Projects/Alpha/PDP_Config.xml").Element("CalculatedObjects").Elements(),
+            e => (string)e.Attribute("name") == "[1]");
+    }
+
+    [Fact]
+    public void Duplicate_gets_a_new_id_and_the_same_operands()
+    {
+        Calculation calc = Add("P", 18, 901, 902);
+        service.UpdateCalculationDetails(calc.ID);
+
+        uint copy = service.DuplicateCalculation(calc.ID);
+
+        Assert.NotEqual(calc.ID, copy);
+        Assert.Equal(new uint[] { 901, 902 }, service.AllCalculations.First(c => c.ID == copy).Operands.Take(2).Select(o => (uint)o));
+        Assert.Equal(2, service.RootNodeCalculations.Nodes.Count);
+    }
+
+    [Fact]
+    public void Delete_removes_the_calculation_and_clears_operands_that_used_it()
+    {
+        Calculation magnitude = Add("U", 3, 901);
+        Calculation user = Add("Twice U", 6, magnitude.ID, 0);
+
+        Assert.True(service.DeleteTheActualCalculation(magnitude.ID));
+        service.UpdateAllViews();
+
+        Assert.Equal(new[] { "Twice U" }, service.RootNodeCalculations.Nodes.Cast<TreeNode>().Select(n => n.Text));
+        Assert.Equal(0u, (uint)service.AllCalculations[0].Operands[0]);
+    }
+
+    [Fact]
+    public void Each_input_expects_the_unit_of_the_first_operand_of_its_kind()
+    {
+        Calculation power = Add("P", 18, 901, 902);
+        Calculation sum = Add("Sum", 1, 902, 901);
+
+        short[] types;
+        Assert.True(service.GetCalculationInputUnitType(power, out types));
+        Assert.Equal(new short[] { 2, 1 }, types.Take(2));
+        service.GetCalculationInputUnitType(sum, out types);
+        Assert.Equal(new short[] { 1, 1 }, types.Take(2));
+    }
+
+    [Fact]
+    public void Validation_reports_a_mismatched_unit_and_passes_a_matching_one()
+    {
+        Add("P", 18, 901, 902);
+        Add("Sum", 1, 902, 901);
+
+        Assert.Equal(new[] { "Unit type of the second input measurement of calculation 'Sum' is not valid.", "PSS Curve is not available. " },
+            Errors());
+        Assert.Equal(4, service.RootNodeCalculations.Nodes.Cast<TreeNode>().Last().ImageIndex);
+    }
+}
