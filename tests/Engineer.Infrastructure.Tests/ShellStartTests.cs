@@ -41,6 +41,7 @@ namespace Engineer.Infrastructure.Tests
                 data.Setup(d => d.NoApplicationResults).Returns(-1);
                 Mock<IProjectService> project = new Mock<IProjectService>();
                 project.Setup(p => p.PMUConfigData).Returns(data.Object);
+                project.Setup(p => p.CalculationConfigData).Returns(data.Object);
                 RootWorkItem.Services.Add<IProjectService>(project.Object);
                 RootWorkItem.Services.Add<IGEService>(new Mock<IGEService>().Object);
             }
@@ -83,7 +84,8 @@ namespace Engineer.Infrastructure.Tests
             Assert.Same(app.Shell.skinObject, root.Services.Get<ISkinObject>());
             Assert.IsType<DeckWorkspace>(root.Workspaces["MainWorkspace"]);
             Assert.IsType<TabWorkspace>(root.Workspaces["MainTabWorkspace"]);
-            Assert.Equal(new[] { "Siemens.Energy.Siguard.Engineer.ValidationModule.dll", "Siemens.Energy.Siguard.Engineer.ProjectService.dll", "Siemens.Energy.Siguard.Engineer.Infrastructure.Module.dll" },
+            Assert.Equal(new[] { "Siemens.Energy.Siguard.Engineer.ValidationModule.dll", "Siemens.Energy.Siguard.Engineer.ProjectService.dll", "Siemens.Energy.Siguard.Engineer.CalculationService.dll",
+                "Siemens.Energy.Siguard.Engineer.Infrastructure.Module.dll", "Siemens.Energy.Siguard.Engineer.CalculationModule.dll" },
                 new FileCatalogModuleEnumerator().EnumerateModules().Select(m => m.AssemblyFile));
             Assert.Contains(root.WorkItems, w => w.Value is ControlledWorkItem<Siemens.Energy.Siguard.Engineer.Infrastructure.Module.ModuleController>);
 
