@@ -58,7 +58,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             }
         }
 
-        [SuppressMessage("Microsoft.Design", "CA1044:PropertiesShouldNotBeWriteOnly"), ServiceDependency(Required = false)]
+        [SuppressMessage("Microsoft.Design", "CA1044:PropertiesShouldNotBeWriteOnly"), ServiceDependency]
         public IGEService M_GEService
         {
             set

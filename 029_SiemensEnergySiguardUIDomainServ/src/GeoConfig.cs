@@ -457,7 +457,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 m_RootGeoView.removeChild(m_TempView);
             }
            
-            if (File.Exists(FileName))
+            if (System.IO.File.Exists(FileName))
             {
                 m_TempDoc = new XmlDocument();
                 // With a null resolver the document does not fetch external DTDs or entities while
@@ -1189,7 +1189,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                         iconKey = TypeId + '_' + icon.Attributes[0].Value; 
                         // Missing icon files are skipped without a message. Image.FromFile keeps
                         // the file open while the image exists.
-                        if (File.Exists(iconFile))
+                        if (System.IO.File.Exists(iconFile))
                         {
                             imageList.Images.Add(iconKey, System.Drawing.Image.FromFile(iconFile));
                         }
@@ -2027,8 +2027,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 
             if (xDoc != null)
             {
-                // Children are appended in this order: GeoWebServer, SiguardUIConfiguration,
-                // EngineerConfiguration, GeoItemTypes, GeoItems, GeoViews.
+                // Children are appended in this order: SiguardUIConfiguration (web server, then
+                // icon path), EngineerConfiguration, GeoItemTypes, GeoItems, GeoViews.
                 XmlElement root = CreateGeoConfigFile(xDoc);
                 XmlElement wsProps = SerializeWebServerProperties(xDoc);
                 XmlElement sgProps = SerializeSiguardConfiguration(xDoc);
@@ -2085,7 +2085,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         /// <returns></returns>
         private XmlElement SerializeWebServerProperties(XmlDocument xmlDoc)
         {
-            XmlElement properties = xmlDoc.CreateElement("GeoWebServer");
+            // Written where ExtractWebServerProperties reads them.
+            XmlElement properties = xmlDoc.CreateElement("SiguardUIConfiguration");
             XmlAttribute port = xmlDoc.CreateAttribute("Port");
             // The invariant culture keeps the port free of group separators on any locale.
             port.Value = m_GeoWebServerData.Port.ToString(m_Ci);

@@ -5,6 +5,7 @@ using System.Threading;
 using System.Runtime.InteropServices;
 
 using Siemens.Energy.Siguard.UI.Common.Library;
+using Siemens.Energy.Siguard.Engineer.Domain.Services;
 
 namespace Siemens.Energy.Siguard.UI.Domain.Services
 {

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml;
 using Siemens.Energy.Siguard.UI.Common;
 using EARTHLib;
+using Siemens.Energy.Siguard.Engineer.Domain.Services;
 using System.Windows.Forms;
 using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces;
 using System.Diagnostics;
@@ -79,7 +80,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             if (existing != null)
             {
                 Trace.WriteLine("RootView is already Provided");
-                m_GeoWebserver.FileSent(m_RootView.Properties.Name);
+                m_GeoWebserver.FileSent(m_RootView.Properties.NetworkLink);
                 return;
             }
 

@@ -112,7 +112,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 GPSData centerCircle    = Coordinates.First();
                 // DrawCircle expands the centre, radius and Details into the outline points that
                 // become the ring.
-                List<GPSData> listeOut  = GeoVectorFactory.DrawCircle(centerCircle, m_Radius, m_Details);
+                IList<GPSData> listeOut  = GeoVectorFactory.DrawCircle(centerCircle, m_Radius, m_Details);
                 
                 string posString        = GPSData.toKmlVector(listeOut);
 

@@ -113,7 +113,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 GPSData centerRect = Coordinates.First();
                 // Only the first coordinate is used, as the centre. DrawRect expands it into the
                 // corner list, and toKmlVector formats that list as KML coordinate text.
-                List<GPSData> listeRect = GeoVectorFactory.DrawRect(centerRect, m_Width, m_Height, m_Heading);
+                IList<GPSData> listeRect = GeoVectorFactory.DrawRect(centerRect, m_Width, m_Height, m_Heading);
                 string posString = GPSData.toKmlVector(listeRect);
 
                 XmlElement e1 = xmlDoc.CreateElement("tessellate");

@@ -85,15 +85,14 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         {
             List<GPSData> list = new List<GPSData>();
             //berechnen des darzustellenden Erdradius
-            double x = aMeter / 2 / (EarthRadius(center.Lat) * Math.Cos(ConvertDegreeToRadiant(center.Lat )));
-            double y = bMeter / 2 / (EarthRadius(center.Lat) * Math.Cos(ConvertDegreeToRadiant(center.Lat)));
+            // Half extents in degrees: x of longitude along the centre's parallel, y of latitude.
+            double x = aMeter / 2 / (EarthRadius(center.Lat) * Math.Cos(ConvertDegreeToRadiant(center.Lat ))) * 180 / Math.PI;
+            double y = bMeter / 2 / EarthRadius(center.Lat) * 180 / Math.PI;
             double alt = center.Alt;
             // topleft holds only the half extents x and y, not a real position; its Lon and Lat
             // are read back as offsets below.
-            GPSData topleft = new GPSData(x, y, alt);
+            GPSData topleft = new GPSData(y, x, alt);
 
-            // Which of x and y ends up in Lon and Lat depends on the parameter order of the
-            // GPSData constructor.
             double xTopLeft = center.Lon - topleft.Lon;
             double yTopLeft = center.Lat - topleft.Lat;
             double altTopLeft = center.Alt;
@@ -323,9 +322,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             
             GPSData p;
             foreach (GPSData g in vector){
-                // The constructor is passed Lon first and Lat second here, while other calls pass
-                // Lat first.
-                p = new GPSData(g.Lon + diffCenter.Lon, g.Lat + diffCenter.Lat, g.Alt + diffCenter.Alt);                                
+                p = new GPSData(g.Lat + diffCenter.Lat, g.Lon + diffCenter.Lon, g.Alt + diffCenter.Alt);                                
                 gps.Add(p);
             }
             return gps;

@@ -197,7 +197,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 			string TheFileName = "";
 			// Splits on both CR and LF, so the first element is the request line, for example "GET
 			// /x/temp3.kml HTTP/1.1".
-			string[] Content1 = Content.Split(Environment.NewLine.ToCharArray());
+			string[] Content1 = Content.Split("\r\n".ToCharArray());
 			string[] Content2 = Content1[0].Split(' ');
 			if (Content2.Length > 1 && Content2[0].StartsWith("GET"))
 			{
@@ -288,7 +288,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
          {
             if (m_Client.Connected)
             {
-               m_Client.Send(Encoding.UTF8.GetBytes(text + Environment.NewLine));
+               m_Client.Send(Encoding.UTF8.GetBytes(text + "\r\n"));
             }
          }
          catch (SocketException e)
@@ -307,8 +307,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 			if (!SendText("Server: SiguardGeoWebServer2.00"))	{return;}
 			if (!SendText("Connection: close")) {return;}
 			if (!SendText("Content-Type: text/html")) { return; }
-			// Counts the text plus the newline that SendText appends to it.
-			if (!SendText("Content-Length: " + (text.Length + Environment.NewLine.Length))) { return; }
+			// Counts the text plus the CR LF that SendText appends to it.
+			if (!SendText("Content-Length: " + (text.Length + 2))) { return; }
          if (!SendText("")) { return; }
 			SendText(text);
 		}

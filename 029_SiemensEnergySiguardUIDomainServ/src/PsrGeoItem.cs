@@ -8,7 +8,7 @@ using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
 
 namespace Siemens.Energy.Siguard.UI.Domain.Services
 {
-    public class PsrGeoItem : GeoItem, Interfaces.IxGeoItemEdit, System.ICloneable, IxEventDataCallback, IGeoApplication
+    public class PsrGeoItem : GeoItem, IxGeoItemEdit, System.ICloneable, IxEventDataCallback, IGeoApplication
     {
         #region Attributes
 

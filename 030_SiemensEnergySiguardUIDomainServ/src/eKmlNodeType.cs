@@ -10,6 +10,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services.Interfaces
         Folder = 0,
         Object,
         Property,
-        NotUsed
+        NotUsed,
+        // The names the KML tree of opened files uses: kml, Folder and NetworkLink are files,
+        // Placemarks objects, their elements properties.
+        file = Folder,
+        placeholder = Object,
+        attribute = Property,
+        other = NotUsed
     }
 }

@@ -20,7 +20,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services.SiGuardServiceModule
         private WorkItem _rootWorkItem;
         private TimeService m_TimerService;
         private DPService m_DPService;
-        private IGEService m_GEService;
+        private GeoService m_GEService;
         private ChartService m_ChartService;
         private AlarmEventService m_AlarmEventService;
         private PSSService m_PSSService;
@@ -66,7 +66,6 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services.SiGuardServiceModule
                 this.m_DPService = this._rootWorkItem.Services.AddNew<DPService, IDPService>();
             }
 
-#if GEOSERVICE
             if (m_GEService == null)
             {
                 this.m_GEService = this._rootWorkItem.Services.AddNew<GeoService, IGEService>();
@@ -74,7 +73,6 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services.SiGuardServiceModule
                 // limit and later services are added.
                 this.m_GEService.StartDataModel();
             }
-#endif
 
             if (m_ChartService == null)
             {
@@ -106,9 +104,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services.SiGuardServiceModule
             // together in one message.
             if (m_ConfigurationService == null ||
                  m_DPService == null ||
-#if GEOSERVICE
                  m_GEService == null ||
-#endif
                  m_ChartService == null ||
                  m_PSSService == null ||
                  m_AlarmEventService == null ||
@@ -132,12 +128,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services.SiGuardServiceModule
                     Error_Message += "DPService, ";
                 }
 
-#if GEOSERVICE
                 if (m_GEService == null)
                 {
                     Error_Message += "GEService, ";
                 }
-#endif
 
                 if (m_ChartService == null)
                 {

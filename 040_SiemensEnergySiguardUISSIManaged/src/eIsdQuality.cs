@@ -9,6 +9,8 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         eSplit = 1,
         ePotentialSplit = 2,
         ePotentialSubSplit = 3,
-        eTransitions = 4
+        eTransitions = 4,
+        // The map draws the zones of an actual split, the only zones the message processor reports.
+        OK = eSplit
     }
 }

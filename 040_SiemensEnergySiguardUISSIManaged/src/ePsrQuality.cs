@@ -9,6 +9,9 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         eNotifiedPowerSwing     = 1,
         eDistinctPowerSwing     = 2,
         eCriticalPowerSwing     = 3,
-        eUndampedCriticalPowerSwing = 4
+        eUndampedCriticalPowerSwing = 4,
+        // Results the map does not draw yet: analysis running, or pending.
+        NSS_QUAL_ANALYSIS_IN_PROCESS = 5,
+        NSS_QUAL_PENDING = 6
     }
 }
