@@ -33,6 +33,9 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         eForString = 6,
         eForDouble = Analog,
         eForVoltagePhasor = Phasor,
-        Binary = Digital
+        Binary = Digital,
+        eAnalogChannelData = Analog,
+        eDigitalChannelData = Digital,
+        ePhasorChannelData = Phasor
     }
 }

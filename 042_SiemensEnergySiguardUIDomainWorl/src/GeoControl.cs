@@ -231,7 +231,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.WorldmapModule
 
         foreach (long chanID in container.ChannelIds())
         {
-          ixData = container.Value(chanID, container.NextBestTime(_currentTime));
+          // Without a locator time the box shows the latest values.
+          ixData = (_currentTime == 0) ? container.LastValue(chanID) : container.Value(chanID, container.NextBestTime(_currentTime));
           if (ixData != null)
           {
             foreach (KeyValuePair<long, MeasurementLine> mLine in _lines)
@@ -248,6 +249,15 @@ namespace Siemens.Energy.Siguard.UI.Domain.WorldmapModule
 
       // Runs even for a null container, redrawing with the old values.
       updatelabel();
+    }
+
+    /// <summary>
+    /// The chart entries the lines take their names, types and units from.
+    /// </summary>
+    public void setChart(List<IChartMeasurement> chart)
+    {
+      _chart = chart;
+      createLines();
     }
 
     public System.Collections.Generic.IEnumerable<long> Measurements
@@ -332,11 +342,13 @@ namespace Siemens.Energy.Siguard.UI.Domain.WorldmapModule
 
     void IxGeoControl.Show()
     {
+      _open = true;
       base.Show();
     }
 
     void IxGeoControl.Hide()
     {
+      _open = false;
       this.Hide();
     }
 

@@ -36,6 +36,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.WorldmapModule
       {
         // A box is built for every entry, but only the first with a given name is kept.
         g = new GeoControl(gc.Name, gc.Partner, gc.MeasurementId, new Point(0, 0));
+        g.setChart(m_MeasurementData);
         if (!m_Controls.ContainsKey(gc.Name))
         {
           m_Controls.Add(gc.Name, g);
@@ -151,9 +152,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.WorldmapModule
           control = m_Controls[ControlName];
           if (control != null)
           {
-            // Acts only on boxes reporting not open; boxes reporting open are left subscribed and
-            // visible.
-            if (!control.IsOpen())
+            // Acts only on open boxes.
+            if (control.IsOpen())
             {
               unsubscripeControl(control);
               control.Hide();
