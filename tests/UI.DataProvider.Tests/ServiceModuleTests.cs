@@ -25,7 +25,7 @@ public class ServiceModuleTests
     {
         WorkItem root = new WorkItem();
         root.Items.AddNew<Module>().Load();
-        foreach (Type service in new[] { typeof(ITimeService), typeof(IConfigurationService), typeof(IDPService), typeof(IChartService), typeof(ILimitService), typeof(IPSSService), typeof(IAlarmEventService), typeof(IPSRService) })
+        foreach (Type service in new[] { typeof(ITimeService), typeof(IConfigurationService), typeof(IDPService), typeof(IGEService), typeof(IChartService), typeof(ILimitService), typeof(IPSSService), typeof(IAlarmEventService), typeof(IPSRService) })
         {
             Assert.NotNull(root.Services.Get(service, false));
         }

@@ -1,0 +1,148 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Xml;
+using Microsoft.Practices.CompositeUI;
+using Siemens.Energy.Siguard.UI.Domain.Services;
+using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces;
+using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
+using Xunit;
+
+/// <summary>
+/// The UI's sample geo configuration (SiguardUI.cfg: the substation of PMU1 with channels 1-6 at 11.5 E 48.1 N in the
+/// layer "Grid", the ISD and PSR folders) loaded as the geo service loads it, beside the sample PDP configuration (PSR mode
+/// 103 of a job with the inputs 1 and 2).
+/// </summary>
+public class GeoTests
+{
+    class Sink : IxGeoItemUpdateSink
+    {
+        public XmlDocument Last;
+        public void onGeoItemUpdate(string Id, XmlDocument kmlDoc) { Last = kmlDoc; }
+    }
+
+    readonly GeoConfig model;
+    readonly GPSData substation = new GPSData(48.1, 11.5, 0);
+
+    public GeoTests()
+    {
+        IConfigurationService config = new WorkItem().Services.AddNew<ConfigurationService, IConfigurationService>();
+        model = new GeoConfig(config, new GeoService { ConfigService = config });
+        model.LoadConfguration(config.GetGeoConfigFiles());
+    }
+
+    static EventDataContainer Alarms(params EventData[] events)
+    {
+        EventDataContainer container = new EventDataContainer();
+        container.AddEvents(events.ToList<IxEventData>());
+        return container;
+    }
+
+    static EventData Alarm(eEventElement type, long id, eEventIncidence incidence)
+    {
+        return new EventData { Time = 1, ElementType = type, ElementId = id, Incidence = incidence, Transition = eEventTransition.Appearing };
+    }
+
+    static string Color(XmlDocument kml)
+    {
+        return kml.GetElementsByTagName("color")[0].InnerText;
+    }
+
+    // metres on a sphere of the mean earth radius
+    static double Distance(GPSData a, GPSData b)
+    {
+        double rad = Math.PI / 180;
+        double h = Math.Pow(Math.Sin((b.Lat - a.Lat) * rad / 2), 2) + Math.Cos(a.Lat * rad) * Math.Cos(b.Lat * rad) * Math.Pow(Math.Sin((b.Lon - a.Lon) * rad / 2), 2);
+        return 2 * 6371000 * Math.Asin(Math.Sqrt(h));
+    }
+
+    [Fact]
+    public void ConfiguredLayerBecomesKmlWithTheApplicationFoldersAndTheSubstationCircle()
+    {
+        Assert.Equal("http://localhost:8080/SiguardUI/Grid.kml", model.RootView.build().GetElementsByTagName("href")[0].InnerText);
+
+        XmlDocument grid = model.GetView("Grid").build();
+        Assert.Equal(new[] { "PSRFolder", "ISDFolder" }, grid.GetElementsByTagName("Folder").Cast<XmlElement>().Select(f => f["name"].InnerText));
+        XmlElement placemark = (XmlElement)grid.GetElementsByTagName("Placemark")[0];
+        Assert.Equal("PMU1 substation", placemark["name"].InnerText);
+        Assert.Equal("ff00ff00", Color(grid));
+        Assert.All(GPSData.convertKmlVector(placemark.GetElementsByTagName("coordinates")[0].InnerText), p => Assert.InRange(Distance(substation, p), 4950, 5050));
+    }
+
+    [Fact]
+    public void AlarmOnAChannelOfTheItemTurnsItsStyleUntilItIsGone()
+    {
+        IxGeoItemEdit item = model.FindGeoItemById("1");
+        Sink sink = new Sink();
+        model.GetView("Grid").build();
+        item.SetGeoItemUpdateSink(sink);
+
+        item.EventCallback.OnReceiveEvent(Alarms(Alarm(eEventElement.eChannel, 6, eEventIncidence.ePDPLimitHigh1Violated)));
+        Assert.Equal("ff0000ff", Color(sink.Last));
+        item.EventCallback.OnReceiveEvent(Alarms());
+        Assert.Equal("ff00ff00", Color(sink.Last));
+    }
+
+    [Fact]
+    public void StateStyleTakesTheFirstStateHoldingTheValueAndKeepsItForOthers()
+    {
+        XmlDocument doc = new XmlDocument();
+        GeoItemStyle_State style = new GeoItemStyle_State("S", new[] {
+            new GeoItemStyle_StateElement("Low", 10, false, 0, true, doc.CreateElement("Low")),
+            new GeoItemStyle_StateElement("High", 20, true, 10, true, doc.CreateElement("High")) }, "Low");
+
+        Assert.Equal("Low", style.createStyleNode(doc).Name);
+        style.OnMeasurementUpdate(10);
+        Assert.Equal("High", style.createStyleNode(doc).Name);
+        style.OnMeasurementUpdate(25);
+        Assert.Equal("High", style.updateStyleNode(doc).Name);
+        Assert.Equal("S", style.updateStyleNode(doc).GetAttribute("targetId"));
+    }
+
+    [Fact]
+    public void IslandOfOneSubstationIsASquareAndItsPowerSwingACircleOfTheConfiguredSizes()
+    {
+        EventData split = Alarm(eEventElement.eISD, 1, eEventIncidence.eISDActualNetworkSplit);
+        split.Message = "ZONE=1 ID=3";
+        ((IxGeoItem)model.GeoApplications["ISD"]).EventCallback.OnReceiveEvent(Alarms(split));
+        ((IxGeoItem)model.GeoApplications["PSR"]).EventCallback.OnReceiveEvent(Alarms(Alarm(eEventElement.ePSR, 103, eEventIncidence.ePSRDistinctPowerSwing)));
+
+        // 200 km sides: corners 141.4 km away; circle radius 100 km
+        Assert.All(model.GeoApplications["ISD"].SubItems.Values.Single().Coordinates, p => Assert.InRange(Distance(substation, p), 140000, 142800));
+        Assert.All(model.GeoApplications["PSR"].SubItems.Values.Single().Coordinates, p => Assert.InRange(Distance(substation, p), 99000, 101000));
+    }
+
+    [Fact]
+    public void ServerKeepsLayerFilesAndServesEachUpdateOnceAfterItsPredecessor()
+    {
+        TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        GeoWebServerData data = new GeoWebServerData { Binding = "Local", Port = ((IPEndPoint)free.LocalEndpoint).Port, ServiceName = "SiguardUI" };
+        free.Stop();
+        string url = "http://127.0.0.1:" + data.Port + "/SiguardUI/";
+        XmlDocument update = new XmlDocument();
+        update.LoadXml("<kml />");
+        using (LocalGeoWebServer server = new LocalGeoWebServer(data))
+        {
+            server.Run();
+            server.AddBaseFile(data.Href + "Grid.kml", model.GetView("Grid").build());
+            server.AddTempFile(update);
+            server.AddTempFile(update);
+
+            Task<string> second = Task.Run(() => new WebClient().DownloadString(url + "temp2.kml"));
+            Thread.Sleep(300);
+            Assert.False(second.IsCompleted);
+            new WebClient().DownloadString(url + "temp1.kml");
+            Assert.Contains("<kml />", second.Result);
+            Assert.Throws<WebException>(() => new WebClient().DownloadString(url + "temp1.kml"));
+
+            Assert.False(server.BaseFileSent);
+            new WebClient().DownloadString(url + "Grid.kml");
+            Assert.Contains("PMU1 substation", new WebClient().DownloadString(url + "Grid.kml"));
+            Assert.True(server.BaseFileSent);
+        }
+    }
+}
