@@ -35,3 +35,7 @@ namespace Siemens.Energy.Siguard.Engineer.PrintModule
         }
     }
 }
+
+// Imported by Module and ModuleController; no type of them is used.
+namespace Siemens.Energy.Siguard.Engineer.Common.UI { }
+namespace Siemens.Energy.Siguard.Engineer.Common.UI.AbstractView { }

@@ -82,7 +82,7 @@ namespace Engineer.Infrastructure.Tests
             Assert.Same(app.Shell.skinObject, root.Services.Get<ISkinObject>());
             Assert.IsType<DeckWorkspace>(root.Workspaces["MainWorkspace"]);
             Assert.IsType<TabWorkspace>(root.Workspaces["MainTabWorkspace"]);
-            Assert.Equal(new[] { "Siemens.Energy.Siguard.Engineer.ValidationModule.dll", "Siemens.Energy.Siguard.Engineer.ProjectService.dll", "Siemens.Energy.Siguard.Engineer.Domain.Services.GEService.dll", "Siemens.Energy.Siguard.Engineer.PMUService.dll", "Siemens.Energy.Siguard.Engineer.CalculationService.dll", "Siemens.Energy.Siguard.Engineer.Infrastructure.Module.dll", "Siemens.Energy.Siguard.Engineer.ProjectModule.dll", "Siemens.Energy.Siguard.Engineer.PMUConfigModule.dll", "Siemens.Energy.Siguard.Engineer.CalculationModule.dll" },
+            Assert.Equal(new[] { "Siemens.Energy.Siguard.Engineer.ValidationModule.dll", "Siemens.Energy.Siguard.Engineer.ProjectService.dll", "Siemens.Energy.Siguard.Engineer.Domain.Services.GEService.dll", "Siemens.Energy.Siguard.Engineer.PMUService.dll", "Siemens.Energy.Siguard.Engineer.CalculationService.dll", "Siemens.Energy.Siguard.Engineer.Infrastructure.Module.dll", "Siemens.Energy.Siguard.Engineer.ProjectModule.dll", "Siemens.Energy.Siguard.Engineer.PMUConfigModule.dll", "Siemens.Energy.Siguard.Engineer.CalculationModule.dll", "Siemens.Energy.Siguard.Engineer.PrintModule.dll" },
                 new FileCatalogModuleEnumerator().EnumerateModules().Select(m => m.AssemblyFile));
             Assert.Contains(root.WorkItems, w => w.Value is ControlledWorkItem<Siemens.Energy.Siguard.Engineer.Infrastructure.Module.ModuleController>);
 
