@@ -170,9 +170,7 @@ namespace Siemens.Energy.Siguard.Engineer.PrintModule
                         pmutable.Columns.Add("Max2", typeof(double));
                         pmutable.Columns.Add("3", typeof(bool));
                         pmutable.Columns.Add("Max3", typeof(double));
-                        // This column is typed short, but GetFactor returns a double, so the value
-                        // is converted when it is stored in the row.
-                        pmutable.Columns.Add("Factor PSS", typeof(short));
+                        pmutable.Columns.Add("Factor PSS", typeof(double));
 
                         PMU.sRef[] PMURef = pmus[j].Ref;
 
@@ -803,9 +801,8 @@ namespace Siemens.Energy.Siguard.Engineer.PrintModule
                         rowforsigevent["Object Name"] = iccpsevent.objectName;
                         if (iccpsevent.scopeSpecified)
                         {
-                            // Global is stored as true when the scope is anything other than
-                            // GLOBAL.
-                            var global = tICCPScopeType.GLOBAL.ToString() == iccpsevent.scope.ToString() ? false : true;
+                            // Global is stored as true when the scope is GLOBAL.
+                            var global = tICCPScopeType.GLOBAL.ToString() == iccpsevent.scope.ToString() ? true : false;
                             rowforsigevent["Global"] = global;
                         }
                         datten2.Rows.Add(rowforsigevent);
@@ -869,7 +866,7 @@ namespace Siemens.Energy.Siguard.Engineer.PrintModule
                                             rowforsigobj["Offset"] = testobject.offset;
                                         if (testobject.scopeSpecified)
                                         {
-                                            var global1 = tICCPScopeType.GLOBAL.ToString() == testobject.scope.ToString() ? false : true;
+                                            var global1 = tICCPScopeType.GLOBAL.ToString() == testobject.scope.ToString() ? true : false;
                                             rowforsigobj["Global"] = global1;
                                         }
                                         datten.Rows.Add(rowforsigobj);
@@ -886,7 +883,7 @@ namespace Siemens.Energy.Siguard.Engineer.PrintModule
 
                             if (testevent.scopeSpecified)
                             {
-                                var global2 = tICCPScopeType.GLOBAL == testevent.scope ? false : true; //scope von tICCPScopeType
+                                var global2 = tICCPScopeType.GLOBAL == testevent.scope ? true : false; //scope von tICCPScopeType
                                 rowforevents["Global"] = global2;
                             }
                             datten.Rows.Add(rowforevents);
@@ -913,7 +910,7 @@ namespace Siemens.Energy.Siguard.Engineer.PrintModule
                                     rowforsigobj["Offset"] = testobject.offset;
                                 if (testobject.scopeSpecified)
                                 {
-                                    var global3 = tICCPScopeType.GLOBAL == testobject.scope ? false : true;
+                                    var global3 = tICCPScopeType.GLOBAL == testobject.scope ? true : false;
                                     rowforsigobj["Global"] = global3;
                                 }
                                 datten.Rows.Add(rowforsigobj);

@@ -14,8 +14,8 @@ public class ProjectFileTests
     static readonly string Template = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Engineer", "_Template", "PDP_Config.xml");
     static readonly string Schema = Path.ChangeExtension(Template, "xsd");
 
-    // One of each element the Engineer writes, in the order of the data classes.
-    const string Project = """
+    // One of each element the Engineer writes, in the order of the data classes (also printed by tests/Engineer.Print.Tests).
+    public const string Project = """
 <PDP_CONFIG productName="PDP" ProjectName="Sample" version="V2.10">
   <PMUDevices>
     <PMUDevice commType="udp" ipAddress="127.0.0.1:4712" pmuDeviceID="1" repRate="50" timeout="5" udpPort="4713" name="Dev1">

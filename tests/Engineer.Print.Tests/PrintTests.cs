@@ -1,0 +1,122 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.CompositeUI.EventBroker;
+using Siemens.Energy.Siguard.Engineer.CalculationService;
+using Siemens.Energy.Siguard.Engineer.Common.Interfaces;
+using Siemens.Energy.Siguard.Engineer.ProjectService;
+using Siemens.Energy.Siguard.Engineer.ValidationModule;
+using Xunit;
+
+/// <summary>Project → Print as 020 publishes it.</summary>
+public class PrintCommand
+{
+    [EventPublication("Print", PublicationScope.Global)]
+    public event EventHandler<EventArgs> OnPrint;
+
+    public void Print() { OnPrint(this, EventArgs.Empty); }
+}
+
+/// <summary>
+/// The print module loaded into a WorkItem beside the project, validation and calculation services, set up as in
+/// tests/Engineer.Project.Tests; the project is the sample of tests/Engineer.Common.Tests opened from its folder, with one
+/// geo item. The paper printer writes to a folder below the temp folder. Every message box is answered with Yes.
+/// </summary>
+public class PrintTests : IDisposable
+{
+    readonly string root = Path.Combine(Path.GetTempPath(), "Engineer" + Guid.NewGuid().ToString("N")) + "/";
+    readonly Timer answer = new Timer { Interval = 50 };
+    readonly WorkItem workItem = new WorkItem();
+    readonly ProjectService project;
+    readonly string cwd = Environment.CurrentDirectory;
+
+    public PrintTests()
+    {
+        string start = AppDomain.CurrentDomain.BaseDirectory;
+        while (!File.Exists(Path.Combine(start, Environment.GetCommandLineArgs()[1]))) start = Path.GetDirectoryName(start);
+        Environment.CurrentDirectory = start;
+        answer.Tick += (s, e) => { foreach (Form f in new ArrayList(Application.OpenForms)) if (f.Modal) f.DialogResult = DialogResult.Yes; };
+        answer.Start();
+        string template = root + "Engineer/_Template/";
+        Directory.CreateDirectory(template);
+        foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Engineer/_Template")))
+            File.Copy(file, template + Path.GetFileName(file));
+        File.WriteAllText(template + "GraphicConfig.xml", "<GeoConfiguration><GeoItems><GeoItem name=\"G1\" displayedName=\"Bus 1\" GeoItemType=\"Substation\">"
+            + "<description>North</description><ChannelReferences><Channel id=\"1001\" /><Channel id=\"1005\" /></ChannelReferences></GeoItem></GeoItems></GeoConfiguration>");
+        File.WriteAllText(template + "GraphicConfig.xsd", "");
+        workItem.Services.AddNew<ValidationService, IValidationService>();
+        project = workItem.Services.AddNew<ProjectService, IProjectService>();
+        typeof(ProjectService).GetField("rootPath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(project, root.Replace('/', '\\'));
+        workItem.Services.AddNew<CalculationService, ICalculationService>();
+        new Siemens.Energy.Siguard.Engineer.PrintModule.Module(workItem).Load();
+        Environment.SetEnvironmentVariable("PAPER_PRINTER_FOLDER", root + "Print");
+        project.CreateProject("Alpha");
+        project.CloseProject();
+        // The sample with the settings, unit types and functions of the template.
+        string xml = root + "Engineer/Projects/Alpha/PDP_Config.xml";
+        XElement config = XElement.Parse(ProjectFileTests.Project), created = XElement.Load(xml);
+        config.SetAttributeValue("ProjectName", "Alpha");
+        config.Add(created.Element("Common"), created.Element("UnitTypes"), created.Element("Functions"));
+        config.Save(xml);
+        Assert.True(project.OpenProject(root + "Engineer/Projects/Alpha/Alpha.sef"));
+    }
+
+    public void Dispose()
+    {
+        answer.Dispose();
+        Environment.CurrentDirectory = cwd;
+        foreach (string file in Directory.GetFiles(root, "*", SearchOption.AllDirectories)) File.SetAttributes(file, FileAttributes.Normal);
+        Directory.Delete(root, true);
+    }
+
+    string Print()
+    {
+        workItem.Items.AddNew<PrintCommand>().Print();
+        return File.ReadAllText(Directory.GetFiles(root + "Print", "Alpha_*.html").Single());
+    }
+
+    static string[] Headings(string html)
+    {
+        return Regex.Matches(html, "<h[2-6] id=\"h\\d+\">(.*?)</h").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
+    }
+
+    [Fact]
+    public void Print_writes_each_section_with_the_project_data()
+    {
+        string html = Print();
+
+        Assert.Equal(new[] { "PMU Devices", "Dev1", "Calculations", "Applications", "Voltage Stability Curves", "Type: 1 PMU", "Type: 2 PMUs",
+            "Island State Detections", "I1", "Phasor Swing Recognitions", "P", "J", "Communication", "ICCP", "C", "Measurements",
+            "Group Events", "PDC Servers", "S1", "OPC Server", "Graphics" }, Headings(html));
+        // PMU U1 with unit, limits and its PSS factor; the calculation's formula; the ICCP object of U1, global; the event's key;
+        // the PDC channel; the OPC item; the geo item's channels.
+        Assert.Contains("<td>U1</td><td>Phasor</td><td>V</td><td>True</td><td>True</td><td>230</td><td>False</td><td>0</td><td>False</td><td>0</td>"
+            + "<td>True</td><td>210</td><td>True</td><td>250</td><td>False</td><td>0</td><td>False</td><td>0</td><td>0.5</td>", html);
+        Assert.Contains("<td>C1</td><td>PHASOR</td><td>V</td><td>False</td><td>1</td><td>Sum of two phasors</td><td>X = A + B</td>", html);
+        Assert.Contains("<td>U1.MAGN</td><td>Magnitude</td><td>False</td><td>1</td><td>0</td><td>True</td>", html);
+        Assert.Contains("<td>PDPLimitHigh1Violated</td><td>Channel</td>", html);
+        Assert.Contains("<td>U1</td><td>U1</td><td>PositiveSequence</td>", html);
+        Assert.Contains("<tr><td>U1</td><td>True</td></tr>", html);
+        Assert.Contains("<td>G1</td><td>Bus 1</td><td>North</td><td>Substation</td><td>U1\nB1</td>", html);
+    }
+
+    [Fact]
+    public void Print_shows_the_applications_and_communication_as_their_tabs_left_them()
+    {
+        project.ApplicationConfigData.psrs.PSR[0].name = "P2";
+        project.ApplicationConfigData.SaveChanges(eProjectUpdateType.GALVANIC_DATA_UPDATE);
+        project.DataDistributionData.iccp.ICCPServer[0].name = "C2";
+        project.DataDistributionData.SaveChanges(eProjectUpdateType.eDataDistribution);
+
+        string[] headings = Headings(Print());
+
+        Assert.Contains("P2", headings);
+        Assert.Contains("C2", headings);
+    }
+}
