@@ -184,10 +184,10 @@ namespace PDP_CONFIG
         /// <remarks/>
         Domain,
 
-        // Other names the callers use for the same value.
+        // Other names the callers use: the global scope is System, the non-global (VMD) scope Domain.
         Global = System,
         GLOBAL = System,
-        VMD = System,
+        VMD = Domain,
     }
 
     [Serializable]
