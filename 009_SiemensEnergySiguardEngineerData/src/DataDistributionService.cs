@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Practices.CompositeUI;
 using Siemens.Energy.Siguard.Engineer.Common.Interfaces;
-using Siemens.Energy.Siguard.Engineer.Common.Interfaces.Events;
+using static Siemens.Energy.Siguard.Engineer.Common.Interfaces.Events;
 using Siemens.Energy.Siguard.Engineer.Common.Library;
 using System.Globalization;
 using System.Text.RegularExpressions;
@@ -28,7 +28,7 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionService
 		#endregion
 		#region Interface IDataDistributionService implementation
 		/// <summary>
-		/// Only PDCServer returns the whole communication tree, with its PDC, ICCP and OPC
+		/// Only bigtree4Communication returns the whole communication tree, with its PDC, ICCP and OPC
 		/// branches; the event-object type returns its own tree. Both are null until
 		/// UpdateApplicationTrees has built them.
 		/// </summary>
@@ -146,7 +146,7 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionService
 											(!Enum.IsDefined(typeof(PDP_CONFIG.tElementType), ProjectService.DataDistributionData.GetElementType4Text(s2)))) continue;
 										element = (PDP_CONFIG.tElementType)Enum.Parse(typeof(PDP_CONFIG.tElementType), ProjectService.DataDistributionData.GetElementType4Text(s2));
 									}
-									else element = default(PDP_CONFIG.tElementType);
+									else element = (PDP_CONFIG.tElementType)Enum.Parse(typeof(PDP_CONFIG.tElementType), s2);
 
 									switch (element)
 									{
@@ -243,21 +243,22 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionService
 			}
 			else
 			{
-				// The top-level order is PDC, ICCP, OPC. The OPC branch never gets children here.
+				// The top-level order is PDC, ICCP, OPC. The OPC branch never gets children here. The roots
+				// are named C37118, ICCP and OPC, the names TreeNodeHelper and ICCP_HELPER read in paths.
 				this.bigtree4Communication = new TreeNode<Leaf>();
 				this.bigtree4Communication.Node = new Leaf(TreeTypes.bigtree4Communication, null, null, 0);
 
 				TreeNode<Leaf> pdc = bigtree4Communication.Add(
-					new Leaf(TreeTypes.PDCServer, null, TreeTypes.PDCServer.ToString(), 0));
+					new Leaf(TreeTypes.PDCServer, null, TreeTypes.C37118.ToString(), 0));
 
 
 				//Add ICCP part
 				TreeNode<Leaf> iccpServer = bigtree4Communication.Add(
-					new Leaf(TreeTypes.ICCPServer, null, TreeTypes.ICCPServer.ToString(), 0));
+					new Leaf(TreeTypes.ICCPServer, null, TreeTypes.ICCP.ToString(), 0));
 
 				//Add OPC part
 				bigtree4Communication.Add(
-					new Leaf(TreeTypes.OPCServer, null, TreeTypes.OPCServer.ToString(), 0));
+					new Leaf(TreeTypes.OPCServer, null, TreeTypes.OPC.ToString(), 0));
 
 
 				counter = 0;
@@ -294,7 +295,8 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionService
 							(string.IsNullOrEmpty(server.name.ToString(CultureInfo.InvariantCulture))) ? counter.ToString("[0]", CultureInfo.InvariantCulture) : server.name.ToString(CultureInfo.InvariantCulture), 1));
 						int ccbbcounter = 0;
 						// Each ICCP server gets two fixed children, the server-objects node and
-						// the event-objects node. Both carry the server's iccpID.
+						// the event-objects node (Groupindication, so that ICCP\<server>\Groupindication
+						// gives the server name to TreeNodeHelper.ExtractICCPServer). Both carry the server's iccpID.
 						tnSub.Add(new Leaf(TreeTypes.ICCPServer, server.iccpID.ToString(CultureInfo.InvariantCulture), TreeTypes.ICCPServerObjects.ToString(), 2));
 						if (server.ICCPServerData.ICCPServerObjects != null)
 							foreach (PDP_CONFIG.PDP_CONFIGICCPServersICCPServerICCPServerDataICCPServerObject obj in server.ICCPServerData.ICCPServerObjects)
@@ -302,7 +304,7 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionService
 								ccbbcounter++;
 							}
 
-						tnSub.Add(new Leaf(TreeTypes.ICCPServer, server.iccpID.ToString(CultureInfo.InvariantCulture), TreeTypes.tree4_2nd_page_EventObjects.ToString(), 2));
+						tnSub.Add(new Leaf(TreeTypes.ICCPServer, server.iccpID.ToString(CultureInfo.InvariantCulture), TreeTypes.Groupindication.ToString(), 2));
 						if (server.ICCPServerData.ICCPServerEventObjects != null)
 							foreach (PDP_CONFIG.PDP_CONFIGICCPServersICCPServerICCPServerDataICCPServerEventObject obj in server.ICCPServerData.ICCPServerEventObjects)
 							{

@@ -19,9 +19,8 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionService
 		public override void Load()
 		{
 			base.Load();
-			// Registered on demand, so the service is only created when first requested from the
-			// root work item.
-			_rootWorkItem.Services.AddOnDemand<DataDistributionService>();
+			// The service itself is registered by its [Service] attribute; a second registration
+			// here would make a second instance and validate everything twice.
 		}
 	}
 }

@@ -83,7 +83,7 @@ namespace Engineer.Infrastructure.Tests
             Assert.Same(app.Shell.skinObject, root.Services.Get<ISkinObject>());
             Assert.IsType<DeckWorkspace>(root.Workspaces["MainWorkspace"]);
             Assert.IsType<TabWorkspace>(root.Workspaces["MainTabWorkspace"]);
-            Assert.Equal(new[] { "Siemens.Energy.Siguard.Engineer.ValidationModule.dll", "Siemens.Energy.Siguard.Engineer.ProjectService.dll", "Siemens.Energy.Siguard.Engineer.Infrastructure.Module.dll" },
+            Assert.Equal(new[] { "Siemens.Energy.Siguard.Engineer.ValidationModule.dll", "Siemens.Energy.Siguard.Engineer.ProjectService.dll", "Siemens.Energy.Siguard.Engineer.DataDistributionService.dll", "Siemens.Energy.Siguard.Engineer.Infrastructure.Module.dll" },
                 new FileCatalogModuleEnumerator().EnumerateModules().Select(m => m.AssemblyFile));
             Assert.Contains(root.WorkItems, w => w.Value is ControlledWorkItem<Siemens.Energy.Siguard.Engineer.Infrastructure.Module.ModuleController>);
 

@@ -83,7 +83,7 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
                 string parent = TreeNodeHelper.ExtractParent(what);
                 string ftag = TreeNodeHelper.ExtractFullPath(what);
                 IConfigData t;
-                if (ftag == TreeTypes.ICCPTag.ToString())
+                if (ftag == TreeTypes.ICCP.ToString())
                 {
                     t = ProjectService.DataDistributionData;
                     // add a iccp item to data distribution
@@ -169,7 +169,7 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
             string tag_1 = TreeNodeHelper.ExtractLastTag(what, true);
             TreeTypes type = TreeNodeHelper.ExtractTreeType(what);
 
-            if (parent == TreeTypes.ICCPTag.ToString())
+            if (parent == TreeTypes.ICCP.ToString())
             {
                 // duplicate an iccp server data to my compnents (configuration.data)
                 IConfigData t = ProjectService.ApplicationConfigData;
@@ -261,7 +261,7 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
             string tag_1 = TreeNodeHelper.ExtractLastTag(what, true);
             TreeTypes type = TreeNodeHelper.ExtractTreeType(what);
 
-            if (ftag == TreeTypes.ICCPTag.ToString())
+            if (ftag == TreeTypes.ICCP.ToString())
             {
                 // delete an iccp server data to my compnents (configuration.data)
                 IConfigData t = ProjectService.ApplicationConfigData;
@@ -277,7 +277,7 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
                 t.SaveChanges();
                 return true;
             }
-            if (parent == TreeTypes.ICCPTag.ToString())
+            if (parent == TreeTypes.ICCP.ToString())
             {
                 // delete an iccp server data to my components (configuration.data)
                 IConfigData t = ProjectService.ApplicationConfigData;

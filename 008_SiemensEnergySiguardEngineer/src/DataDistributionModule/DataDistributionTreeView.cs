@@ -104,34 +104,34 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule {
                             this.toolStripMenuItem_Delete.Enabled = true;
                             this.toolStripMenuItem_Duplicate.Enabled = true;
                         }
-                        // New starts enabled and is then switched off for the subscription and OPC
-                        // configuration nodes. The toolbar and menu rules must be kept in step.
+                        // New starts enabled and is then switched off for the ICCP objects and event
+                        // objects nodes and the OPC node. The toolbar and menu rules must be kept in step.
                         this.toolStripButton_New.Enabled = true;
                         this.toolStripMenuItem_New.Enabled = true;
-                        if (tncurrent.Name == TreeTypes.OPCSUBSCRIPTION.ToString()) {
+                        if (tncurrent.Name == TreeTypes.ICCPServerObjects.ToString()) {
                             this.toolStripMenuItem_New.Enabled = false;
                         }
-                        if (tncurrent.Name == TreeTypes.ICCPSUBSCRIPTION.ToString()) {
+                        if (tncurrent.Name == TreeTypes.Groupindication.ToString()) {
                             this.toolStripMenuItem_New.Enabled = false;
                         }
-                        if (tncurrent.Name == TreeTypes.OPCSUBSCRIPTION.ToString()) {
+                        if (tncurrent.Name == TreeTypes.ICCPServerObjects.ToString()) {
                             this.toolStripButton_New.Enabled = false;
                         }
-                        if (tncurrent.Name == TreeTypes.ICCPSUBSCRIPTION.ToString()) {
-                            this.toolStripButton_New.Enabled = false;
-                        }
-
-                        if (tncurrent.Name == TreeTypes.OPCCONFIGURATION.ToString()) {
-                            this.toolStripMenuItem_New.Enabled = false;
-                        }
-
-                        if (tncurrent.Name == TreeTypes.OPCCONFIGURATION.ToString()) {
+                        if (tncurrent.Name == TreeTypes.Groupindication.ToString()) {
                             this.toolStripButton_New.Enabled = false;
                         }
 
-                        // The OPC configuration node allows New only while OPC is not initialized.
+                        if (tncurrent.Name == TreeTypes.OPC.ToString()) {
+                            this.toolStripMenuItem_New.Enabled = false;
+                        }
+
+                        if (tncurrent.Name == TreeTypes.OPC.ToString()) {
+                            this.toolStripButton_New.Enabled = false;
+                        }
+
+                        // The OPC node allows New only while OPC is not initialized.
                         // Once it is initialized, Delete is offered instead.
-                        if (tncurrent.Name == TreeTypes.OPCCONFIGURATION.ToString()) {
+                        if (tncurrent.Name == TreeTypes.OPC.ToString()) {
                             if (!_presenter.ProjectService.ApplicationConfigData.OPCIsInitialized()) {
                                 this.toolStripMenuItem_New.Enabled = true;
                                 this.toolStripButton_New.Enabled = true;
@@ -143,8 +143,8 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule {
                             }
                         }
 
-                        // A station category node can be deleted only once ICCP is initialized.
-                        if (tncurrent.Name == TreeTypes.STATION.ToString()) {
+                        // The ICCP node can be deleted only once ICCP is initialized.
+                        if (tncurrent.Name == TreeTypes.ICCP.ToString()) {
                             if (_presenter.ProjectService.ApplicationConfigData.ICCPIsInitialized()) {
                                 this.toolStripMenuItem_Delete.Enabled = true;
                                 this.toolStripButton_Delete.Enabled = true;
@@ -194,7 +194,7 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule {
                 OnUpdateProjectData(this, new DataEventArgs<sProjectUpdateData>(t));
             }
             catch (Exception ex) {
-                ErrorInfoHandler.Show("DataDistributionTreeView.OnProjectSave", ex.Message + ex.StackTrace);
+                ErrorInfoHandler.Show(ex.Message + ex.StackTrace, "DataDistributionTreeView.OnProjectSave");
                 // Rethrown after the message so the save is reported as failed to the publisher.
                 throw;
             }
@@ -256,32 +256,32 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule {
                     if (name != null && name.Length > 0) {
                         string sTemp = name;
                         // FullPath uses the default backslash separator, so a single segment means
-                        // a top-level node. For example, "COMMUNICATION\\Item1" splits into two
+                        // a top-level node. For example, "C37118\\Item1" splits into two
                         // parts.
                         string[] sSubItems = sTemp.Split('\\');
-                        if (name.IndexOf(TreeTypes.STATION.ToString()) == 0) {
+                        if (name.IndexOf(TreeTypes.ICCP.ToString()) == 0) {
                             if (sSubItems.GetLength(0) == 1) {
-                                // A non-null name means a new station was just added under this
-                                // category, so the selection moves to it.
-                                string sP4NewItemName = _presenter.ProjectService.Check_4_New_Item(TreeTypes.STATION);
+                                // A non-null name means a new ICCP server was just added under this
+                                // node, so the selection moves to it.
+                                string sP4NewItemName = _presenter.ProjectService.Check_4_New_Item(TreeTypes.ICCP);
                                 if (sP4NewItemName != null) {
-                                    treenodecurrent_dd = TreeNodeHelper.GetNewTreeNode_AfterNew(TreeTypes.STATION, treenodecurrent_dd, sP4NewItemName);
+                                    treenodecurrent_dd = TreeNodeHelper.GetNewTreeNode_AfterNew(TreeTypes.ICCP, treenodecurrent_dd, sP4NewItemName);
                                     treeViewDD.SelectedNode = treenodecurrent_dd;
                                 }
                             }
                         }
-                        else if (name.IndexOf(TreeTypes.COMMUNICATION.ToString()) == 0) {
+                        else if (name.IndexOf(TreeTypes.C37118.ToString()) == 0) {
                             if (sSubItems.GetLength(0) == 1) {
-                                string sP4NewItemName = _presenter.ProjectService.Check_4_New_Item(TreeTypes.COMMUNICATION);
+                                string sP4NewItemName = _presenter.ProjectService.Check_4_New_Item(TreeTypes.C37118);
                                 if (sP4NewItemName != null) {
-                                    treenodecurrent_dd = TreeNodeHelper.GetNewTreeNode_AfterNew(TreeTypes.COMMUNICATION, treenodecurrent_dd, sP4NewItemName);
+                                    treenodecurrent_dd = TreeNodeHelper.GetNewTreeNode_AfterNew(TreeTypes.C37118, treenodecurrent_dd, sP4NewItemName);
                                     treeViewDD.SelectedNode = treenodecurrent_dd;
                                 }
                             }
                             else if (sSubItems.GetLength(0) >= 2) {
-                                string sP4NewItemName = _presenter.ProjectService.Check_4_New_Item(TreeTypes.AUTOMATIONINSTANCE);
+                                string sP4NewItemName = _presenter.ProjectService.Check_4_New_Item(TreeTypes.C37118_PMU);
                                 if (sP4NewItemName != null) {
-                                    treenodecurrent_dd = TreeNodeHelper.GetNewTreeNode_AfterNew(TreeTypes.AUTOMATIONINSTANCE, treenodecurrent_dd, sP4NewItemName);
+                                    treenodecurrent_dd = TreeNodeHelper.GetNewTreeNode_AfterNew(TreeTypes.C37118_PMU, treenodecurrent_dd, sP4NewItemName);
                                     treeViewDD.SelectedNode = treenodecurrent_dd;
                                 }
                             }
@@ -359,9 +359,9 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule {
 
                 // Level 2
                 if (newNode.Level == 2) {
-                    // Level 2 nodes under COMMUNICATION get the MeasuringGroup icon; all others
-                    // get a folder.
-                    newNode.SelectedImageIndex = parent.Node._etreetype == TreeTypes.COMMUNICATION ? 3 : 2;
+                    // Level 2 nodes under a PDC server (PMU servers) get the MeasuringGroup icon;
+                    // all others get a folder.
+                    newNode.SelectedImageIndex = parent.Node._etreetype == TreeTypes.PDCServer ? 3 : 2;
                     newNode.ImageIndex = newNode.SelectedImageIndex;
                     continue;
                 }
@@ -497,27 +497,24 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule {
                     this.contextMenuStrip1.Show(treeViewDD, p);
                 }
                 treenodecurrent_dd = tn;
-                // The order of these checks matters. COMMUNICATION must be at the start of the
-                // path. Subscriptions match only when they are not the first segment. STATION
-                // matched exactly is the station category, while any longer path starting with
-                // STATION is a channel.
-                if (tn.FullPath.IndexOf(TreeTypes.COMMUNICATION.ToString()) == 0) {
-                    treetypecurrent = TreeTypes.COMMUNICATION;
+                // The order of these checks matters. The branch names C37118, ICCP and OPC must be
+                // at the start of the path; the objects and event objects of an ICCP server match
+                // only below it and are tested before the ICCP branch. The type picks the page:
+                // PDCServer, ICCPServer, ICCPServerObjects, ICCPServerEventObjects or OPCServer.
+                if (tn.FullPath.IndexOf(TreeTypes.C37118.ToString()) == 0) {
+                    treetypecurrent = TreeTypes.PDCServer;
                 }
-                else if (tn.FullPath.IndexOf(TreeTypes.OPCSUBSCRIPTION.ToString()) > 0) {
-                    treetypecurrent = TreeTypes.OPCSUBSCRIPTION;
+                else if (tn.FullPath.IndexOf(TreeTypes.ICCPServerObjects.ToString()) > 0) {
+                    treetypecurrent = TreeTypes.ICCPServerObjects;
                 }
-                else if (tn.FullPath.IndexOf(TreeTypes.ICCPSUBSCRIPTION.ToString()) > 0) {
-                    treetypecurrent = TreeTypes.ICCPSUBSCRIPTION;
+                else if (tn.FullPath.IndexOf(TreeTypes.Groupindication.ToString()) > 0) {
+                    treetypecurrent = TreeTypes.ICCPServerEventObjects;
                 }
-                else if (tn.FullPath.IndexOf(TreeTypes.OPCCONFIGURATION.ToString()) >= 0) {
-                    treetypecurrent = TreeTypes.OPCCONFIGURATION;
+                else if (tn.FullPath.IndexOf(TreeTypes.ICCP.ToString()) == 0) {
+                    treetypecurrent = TreeTypes.ICCPServer;
                 }
-                else if (tn.FullPath == TreeTypes.STATION.ToString()) {
-                    treetypecurrent = TreeTypes.STATION;
-                }
-                else if (tn.FullPath.IndexOf(TreeTypes.STATION.ToString()) == 0) {
-                    treetypecurrent = TreeTypes.CHANNEL;
+                else if (tn.FullPath.IndexOf(TreeTypes.OPC.ToString()) == 0) {
+                    treetypecurrent = TreeTypes.OPCServer;
                 }
                 else {
                     // Nodes of any other tree publish nothing, and the tree type is left

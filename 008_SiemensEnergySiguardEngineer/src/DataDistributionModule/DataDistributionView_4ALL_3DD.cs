@@ -107,11 +107,11 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
                 if (TreeNodeHelper.ExtractFullPath(current_selection) != null &&
                     TreeNodeHelper.ExtractFullPath(current_selection).IndexOf(TreeTypes.eApplicationTree.ToString()) != 0)
                 {
-                    // The drag-and-drop options are shown only for group-tree nodes whose path
-                    // contains the communication tree name.
-                    if (TreeNodeHelper.ExtractTreeType(current_selection) == TreeTypes.eGroupTree)
+                    // The drag-and-drop options are shown only for ICCP nodes whose path
+                    // contains the server objects node (the first page).
+                    if (TreeNodeHelper.ExtractTreeType(current_selection) == TreeTypes.ICCP)
                     {
-                        if (TreeNodeHelper.ExtractFullPath(current_selection).IndexOf(TreeTypes.eCommunicationTree.ToString()) >= 0)
+                        if (TreeNodeHelper.ExtractFullPath(current_selection).IndexOf(TreeTypes.ICCPServerObjects.ToString()) >= 0)
                         {
                             Show_DragDropOptions(true);
                         }

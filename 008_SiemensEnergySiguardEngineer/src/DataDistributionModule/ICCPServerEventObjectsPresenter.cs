@@ -51,8 +51,8 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
                 View.ShowInit();
 
 
-                // Selections outside the data distributor tree leave the view reset and empty.
-                if (TreeNodeHelper.ExtractTreeType(selection) != TreeTypes.DATADISTRIBUTOR)
+                // Selections outside the ICCP branch leave the view reset and empty.
+                if (TreeNodeHelper.ExtractTreeType(selection) != TreeTypes.ICCP)
                 {
                     return false;
                 }
@@ -96,11 +96,12 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
 
                         PDP_CONFIG.tElementType first_refElementType = PDP_CONFIG.tElementType.IncidenceSignals;
 
-                        // An event object is shown only when at least one of its events refers to
-                        // a measurement value; all others are skipped.
+                        // An event object with an event on a measurement value (a channel) belongs
+                        // to the first page, which makes the channel's limit and out-of-service
+                        // events; it is skipped here and all others are shown.
                         foreach (PDP_CONFIG.PDP_CONFIGICCPServersICCPServerICCPServerDataICCPServerEventObjectSIGUARDEvent e in iccpServerObject.SIGUARDEvent)
                         {
-                            if (e.refElementType == PDP_CONFIG.tElementType.MeasurementValues)
+                            if (e.refElementType == PDP_CONFIG.tElementType.Channel)
                             {
                                 first_refElementType = PDP_CONFIG.tElementType.MeasurementValues;
                                 break;
@@ -108,10 +109,6 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
                         }
 
                         if (first_refElementType == PDP_CONFIG.tElementType.MeasurementValues)
-                        {
-                            first_refElementType = PDP_CONFIG.tElementType.IncidenceSignals;
-                        }
-                        else
                         {
                             continue;
                         }

@@ -150,16 +150,16 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
 
             string fullpath = TreeNodeHelper.ExtractFullPath(selection);
 
-            // The data distributor root node itself has no server page.
-            if (fullpath == TreeTypes.DATADISTRIBUTOR.ToString())
+            // The ICCP root node itself has no server page.
+            if (fullpath == TreeTypes.ICCP.ToString())
             {
                 return false;
             }
 
 
-            // Only paths that start with the data distributor and contain an ICCP ID segment after
+            // Only paths that start with the ICCP branch and end in a server's objects node after
             // the parent part fill the page; other nodes just re-sort the view, leaving it reset.
-            if (!(fullpath.IndexOf(TreeTypes.DATADISTRIBUTOR.ToString()) == 0 && fullpath.Replace(TreeNodeHelper.ExtractParent(selection), "").IndexOf(TreeTypes.DATADISTRIBUTOR_ICCP_ID.ToString()) >= 0))
+            if (!(fullpath.IndexOf(TreeTypes.ICCP.ToString()) == 0 && fullpath.Replace(TreeNodeHelper.ExtractParent(selection), "").IndexOf(TreeTypes.ICCPServerObjects.ToString()) >= 0))
             {
                 View.Sort();
                 ignore_update = false;

@@ -107,7 +107,7 @@ namespace Siemens.Energy.Siguard.Engineer.ICCPModule
             }
             catch (Exception ex)
             {
-                Siemens.Energy.Siguard.Engineer.Common.Library.ErrorInfoHandler.Show("ICCPTreeView.OnProjectSave", ex.Message + ex.StackTrace);
+                Siemens.Energy.Siguard.Engineer.Common.Library.ErrorInfoHandler.Show(ex.Message + ex.StackTrace, "ICCPTreeView.OnProjectSave");
                 throw;
             }
         }

@@ -489,6 +489,10 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
                             }
                             retval = Activator.CreateInstance(obj.GetType());
                             break;
+                        // Mono holds IPAddress.None, Any and Loopback in this read-only subclass, whose
+                        // fields (those of IPAddress) the loop below does not reach: a plain copy.
+                        case "ReadOnlyIPAddress":
+                            return new System.Net.IPAddress(((System.Net.IPAddress)obj).GetAddressBytes());
                         case "IPAddress":
                             // IPAddress has no parameterless constructor. Its long overload is
                             // used with 0, and the private fields are then overwritten by the

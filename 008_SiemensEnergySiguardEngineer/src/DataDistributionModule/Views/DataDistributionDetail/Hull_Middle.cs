@@ -58,7 +58,7 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule.Views.DataDistr
             // TreeTypes values without a case leave the current page unchanged.
             switch (e.Data)
             {
-                case TreeTypes.Private_DataDistribution:                    
+                case TreeTypes.PDCServer:
                     #region
                     // SmartParts.Get looks up the page by the name it was registered under in the
                     // presenter's WorkItem. If the name is misspelled, the page is not found and
@@ -91,11 +91,11 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule.Views.DataDistr
 
 
                     item = this._presenter.WorkItem.SmartParts.Get("SmartPart_ComC37118");
-                    // Private_DataDistribution shows the C37118 page.
+                    // The C37.118 branch (PDC and PMU servers) shows the C37118 page.
                     this._presenter.WorkItem.RootWorkItem.Workspaces["DataDistributionWorkspace"].Show(item);
                     break;
                 #endregion
-                case TreeTypes.IED_RTU:
+                case TreeTypes.OPCServer:
                     #region
                     item = this._presenter.WorkItem.SmartParts.Get("SmartPart_1stPage");
                     if (this._presenter.WorkItem.RootWorkItem.Workspaces["DataDistributionWorkspace"].SmartParts.Contains(item))
@@ -122,11 +122,11 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule.Views.DataDistr
                     }
                     
                     item = this._presenter.WorkItem.SmartParts.Get("SmartPart_ComOPC");
-                    // IED_RTU shows the OPC page.
+                    // The OPC branch shows the OPC page.
                     this._presenter.WorkItem.RootWorkItem.Workspaces["DataDistributionWorkspace"].Show(item);
                     break;
                 #endregion
-                case TreeTypes.Count_RTU:
+                case TreeTypes.ICCPServerEventObjects:
                     #region
                     item = this._presenter.WorkItem.SmartParts.Get("SmartPart_1stPage");
                     if (this._presenter.WorkItem.RootWorkItem.Workspaces["DataDistributionWorkspace"].SmartParts.Contains(item))
@@ -155,13 +155,12 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule.Views.DataDistr
                     }
                     
                     item = this._presenter.WorkItem.SmartParts.Get("SmartPart_2ndPage");
-                    // Count_RTU shows the second overview page.
+                    // An ICCP server's event objects show the second page.
                     this._presenter.WorkItem.RootWorkItem.Workspaces["DataDistributionWorkspace"].Show(item);
                     break;
                 #endregion
-                // Both ICCP tree types share the server page.
-                case TreeTypes.ICCP:
-                case TreeTypes.ICCP_Server:
+                // The ICCP branch and its servers show the server page.
+                case TreeTypes.ICCPServer:
                     #region
                     item = this._presenter.WorkItem.SmartParts.Get("SmartPart_2ndPage");
                     if (this._presenter.WorkItem.RootWorkItem.Workspaces["DataDistributionWorkspace"].SmartParts.Contains(item))
@@ -192,7 +191,7 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule.Views.DataDistr
                     this._presenter.WorkItem.RootWorkItem.Workspaces["DataDistributionWorkspace"].Show(item);
                     break;
                 #endregion
-                case TreeTypes.Public_DataDistribution:
+                case TreeTypes.ICCPServerObjects:
                     #region
                     item = this._presenter.WorkItem.SmartParts.Get("SmartPart_2ndPage");
                     if (this._presenter.WorkItem.RootWorkItem.Workspaces["DataDistributionWorkspace"].SmartParts.Contains(item))
@@ -219,7 +218,7 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule.Views.DataDistr
                     }
 
                     item = this._presenter.WorkItem.SmartParts.Get("SmartPart_1stPage");
-                    // Public_DataDistribution shows the first overview page.
+                    // An ICCP server's objects show the first page.
                     this._presenter.WorkItem.RootWorkItem.Workspaces["DataDistributionWorkspace"].Show(item);
                     break;
                 #endregion

@@ -46,9 +46,9 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule.Views.DataDistr
 
         }
         /// <summary>
-        /// Swaps what the deck shows for the selected page. DataDistribution shows the ICCP tree,
-        /// and the listed element kinds show the measurement list instead. Any other TreeTypes
-        /// value leaves the deck unchanged.
+        /// Swaps what the deck shows for the selected page. The ICCP event objects page shows the
+        /// ICCP tree of events, and the pages that take measurements show the measurement list
+        /// instead. Any other TreeTypes value leaves the deck unchanged.
         /// </summary>
         [EventSubscription("DataDistributionPageSelected")]
         public void OnTabPageSelected(object sender, Infrastructure.Interface.EventArgs<TreeTypes> e)
@@ -58,7 +58,7 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule.Views.DataDistr
             PropertyListView pView = null;
             switch (e.Data)
             {
-                case TreeTypes.DataDistribution:
+                case TreeTypes.ICCPServerEventObjects:
                     {
                         // Puts the measurement list back to single selection with both result
                         // flags false before showing the tree. This stops settings from an element
@@ -66,9 +66,9 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule.Views.DataDistr
                         pView = (PropertyListView)_presenter.WorkItem.SmartParts.Get("SmartPart_AvailableMeasurementsForData");
                         pView.MultipleSelect(false);
                         pView.ShowApplicationResults(false, false);
-                        if (_presenter.WorkItem.RootWorkItem.Workspaces["DataDistributionDetailWorkspaceRL"].SmartParts.Contains(smartPart))
+                        if (_presenter.WorkItem.RootWorkItem.Workspaces["DataDistributionDetailWorkspaceRL"].SmartParts.Contains(pView))
                         {
-                            _presenter.WorkItem.RootWorkItem.Workspaces["DataDistributionDetailWorkspaceRL"].Hide(smartPart);
+                            _presenter.WorkItem.RootWorkItem.Workspaces["DataDistributionDetailWorkspaceRL"].Hide(pView);
                         }
 
                         smartPartName = "ICCPTree";
@@ -76,12 +76,9 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule.Views.DataDistr
                         _presenter.WorkItem.RootWorkItem.Workspaces["DataDistributionDetailWorkspaceRL"].Show(smartPart);
                         break;
                     }
-                case TreeTypes.SlaveGroupElement:
-                case TreeTypes.SlaveBayElement:
-                case TreeTypes.SlaveElement:
-                case TreeTypes.BoardElement:
-                case TreeTypes.ChildBoardElement:
-                case TreeTypes.EventDataFile:
+                case TreeTypes.PDCServer:
+                case TreeTypes.ICCPServerObjects:
+                case TreeTypes.OPCServer:
                     {
                         smartPartName = "ICCPTree";
                         smartPart = _presenter.WorkItem.SmartParts.Get(smartPartName);
@@ -92,19 +89,16 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule.Views.DataDistr
                         }
 
                         pView = (PropertyListView)_presenter.WorkItem.SmartParts.Get("SmartPart_AvailableMeasurementsForData");
-                        // Slave and child board elements allow multi-select with both flags true.
-                        // Slave groups and event data files allow single select with only the
-                        // second flag true. Board and bay elements get single select with both
-                        // false.
+                        // ICCP objects and OPC items allow multi-select with both flags true. A PMU
+                        // channel takes one item, with only the second flag true.
                         switch (e.Data)
                         {
-                            case TreeTypes.SlaveElement:
-                            case TreeTypes.ChildBoardElement:
+                            case TreeTypes.ICCPServerObjects:
+                            case TreeTypes.OPCServer:
                                 pView.MultipleSelect(true);
                                 pView.ShowApplicationResults(true, true);
                                 break;
-                            case TreeTypes.SlaveGroupElement:
-                            case TreeTypes.EventDataFile:
+                            case TreeTypes.PDCServer:
                                 pView.MultipleSelect(false);
                                 pView.ShowApplicationResults(false, true);
                                 break;
