@@ -1,0 +1,250 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.CompositeUI.Services;
+using Moq;
+using Siemens.Energy.Siguard.Engineer.Common.Interfaces;
+using Siemens.Energy.Siguard.Engineer.Common.Library;
+using Siemens.Energy.Siguard.Engineer.DataDistributionModule;
+using Siemens.Energy.Siguard.Engineer.DataDistributionModule.Views.DataDistributionDetail;
+using Siemens.Energy.Siguard.Engineer.Infrastructure.Interface;
+using Siemens.Energy.Siguard.Engineer.ProjectService;
+using Siemens.Energy.Siguard.Engineer.ValidationModule;
+using Xunit;
+using Tree = Siemens.Energy.Siguard.Engineer.Common.Library.TreeNode<Siemens.Energy.Siguard.Engineer.Common.Library.Leaf>;
+
+/// <summary>
+/// The communication tab on a new project: the project and validation services, the data
+/// distribution service loaded as the catalog loads it, and the tab's pages. The application
+/// service (another tab's) is a mock; the project root is set as in Engineer.Project.Tests. The
+/// pages get the keys the tree sends (TreeNodeHelper form), made here from text and tag pairs.
+/// </summary>
+public class CommunicationTests : IDisposable
+{
+    readonly string root = Path.Combine(Path.GetTempPath(), "Engineer" + Guid.NewGuid().ToString("N")) + "/";
+    readonly string cwd = Environment.CurrentDirectory;
+    readonly Timer answer = new Timer { Interval = 50 };
+    readonly WorkItem workItem = new WorkItem();
+    readonly ProjectService service;
+    readonly ValidationService validation;
+    readonly IDataDistributionService dd;
+    readonly DataDistributionDetail_C37118 c37118;
+
+    public CommunicationTests()
+    {
+        string start = AppDomain.CurrentDomain.BaseDirectory;
+        while (!File.Exists(Path.Combine(start, Environment.GetCommandLineArgs()[1]))) start = Path.GetDirectoryName(start);
+        Environment.CurrentDirectory = start;
+        answer.Tick += (s, e) => { foreach (Form f in new ArrayList(Application.OpenForms)) if (f.Modal) f.DialogResult = DialogResult.Yes; };
+        answer.Start();
+        string template = root + "Engineer/_Template/";
+        Directory.CreateDirectory(template);
+        foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Engineer/_Template")))
+            File.Copy(file, template + Path.GetFileName(file));
+        File.WriteAllText(template + "GraphicConfig.xml", "<GeoConfiguration />");
+        File.WriteAllText(template + "GraphicConfig.xsd", "");
+        // An incidence text that is itself an element type name, as older project files have it.
+        File.WriteAllText(template + "PDP_Config.xml", File.ReadAllText(template + "PDP_Config.xml")
+            .Replace("</IncidentKeys>", "<IncidentKey key=\"CommFail\" text=\"PDC\" elementType=\"PDC\" addition=\"\" /></IncidentKeys>"));
+        Mock<IApplicationService> application = new Mock<IApplicationService>();
+        application.Setup(a => a.ExtractinternalPDCServerID(It.IsAny<string>())).Returns((string s) => NodeTree.ExtractinternalPDCServerID(s));
+        application.Setup(a => a.ExtractIndex4PMUServer(It.IsAny<string>())).Returns((string s) => NodeTree.ExtractIndex4PMUServer(s));
+        workItem.Services.Add<IApplicationService>(application.Object);
+        validation = workItem.Services.AddNew<ValidationService, IValidationService>();
+        service = workItem.Services.AddNew<ProjectService, IProjectService>();
+        typeof(ProjectService).GetField("rootPath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(service, root.Replace('/', '\\'));
+        new ModuleLoaderService().Load(workItem, new ModuleInfo("Siemens.Energy.Siguard.Engineer.DataDistributionService.dll"));
+        dd = workItem.Services.Get<IDataDistributionService>();
+        service.CreateProject("Alpha");
+        Data.AddNewCalculation(new Calculation { ID = 1200, Name = "Vsum", Type = Calculation.CTypes.DERIVED_REAL, Operands = new Operand[0], NoRefIDs = -1 });
+        Data.AddNewCalculation(new Calculation { ID = 1201, Name = "Trip", Type = Calculation.CTypes.SPC, Operands = new Operand[0], NoRefIDs = -1 });
+        c37118 = workItem.SmartParts.AddNew<DataDistributionDetail_C37118>();
+    }
+
+    public void Dispose()
+    {
+        answer.Dispose();
+        Environment.CurrentDirectory = cwd;
+        foreach (string file in Directory.GetFiles(root, "*", SearchOption.AllDirectories)) File.SetAttributes(file, FileAttributes.Normal);
+        Directory.Delete(root, true);
+    }
+
+    IConfigData Data { get { return service.DataDistributionData; } }
+
+    PDP_CONFIG.PDP_CONFIGICCPServersICCPServer Iccp { get { return Data.iccp.ICCPServer[0]; } }
+
+    /// <summary>
+    /// The tree's key of a node given by the text and tag of each node from its branch down.
+    /// </summary>
+    static EventArgs<string> Key(params string[] textAndTag)
+    {
+        TreeNode node = null;
+        for (int i = 0; i < textAndTag.Length; i += 2)
+        {
+            TreeNode child = new TreeNode(textAndTag[i]) { Tag = textAndTag[i + 1] };
+            if (node != null) node.Nodes.Add(child);
+            node = child;
+        }
+        return new EventArgs<string>(TreeNodeHelper.ToString(node));
+    }
+
+    static object Presenter(object view) { return view.GetType().GetField("_presenter", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view); }
+
+    static void Drop(object page, params long[] ids)
+    {
+        page.GetType().GetMethod("DropMeasurements", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { ids.ToList(), System.Drawing.Point.Empty });
+    }
+
+    string PdcId { get { return Data.PDCServers[0].internalPDCServerID.ToString(); } }
+
+    string IccpId { get { return Iccp.iccpID.ToString(); } }
+
+    void AddPdcAndPmu()
+    {
+        c37118.OnTreeNodeNew(TreeTypes.PDCServer, Key("C37118", null));
+        c37118.OnTreeNodeNew(TreeTypes.PDCServer, Key("C37118", null, "[0]", PdcId));
+    }
+
+    void AddIccp()
+    {
+        c37118.OnTreeNodeNew(TreeTypes.ICCPServer, Key("ICCP", null));
+    }
+
+    [Fact]
+    public void Communication_tree_holds_the_servers_under_the_branch_names_the_pages_read()
+    {
+        AddPdcAndPmu();
+        AddIccp();
+
+        dd.UpdateApplicationTrees(TreeTypes.bigtree4Communication);
+        Tree tree = dd.GetTree4Communication(TreeTypes.bigtree4Communication);
+
+        Assert.Equal(new[] { "C37118", "ICCP", "OPC" }, tree.Children.Select(c => c.Node._name));
+        Assert.Equal("[0]", tree.Children[0].Children.Single().Children.Single().Node._name);
+        Tree server = tree.Children[1].Children.Single();
+        Assert.Equal(new[] { "ICCPServerObjects", "Groupindication" }, server.Children.Select(c => c.Node._name));
+        Assert.Equal(Iccp.name, TreeNodeHelper.ExtractICCPServer(Key("ICCP", null, server.Node._name, IccpId, "Groupindication", IccpId).Data));
+    }
+
+    [Fact]
+    public void Event_tree_groups_the_incidence_texts_by_key_and_lists_the_elements_of_each()
+    {
+        AddPdcAndPmu();
+        Data.PDCServers[0].name = "pdc1";
+
+        dd.UpdateApplicationTrees(TreeTypes.tree4_2nd_page_EventObjects);
+        Tree commFail = dd.GetTree4Communication(TreeTypes.tree4_2nd_page_EventObjects).Children.Single().Children.Single(c => c.Node._name == "CommFail");
+
+        Assert.Equal(new[] { "PMU device communication failed", "PDC communication failed", "ICCP communication failed", "OPC communication failed", "PDC" },
+            commFail.Children.Select(c => c.Node._name));
+        Assert.Equal("pdc1", commFail.Children[1].Children[0].Node._name);
+        Assert.Equal("pdc1", commFail.Children[4].Children[0].Node._name);
+    }
+
+    [Fact]
+    public void Validation_reports_ports_names_and_references_once_each_and_save_writes_every_server()
+    {
+        AddPdcAndPmu();
+        Data.NewMC((int)Data.PDCServers[0].internalPDCServerID, 0);
+        AddIccp();
+        Iccp.name = "ICCP main";
+        c37118.OnTreeNodeNew(TreeTypes.OPCServer, Key("OPC", null));
+        Data.UpdateOPCMeasurement(999, false);
+
+        validation.StartValidation();
+
+        string[] messages = validation.GetValidationInfo().Where(i => i.Topic == eValidationTopic.DataDistribution).Select(i => i.Message).ToArray();
+        foreach (string expected in new[] { " Local port number not between 1025 - 65535", " Remote and Local Address are identical: ",
+            " (Communication) '0' is an invalid value. ", " Port number not between 1025 - 65535", "999 refers to non existing element in OPC " })
+            Assert.Single(messages, expected);
+        Assert.Single(messages, m => m.StartsWith("Illegal character in name."));
+        Assert.True(service.SaveProject());
+        XElement saved = XElement.Load(service.ProjectDir + "/PDP_Config.xml");
+        Assert.Equal(new[] { "PDCServers", "ICCPServers", "OPCDAServers" }, new[] { "PDCServers", "ICCPServers", "OPCDAServers" }.Where(n => saved.Element(n) != null));
+    }
+
+    [Fact]
+    public void C37118_page_edits_a_PDC_server_and_links_a_dropped_measurement_to_a_new_channel()
+    {
+        AddPdcAndPmu();
+        DataDistributionDetailPresenter presenter = (DataDistributionDetailPresenter)Presenter(c37118);
+
+        presenter.UpdateAfterTextChanged(DDTypeOfInfo.LOCALPORT, PdcId, null, "4712");
+        c37118.OnTreeNodeSelected(TreeTypes.PDCServer, Key("C37118", null, "[0]", PdcId, "[0]", "0"));
+        Drop(c37118, 1200);
+
+        Assert.Equal(4712, Data.PDCServers[0].localPort);
+        PMUServerMC channel = Data.PDCServers[0].PMUServers[0].PMUServerMCs[0];
+        Assert.Equal(0, Data.PDCServers[0].PMUServers[0].NoMeasurementChannels);
+        Assert.Equal(1200u, channel.refID);
+        Assert.Equal(ChannelType.MagnitudeDerived, channel.channelType);
+    }
+
+    [Fact]
+    public void ICCP_server_page_shows_the_settings_of_the_selected_server_and_writes_one_back()
+    {
+        AddIccp();
+        ICCPServer page = workItem.SmartParts.AddNew<ICCPServer>();
+
+        page.OnTreeNodeSelected(TreeTypes.ICCPServer, Key("ICCP", null, Iccp.name, IccpId));
+        ((ICCPServerPresenter)Presenter(page)).UpdateValue(ICCPServerPresenter.ICCP_FIELDS.VALUE4_LocalARName, "Local2");
+
+        Assert.Equal(21, page.Controls.OfType<DataGridView>().Single().Rows.Count);
+        Assert.Equal("Local2", Iccp.localArName);
+    }
+
+    [Fact]
+    public void ICCP_objects_page_makes_objects_of_the_dropped_measurements_kinds_and_the_ticked_events()
+    {
+        AddIccp();
+        ICCPServerObjects page = workItem.SmartParts.AddNew<ICCPServerObjects>();
+
+        page.OnTreeNodeSelected(TreeTypes.ICCPServerObjects, Key("ICCP", null, Iccp.name, IccpId, "ICCPServerObjects", IccpId));
+        page.OnDragDropOptions(null, new EventArgs<string>("Magnitude, Max1"));
+        Drop(page, 1200, 1201);
+
+        Assert.Equal(new[] { "1200 Analog", "1201 Digital" }, Iccp.ICCPServerData.ICCPServerObjects.Select(o => o.refID + " " + o.refType));
+        Assert.Equal(new[] { "PDPLimitHigh1Violated" },
+            Iccp.ICCPServerData.ICCPServerEventObjects.Select(o => o.SIGUARDEvent.Single().refIncidenceKey.ToString()));
+    }
+
+    [Fact]
+    public void ICCP_events_page_makes_an_object_of_dropped_events_shows_it_and_renames_it()
+    {
+        AddIccp();
+        ICCPServerEventObjects page = workItem.SmartParts.AddNew<ICCPServerEventObjects>();
+        EventArgs<string> selection = Key("ICCP", null, Iccp.name, IccpId, "Groupindication", IccpId);
+        page.OnTreeNodeSelected(TreeTypes.ICCPServerEventObjects, selection);
+        DataGridView rows = page.Controls.OfType<DataGridView>().Single();
+
+        typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rows,
+            new object[] { new DragEventArgs(new DataObject(TreeNodeHelper.ToString(new TreeNode("tree4_2nd_page_EventObjects").Nodes.Add("CommFail"))), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+        page.OnTreeNodeSelected(TreeTypes.ICCPServerEventObjects, selection);
+        ((ICCPServerEventObjectsPresenter)Presenter(page)).UpdateICCPServerEventObject_4_2ndPage("1", "CommAlarms", true, selection.Data, false);
+
+        PDP_CONFIG.PDP_CONFIGICCPServersICCPServerICCPServerDataICCPServerEventObject events = Iccp.ICCPServerData.ICCPServerEventObjects.Single();
+        Assert.Equal("CommAlarms", events.objectName);
+        Assert.All(events.SIGUARDEvent, e => Assert.Equal(PDP_CONFIG.tIncidenceKey.CommFail, e.refIncidenceKey));
+        Assert.Equal(1 + events.SIGUARDEvent.Length, rows.Rows.Count);
+    }
+
+    [Fact]
+    public void OPC_page_takes_server_settings_and_dropped_measurements()
+    {
+        OPC page = workItem.SmartParts.AddNew<OPC>();
+        c37118.OnTreeNodeNew(TreeTypes.OPCServer, Key("OPC", null));
+        page.OnTreeNodeSelected(TreeTypes.OPCServer, Key("OPC", null));
+
+        ((OPCPresenter)Presenter(page)).UpdateOPCServerData("OPC1", "4840");
+        Drop(page, 1200, 1201);
+
+        Assert.Equal("4840", Data.opc.OPCDAServer.port);
+        Assert.Equal(new long[] { 1200, 1201 }, Data.opc.OPCDAServer.OPCDAItems.Select(i => i.refID));
+    }
+}
