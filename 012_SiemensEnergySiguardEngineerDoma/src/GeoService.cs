@@ -6,7 +6,6 @@ using Siemens.Energy.Siguard.Engineer.Common.Interfaces;
 using System.Diagnostics;
 using System.Threading;
 
-using Interop.EARTHLib;
 using System.Diagnostics.CodeAnalysis;
 using Microsoft.Practices.CompositeUI.Utility;
 using System.Runtime.CompilerServices;
@@ -116,7 +115,7 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
                 }
             }
             // Only an exception in startAsyncInit causes a retry. In the worst case this blocks
-            // the ProjectLoad background thread for about 5 × 120 s plus 4 × 1 s, roughly ten
+            // the pool thread it runs on for about 5 × 120 s plus 4 × 1 s, roughly ten
             // minutes.
             for (int i = 0; i < 5; i++)
             {
@@ -441,7 +440,10 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
         /// <param name="e"></param>
         /// 
 
-        [EventSubscription("ProjectLoad", ThreadOption.Background)]
+        // The graphics file is loaded before ProjectLoad returns, because the project service takes
+        // the first undo generation of the graphics right after it; only Google Earth starts in the
+        // background.
+        [EventSubscription("ProjectLoad", ThreadOption.Publisher)]
         public void OnProjectLoad(object sender, EventArgs e)
         {
             m_Instance = GoogleEarthInstance.Instance;
@@ -454,7 +456,7 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
                 m_Loaded = true;
 
                 // deferred after model readable 
-                Start();        // launches Google Earth (blocking, up to 5 attempts)
+                ThreadPool.QueueUserWorkItem(state => Start());        // launches Google Earth (blocking, up to 5 attempts)
             }
         }
 
@@ -513,6 +515,11 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
             {
                 m_ConfigService.GraphicData.SaveChanges(eProjectUpdateType.XY);
                 return;
+            }
+            // A user's edit is stored as a new generation of the graphics, for undo.
+            if (reason == eProjectUpdateReason.DataModified)
+            {
+                m_ConfigService.GraphicData.SaveChanges(eProjectUpdateType.ECSPECIFICATION);
             }
 
             m_GeoItemTypeModel.Reload();
