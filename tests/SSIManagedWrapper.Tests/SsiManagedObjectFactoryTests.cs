@@ -143,24 +143,46 @@ public class SsiManagedObjectFactoryTests
         Assert.DoesNotContain(client.Events, e => e.Message.StartsWith("PMU"));
     }
 
+    // function 18 (active power of one phase) on PMU1_U1 and PMU1_I1 is channel 7 (PMU1_P) of the sample configuration
     [Fact]
     public void FormulaIsCalculatedFromItsParametersAndFactor()
     {
         long now = DateTime.UtcNow.Ticks;
-        ChannelDataContainer data = Range(now - 10 * Second, now, 0, 3, 5).Data;
-        FunctionData difference = new FunctionData { FunctionId = 2 };
-        difference.TypeInfos.Add(new FunctionTypeInfo { Type = FormulaTypeEnum.Analog });
-        IxFormula formula = Factory.CreateFormula(100, difference, new[] {
-            new ParamData { ParamType = ParamTypeEnum.MEASUREMENT_ID, ParamMeasID = 3 },
-            new ParamData { ParamType = ParamTypeEnum.MEASUREMENT_ID, ParamMeasID = 5 },
-            new ParamData { ParamType = ParamTypeEnum.FACTOR, ParamFactor = 1000 } });
+        ChannelDataContainer data = Range(now - 10 * Second, now, 0, 1, 2, 7).Data;
+        IxFormula formula = Factory.CreateFormula(100, new FunctionData { FunctionId = 18 }, new[] {
+            new ParamData { ParamType = ParamTypeEnum.MEASUREMENT_ID, ParamMeasID = 1 },
+            new ParamData { ParamType = ParamTypeEnum.MEASUREMENT_ID, ParamMeasID = 2 },
+            new ParamData { ParamType = ParamTypeEnum.FACTOR, ParamFactor = 2 } });
 
         IDictionary<long, IxChannelData> result = formula.Invoke(null, data);
         Assert.Equal(data.TimeStamps().OrderBy(t => t), result.Keys);
         foreach (long t in result.Keys)
-            Assert.Equal((data.Value(3, t).Value - data.Value(5, t).Value) * 1000, result[t].Value, 1);
+            Assert.InRange(result[t].Value - 2 * data.Value(7, t).Value, -2, 2);
         Assert.Equal(100, result.Values.First().Id);
-        Assert.Equal(new long[] { 3, 5 }, formula.ParameterChannelIds());
+        Assert.Equal(new long[] { 1, 2 }, formula.ParameterChannelIds());
+    }
+
+    // the functions of the configuration's <Functions> by id, on constants ("magnitude@angle" phasors, else analog values)
+    [Theory]
+    [InlineData(3, "2@30", 2, 0)]
+    [InlineData(4, "2@30", 30, 0)]
+    [InlineData(5, "1@170 1@-170", -20, 0)]
+    [InlineData(8, "3 0.5", 1.5, 0)]
+    [InlineData(11, "0", 1, 0)]
+    [InlineData(13, "2@30 1@0 2@-90 1@-120 2@150 1@120", 3, 0)]
+    [InlineData(15, "1@10 1@-110 1@130", 1, 10)]
+    [InlineData(16, "1@10 1@-110 1@130", 0, 0)]
+    [InlineData(22, "1 2 3", 6, 0)]
+    public void EachFunctionIdComputesItsFormula(int id, string inputs, double value, double angle)
+    {
+        ChannelDataContainer one = new ChannelDataContainer();
+        one.addChannelValue(new AnalogChannelData { Id = 3, Time = 1 });
+        IxChannelData result = Factory.CreateFormula(100, new FunctionData { FunctionId = id }, inputs.Split(' ').Select(i => i.Split('@')).Select(i => i.Length > 1
+            ? new ParamData { ParamType = ParamTypeEnum.PHASOR_CONSTANT, ParamMagnitudeConstant = double.Parse(i[0], CultureInfo.InvariantCulture), ParamAngleConstant = double.Parse(i[1], CultureInfo.InvariantCulture) }
+            : new ParamData { ParamType = ParamTypeEnum.ANALOG_CONSTANT, ParamAnalogConstant = double.Parse(i[0], CultureInfo.InvariantCulture) })).Invoke(null, one)[1];
+        Assert.Equal(value, result.Value, 3);
+        if (value > 1e-3)
+            Assert.Equal(angle, result.Angle, 3);
     }
 
     [Fact]

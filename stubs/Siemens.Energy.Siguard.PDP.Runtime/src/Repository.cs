@@ -11,16 +11,28 @@ namespace Siemens.Energy.Siguard.PDP.Runtime
 {
     public struct Function
     {
+        // the functions of the PDP configuration (<Functions>), by their functionID
         public enum eID
         {
-            Sum = 1,             // factor * (P1 + P2 + ...)
-            Difference = 2,      // factor * (P1 - P2)
-            Product = 3,         // factor * P1 * P2
-            Quotient = 4,        // factor * P1 / P2
-            ApplyAngle = 5,      // factor * P1 turned by the angle P2 (degrees)
-            AngleDifference = 6, // factor * (angle of P1 - angle of P2), degrees in -180..180
-            Magnitude = 7,       // factor * |P1|
-            Greater = 8          // |P1| > |P2| (digital)
+            PhasorSum = 1,         // A + B
+            PhasorDifference = 2,  // A - B
+            Magnitude = 3,         // |A|
+            Angle = 4,             // arg(A), degrees
+            AngleBetween = 5,      // arg(A) - arg(B), degrees in -180..180
+            Sum = 6,               // a + b
+            Product = 7,           // a * b
+            Scaled = 8,            // a * c
+            And = 9,               // a AND b
+            Or = 10,               // a OR b
+            Not = 11,              // NOT a
+            ActivePower3 = 12,     // Re(V1 I1* + V2 I2* + V3 I3*)
+            ReactivePower3 = 13,   // Im(V1 I1* + V2 I2* + V3 I3*)
+            ApparentPower3 = 14,   // |V1 I1* + V2 I2* + V3 I3*|
+            PositiveSequence = 15, // (A + a B + a² C) / 3, a = 1 at 120 degrees
+            NegativeSequence = 16, // (A + a² B + a C) / 3
+            ZeroSequence = 17,     // (A + B + C) / 3
+            ActivePower = 18,      // Re(V I*)
+            PowerSystemState = 22  // sum of the inputs
         }
 
         public eID Id;
@@ -30,27 +42,42 @@ namespace Siemens.Energy.Siguard.PDP.Runtime
             return Id.ToString();
         }
 
+        /// <summary>
+        /// The function of the inputs, times the factor (digital results are not scaled).
+        /// </summary>
         public CChannel Calculate(List<CChannel> args, float factor)
         {
             Complex[] p = args.Select(arg => arg.Type == CChannel.EType.Phasor
                 ? Complex.FromPolarCoordinates(arg.Values[0].Value, arg.Values[0].Angle * Math.PI / 180)
                 : new Complex(arg.Values[0].Value, 0)).ToArray();
-            CChannel.EType type = args.Any(arg => arg.Type == CChannel.EType.Phasor) ? CChannel.EType.Phasor : CChannel.EType.Analog;
+            Complex a = Complex.FromPolarCoordinates(1, 2 * Math.PI / 3);
+            // the complex power V I* summed over the (V, I) input pairs
+            Complex s = Enumerable.Range(0, p.Length / 2).Aggregate(Complex.Zero, (sum, i) => sum + p[2 * i] * Complex.Conjugate(p[2 * i + 1]));
+            CChannel.EType type = CChannel.EType.Analog;
             Complex r;
             switch (Id)
             {
-                case eID.Sum: r = p.Aggregate(Complex.Zero, (a, b) => a + b); break;
-                case eID.Difference: r = p[0] - p[1]; break;
-                case eID.Product: r = p[0] * p[1]; break;
-                case eID.Quotient: r = p[0] / p[1]; break;
-                case eID.ApplyAngle: r = p[0] * Complex.FromPolarCoordinates(1, p[1].Real * Math.PI / 180); type = CChannel.EType.Phasor; break;
-                case eID.AngleDifference: r = Math.IEEERemainder((p[0].Phase - p[1].Phase) * 180 / Math.PI, 360); type = CChannel.EType.Analog; break;
-                case eID.Magnitude: r = p[0].Magnitude; type = CChannel.EType.Analog; break;
-                case eID.Greater: r = p[0].Magnitude > p[1].Magnitude ? 1 : 0; factor = 1; type = CChannel.EType.Digital; break;
+                case eID.PhasorSum: r = p[0] + p[1]; type = CChannel.EType.Phasor; break;
+                case eID.PhasorDifference: r = p[0] - p[1]; type = CChannel.EType.Phasor; break;
+                case eID.Magnitude: r = p[0].Magnitude; break;
+                case eID.Angle: r = p[0].Phase * 180 / Math.PI; break;
+                case eID.AngleBetween: r = Math.IEEERemainder((p[0].Phase - p[1].Phase) * 180 / Math.PI, 360); break;
+                case eID.Sum: r = p[0] + p[1]; break;
+                case eID.Product: case eID.Scaled: r = p[0] * p[1]; break;
+                case eID.And: r = p[0] != 0 && p[1] != 0 ? 1 : 0; factor = 1; type = CChannel.EType.Digital; break;
+                case eID.Or: r = p[0] != 0 || p[1] != 0 ? 1 : 0; factor = 1; type = CChannel.EType.Digital; break;
+                case eID.Not: r = p[0] == 0 ? 1 : 0; factor = 1; type = CChannel.EType.Digital; break;
+                case eID.ActivePower3: case eID.ActivePower: r = s.Real; break;
+                case eID.ReactivePower3: r = s.Imaginary; break;
+                case eID.ApparentPower3: r = s.Magnitude; break;
+                case eID.PositiveSequence: r = (p[0] + a * p[1] + a * a * p[2]) / 3; type = CChannel.EType.Phasor; break;
+                case eID.NegativeSequence: r = (p[0] + a * a * p[1] + a * p[2]) / 3; type = CChannel.EType.Phasor; break;
+                case eID.ZeroSequence: r = (p[0] + p[1] + p[2]) / 3; type = CChannel.EType.Phasor; break;
+                case eID.PowerSystemState: r = p.Aggregate(Complex.Zero, (x, y) => x + y); break;
                 default: throw new NotSupportedException("unknown function " + Id);
             }
             r *= factor;
-            long time = args.Max(arg => arg.Values[0].Time);
+            long time = args.Select(arg => arg.Values[0].Time).DefaultIfEmpty().Max();
             return type == CChannel.EType.Phasor
                 ? new CChannel(0, type, time, (float)r.Magnitude, (float)(r.Phase * 180 / Math.PI))
                 : new CChannel(0, type, time, (float)r.Real, 0f);
