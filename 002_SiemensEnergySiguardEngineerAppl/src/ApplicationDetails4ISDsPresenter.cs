@@ -943,7 +943,12 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 
           case "PDP_CONFIGPMUDevice":
               PerformanceTest_HELPER t = new PerformanceTest_HELPER();
+#if PERFORMANCE_TEST
               s = t.Build_XML_from_Base64();
+#else
+              // Build_XML_from_Base64 would decode the test's hidden (Base64) template: it stays out.
+              return false;
+#endif
               t.SetNoPMUs(100);
               s = t.Generate_PerformanceTest(s, t.GetNoPMUs());
               break;

@@ -12,6 +12,7 @@ using EngineerCommon = Siemens.Energy.Siguard.Engineer.Common;
 using EngineerCommonInterfaces = Siemens.Energy.Siguard.Engineer.Common.Interfaces;
 using Siemens.Energy.Siguard.Engineer.Common;
 using EngineerInterfaces = Siemens.Energy.Siguard.Engineer.Infrastructure.Interface;
+using Library = Siemens.Energy.Siguard.Engineer.Common.Library;
 
 namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 {
@@ -125,7 +126,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
             }
             catch (Exception exc)
             {
-                Library.ErrorInfoHandler.Show("ApplicationTreeView.OnProjectSave", exc.Message + exc.StackTrace);
+                Library.ErrorInfoHandler.Show(exc.Message + exc.StackTrace, "ApplicationTreeView.OnProjectSave");
                 throw;
             }
         }
