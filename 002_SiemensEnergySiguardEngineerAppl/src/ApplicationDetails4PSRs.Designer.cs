@@ -455,7 +455,6 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
             // dgvModes
             // 
             this.dgvModes.AllowDrop = true;
-            this.dgvModes.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
             this.dgvModes.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.dgvModes.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.Name2,
@@ -463,6 +462,8 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
             this.dataGridViewTextBoxColumn4,
             this.dataGridViewTextBoxColumn5,
             this.refID});
+            // Set after the columns: Mono sizes the new row's missing cells otherwise.
+            this.dgvModes.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
             this.dgvModes.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dgvModes.Location = new System.Drawing.Point(0, 0);
             this.dgvModes.Name = "dgvModes";

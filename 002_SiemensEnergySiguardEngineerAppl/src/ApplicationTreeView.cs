@@ -960,7 +960,9 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         /// </summary>
         private void treeViewBigTree_AfterSelect(object sender, TreeViewEventArgs e)
         {
-            
+            // Only the user's selections of nodes in the tree: Mono also reports the selections the
+            // code and the tree's rebuild make, and nodes of the tree before its rebuild.
+            if (e.Action == TreeViewAction.Unknown || e.Node.TreeView == null) return;
          
             if (e.Node.FullPath.IndexOf(Library.TreeTypes.PSRs.ToString()) == 0)//PSR_ROOT
             {
