@@ -1,0 +1,158 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Microsoft.Practices.CompositeUI;
+using Moq;
+using Siemens.Energy.Siguard.Engineer.ApplicationModule;
+using Siemens.Energy.Siguard.Engineer.ApplicationService;
+using Siemens.Energy.Siguard.Engineer.Common.Interfaces;
+using Siemens.Energy.Siguard.Engineer.Common.Library;
+using Siemens.Energy.Siguard.Engineer.ProjectService;
+using Siemens.Energy.Siguard.Engineer.ValidationModule;
+using Xunit;
+
+/// <summary>
+/// A new project of the project service, with the validation and application services beside it as the
+/// Engineer's catalog loads them, and the editors' presenters on it. As in Engineer.Project.Tests, the runner's
+/// first argument stands where the Engineer's -ini: file stands (every message box is answered), and the root is
+/// set where the INI's ProjectPath goes.
+/// </summary>
+public class ApplicationTests : IDisposable
+{
+    readonly string root = Path.Combine(Path.GetTempPath(), "Appl" + Guid.NewGuid().ToString("N")) + "/";
+    readonly string cwd = Environment.CurrentDirectory;
+    readonly Timer answer = new Timer { Interval = 50 };
+    readonly WorkItem workItem = new WorkItem();
+    readonly ValidationService validation;
+    readonly ProjectService project;
+    readonly IApplicationService service;
+    readonly ApplicationDetails4ISDsPresenter isds;
+    readonly ApplicationDetails4NoseCurvesPresenter curves;
+    readonly ApplicationDetails4PSRsPresenter psrs;
+
+    public ApplicationTests()
+    {
+        string start = AppDomain.CurrentDomain.BaseDirectory;
+        while (!File.Exists(Path.Combine(start, Environment.GetCommandLineArgs()[1]))) start = Path.GetDirectoryName(start);
+        Environment.CurrentDirectory = start;
+        answer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) if (f.Modal) f.DialogResult = DialogResult.Yes; };
+        answer.Start();
+        Directory.CreateDirectory(root + "Engineer/_Template/");
+        foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Engineer/_Template")))
+            File.Copy(file, root + "Engineer/_Template/" + Path.GetFileName(file));
+        validation = workItem.Services.AddNew<ValidationService, IValidationService>();
+        project = workItem.Services.AddNew<ProjectService, IProjectService>();
+        typeof(ProjectService).GetField("rootPath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(project, root.Replace('/', '\\'));
+        service = workItem.Services.AddNew<ApplicationService, IApplicationService>();
+        project.CreateProject("Appl");
+        isds = new ApplicationDetails4ISDsPresenter { ProjectService = project, View = Mock.Of<IApplicationDetails4ISDs>() };
+        curves = new ApplicationDetails4NoseCurvesPresenter { ProjectService = project, View = Mock.Of<IApplicationDetails4NoseCurves>() };
+        psrs = new ApplicationDetails4PSRsPresenter { ProjectService = project, View = Mock.Of<IApplicationDetails4PSRs>() };
+    }
+
+    public void Dispose()
+    {
+        answer.Dispose();
+        Environment.CurrentDirectory = cwd;
+        foreach (string file in Directory.GetFiles(root, "*", SearchOption.AllDirectories)) File.SetAttributes(file, FileAttributes.Normal);
+        Directory.Delete(root, true);
+    }
+
+    IConfigData Data { get { return project.ApplicationConfigData; } }
+
+    /// <summary>The key the tree view sends for a PSR node: the tags of the node and its parents.</summary>
+    static string Key(params object[] tags)
+    {
+        TreeNode node = new TreeNode(TreeTypes.PSRs.ToString());
+        foreach (object tag in tags)
+        {
+            node = node.Nodes.Add(tag.ToString());
+            node.Tag = tag.ToString();
+        }
+        return TreeNodeHelper.ToString(node);
+    }
+
+    [Fact]
+    public void Tree_has_the_roots_the_tree_view_compares_and_the_new_items()
+    {
+        isds.NewISD(null);
+        curves.NewNoseCurve();
+        psrs.NewPSR(Key());
+
+        service.UpdateApplicationTrees();
+        TreeNode<Leaf>[] roots = service.GetTree().Children.ToArray();
+
+        Assert.Equal(new[] { "ISDs", "VSCs", "PSRs" }, roots.Select(r => r.Node._name));
+        Assert.Equal(new[] { TreeTypes.ISDs, TreeTypes.VSCs, TreeTypes.PSRs }, roots.Select(r => r.Node._etreetype).ToArray());
+        Assert.Equal(Data.ISDs[0].ID.ToString(), roots[0].Children.Single().Node._id);
+        Assert.Equal(Data.psrs.PSR[0].Jobs[0].name, roots[2].Children.Single().Children.Single().Node._name);
+    }
+
+    [Fact]
+    public void Validation_marks_a_wrong_item_and_passes_a_mended_one()
+    {
+        isds.NewISD(null);
+        curves.NewNoseCurve();
+        uint isd = (uint)Data.ISDs[0].ID;
+        curves.UpdateAfterTextChanged(Data.NCs[0].ID.ToString(), NoseCurveTypeOfInfo.Name, "Curve");
+
+        Assert.Single(service.Validate_item(TreeTypes.ISDs, isd));
+        isds.UpdateAfterTextChanged(isd.ToString(), ISDsTypeOfInfo.ISDname, "Island");
+        Assert.Empty(service.Validate_item(TreeTypes.ISDs, isd));
+        // The curve's input voltage and current name no measurement.
+        Assert.Equal(2, service.Validate_item(TreeTypes.VSCs, Data.NCs[0].ID).Count());
+        validation.StartValidation();
+        Assert.Equal(2, validation.ErrorCount());
+    }
+
+    [Fact]
+    public void PMU_server_check_hands_its_ids_on_in_the_configuration_order()
+    {
+        Mock<IConfigData> data = new Mock<IConfigData>();
+        data.Setup(d => d.PMUServerIDIsDuplicate("3", "7", "1")).Returns(true);
+        ApplicationService checks = new ApplicationService { ProjectService = Mock.Of<IProjectService>(p => p.ApplicationConfigData == data.Object) };
+
+        Assert.True(checks.PMUServerIDIsDuplicate("7", "3", "1"));
+    }
+
+    [Fact]
+    public void ISD_editor_names_the_new_ISD_and_Save_writes_it()
+    {
+        isds.NewISD(null);
+        isds.UpdateAfterTextChanged(Data.ISDs[0].ID.ToString(), ISDsTypeOfInfo.ISDname, "Island North");
+        isds.UpdateAfterTextChanged(Data.ISDs[0].ID.ToString(), ISDsTypeOfInfo.ISDHighStatic2, "0.4");
+        project.SaveProject();
+
+        XElement isd = XElement.Load(root + "Engineer/Projects/Appl/PDP_Config.xml").Descendants("ISD").Single();
+        Assert.Equal("Island North", isd.Attribute("name").Value);
+        Assert.Equal(0.4, Data.ISDs[0].Job[0].Limits[1].Value);
+    }
+
+    [Fact]
+    public void Curve_editor_takes_MW_and_the_2_PMU_form()
+    {
+        curves.NewNoseCurve();
+        string id = Data.NCs[0].ID.ToString();
+        curves.UpdateAfterTextChanged(id, NoseCurveTypeOfInfo.Pmax, "120");
+        curves.UpdateAfterTextChanged(id, NoseCurveTypeOfInfo.Type, NoseCurve.NCType.Type2PMU.ToString());
+
+        Assert.Equal(120e6, Data.NCs[0].Pmax);
+        Assert.Equal(NoseCurve.NCType.Type2PMU, Data.NCs[0].Type);
+    }
+
+    [Fact]
+    public void PSR_editor_adds_a_PSR_with_a_job_then_a_job_and_sets_its_thresholds()
+    {
+        psrs.NewPSR(Key());
+        PDP_CONFIG.PDP_CONFIGApplicationsPSRsPSR psr = Data.psrs.PSR.Single();
+        psrs.NewPSR(Key(psr.psrID));
+        psrs.UpdateAfterTVSelect(Key(psr.psrID, Data.psrs.PSR[0].Jobs[1].psrID));
+        psrs.Update_JOB_related_Data_4_Threholds(PDP_CONFIG.tPSRPhysType.kDampingRatio.ToString(), true, -0.04f, true);
+
+        Assert.Equal(2, Data.psrs.PSR[0].Jobs.Length);
+        Assert.Equal(-0.04f, Data.psrs.PSR[0].Jobs[1].PSDampingRatio.PSDampingRatioAlarm.value);
+    }
+}
