@@ -12,6 +12,7 @@ using EngineerCommon = Siemens.Energy.Siguard.Engineer.Common;
 using EngineerCommonInterfaces = Siemens.Energy.Siguard.Engineer.Common.Interfaces;
 using Siemens.Energy.Siguard.Engineer.Common;
 using EngineerInterfaces = Siemens.Energy.Siguard.Engineer.Infrastructure.Interface;
+using Library = Siemens.Energy.Siguard.Engineer.Common.Library;
 
 namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 {
@@ -125,7 +126,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
             }
             catch (Exception exc)
             {
-                Library.ErrorInfoHandler.Show("ApplicationTreeView.OnProjectSave", exc.Message + exc.StackTrace);
+                Library.ErrorInfoHandler.Show(exc.Message + exc.StackTrace, "ApplicationTreeView.OnProjectSave");
                 throw;
             }
         }
@@ -959,7 +960,9 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         /// </summary>
         private void treeViewBigTree_AfterSelect(object sender, TreeViewEventArgs e)
         {
-            
+            // Only the user's selections of nodes in the tree: Mono also reports the selections the
+            // code and the tree's rebuild make, and nodes of the tree before its rebuild.
+            if (e.Action == TreeViewAction.Unknown || e.Node.TreeView == null) return;
          
             if (e.Node.FullPath.IndexOf(Library.TreeTypes.PSRs.ToString()) == 0)//PSR_ROOT
             {

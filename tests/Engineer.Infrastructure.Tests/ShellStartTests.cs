@@ -16,14 +16,16 @@ namespace Engineer.Infrastructure.Tests
 {
     public class ShellStartTests
     {
-        // The Engineer's start without the message loop; the project service of the catalog is a mock.
+        // The Engineer's start without the message loop; the project service of the catalog is a mock of an
+        // empty project, so the tabs that read a project's data stay out.
         private class TestShell : ShellApplication
         {
             private class CatalogWithoutProjectService : IModuleEnumerator
             {
                 public IModuleInfo[] EnumerateModules()
                 {
-                    return new FileCatalogModuleEnumerator().EnumerateModules().Where(m => !m.AssemblyFile.Contains(".ProjectService.")).ToArray();
+                    string[] left = { ".ProjectService.", ".PMUConfigModule.", ".CalculationModule.", ".ApplicationModule.", ".DataDistributionModule." };
+                    return new FileCatalogModuleEnumerator().EnumerateModules().Where(m => !left.Any(m.AssemblyFile.Contains)).ToArray();
                 }
             }
 
@@ -32,7 +34,7 @@ namespace Engineer.Infrastructure.Tests
                 base.AddServices();
                 RootWorkItem.Services.Remove<IModuleEnumerator>();
                 RootWorkItem.Services.Add<IModuleEnumerator>(new CatalogWithoutProjectService());
-                // An empty project: no measurements, calculations or application results.
+                // An empty project: no measurements, PMU devices, calculations or application results.
                 Mock<IConfigData> data = new Mock<IConfigData>();
                 data.Setup(d => d.NoMeasurements).Returns(-1);
                 data.Setup(d => d.NoPMUDevs).Returns(-1);
@@ -82,7 +84,7 @@ namespace Engineer.Infrastructure.Tests
             Assert.Same(app.Shell.skinObject, root.Services.Get<ISkinObject>());
             Assert.IsType<DeckWorkspace>(root.Workspaces["MainWorkspace"]);
             Assert.IsType<TabWorkspace>(root.Workspaces["MainTabWorkspace"]);
-            Assert.Equal(new[] { "Siemens.Energy.Siguard.Engineer.ValidationModule.dll", "Siemens.Energy.Siguard.Engineer.ProjectService.dll", "Siemens.Energy.Siguard.Engineer.Domain.Services.GEService.dll", "Siemens.Energy.Siguard.Engineer.PMUService.dll", "Siemens.Energy.Siguard.Engineer.CalculationService.dll", "Siemens.Energy.Siguard.Engineer.DataDistributionService.dll", "Siemens.Energy.Siguard.Engineer.Infrastructure.Module.dll", "Siemens.Energy.Siguard.Engineer.ProjectModule.dll", "Siemens.Energy.Siguard.Engineer.PMUConfigModule.dll", "Siemens.Energy.Siguard.Engineer.CalculationModule.dll", "Siemens.Energy.Siguard.Engineer.PrintModule.dll" },
+            Assert.Equal(new[] { "Siemens.Energy.Siguard.Engineer.ValidationModule.dll", "Siemens.Energy.Siguard.Engineer.ProjectService.dll", "Siemens.Energy.Siguard.Engineer.Domain.Services.GEService.dll", "Siemens.Energy.Siguard.Engineer.PMUService.dll", "Siemens.Energy.Siguard.Engineer.CalculationService.dll", "Siemens.Energy.Siguard.Engineer.DataDistributionService.dll", "Siemens.Energy.Siguard.Engineer.ApplicationService.dll", "Siemens.Energy.Siguard.Engineer.Infrastructure.Module.dll", "Siemens.Energy.Siguard.Engineer.ProjectModule.dll", "Siemens.Energy.Siguard.Engineer.PMUConfigModule.dll", "Siemens.Energy.Siguard.Engineer.CalculationModule.dll", "Siemens.Energy.Siguard.Engineer.ApplicationModule.dll", "Siemens.Energy.Siguard.Engineer.DataDistributionModule.dll", "Siemens.Energy.Siguard.Engineer.PrintModule.dll" },
                 new FileCatalogModuleEnumerator().EnumerateModules().Select(m => m.AssemblyFile));
             Assert.Contains(root.WorkItems, w => w.Value is ControlledWorkItem<Siemens.Energy.Siguard.Engineer.Infrastructure.Module.ModuleController>);
 
