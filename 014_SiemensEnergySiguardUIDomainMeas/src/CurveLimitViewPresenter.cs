@@ -208,8 +208,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.MeasurementLimitModule
                         {
                             switch (confLimit.Type)
                             {
-                                case eLimitType.LimitMinMinValue:
-                                    if (eLimitType.LimitMinMinValue == newLimit.LimitType)
+                                case eLimitType.MinLimit3:
+                                    if (eLimitType.MinLimit3 == newLimit.LimitType)
                                     {
                                         // Copy the flag into the first new limit of this type,
                                         // then compare it with the configured flag. A difference
@@ -218,7 +218,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.MeasurementLimitModule
                                         // this for their own type.
                                         foreach (LimitData newConfLimit in lt.NewLimits)
                                         {
-                                            if (eLimitType.LimitMinMinValue == newConfLimit.Type)
+                                            if (eLimitType.MinLimit3 == newConfLimit.Type)
                                             {
                                                 newConfLimit.Enabled = newLimit.NewState;
                                                 break;
@@ -239,12 +239,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.MeasurementLimitModule
                                         }
                                     }
                                     break;
-                                case eLimitType.LimitMaxMaxValue:
-                                    if (eLimitType.LimitMaxMaxValue == newLimit.LimitType)
+                                case eLimitType.MaxLimit3:
+                                    if (eLimitType.MaxLimit3 == newLimit.LimitType)
                                     {
                                         foreach (LimitData newConfLimit in lt.NewLimits)
                                         {
-                                            if (eLimitType.LimitMaxMaxValue == newConfLimit.Type)
+                                            if (eLimitType.MaxLimit3 == newConfLimit.Type)
                                             {
                                                 newConfLimit.Enabled = newLimit.NewState;
                                                 break;
@@ -262,12 +262,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.MeasurementLimitModule
                                         }
                                     }
                                     break;
-                                case eLimitType.LimitMinValue:
-                                    if (eLimitType.LimitMinValue == newLimit.LimitType)
+                                case eLimitType.MinLimit1:
+                                    if (eLimitType.MinLimit1 == newLimit.LimitType)
                                     {
                                         foreach (LimitData newConfLimit in lt.NewLimits)
                                         {
-                                            if (eLimitType.LimitMinValue == newConfLimit.Type)
+                                            if (eLimitType.MinLimit1 == newConfLimit.Type)
                                             {
                                                 newConfLimit.Enabled = newLimit.NewState;
                                                 break;
@@ -285,12 +285,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.MeasurementLimitModule
                                         }
                                     }
                                     break;
-                                case eLimitType.LimitMaxValue:
-                                    if (eLimitType.LimitMaxValue == newLimit.LimitType)
+                                case eLimitType.MaxLimit1:
+                                    if (eLimitType.MaxLimit1 == newLimit.LimitType)
                                     {
                                         foreach (LimitData newConfLimit in lt.NewLimits)
                                         {
-                                            if (eLimitType.LimitMaxValue == newConfLimit.Type)
+                                            if (eLimitType.MaxLimit1 == newConfLimit.Type)
                                             {
                                                 newConfLimit.Enabled = newLimit.NewState;
                                                 break;
@@ -308,12 +308,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.MeasurementLimitModule
                                         }
                                     }
                                     break;
-                                case eLimitType.LimitHysteresis:
-                                    if (eLimitType.LimitHysteresis == newLimit.LimitType)
+                                case eLimitType.MaxLimit2:
+                                    if (eLimitType.MaxLimit2 == newLimit.LimitType)
                                     {
                                         foreach (LimitData newConfLimit in lt.NewLimits)
                                         {
-                                            if (eLimitType.LimitHysteresis == newConfLimit.Type)
+                                            if (eLimitType.MaxLimit2 == newConfLimit.Type)
                                             {
                                                 newConfLimit.Enabled = newLimit.NewState;
                                                 break;
@@ -331,12 +331,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.MeasurementLimitModule
                                         }
                                     }
                                     break;
-                                case eLimitType.LimitInterlock:
-                                    if (eLimitType.LimitInterlock == newLimit.LimitType)
+                                case eLimitType.MinLimit2:
+                                    if (eLimitType.MinLimit2 == newLimit.LimitType)
                                     {
                                         foreach (LimitData newConfLimit in lt.NewLimits)
                                         {
-                                            if (eLimitType.LimitInterlock == newConfLimit.Type)
+                                            if (eLimitType.MinLimit2 == newConfLimit.Type)
                                             {
                                                 newConfLimit.Enabled = newLimit.NewState;
                                                 break;
@@ -372,12 +372,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.MeasurementLimitModule
                         {
                             switch (confLimit.Type)
                             {
-                                case eLimitType.LimitMinMinValue:
-                                    if (eLimitType.LimitMinMinValue == newLimit.LimitType)
+                                case eLimitType.MinLimit3:
+                                    if (eLimitType.MinLimit3 == newLimit.LimitType)
                                     {
                                         foreach (LimitData newConfLimit in lt.NewLimits)
                                         {
-                                            if (eLimitType.LimitMinMinValue == newConfLimit.Type)
+                                            if (eLimitType.MinLimit3 == newConfLimit.Type)
                                             {
                                                 newConfLimit.Value = newLimit.NewValue;
                                                 break;
@@ -398,12 +398,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.MeasurementLimitModule
                                         }
                                     }
                                     break;
-                                case eLimitType.LimitMaxMaxValue:
-                                    if (eLimitType.LimitMaxMaxValue == newLimit.LimitType)
+                                case eLimitType.MaxLimit3:
+                                    if (eLimitType.MaxLimit3 == newLimit.LimitType)
                                     {
                                         foreach (LimitData newConfLimit in lt.NewLimits)
                                         {
-                                            if (eLimitType.LimitMaxMaxValue == newConfLimit.Type)
+                                            if (eLimitType.MaxLimit3 == newConfLimit.Type)
                                             {
                                                 newConfLimit.Value = newLimit.NewValue;
                                                 break;
@@ -421,12 +421,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.MeasurementLimitModule
                                         }
                                     }
                                     break;
-                                case eLimitType.LimitMinValue:
-                                    if (eLimitType.LimitMinValue == newLimit.LimitType)
+                                case eLimitType.MinLimit1:
+                                    if (eLimitType.MinLimit1 == newLimit.LimitType)
                                     {
                                         foreach (LimitData newConfLimit in lt.NewLimits)
                                         {
-                                            if (eLimitType.LimitMinValue == newConfLimit.Type)
+                                            if (eLimitType.MinLimit1 == newConfLimit.Type)
                                             {
                                                 newConfLimit.Value = newLimit.NewValue;
                                                 break;
@@ -444,12 +444,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.MeasurementLimitModule
                                         }
                                     }
                                     break;
-                                case eLimitType.LimitMaxValue:
-                                    if (eLimitType.LimitMaxValue == newLimit.LimitType)
+                                case eLimitType.MaxLimit1:
+                                    if (eLimitType.MaxLimit1 == newLimit.LimitType)
                                     {
                                         foreach (LimitData newConfLimit in lt.NewLimits)
                                         {
-                                            if (eLimitType.LimitMaxValue == newConfLimit.Type)
+                                            if (eLimitType.MaxLimit1 == newConfLimit.Type)
                                             {
                                                 newConfLimit.Value = newLimit.NewValue;
                                                 break;
@@ -467,12 +467,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.MeasurementLimitModule
                                         }
                                     }
                                     break;
-                                case eLimitType.LimitHysteresis:
-                                    if (eLimitType.LimitHysteresis == newLimit.LimitType)
+                                case eLimitType.MaxLimit2:
+                                    if (eLimitType.MaxLimit2 == newLimit.LimitType)
                                     {
                                         foreach (LimitData newConfLimit in lt.NewLimits)
                                         {
-                                            if (eLimitType.LimitHysteresis == newConfLimit.Type)
+                                            if (eLimitType.MaxLimit2 == newConfLimit.Type)
                                             {
                                                 newConfLimit.Value = newLimit.NewValue;
                                                 break;
@@ -490,12 +490,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.MeasurementLimitModule
                                         }
                                     }
                                     break;
-                                case eLimitType.LimitInterlock:
-                                    if (eLimitType.LimitInterlock == newLimit.LimitType)
+                                case eLimitType.MinLimit2:
+                                    if (eLimitType.MinLimit2 == newLimit.LimitType)
                                     {
                                         foreach (LimitData newConfLimit in lt.NewLimits)
                                         {
-                                            if (eLimitType.LimitInterlock == newConfLimit.Type)
+                                            if (eLimitType.MinLimit2 == newConfLimit.Type)
                                             {
                                                 newConfLimit.Value = newLimit.NewValue;
                                                 break;

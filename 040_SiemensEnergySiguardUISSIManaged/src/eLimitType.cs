@@ -22,6 +22,13 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         NominalLimit = NOMINAL,
         HighLimitWarning = HIGH_1,
         HighLimitError = HIGH_2,
-        HighAlarm = HIGH_3
+        HighAlarm = HIGH_3,
+        // The rows of the curve limit view, Max3 at the top down to Min3.
+        MaxLimit3 = HIGH_3,
+        MaxLimit2 = HIGH_2,
+        MaxLimit1 = HIGH_1,
+        MinLimit1 = LOW_1,
+        MinLimit2 = LOW_2,
+        MinLimit3 = LOW_3
     }
 }
