@@ -280,19 +280,25 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         [Microsoft.Practices.CompositeUI.EventBroker.EventSubscription("LimitChangedEvent", ThreadOption.UserInterface)]
         public void OnLimitChangedEvent(object sender, DataEventArgs<eLimitStatus> eventArgs)
         {
-            // Every status starts with editing disabled. An invalid (Dirty) limit table cannot be
-            // finished, a valid (Clean) one can.
+            // Every status starts with editing disabled; REMOVED (no limit view left open) turns it
+            // back on. Changed limits (Dirty) can be saved; with none left (Clean) there is nothing
+            // to save.
             editLimitButton.Enabled = false;
             switch (eventArgs.Data)
             {
-                case eLimitStatus.Dirty:
+                case eLimitStatus.Clean:
                     {
                         finishLimitButton.Enabled = false;
                         break;
                     }
-                case eLimitStatus.Clean:
+                case eLimitStatus.Dirty:
                     {
                         finishLimitButton.Enabled = true;
+                        break;
+                    }
+                case eLimitStatus.REMOVED:
+                    {
+                        editLimitButton.Enabled = true;
                         break;
                     }
                 default:

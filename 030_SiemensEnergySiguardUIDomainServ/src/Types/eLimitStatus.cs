@@ -22,9 +22,13 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types
         INVALID = Dirty,
         VALID = Clean,
         // The power system status view: PUT_REQUEST (limits changed) sets its "limits changed"
-        // state, GET_REQUEST and POST_REQUEST leave it as it was.
+        // state, GET_REQUEST and POST_REQUEST leave it as it was; they come after Clean, so they
+        // share no value with it.
+        GET_REQUEST = Clean + 1,
+        POST_REQUEST,
         PUT_REQUEST = Dirty,
-        GET_REQUEST,
-        POST_REQUEST
+        // The chart area: REMOVED (no limit view left open) enables its limit editing again; the
+        // power system status view leaves its state as for GET_REQUEST.
+        REMOVED = GET_REQUEST
     }
 }
