@@ -8,6 +8,7 @@ using System.Xml;
 using AxCTSCHARTLib_v02_01;
 using CTSCHARTLib_v02_01;
 using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.CompositeUI.Utility;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Types;
 using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
@@ -193,5 +194,18 @@ public class ChartTests : IDisposable
         Assert.True(Until(() => 2 == ((List<ChartTable>)Field(again, "chartList")).Count && Signal(again, 1, 0, 0).GetNumData() > 0));
         Assert.Equal("PMU1_F", Signal(again, 0, 0, 0).Name);
         Assert.Equal("PMU1_U1", Signal(again, 1, 0, 0).Name);
+    }
+
+    [Fact]
+    public void ChangedLimitsCanBeSavedAndLimitsEditedAgainOnceNoLimitViewIsOpen()
+    {
+        DetailedChartView view = OpenChartArea();
+        ToolStripButton save = (ToolStripButton)Field(view, "finishLimitButton"), edit = (ToolStripButton)Field(view, "editLimitButton");
+        view.OnLimitChangedEvent(null, new DataEventArgs<eLimitStatus>(eLimitStatus.INVALID));
+        Assert.True(save.Enabled);
+        view.OnLimitChangedEvent(null, new DataEventArgs<eLimitStatus>(eLimitStatus.VALID));
+        Assert.False(save.Enabled || edit.Enabled);
+        view.OnLimitChangedEvent(null, new DataEventArgs<eLimitStatus>(eLimitStatus.REMOVED));
+        Assert.True(edit.Enabled);
     }
 }

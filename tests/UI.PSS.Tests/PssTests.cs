@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using AxCTSCHARTLib_v02_01;
+using Microsoft.Practices.CompositeUI.Utility;
 using Moq;
 using Siemens.Energy.Siguard.UI.Domain.PSSModule;
 using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces;
@@ -121,5 +122,18 @@ public class PssTests
         Assert.Equal(new[] { false, true }, published.Select(l => l.MouseUp));
         foreach (LocatorInformation l in published)
             Assert.Equal(expected, new[] { l.Left, l.LeftLocator, l.CurrentLocator, l.RightLocator, l.Right });
+    }
+
+    [Fact]
+    public void ChangedLimitsEnableTheSimulationUntilTheyAreSaved()
+    {
+        Mock<IPSSService> service = new Mock<IPSSService>();
+        Mock<IPowerSystemStatusView> view = new Mock<IPowerSystemStatusView>();
+        PowerSystemStatusViewPresenter presenter = Ready(service, view);
+        service.Setup(s => s.IsServerUp).Returns(true);
+        presenter.OnLimitChange(null, new DataEventArgs<eLimitStatus>(eLimitStatus.INVALID));
+        Assert.True(view.Object.SimulationEnabled);
+        presenter.OnLimitChange(null, new DataEventArgs<eLimitStatus>(eLimitStatus.VALID));
+        Assert.False(view.Object.SimulationEnabled);
     }
 }

@@ -1,0 +1,149 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.CompositeUI.EventBroker;
+using Microsoft.Practices.CompositeUI.SmartParts;
+using Microsoft.Practices.CompositeUI.Utility;
+using Microsoft.Practices.CompositeUI.WinForms;
+using Siemens.Energy.Siguard.UI.Domain.ChartModule.Types;
+using Siemens.Energy.Siguard.UI.Domain.MeasurementLimitModule;
+using Siemens.Energy.Siguard.UI.Domain.Services;
+using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces;
+using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types;
+using Siemens.Energy.Siguard.UI.Infrastructure.Interface;
+using Siemens.Energy.Siguard.UI.Infrastructure.Interface.Constants;
+using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
+using Xunit;
+
+// What the chart area (005) publishes and receives around the limit views.
+public class ChartArea
+{
+    public readonly List<eLimitStatus> Statuses = new List<eLimitStatus>();
+    public List<NewLimitData> LimitLines;
+
+    [EventPublication("CreateCurveLimitEvent", PublicationScope.Global)]
+    public event EventHandler<DataEventArgs<LimitInfoViewData>> CreateCurveLimitEvent;
+
+    [EventPublication("CallLimitEditorEvent", PublicationScope.Global)]
+    public event EventHandler<EventArgs> CallLimitEditorEvent;
+
+    [EventPublication("FinishCurveLimitEvent", PublicationScope.Global)]
+    public event EventHandler<EventArgs> FinishCurveLimitEvent;
+
+    [EventSubscription("LimitChangedEvent")]
+    public void OnLimitChanged(object sender, DataEventArgs<eLimitStatus> e) { Statuses.Add(e.Data); }
+
+    [EventSubscription("UpdateChartLimitEvent")]
+    public void OnUpdateChartLimit(object sender, DataEventArgs<List<NewLimitData>> e) { LimitLines = e.Data; }
+
+    public void DoubleClickCurve(DeckWorkspace workspace)
+    {
+        LimitInfoViewData data = new LimitInfoViewData { LimitViewWorkspace = workspace, Id = 3, UnitName = "Hz", Class = eChannelDataClass.CLASS_A };
+        CreateCurveLimitEvent(this, new DataEventArgs<LimitInfoViewData>(data));
+    }
+
+    public void EditLimits() { CallLimitEditorEvent(this, EventArgs.Empty); }
+
+    public void SaveAllChangedLimits(Control area) { FinishCurveLimitEvent(area, EventArgs.Empty); }
+}
+
+// The limit module on the limit service (031) and the sample configuration (027; PMU1_F: High2 50.2 on, Low2 49.8
+// off), with the charts and the PDP server as fakes. Row 1 of a curve limit view is Max2, row 4 Min2.
+public class LimitTests : IDisposable
+{
+    readonly WorkItem root = new WorkItem();
+    readonly Fake<IDPService> dp = new Fake<IDPService>();
+    readonly ChartArea chartArea = new ChartArea();
+    readonly WindowWorkspace windows = new WindowWorkspace();
+    readonly Form form = new Form();
+    readonly DeckWorkspace workspace = new DeckWorkspace();
+
+    public LimitTests()
+    {
+        Fake<IChartService> charts = new Fake<IChartService>();
+        Fake<IChartMeasurement> frequency = new Fake<IChartMeasurement>();
+        frequency.On["get_ID"] = a => 3L;
+        frequency.On["get_Name"] = a => "PMU1_F";
+        charts.On["GetMeasurement"] = a => new List<IChartMeasurement> { frequency.Object };
+        charts.On["GetMeasurementClass"] = a => eChannelDataClass.CLASS_A;
+        root.Services.Add<IDPService>(dp.Object);
+        root.Services.Add<IChartService>(charts.Object);
+        root.Services.AddNew<ConfigurationService, IConfigurationService>();
+        root.Services.AddNew<LimitService, ILimitService>();
+        root.Workspaces.Add(windows, WorkspaceNames.ModalWindows);
+        root.Items.Add(chartArea);
+        root.WorkItems.AddNew<ControlledWorkItem<ModuleController>>().Controller.Run();
+        form.Controls.Add(workspace);
+        form.Show();
+    }
+
+    public void Dispose()
+    {
+        windows.SmartParts.ToList().ForEach(windows.Close);
+        form.Dispose();
+    }
+
+    static T Find<T>(Control parent) where T : Control
+    {
+        return parent.Controls.OfType<Control>().Select(c => c as T ?? Find<T>(c)).FirstOrDefault(c => c != null);
+    }
+
+    DataGridView OpenCurveLimits()
+    {
+        chartArea.DoubleClickCurve(workspace);
+        return Find<DataGridView>((Control)workspace.ActiveSmartPart);
+    }
+
+    [Fact]
+    public void CurveLimitsShowTheConfigurationAndAnEditReachesChartTablePdpAndIsSaved()
+    {
+        DataGridView curve = OpenCurveLimits();
+        Assert.Equal(new object[] { true, "50.2" }, new[] { curve[1, 1].Value, curve[2, 1].Value });
+        Assert.Equal(new object[] { false, "49.8" }, new[] { curve[1, 4].Value, curve[2, 4].Value });
+        Assert.Equal(50.2, chartArea.LimitLines.Single(l => l.LimitType == eLimitType.HIGH_2).NewValue);
+        chartArea.EditLimits();
+        DataGridView table = Find<DataGridView>((Control)windows.SmartParts.Single());
+
+        curve[2, 1].Value = "50.1";
+        Assert.Equal(Color.Orange, curve[2, 1].Style.BackColor);
+        Assert.Equal(50.1, chartArea.LimitLines.Single().NewValue);
+        Assert.Equal(new object[] { 3L, 50.1 }, new[] { dp.Last("UpdateDynamicLimit")[0], ((ILimitData)dp.Last("UpdateDynamicLimit")[1]).Value });
+        DataGridViewRow listed = table.Rows.Cast<DataGridViewRow>().Single(r => "Max2" == (string)r.Cells[1].Value);
+        Assert.Equal(new object[] { "PMU1_F", true, "50.1", "on 50.2" }, new[] { listed.Cells[0].Value, listed.Cells[2].Value, listed.Cells[3].Value, listed.Cells[4].Value });
+        Assert.Equal(Color.Orange, listed.DefaultCellStyle.BackColor);
+
+        // the service reuses its list after each call, so it is read at once
+        List<(long, eLimitType, double)> persisted = null;
+        dp.On["PersistDynamicLimit"] = a => persisted = ((List<ILimitData>)a[1]).Select(l => ((long)a[0], l.Type, l.Value)).ToList();
+        chartArea.SaveAllChangedLimits(form);
+        Assert.Equal(new[] { (3L, eLimitType.HIGH_2, 50.1) }, persisted);
+        Assert.Equal(new[] { eLimitStatus.INVALID, eLimitStatus.VALID }, chartArea.Statuses.ToArray());
+    }
+
+    [Fact]
+    public void ReopenedCurveLimitsMergeTheEditsIntoTheConfiguredLimits()
+    {
+        OpenCurveLimits()[2, 1].Value = "50.1";
+        Find<ToolStrip>((Control)workspace.ActiveSmartPart).Items[0].PerformClick();
+        workspace.Close(workspace.ActiveSmartPart);
+        Assert.Equal(eLimitStatus.REMOVED, chartArea.Statuses.Last());
+
+        DataGridView curve = OpenCurveLimits();
+        Assert.Equal(new object[] { "50.1", "49.8" }, new[] { curve[2, 1].Value, curve[2, 4].Value });
+        Assert.Contains("50.2", curve[2, 1].ToolTipText);
+        Assert.Equal(50.1, chartArea.LimitLines.Single(l => l.LimitType == eLimitType.HIGH_2).NewValue);
+    }
+
+    [Fact]
+    public void NonNumericLimitTextRevertsAndChangesNothing()
+    {
+        DataGridView curve = OpenCurveLimits();
+        curve[2, 1].Value = "50,1";
+        Assert.Equal("50.2", curve[2, 1].Value);
+        Assert.Equal(0, dp.Count("UpdateDynamicLimit"));
+        Assert.Empty(chartArea.Statuses);
+    }
+}
