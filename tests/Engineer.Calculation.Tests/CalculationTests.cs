@@ -90,7 +90,7 @@ public class CalculationTests : IDisposable
     [Fact]
     public void Duplicate_gets_a_new_id_and_the_same_operands()
     {
-        Calculation calc = Add("P", 18, 901, 902);
+        Calculation calc = Add("P", 12, 901, 902, 901, 902, 901, 902);
         service.UpdateCalculationDetails(calc.ID);
 
         uint copy = service.DuplicateCalculation(calc.ID);
@@ -103,10 +103,10 @@ public class CalculationTests : IDisposable
     [Fact]
     public void Delete_removes_the_calculation_and_clears_operands_that_used_it()
     {
-        Calculation magnitude = Add("U", 3, 901);
-        Calculation user = Add("Twice U", 6, magnitude.ID, 0);
+        Calculation u = Add("U", 1, 901, 901);
+        Calculation user = Add("Twice U", 18, u.ID, 0);
 
-        Assert.True(service.DeleteTheActualCalculation(magnitude.ID));
+        Assert.True(service.DeleteTheActualCalculation(u.ID));
         service.UpdateAllViews();
 
         Assert.Equal(new[] { "Twice U" }, service.RootNodeCalculations.Nodes.Cast<TreeNode>().Select(n => n.Text));
@@ -116,12 +116,12 @@ public class CalculationTests : IDisposable
     [Fact]
     public void Each_input_expects_the_unit_of_the_first_operand_of_its_kind()
     {
-        Calculation power = Add("P", 18, 901, 902);
+        Calculation power = Add("P", 12, 901, 902, 901, 902, 901, 902);
         Calculation sum = Add("Sum", 1, 902, 901);
 
         short[] types;
         Assert.True(service.GetCalculationInputUnitType(power, out types));
-        Assert.Equal(new short[] { 2, 1 }, types.Take(2));
+        Assert.Equal(new short[] { 2, 1, 2, 1, 2, 1 }, types.Take(6));
         service.GetCalculationInputUnitType(sum, out types);
         Assert.Equal(new short[] { 1, 1 }, types.Take(2));
     }
@@ -129,7 +129,7 @@ public class CalculationTests : IDisposable
     [Fact]
     public void Validation_reports_a_mismatched_unit_and_passes_a_matching_one()
     {
-        Add("P", 18, 901, 902);
+        Add("P", 12, 901, 902, 901, 902, 901, 902);
         Add("Sum", 1, 902, 901);
 
         Assert.Equal(new[] { "Unit type of the second input measurement of calculation 'Sum' is not valid.", "PSS Curve is not available. " },

@@ -143,16 +143,17 @@ public class SsiManagedObjectFactoryTests
         Assert.DoesNotContain(client.Events, e => e.Message.StartsWith("PMU"));
     }
 
-    // function 18 (active power of one phase) on PMU1_U1 and PMU1_I1 is channel 7 (PMU1_P) of the sample configuration
+    // function 12 (active power of three phases) on PMU1_U1, PMU1_I1 and two zero phases is channel 7 (PMU1_P) of the sample configuration
     [Fact]
     public void FormulaIsCalculatedFromItsParametersAndFactor()
     {
         long now = DateTime.UtcNow.Ticks;
         ChannelDataContainer data = Range(now - 10 * Second, now, 0, 1, 2, 7).Data;
-        IxFormula formula = Factory.CreateFormula(100, new FunctionData { FunctionId = 18 }, new[] {
+        ParamData zero = new ParamData { ParamType = ParamTypeEnum.PHASOR_CONSTANT };
+        IxFormula formula = Factory.CreateFormula(100, new FunctionData { FunctionId = 12 }, new[] {
             new ParamData { ParamType = ParamTypeEnum.MEASUREMENT_ID, ParamMeasID = 1 },
             new ParamData { ParamType = ParamTypeEnum.MEASUREMENT_ID, ParamMeasID = 2 },
-            new ParamData { ParamType = ParamTypeEnum.FACTOR, ParamFactor = 2 } });
+            zero, zero, zero, zero, new ParamData { ParamType = ParamTypeEnum.FACTOR, ParamFactor = 2 } });
 
         IDictionary<long, IxChannelData> result = formula.Invoke(null, data);
         Assert.Equal(data.TimeStamps().OrderBy(t => t), result.Keys);
@@ -164,14 +165,12 @@ public class SsiManagedObjectFactoryTests
 
     // the functions of the configuration's <Functions> by id, on constants ("magnitude@angle" phasors, else analog values)
     [Theory]
-    [InlineData(3, "2@30", 2, 0)]
-    [InlineData(4, "2@30", 30, 0)]
-    [InlineData(5, "1@170 1@-170", -20, 0)]
-    [InlineData(8, "3 0.5", 1.5, 0)]
-    [InlineData(11, "0", 1, 0)]
+    [InlineData(2, "1@0 1@90", 1.41421, -45)]
+    [InlineData(5, "2@30 60", 2, 90)]
     [InlineData(13, "2@30 1@0 2@-90 1@-120 2@150 1@120", 3, 0)]
     [InlineData(15, "1@10 1@-110 1@130", 1, 10)]
     [InlineData(16, "1@10 1@-110 1@130", 0, 0)]
+    [InlineData(19, "3 0.5", 6, 0)]
     [InlineData(22, "1 2 3", 6, 0)]
     public void EachFunctionIdComputesItsFormula(int id, string inputs, double value, double angle)
     {

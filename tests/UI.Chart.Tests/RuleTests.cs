@@ -10,16 +10,16 @@ using Xunit;
 
 public class RuleTests
 {
-    const int NoUnit = 0, Voltage = 2, ReactivePower = 4, Celsius = 14, Fahrenheit = 15;
+    const int NoUnit = 0, Current = 1, Voltage = 2, ReactivePower = 4;
 
     [Theory]
     [InlineData(20, Voltage, Voltage, true)]
-    [InlineData(20, Voltage, 1, false)]
-    [InlineData(20, NoUnit, 1, true)]             // a unitless E takes any F
+    [InlineData(20, Voltage, Current, false)]
+    [InlineData(20, NoUnit, Current, true)]        // a unitless E takes any F
     [InlineData(20, ReactivePower, ReactivePower, false)]
     [InlineData(20, ReactivePower, NoUnit, true)]
-    [InlineData(1, Celsius, Fahrenheit, false)]   // sums only of equal temperatures
-    [InlineData(3, Voltage, 1, true)]             // functions without a rule take any units
+    [InlineData(1, Voltage, Current, false)]       // sums only of phasors of one unit
+    [InlineData(3, Voltage, Current, true)]        // functions without a rule take any units
     public void FormulaParametersMustHaveFittingUnits(int function, int e, int f, bool allowed)
     {
         Assert.Equal(allowed, FormulaUnitCalc.CheckParameterUnits(function, new List<int> { e, f }));
@@ -27,9 +27,9 @@ public class RuleTests
 
     [Theory]
     [InlineData(20, Voltage, NoUnit, Voltage)]
-    [InlineData(21, Voltage, Voltage, 9)]          // a quotient of equal units is dimensionless
-    [InlineData(1, Celsius, Celsius, Celsius)]
-    [InlineData(1, Celsius, Fahrenheit, NoUnit)]
+    [InlineData(21, Voltage, Voltage, 9)]          // equal units give the dimensionless id 9
+    [InlineData(1, Voltage, Voltage, Voltage)]
+    [InlineData(1, Voltage, Current, NoUnit)]
     public void TheFormulaResultTakesTheUnitOfItsParameters(int function, int e, int f, int result)
     {
         Assert.Equal(result, FormulaUnitCalc.GetResultUnitId(function, new List<int> { e, f }));

@@ -53,9 +53,9 @@ public class ConfigurationServiceTests
     [Fact]
     public void FunctionsGiveResultAndInputTypes()
     {
-        IFunction power = Sample().FunctionList.Single(f => f.FunctionId == 18);
-        Assert.Equal(new object[] { eFunctionChannelDataType.Analog, "W", 2 }, new object[] { power.ChannelType, power.UnitType.Unit, power.InputCount });
-        Assert.Equal(new List<eFunctionChannelDataType> { eFunctionChannelDataType.VPhasor, eFunctionChannelDataType.CPhasor }, power.FunctionChannelTypes);
+        IFunction power = Sample().FunctionList.Single(f => f.FunctionId == 12);
+        Assert.Equal(new object[] { eFunctionChannelDataType.Analog, "W", 6 }, new object[] { power.ChannelType, power.UnitType.Unit, power.InputCount });
+        Assert.Equal(new[] { eFunctionChannelDataType.VPhasor, eFunctionChannelDataType.CPhasor }, power.FunctionChannelTypes.Skip(4).ToArray());
     }
 
     [Fact]

@@ -16,22 +16,16 @@ namespace Siemens.Energy.Siguard.PDP.Runtime
         {
             PhasorSum = 1,         // A + B
             PhasorDifference = 2,  // A - B
-            Magnitude = 3,         // |A|
-            Angle = 4,             // arg(A), degrees
-            AngleBetween = 5,      // arg(A) - arg(B), degrees in -180..180
-            Sum = 6,               // a + b
-            Product = 7,           // a * b
-            Scaled = 8,            // a * c
-            And = 9,               // a AND b
-            Or = 10,               // a OR b
-            Not = 11,              // NOT a
+            ApplyAngle = 5,        // A turned by the angle b (degrees)
             ActivePower3 = 12,     // Re(V1 I1* + V2 I2* + V3 I3*)
             ReactivePower3 = 13,   // Im(V1 I1* + V2 I2* + V3 I3*)
             ApparentPower3 = 14,   // |V1 I1* + V2 I2* + V3 I3*|
             PositiveSequence = 15, // (A + a B + a² C) / 3, a = 1 at 120 degrees
             NegativeSequence = 16, // (A + a² B + a C) / 3
             ZeroSequence = 17,     // (A + B + C) / 3
-            ActivePower = 18,      // Re(V I*)
+            Product = 18,          // a * b
+            Quotient = 19,         // a / b
+            Sum = 20,              // a + b
             PowerSystemState = 22  // sum of the inputs
         }
 
@@ -59,20 +53,16 @@ namespace Siemens.Energy.Siguard.PDP.Runtime
             {
                 case eID.PhasorSum: r = p[0] + p[1]; type = CChannel.EType.Phasor; break;
                 case eID.PhasorDifference: r = p[0] - p[1]; type = CChannel.EType.Phasor; break;
-                case eID.Magnitude: r = p[0].Magnitude; break;
-                case eID.Angle: r = p[0].Phase * 180 / Math.PI; break;
-                case eID.AngleBetween: r = Math.IEEERemainder((p[0].Phase - p[1].Phase) * 180 / Math.PI, 360); break;
-                case eID.Sum: r = p[0] + p[1]; break;
-                case eID.Product: case eID.Scaled: r = p[0] * p[1]; break;
-                case eID.And: r = p[0] != 0 && p[1] != 0 ? 1 : 0; factor = 1; type = CChannel.EType.Digital; break;
-                case eID.Or: r = p[0] != 0 || p[1] != 0 ? 1 : 0; factor = 1; type = CChannel.EType.Digital; break;
-                case eID.Not: r = p[0] == 0 ? 1 : 0; factor = 1; type = CChannel.EType.Digital; break;
-                case eID.ActivePower3: case eID.ActivePower: r = s.Real; break;
+                case eID.ApplyAngle: r = p[0] * Complex.FromPolarCoordinates(1, p[1].Real * Math.PI / 180); type = CChannel.EType.Phasor; break;
+                case eID.ActivePower3: r = s.Real; break;
                 case eID.ReactivePower3: r = s.Imaginary; break;
                 case eID.ApparentPower3: r = s.Magnitude; break;
                 case eID.PositiveSequence: r = (p[0] + a * p[1] + a * a * p[2]) / 3; type = CChannel.EType.Phasor; break;
                 case eID.NegativeSequence: r = (p[0] + a * a * p[1] + a * p[2]) / 3; type = CChannel.EType.Phasor; break;
                 case eID.ZeroSequence: r = (p[0] + p[1] + p[2]) / 3; type = CChannel.EType.Phasor; break;
+                case eID.Product: r = p[0] * p[1]; break;
+                case eID.Quotient: r = p[0] / p[1]; break;
+                case eID.Sum: r = p[0] + p[1]; break;
                 case eID.PowerSystemState: r = p.Aggregate(Complex.Zero, (x, y) => x + y); break;
                 default: throw new NotSupportedException("unknown function " + Id);
             }
