@@ -99,20 +99,38 @@ public class ChartTests : IDisposable
     static void Drop(DetailedChartView view, object data)
     {
         TableLayoutPanel table = (TableLayoutPanel)Field(view, "_detailedChartTableLayoutPanel");
-        Control empty = table.GetControlFromPosition(0, table.RowCount - 1);
-        DragEventArgs args = new DragEventArgs(new DataObject(data), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
-        typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(empty, new object[] { args });
+        DropOn(table.GetControlFromPosition(0, table.RowCount - 1), data);
     }
 
-    // Drops the rows of one list of the property list view.
-    static void DropFromList(DetailedChartView view, string list, params string[] names)
+    static void DropOn(Control target, object data)
+    {
+        DragEventArgs args = new DragEventArgs(new DataObject(data), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
+        typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, new object[] { args });
+    }
+
+    // Selects the rows of one list of the property list view.
+    static ListView.SelectedListViewItemCollection Select(DetailedChartView view, string list, params string[] names)
     {
         ListView listView = Find<ListView>(view.Parent.Parent.Parent.Parent, list);
         foreach (ListViewItem item in listView.Items)
         {
             item.Selected = names.Contains(item.Text);
         }
-        Drop(view, listView.SelectedItems);
+        return listView.SelectedItems;
+    }
+
+    // Drops the rows of one list of the property list view.
+    static void DropFromList(DetailedChartView view, string list, params string[] names)
+    {
+        Drop(view, Select(view, list, names));
+    }
+
+    // Enters a text box, types the text and leaves it.
+    static void Type(TextBox box, string text)
+    {
+        typeof(Control).GetMethod("OnEnter", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { EventArgs.Empty });
+        box.Text = text;
+        typeof(Control).GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { EventArgs.Empty });
     }
 
     static TSSIGNAL Signal(DetailedChartView view, int chart, short diagram, short signal)
@@ -144,6 +162,27 @@ public class ChartTests : IDisposable
         Assert.True(Until(() => Signal(view, 0, 0, 0).GetNumData() > 0));
         // 228 to 232 kV at 5 to 15 degrees: the imaginary part lies between 19 and 61 kV.
         Assert.InRange(Signal(view, 0, 0, 0).GetYData(Signal(view, 0, 0, 0).GetNumData() - 1), 19, 61);
+    }
+
+    // A formula of the configuration's list on two measurements of the sample: the unit check lets two voltages through
+    // and the PDP stand-in computes the sum (two phasors of 226 to 232 kV, 5 to 20 degrees apart).
+    [Fact]
+    public void AFormulaOfTheConfigurationOnTwoVoltagesIsComputed()
+    {
+        DetailedChartView view = OpenChartArea();
+        DropFromList(view, "PredefinedListView", "Sum of two phasors");
+        Assert.True(Until(() => 0 < ((System.Collections.ICollection)Field(view, "signalList")).Count));
+        Panel formula = (Panel)Find<Label>(view, "-1").Parent;
+        Type(Find<TextBox>(formula, "0"), "U_SUM");
+        foreach (string input in new[] { "PMU1_U1", "PMU2_U1" })
+        {
+            DropOn(formula.Controls.OfType<Label>().First(l => l.Font.Italic && l.Tag != null), Select(view, "AllMeasurementListView", input));
+        }
+        Type(Find<TextBox>(formula, "3"), "1");
+        Assert.True(Until(() => Signal(view, 0, 0, 0).GetNumData() > 0));
+        TSSIGNAL signal = Signal(view, 0, 0, 0);
+        int last = signal.GetNumData() - 1;
+        Assert.InRange(Math.Sqrt(Math.Pow(signal.GetXData(last), 2) + Math.Pow(signal.GetYData(last), 2)), 445, 465);
     }
 
     [Fact]
