@@ -1,33 +1,20 @@
-using System;
-using System.IO;
-using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
+using System;
+using System.Linq;
 using System.Xml.Linq;
-using Microsoft.Practices.CompositeUI;
 using Moq;
 using Siemens.Energy.Siguard.Engineer.ApplicationModule;
 using Siemens.Energy.Siguard.Engineer.ApplicationService;
 using Siemens.Energy.Siguard.Engineer.Common.Interfaces;
 using Siemens.Energy.Siguard.Engineer.Common.Library;
-using Siemens.Energy.Siguard.Engineer.ProjectService;
-using Siemens.Energy.Siguard.Engineer.ValidationModule;
 using Xunit;
 
 /// <summary>
 /// A new project of the project service, with the validation and application services beside it as the
-/// Engineer's catalog loads them, and the editors' presenters on it. As in Engineer.Project.Tests, the runner's
-/// first argument stands where the Engineer's -ini: file stands (every message box is answered), and the root is
-/// set where the INI's ProjectPath goes.
+/// Engineer's catalog loads them (set up by ProjectFixture), and the editors' presenters on it.
 /// </summary>
-public class ApplicationTests : IDisposable
+public class ApplicationTests : ProjectFixture
 {
-    readonly string root = Path.Combine(Path.GetTempPath(), "Appl" + Guid.NewGuid().ToString("N")) + "/";
-    readonly string cwd = Environment.CurrentDirectory;
-    readonly Timer answer = new Timer { Interval = 50 };
-    readonly WorkItem workItem = new WorkItem();
-    readonly ValidationService validation;
-    readonly ProjectService project;
     readonly IApplicationService service;
     readonly ApplicationDetails4ISDsPresenter isds;
     readonly ApplicationDetails4NoseCurvesPresenter curves;
@@ -35,30 +22,11 @@ public class ApplicationTests : IDisposable
 
     public ApplicationTests()
     {
-        string start = AppDomain.CurrentDomain.BaseDirectory;
-        while (!File.Exists(Path.Combine(start, Environment.GetCommandLineArgs()[1]))) start = Path.GetDirectoryName(start);
-        Environment.CurrentDirectory = start;
-        answer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) if (f.Modal) f.DialogResult = DialogResult.Yes; };
-        answer.Start();
-        Directory.CreateDirectory(root + "Engineer/_Template/");
-        foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Engineer/_Template")))
-            File.Copy(file, root + "Engineer/_Template/" + Path.GetFileName(file));
-        validation = workItem.Services.AddNew<ValidationService, IValidationService>();
-        project = workItem.Services.AddNew<ProjectService, IProjectService>();
-        typeof(ProjectService).GetField("rootPath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(project, root.Replace('/', '\\'));
         service = workItem.Services.AddNew<ApplicationService, IApplicationService>();
         project.CreateProject("Appl");
         isds = new ApplicationDetails4ISDsPresenter { ProjectService = project, View = Mock.Of<IApplicationDetails4ISDs>() };
         curves = new ApplicationDetails4NoseCurvesPresenter { ProjectService = project, View = Mock.Of<IApplicationDetails4NoseCurves>() };
         psrs = new ApplicationDetails4PSRsPresenter { ProjectService = project, View = Mock.Of<IApplicationDetails4PSRs>() };
-    }
-
-    public void Dispose()
-    {
-        answer.Dispose();
-        Environment.CurrentDirectory = cwd;
-        foreach (string file in Directory.GetFiles(root, "*", SearchOption.AllDirectories)) File.SetAttributes(file, FileAttributes.Normal);
-        Directory.Delete(root, true);
     }
 
     IConfigData Data { get { return project.ApplicationConfigData; } }

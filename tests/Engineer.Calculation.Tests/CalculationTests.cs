@@ -1,60 +1,28 @@
-using System;
-using System.Collections;
-using System.IO;
-using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
+using System;
+using System.Linq;
 using System.Xml.Linq;
-using Microsoft.Practices.CompositeUI;
 using Siemens.Energy.Siguard.Engineer.CalculationService;
 using Siemens.Energy.Siguard.Engineer.Common.Interfaces;
-using Siemens.Energy.Siguard.Engineer.ProjectService;
-using Siemens.Energy.Siguard.Engineer.ValidationModule;
 using Xunit;
 
 /// <summary>
 /// The calculation service joined with the project and validation services in one WorkItem, on a new
-/// project below the temp folder holding a voltage (U1) and a current phasor (I1); set up as in
-/// tests/Engineer.Project.Tests. Every message box is answered with Yes.
+/// project below the temp folder holding a voltage (U1) and a current phasor (I1); set up by
+/// ProjectFixture. Every message box is answered with Yes.
 /// </summary>
-public class CalculationTests : IDisposable
+public class CalculationTests : ProjectFixture
 {
-    readonly string root = Path.Combine(Path.GetTempPath(), "Engineer" + Guid.NewGuid().ToString("N")) + "/";
-    readonly Timer answer = new Timer { Interval = 50 };
-    readonly WorkItem workItem = new WorkItem();
-    readonly ProjectService project;
     readonly ICalculationService service;
-    readonly string cwd = Environment.CurrentDirectory;
 
     public CalculationTests()
     {
-        string start = AppDomain.CurrentDomain.BaseDirectory;
-        while (!File.Exists(Path.Combine(start, Environment.GetCommandLineArgs()[1]))) start = Path.GetDirectoryName(start);
-        Environment.CurrentDirectory = start;
-        answer.Tick += (s, e) => { foreach (Form f in new ArrayList(Application.OpenForms)) if (f.Modal) f.DialogResult = DialogResult.Yes; };
-        answer.Start();
-        string template = root + "Engineer/_Template/";
-        Directory.CreateDirectory(template);
-        foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Engineer/_Template")))
-            File.Copy(file, template + Path.GetFileName(file));
-        File.WriteAllText(template + "GraphicConfig.xml", "<GeoConfiguration />");
-        File.WriteAllText(template + "GraphicConfig.xsd", "");
-        workItem.Services.AddNew<ValidationService, IValidationService>();
-        project = workItem.Services.AddNew<ProjectService, IProjectService>();
-        typeof(ProjectService).GetField("rootPath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(project, root.Replace('/', '\\'));
         service = workItem.Services.AddNew<CalculationService, ICalculationService>();
         project.CreateProject("Alpha");
         Data.Measurements[0] = new Measurement { ID = 901, Name = "U1", RefUnitTypeId = 2 };
         Data.Measurements[1] = new Measurement { ID = 902, Name = "I1", RefUnitTypeId = 1 };
         Data.NoMeasurements = 1;
         Data.SaveChanges(eProjectUpdateType.eCalculation);
-    }
-
-    public void Dispose()
-    {
-        answer.Dispose();
-        Environment.CurrentDirectory = cwd;
-        Directory.Delete(root, true);
     }
 
     IConfigData Data { get { return project.CalculationConfigData; } }
@@ -83,7 +51,7 @@ public class CalculationTests : IDisposable
         Assert.Equal("[1]", calc.Name);
         Assert.Equal(new[] { "[1]" }, service.RootNodeCalculations.Nodes.Cast<TreeNode>().Select(n => n.Text));
         Assert.True(project.SaveProject());
-        Assert.Contains(XElement.Load(root + "Engineer/Projects/Alpha/PDP_Config.xml").Element("CalculatedObjects").Elements(),
+        Assert.Contains(XElement.Load(Dir + "PDP_Config.xml").Element("CalculatedObjects").Elements(),
             e => (string)e.Attribute("name") == "[1]");
     }
 

@@ -1,12 +1,10 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
-using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.Services;
 using Moq;
 using Siemens.Energy.Siguard.Engineer.Common.Interfaces;
@@ -14,41 +12,22 @@ using Siemens.Energy.Siguard.Engineer.Common.Library;
 using Siemens.Energy.Siguard.Engineer.DataDistributionModule;
 using Siemens.Energy.Siguard.Engineer.DataDistributionModule.Views.DataDistributionDetail;
 using Siemens.Energy.Siguard.Engineer.Infrastructure.Interface;
-using Siemens.Energy.Siguard.Engineer.ProjectService;
-using Siemens.Energy.Siguard.Engineer.ValidationModule;
 using Xunit;
 using Tree = Siemens.Energy.Siguard.Engineer.Common.Library.TreeNode<Siemens.Energy.Siguard.Engineer.Common.Library.Leaf>;
 
 /// <summary>
 /// The communication tab on a new project: the project and validation services, the data
 /// distribution service loaded as the catalog loads it, and the tab's pages. The application
-/// service (another tab's) is a mock; the project root is set as in Engineer.Project.Tests. The
+/// service (another tab's) is a mock; the project is set up by ProjectFixture. The
 /// pages get the keys the tree sends (TreeNodeHelper form), made here from text and tag pairs.
 /// </summary>
-public class CommunicationTests : IDisposable
+public class CommunicationTests : ProjectFixture
 {
-    readonly string root = Path.Combine(Path.GetTempPath(), "Engineer" + Guid.NewGuid().ToString("N")) + "/";
-    readonly string cwd = Environment.CurrentDirectory;
-    readonly Timer answer = new Timer { Interval = 50 };
-    readonly WorkItem workItem = new WorkItem();
-    readonly ProjectService service;
-    readonly ValidationService validation;
     readonly IDataDistributionService dd;
     readonly DataDistributionDetail_C37118 c37118;
 
     public CommunicationTests()
     {
-        string start = AppDomain.CurrentDomain.BaseDirectory;
-        while (!File.Exists(Path.Combine(start, Environment.GetCommandLineArgs()[1]))) start = Path.GetDirectoryName(start);
-        Environment.CurrentDirectory = start;
-        answer.Tick += (s, e) => { foreach (Form f in new ArrayList(Application.OpenForms)) if (f.Modal) f.DialogResult = DialogResult.Yes; };
-        answer.Start();
-        string template = root + "Engineer/_Template/";
-        Directory.CreateDirectory(template);
-        foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Engineer/_Template")))
-            File.Copy(file, template + Path.GetFileName(file));
-        File.WriteAllText(template + "GraphicConfig.xml", "<GeoConfiguration />");
-        File.WriteAllText(template + "GraphicConfig.xsd", "");
         // An incidence text that is itself an element type name, as older project files have it.
         File.WriteAllText(template + "PDP_Config.xml", File.ReadAllText(template + "PDP_Config.xml")
             .Replace("</IncidentKeys>", "<IncidentKey key=\"CommFail\" text=\"PDC\" elementType=\"PDC\" addition=\"\" /></IncidentKeys>"));
@@ -56,26 +35,15 @@ public class CommunicationTests : IDisposable
         application.Setup(a => a.ExtractinternalPDCServerID(It.IsAny<string>())).Returns((string s) => NodeTree.ExtractinternalPDCServerID(s));
         application.Setup(a => a.ExtractIndex4PMUServer(It.IsAny<string>())).Returns((string s) => NodeTree.ExtractIndex4PMUServer(s));
         workItem.Services.Add<IApplicationService>(application.Object);
-        validation = workItem.Services.AddNew<ValidationService, IValidationService>();
-        service = workItem.Services.AddNew<ProjectService, IProjectService>();
-        typeof(ProjectService).GetField("rootPath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(service, root.Replace('/', '\\'));
         new ModuleLoaderService().Load(workItem, new ModuleInfo("Siemens.Energy.Siguard.Engineer.DataDistributionService.dll"));
         dd = workItem.Services.Get<IDataDistributionService>();
-        service.CreateProject("Alpha");
+        project.CreateProject("Alpha");
         Data.AddNewCalculation(new Calculation { ID = 1200, Name = "Vsum", Type = Calculation.CTypes.DERIVED_REAL, Operands = new Operand[0], NoRefIDs = -1 });
         Data.AddNewCalculation(new Calculation { ID = 1201, Name = "Trip", Type = Calculation.CTypes.SPC, Operands = new Operand[0], NoRefIDs = -1 });
         c37118 = workItem.SmartParts.AddNew<DataDistributionDetail_C37118>();
     }
 
-    public void Dispose()
-    {
-        answer.Dispose();
-        Environment.CurrentDirectory = cwd;
-        foreach (string file in Directory.GetFiles(root, "*", SearchOption.AllDirectories)) File.SetAttributes(file, FileAttributes.Normal);
-        Directory.Delete(root, true);
-    }
-
-    IConfigData Data { get { return service.DataDistributionData; } }
+    IConfigData Data { get { return project.DataDistributionData; } }
 
     PDP_CONFIG.PDP_CONFIGICCPServersICCPServer Iccp { get { return Data.iccp.ICCPServer[0]; } }
 
@@ -164,8 +132,8 @@ public class CommunicationTests : IDisposable
             " (Communication) '0' is an invalid value. ", " Port number not between 1025 - 65535", "999 refers to non existing element in OPC " })
             Assert.Single(messages, expected);
         Assert.Single(messages, m => m.StartsWith("Illegal character in name."));
-        Assert.True(service.SaveProject());
-        XElement saved = XElement.Load(service.ProjectDir + "/PDP_Config.xml");
+        Assert.True(project.SaveProject());
+        XElement saved = XElement.Load(project.ProjectDir + "/PDP_Config.xml");
         Assert.Equal(new[] { "PDCServers", "ICCPServers", "OPCDAServers" }, new[] { "PDCServers", "ICCPServers", "OPCDAServers" }.Where(n => saved.Element(n) != null));
     }
 

@@ -1,64 +1,28 @@
+using System.Windows.Forms;
 using System;
-using System.Collections;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using System.Net;
-using System.Reflection;
-using System.Windows.Forms;
 using System.Xml.Linq;
-using Microsoft.Practices.CompositeUI;
 using Siemens.Energy.Siguard.Engineer.Common.Interfaces;
 using Siemens.Energy.Siguard.Engineer.PMUConfigModule;
 using Siemens.Energy.Siguard.Engineer.PMUService;
-using Siemens.Energy.Siguard.Engineer.ProjectService;
-using Siemens.Energy.Siguard.Engineer.ValidationModule;
 using Xunit;
 
 /// <summary>
 /// The PMU service joined with the project and validation services in one WorkItem as the Engineer's
-/// catalog joins them, on a new project "Alpha" made from the template below the temp folder (set up as in
-/// Engineer.Project.Tests). Every message box is answered with Yes.
+/// catalog joins them, on a new project "Alpha" made from the template below the temp folder (set up by
+/// ProjectFixture). Every message box is answered with Yes.
 /// </summary>
-public class PMUConfigServiceTests : IDisposable
+public class PMUConfigServiceTests : ProjectFixture
 {
-    readonly string root = Path.Combine(Path.GetTempPath(), "EngineerPMU" + Guid.NewGuid().ToString("N")) + "/";
-    readonly Timer answer = new Timer { Interval = 50 };
-    readonly WorkItem workItem = new WorkItem();
-    readonly ValidationService validation;
-    readonly ProjectService project;
     readonly IPMUConfigService pmu;
-    readonly string cwd = Environment.CurrentDirectory;
 
     public PMUConfigServiceTests()
     {
-        string start = AppDomain.CurrentDomain.BaseDirectory;
-        while (!File.Exists(Path.Combine(start, Environment.GetCommandLineArgs()[1]))) start = Path.GetDirectoryName(start);
-        Environment.CurrentDirectory = start;
-        answer.Tick += (s, e) => { foreach (Form f in new ArrayList(Application.OpenForms)) if (f.Modal) f.DialogResult = DialogResult.Yes; };
-        answer.Start();
-        string template = root + "Engineer/_Template/";
-        Directory.CreateDirectory(template);
-        foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Engineer/_Template")))
-            File.Copy(file, template + Path.GetFileName(file));
-        File.WriteAllText(template + "GraphicConfig.xml", "<GeoConfiguration />");
-        File.WriteAllText(template + "GraphicConfig.xsd", "");
-        validation = workItem.Services.AddNew<ValidationService, IValidationService>();
-        project = workItem.Services.AddNew<ProjectService, IProjectService>();
-        typeof(ProjectService).GetField("rootPath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(project, root.Replace('/', '\\'));
         pmu = workItem.Services.AddNew<PMUConfigService, IPMUConfigService>();
         Assert.True(project.CreateProject("Alpha"));
     }
-
-    public void Dispose()
-    {
-        answer.Dispose();
-        Environment.CurrentDirectory = cwd;
-        foreach (string file in Directory.GetFiles(root, "*", SearchOption.AllDirectories)) File.SetAttributes(file, FileAttributes.Normal);
-        Directory.Delete(root, true);
-    }
-
-    string Dir { get { return root + "Engineer/Projects/Alpha/"; } }
 
     IConfigData Data { get { return project.PMUConfigData; } }
 

@@ -1,17 +1,11 @@
 using System;
-using System.Collections;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
-using System.Windows.Forms;
 using System.Xml.Linq;
-using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Siemens.Energy.Siguard.Engineer.CalculationService;
 using Siemens.Energy.Siguard.Engineer.Common.Interfaces;
-using Siemens.Energy.Siguard.Engineer.ProjectService;
-using Siemens.Energy.Siguard.Engineer.ValidationModule;
 using Xunit;
 
 /// <summary>Project → Print as 020 publishes it.</summary>
@@ -24,55 +18,28 @@ public class PrintCommand
 }
 
 /// <summary>
-/// The print module loaded into a WorkItem beside the project, validation and calculation services, set up as in
-/// tests/Engineer.Project.Tests; the project is the sample of tests/Engineer.Common.Tests opened from its folder, with one
+/// The print module loaded into a WorkItem beside the project, validation and calculation services, set up by
+/// ProjectFixture; the project is the sample of tests/Engineer.Common.Tests opened from its folder, with one
 /// geo item. The paper printer writes to a folder below the temp folder. Every message box is answered with Yes.
 /// </summary>
-public class PrintTests : IDisposable
+public class PrintTests : ProjectFixture
 {
-    readonly string root = Path.Combine(Path.GetTempPath(), "Engineer" + Guid.NewGuid().ToString("N")) + "/";
-    readonly Timer answer = new Timer { Interval = 50 };
-    readonly WorkItem workItem = new WorkItem();
-    readonly ProjectService project;
-    readonly string cwd = Environment.CurrentDirectory;
-
     public PrintTests()
     {
-        string start = AppDomain.CurrentDomain.BaseDirectory;
-        while (!File.Exists(Path.Combine(start, Environment.GetCommandLineArgs()[1]))) start = Path.GetDirectoryName(start);
-        Environment.CurrentDirectory = start;
-        answer.Tick += (s, e) => { foreach (Form f in new ArrayList(Application.OpenForms)) if (f.Modal) f.DialogResult = DialogResult.Yes; };
-        answer.Start();
-        string template = root + "Engineer/_Template/";
-        Directory.CreateDirectory(template);
-        foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Engineer/_Template")))
-            File.Copy(file, template + Path.GetFileName(file));
         File.WriteAllText(template + "GraphicConfig.xml", "<GeoConfiguration><GeoItems><GeoItem name=\"G1\" displayedName=\"Bus 1\" GeoItemType=\"Substation\">"
             + "<description>North</description><ChannelReferences><Channel id=\"1001\" /><Channel id=\"1005\" /></ChannelReferences></GeoItem></GeoItems></GeoConfiguration>");
-        File.WriteAllText(template + "GraphicConfig.xsd", "");
-        workItem.Services.AddNew<ValidationService, IValidationService>();
-        project = workItem.Services.AddNew<ProjectService, IProjectService>();
-        typeof(ProjectService).GetField("rootPath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(project, root.Replace('/', '\\'));
         workItem.Services.AddNew<CalculationService, ICalculationService>();
         new Siemens.Energy.Siguard.Engineer.PrintModule.Module(workItem).Load();
         Environment.SetEnvironmentVariable("PAPER_PRINTER_FOLDER", root + "Print");
         project.CreateProject("Alpha");
         project.CloseProject();
         // The sample with the settings, unit types and functions of the template.
-        string xml = root + "Engineer/Projects/Alpha/PDP_Config.xml";
+        string xml = Dir + "PDP_Config.xml";
         XElement config = XElement.Parse(ProjectFileTests.Project), created = XElement.Load(xml);
         config.SetAttributeValue("ProjectName", "Alpha");
         config.Add(created.Element("Common"), created.Element("UnitTypes"), created.Element("Functions"));
         config.Save(xml);
-        Assert.True(project.OpenProject(root + "Engineer/Projects/Alpha/Alpha.sef"));
-    }
-
-    public void Dispose()
-    {
-        answer.Dispose();
-        Environment.CurrentDirectory = cwd;
-        foreach (string file in Directory.GetFiles(root, "*", SearchOption.AllDirectories)) File.SetAttributes(file, FileAttributes.Normal);
-        Directory.Delete(root, true);
+        Assert.True(project.OpenProject(Dir + "Alpha.sef"));
     }
 
     string Print()
