@@ -60,7 +60,7 @@ public class FavoriteTests
 
     private static DockState StateOf(Control view)
     {
-        return ((DockContent)view.FindForm()).DockState;
+        return ((DockContent)view.FindForm()).DockHandler.DockState;
     }
 
     [Fact]
@@ -85,7 +85,7 @@ public class FavoriteTests
             workspace.Show(chart);
             workspace.Show(events);
             Assert.Equal(DockState.DockBottom, StateOf(events));
-            ((DockContent)events.FindForm()).DockState = DockState.DockRight;
+            ((DockContent)events.FindForm()).DockHandler.DockState = DockState.DockRight;
             Assert.All(senders, sender => Assert.IsType<DockContentHandler>(sender));
 
             favorites.SaveFavorite("Shift A");

@@ -6,15 +6,11 @@ using System.Windows.Forms;
 
 namespace WeifenLuo.WinFormsUI.Docking
 {
-    /// <summary>Where a content is shown. The auto-hide states are shown like the matching docked side.</summary>
-    public enum DockState
-    {
-        Unknown, Float, DockTopAutoHide, DockLeftAutoHide, DockBottomAutoHide, DockRightAutoHide,
-        Document, DockTop, DockLeft, DockBottom, DockRight, Hidden
-    }
+    /// <summary>Where a content is shown.</summary>
+    public enum DockState { Unknown, Float, Document, DockTop, DockLeft, DockBottom, DockRight, Hidden }
 
-    /// <summary>How documents are shown; this stand-in shows them as tabs in the panel (DockingWindow) for every value.</summary>
-    public enum DocumentStyle { DockingMdi, DockingWindow, DockingSdi, SystemMdi }
+    /// <summary>How documents are shown: as tabs in the panel.</summary>
+    public enum DocumentStyle { DockingWindow }
 
     /// <summary>Returns the content to restore for a persist string read by DockPanel.LoadFromXml, or null to skip it.</summary>
     public delegate IDockContent DeserializeDockContent(string persistString);
@@ -30,14 +26,13 @@ namespace WeifenLuo.WinFormsUI.Docking
         DockState _visibleState = DockState.Unknown;
         DockPane _pane;
         DockPane _floatPane;
-        string _tabText;
 
         public DockContentHandler(Form form)
         {
             Form = form;
             form.FormClosed += delegate { Detach(); };
             form.Disposed += delegate { Detach(); };
-            form.TextChanged += delegate { if (_tabText == null && _pane != null) _pane.UpdateTab(Content); };
+            form.TextChanged += delegate { if (_pane != null) _pane.UpdateTab(Content); };
             form.Enter += delegate { if (DockPanel != null) DockPanel.SetActiveContent(Content); };
         }
 
@@ -51,25 +46,10 @@ namespace WeifenLuo.WinFormsUI.Docking
         /// <summary>The state Show(DockPanel) uses for a content shown for the first time.</summary>
         public DockState ShowHint { get; set; }
         public bool IsFloat { get { return _visibleState == DockState.Float; } }
-        public bool IsHidden { get { return _dockState == DockState.Hidden; } }
+        public string TabText { get { return Form.Text; } }
 
-        public string TabText
-        {
-            get { return _tabText ?? Form.Text; }
-            set
-            {
-                _tabText = value;
-                if (_pane != null)
-                {
-                    _pane.UpdateTab(Content);
-                }
-            }
-        }
-
-        public string PersistString
-        {
-            get { return Form is DockContent ? ((DockContent)Form).PersistString : Form.GetType().ToString(); }
-        }
+        /// <summary>The text DockPanel.SaveAsXml stores for this content and hands back to LoadFromXml's callback.</summary>
+        public string PersistString { get { return Form.GetType().ToString(); } }
 
         /// <summary>Moves the content: Float reopens its last floating window (or a new one), Hidden takes it out of view.</summary>
         public DockState DockState
@@ -206,38 +186,9 @@ namespace WeifenLuo.WinFormsUI.Docking
             TopLevel = false;
             FormBorderStyle = FormBorderStyle.None;
             DockHandler = new DockContentHandler(this);
-            DockHandler.DockStateChanged += delegate { OnDockStateChanged(EventArgs.Empty); };
         }
 
         public DockContentHandler DockHandler { get; private set; }
-        public DockPanel DockPanel { get { return DockHandler.DockPanel; } }
-        public DockState DockState { get { return DockHandler.DockState; } set { DockHandler.DockState = value; } }
         public DockState ShowHint { get { return DockHandler.ShowHint; } set { DockHandler.ShowHint = value; } }
-        public string TabText { get { return DockHandler.TabText; } set { DockHandler.TabText = value; } }
-        public bool IsFloat { get { return DockHandler.IsFloat; } }
-
-        public event EventHandler DockStateChanged;
-
-        protected virtual void OnDockStateChanged(EventArgs e)
-        {
-            if (DockStateChanged != null)
-            {
-                DockStateChanged(this, e);
-            }
-        }
-
-        public void Show(DockPanel dockPanel) { DockHandler.Show(dockPanel); }
-        public void Show(DockPanel dockPanel, DockState dockState) { DockHandler.Show(dockPanel, dockState); }
-        public void Show(DockPanel dockPanel, Rectangle floatWindowBounds) { DockHandler.Show(dockPanel, floatWindowBounds); }
-        public new void Activate() { DockHandler.Activate(); }
-        public new void Hide() { DockHandler.Hide(); }
-
-        /// <summary>The text DockPanel.SaveAsXml stores for this content and hands back to LoadFromXml's callback.</summary>
-        protected virtual string GetPersistString()
-        {
-            return GetType().ToString();
-        }
-
-        internal string PersistString { get { return GetPersistString(); } }
     }
 }

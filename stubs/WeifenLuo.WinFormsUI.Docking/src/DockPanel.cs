@@ -50,7 +50,6 @@ namespace WeifenLuo.WinFormsUI.Docking
         public DocumentStyle DocumentStyle { get; set; } = DocumentStyle.DockingWindow;
         /// <summary>Auto-hide contents are shown docked, so none is ever slid out; the value is only kept.</summary>
         public IDockContent ActiveAutoHideContent { get; set; }
-        public Size DefaultFloatWindowSize { get; set; } = new Size(300, 300);
 
         /// <summary>The colour of the panel where no pane covers it.</summary>
         public Color DockBackColor
@@ -67,20 +66,14 @@ namespace WeifenLuo.WinFormsUI.Docking
 
         internal DockPane GetPane(DockState state)
         {
-            switch (state)
-            {
-                case DockState.DockTopAutoHide: return _panes[DockState.DockTop];
-                case DockState.DockLeftAutoHide: return _panes[DockState.DockLeft];
-                case DockState.DockBottomAutoHide: return _panes[DockState.DockBottom];
-                case DockState.DockRightAutoHide: return _panes[DockState.DockRight];
-                default: return _panes[state];
-            }
+            return _panes[state];
         }
 
+        /// <summary>A new floating window is 300 x 300, in the middle of the panel.</summary>
         internal Rectangle DefaultFloatBounds()
         {
             Rectangle screen = RectangleToScreen(ClientRectangle);
-            Size size = DefaultFloatWindowSize;
+            Size size = new Size(300, 300);
             return new Rectangle(screen.X + (screen.Width - size.Width) / 2, screen.Y + (screen.Height - size.Height) / 2, size.Width, size.Height);
         }
 
