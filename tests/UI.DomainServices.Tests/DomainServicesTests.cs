@@ -101,7 +101,7 @@ public class DomainServicesTests
         Fake<IxChannelDataProvider> instant = new Fake<IxChannelDataProvider>();
         dp.On["GetChannelDataProvider"] = a => (string)a[0] == "InstantChartProvider" ? instant.Object : channels.Object;
         root.Services.Add<IGEService>(new Fake<IGEService>().Object);
-        ChartService chart = root.Services.AddNew<ChartService>();
+        ChartService chart = root.Services.AddNew<ChartService, ChartService>();
         Assert.Same(chart, channels.Last("SubscribeCallBack")[0]);
         Assert.Same(chart, instant.Last("SubscribeCallBack")[0]);
         chart.AddLineChannelIds(new List<long> { 1, 3 });
@@ -138,7 +138,7 @@ public class DomainServicesTests
     [Fact]
     public void LimitServiceMergesCurveEditsIntoTheConfiguredLimitsAndPersistsTheChangedOnes()
     {
-        LimitService limits = root.Services.AddNew<LimitService>();
+        LimitService limits = root.Services.AddNew<LimitService, LimitService>();
         CurveEdit(limits);
         List<LimitData> configured = null, merged = null;
         limits.SetCurveLimitCallback((id, c, m) => { configured = c; merged = m; });
@@ -162,7 +162,7 @@ public class DomainServicesTests
     [Fact]
     public void PsrServiceSubscribesOnceForPsrEventsAndReplaysTheLastContainerToLaterTrees()
     {
-        PSRService psr = root.Services.AddNew<PSRService>();
+        PSRService psr = root.Services.AddNew<PSRService, PSRService>();
         Fake<IxPSRTreeViewCallback>[] trees = { new Fake<IxPSRTreeViewCallback>(), new Fake<IxPSRTreeViewCallback>() };
         trees[0].On["get_TreeViewName"] = a => "T1";
         trees[1].On["get_TreeViewName"] = a => "T2";
@@ -188,7 +188,7 @@ public class DomainServicesTests
         Fake<ITimeService> time = new Fake<ITimeService>();
         root.Services.Add<ITimeService>(time.Object);
         root.Services.AddNew<LimitService, ILimitService>();
-        PSSService pss = root.Services.AddNew<PSSService>();
+        PSSService pss = root.Services.AddNew<PSSService, PSSService>();
         pss.SetLocator(new LocatorInformation(0L, 100L, 200L, 900L, 1000L));
         LocatorInformation moved = null;
         pss.PSSLocatorChangeEvent += (s, e) => moved = e.Data;
@@ -210,7 +210,7 @@ public class DomainServicesTests
         root.Services.Add<ITimeService>(new Fake<ITimeService>().Object);
         ILimitService limits = root.Services.AddNew<LimitService, ILimitService>();
         CurveEdit(limits);
-        PSSService pss = root.Services.AddNew<PSSService>();
+        PSSService pss = root.Services.AddNew<PSSService, PSSService>();
         // PSS values (channel 8) at t and t + 1 s; PMU1_F is 50.15 (over the new limit only) from t - 1 s, 50.0 from t + 0.5 s
         long t = new DateTime(2020, 1, 1, 12, 0, 0, DateTimeKind.Utc).Ticks;
         pss.SetResolution(1000);

@@ -26,7 +26,7 @@ public class ModuleCatalogTests
         File.WriteAllText(file, "<SolutionProfile xmlns=\"http://schemas.microsoft.com/pag/cab-profile/2.0\">" + sections + "</SolutionProfile>");
         WorkItem root = new WorkItem();
         root.Services.Add<IModuleInfoStore>(new ProfileCatalogModuleInfoStore { CatalogFilePath = file });
-        return root.Services.AddNew<XmlStreamDependentModuleEnumerator>().EnumerateModules();
+        return root.Services.AddNew<XmlStreamDependentModuleEnumerator, XmlStreamDependentModuleEnumerator>().EnumerateModules();
     }
 
     private static string Section(string name, string dependency, string assemblyFile)

@@ -57,7 +57,7 @@ public class LimitTests : IDisposable
     readonly WorkItem root = new WorkItem();
     readonly Fake<IDPService> dp = new Fake<IDPService>();
     readonly ChartArea chartArea = new ChartArea();
-    readonly WindowWorkspace windows = new WindowWorkspace();
+    readonly WindowWorkspace windows = new WindowWorkspace(null);
     readonly Form form = new Form();
     readonly DeckWorkspace workspace = new DeckWorkspace();
 
@@ -74,7 +74,7 @@ public class LimitTests : IDisposable
         root.Services.AddNew<ConfigurationService, IConfigurationService>();
         root.Services.AddNew<LimitService, ILimitService>();
         root.Workspaces.Add(windows, WorkspaceNames.ModalWindows);
-        root.Items.Add(chartArea);
+        root.Items.Add(chartArea, null);
         root.WorkItems.AddNew<ControlledWorkItem<ModuleController>>().Controller.Run();
         form.Controls.Add(workspace);
         form.Show();

@@ -1,18 +1,21 @@
-// Stand-in for the CAB application classes (Microsoft.Practices.CompositeUI.CabApplication,
-// Microsoft.Practices.CompositeUI.WinForms.FormShellApplication and
+// Stand-in for the CAB application classes (Microsoft.Practices.CompositeUI.WinForms.FormShellApplication and
 // Microsoft.Practices.CompositeUI.WPF.WPFFormShellApplication), written from the project's callers. Run() makes
 // the root WorkItem, calls AddBuilderStrategies, adds the module enumerator and loader, calls AddServices, builds
 // the shell through the root WorkItem (so its publications, subscriptions and the workspaces in its control tree
-// are wired), calls AfterShellCreated, loads the modules and runs the shell form. No WPF content is hosted.
+// are wired), calls AfterShellCreated, loads the modules and calls Start, which runs the shell form. No WPF content
+// is hosted.
 using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI.Services;
 using Microsoft.Practices.ObjectBuilder;
 
-namespace Microsoft.Practices.CompositeUI
+namespace Microsoft.Practices.CompositeUI.WinForms
 {
-    public abstract class CabApplication<TWorkItem> where TWorkItem : WorkItem, new()
+    public class FormShellApplication<TWorkItem, TShell>
+        where TWorkItem : WorkItem, new()
+        where TShell : Form
     {
         public TWorkItem RootWorkItem { get; private set; }
+        public TShell Shell { get; private set; }
 
         public void Run()
         {
@@ -22,7 +25,8 @@ namespace Microsoft.Practices.CompositeUI
             RootWorkItem.Services.AddNew<ModuleLoaderService, IModuleLoaderService>();
             AddServices();
             RootWorkItem.Builder.BuildUp(RootWorkItem, RootWorkItem, "RootWorkItem");
-            OnRootWorkItemInitialized();
+            Shell = RootWorkItem.Items.AddNew<TShell>("Shell");
+            AfterShellCreated();
             IModuleEnumerator modules = RootWorkItem.Services.Get<IModuleEnumerator>(true);
             RootWorkItem.Services.Get<IModuleLoaderService>(true).Load(RootWorkItem, modules.EnumerateModules());
             Start();
@@ -37,33 +41,11 @@ namespace Microsoft.Practices.CompositeUI
         {
         }
 
-        protected virtual void OnRootWorkItemInitialized()
-        {
-        }
-
-        protected abstract void Start();
-    }
-}
-
-namespace Microsoft.Practices.CompositeUI.WinForms
-{
-    public class FormShellApplication<TWorkItem, TShell> : CabApplication<TWorkItem>
-        where TWorkItem : WorkItem, new()
-        where TShell : Form
-    {
-        public TShell Shell { get; private set; }
-
-        protected override void OnRootWorkItemInitialized()
-        {
-            Shell = RootWorkItem.Items.AddNew<TShell>("Shell");
-            AfterShellCreated();
-        }
-
         protected virtual void AfterShellCreated()
         {
         }
 
-        protected override void Start()
+        protected virtual void Start()
         {
             Application.Run(Shell);
         }

@@ -22,13 +22,6 @@ namespace Microsoft.Practices.CompositeUI.Commands
     {
         private static readonly MethodInfo InvokedMethod = typeof(Command).GetMethod("OnInvoked", BindingFlags.Instance | BindingFlags.NonPublic);
 
-        internal Command(string name)
-        {
-            Name = name;
-        }
-
-        public string Name { get; private set; }
-
         internal event EventHandler ExecuteAction;
 
         public void AddInvoker(object invoker, string eventName)
@@ -39,11 +32,6 @@ namespace Microsoft.Practices.CompositeUI.Commands
                 throw new ArgumentException(invoker.GetType().FullName + " has no event " + eventName + ".", "eventName");
             }
             invokerEvent.AddEventHandler(invoker, Delegate.CreateDelegate(invokerEvent.EventHandlerType, this, InvokedMethod));
-        }
-
-        public void Execute()
-        {
-            OnInvoked(this, EventArgs.Empty);
         }
 
         private void OnInvoked(object sender, EventArgs e)

@@ -6,7 +6,6 @@
 // A disabled topic delivers nothing. Exceptions of subscribers come back to the publisher as EventTopicException.
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Reflection;
 using System.Threading;
@@ -69,15 +68,10 @@ namespace Microsoft.Practices.CompositeUI.EventBroker
 
     public class EventTopicException : Exception
     {
-        public EventTopicException(EventTopic topic, IList<Exception> exceptions)
+        internal EventTopicException(EventTopic topic, IList<Exception> exceptions)
             : base("Subscribers of the event topic \"" + topic.Name + "\" failed: " + exceptions[0].Message, exceptions[0])
         {
-            Topic = topic;
-            Exceptions = new ReadOnlyCollection<Exception>(exceptions);
         }
-
-        public EventTopic Topic { get; private set; }
-        public ReadOnlyCollection<Exception> Exceptions { get; private set; }
     }
 
     public class EventTopic

@@ -2,7 +2,7 @@
 // Microsoft.Practices.CompositeUI.Services), written from the project's callers. The default enumerator reads the
 // <ModuleInfo AssemblyFile="..."/> entries of ProfileCatalog.xml beside the program, in file order. The default
 // loader loads each assembly once, registers its [Service(typeof(I))] classes in the WorkItem, then builds its
-// ModuleInit classes there and calls AddServices and Load on them.
+// ModuleInit classes there and calls Load on them.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,10 +13,6 @@ namespace Microsoft.Practices.CompositeUI
 {
     public class ModuleInit
     {
-        public virtual void AddServices()
-        {
-        }
-
         public virtual void Load()
         {
         }
@@ -52,21 +48,15 @@ namespace Microsoft.Practices.CompositeUI.Services
 
     public class FileCatalogModuleEnumerator : IModuleEnumerator
     {
-        public FileCatalogModuleEnumerator()
-        {
-            CatalogFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ProfileCatalog.xml");
-        }
-
-        public string CatalogFilePath { get; set; }
-
         // No catalog, no modules.
         public IModuleInfo[] EnumerateModules()
         {
+            string catalogFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ProfileCatalog.xml");
             List<IModuleInfo> modules = new List<IModuleInfo>();
-            if (File.Exists(CatalogFilePath))
+            if (File.Exists(catalogFilePath))
             {
                 XmlDocument catalog = new XmlDocument();
-                catalog.Load(CatalogFilePath);
+                catalog.Load(catalogFilePath);
                 foreach (XmlElement module in catalog.SelectNodes("//*[local-name()='ModuleInfo']"))
                 {
                     modules.Add(new ModuleInfo(module.GetAttribute("AssemblyFile")));
@@ -111,7 +101,6 @@ namespace Microsoft.Practices.CompositeUI.Services
                         inits.Add((ModuleInit)workItem.Items.AddNew(type, null));
                     }
                 }
-                inits.ForEach(init => init.AddServices());
                 inits.ForEach(init => init.Load());
             }
         }

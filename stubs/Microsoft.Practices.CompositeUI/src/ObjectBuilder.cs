@@ -1,10 +1,10 @@
 // Stand-in for Microsoft.Practices.ObjectBuilder (the CAB object builder), written from the project's callers:
-// [InjectionConstructor], [CreateNew], IBuilderAware and the Builder handed to AddBuilderStrategies. The Builder
+// [InjectionConstructor], [CreateNew] and the Builder handed to AddBuilderStrategies. The Builder
 // makes and builds up the objects of a WorkItem tree: constructor ([InjectionConstructor], else the parameterless
 // one, else the only one) with its parameters resolved like [ServiceDependency] or [CreateNew] ones, then the
 // [ServiceDependency] properties (a WorkItem-typed one gets the WorkItem, a missing service is an error unless the
 // dependency is not Required) and the [CreateNew] properties (a new object built the same way), then the event broker,
-// the command handlers, the workspaces and smart part placeholders in a control's tree, and last OnBuiltUp. TearDown
+// the command handlers, the workspaces and smart part placeholders in a control's tree, and last a WorkItem's OnBuiltUp. TearDown
 // undoes the wiring.
 using System;
 using System.Collections.Generic;
@@ -27,11 +27,6 @@ namespace Microsoft.Practices.ObjectBuilder
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Parameter)]
     public sealed class CreateNewAttribute : Attribute
     {
-    }
-
-    public interface IBuilderAware
-    {
-        void OnBuiltUp(string id);
     }
 
     public class Builder
@@ -129,10 +124,9 @@ namespace Microsoft.Practices.ObjectBuilder
             {
                 SmartPartPlaceholder.Wire(control, workItem);
             }
-            IBuilderAware aware = item as IBuilderAware;
-            if (aware != null)
+            if (child != null)
             {
-                aware.OnBuiltUp(id);
+                child.OnBuiltUp(id);
             }
         }
 

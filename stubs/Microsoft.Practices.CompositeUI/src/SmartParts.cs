@@ -15,7 +15,7 @@ namespace Microsoft.Practices.CompositeUI.SmartParts
     public interface ISmartPartInfo
     {
         string Title { get; set; }
-        string Description { get; set; }
+        string Description { get; }
     }
 
     public interface ISmartPartInfoProvider
@@ -51,7 +51,6 @@ namespace Microsoft.Practices.CompositeUI.SmartParts
             if (info != null)
             {
                 result.Title = info.Title;
-                result.Description = info.Description;
             }
             return result;
         }
@@ -60,10 +59,8 @@ namespace Microsoft.Practices.CompositeUI.SmartParts
     public interface IWorkspace
     {
         event EventHandler<WorkspaceEventArgs> SmartPartActivated;
-        event EventHandler<WorkspaceCancelEventArgs> SmartPartClosing;
 
         ReadOnlyCollection<object> SmartParts { get; }
-        object ActiveSmartPart { get; }
 
         void Show(object smartPart);
         void Hide(object smartPart);
@@ -81,13 +78,11 @@ namespace Microsoft.Practices.CompositeUI.SmartParts
         public object SmartPart { get; private set; }
     }
 
+    // The project's dock workspace raises its SmartPartClosing with it; only Cancel is read back.
     public class WorkspaceCancelEventArgs : CancelEventArgs
     {
         public WorkspaceCancelEventArgs(object smartPart)
         {
-            SmartPart = smartPart;
         }
-
-        public object SmartPart { get; private set; }
     }
 }

@@ -1,8 +1,7 @@
 // Stand-in for the CAB UI extension sites (Microsoft.Practices.CompositeUI.UIExtensionSite and
 // Microsoft.Practices.CompositeUI.UIElements), written from the project's callers. A site is registered on a
-// ToolStrip/MenuStrip/StatusStrip or a menu item; what is added to the site goes on its item list, and the site
-// enumerates what was added through it.
-using System;
+// ToolStrip (menu, tool or status strip); what is added to the site goes on its item list through the adapter, and
+// the site enumerates what was added through it.
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -10,13 +9,7 @@ using Microsoft.Practices.CompositeUI.UIElements;
 
 namespace Microsoft.Practices.CompositeUI.UIElements
 {
-    public interface IUIElementAdapter
-    {
-        object Add(object uiElement);
-        void Remove(object uiElement);
-    }
-
-    public class ToolStripItemCollectionUIAdapter : IUIElementAdapter
+    public class ToolStripItemCollectionUIAdapter
     {
         private readonly ToolStripItemCollection _items;
 
@@ -30,11 +23,6 @@ namespace Microsoft.Practices.CompositeUI.UIElements
             _items.Add((ToolStripItem)uiElement);
             return uiElement;
         }
-
-        public void Remove(object uiElement)
-        {
-            _items.Remove((ToolStripItem)uiElement);
-        }
     }
 }
 
@@ -43,9 +31,9 @@ namespace Microsoft.Practices.CompositeUI
     public class UIExtensionSite : IEnumerable<object>
     {
         private readonly List<object> _elements = new List<object>();
-        private readonly IUIElementAdapter _adapter;
+        private readonly ToolStripItemCollectionUIAdapter _adapter;
 
-        internal UIExtensionSite(IUIElementAdapter adapter)
+        internal UIExtensionSite(ToolStripItemCollectionUIAdapter adapter)
         {
             _adapter = adapter;
         }
@@ -55,12 +43,6 @@ namespace Microsoft.Practices.CompositeUI
             _adapter.Add(uiElement);
             _elements.Add(uiElement);
             return uiElement;
-        }
-
-        public void Remove(object uiElement)
-        {
-            _adapter.Remove(uiElement);
-            _elements.Remove(uiElement);
         }
 
         public IEnumerator<object> GetEnumerator()
@@ -103,23 +85,10 @@ namespace Microsoft.Practices.CompositeUI
             return Find(siteName) != null;
         }
 
-        // uiElement: an IUIElementAdapter, a ToolStrip (menu, tool or status strip) or a menu item.
+        // uiElement: a ToolStrip (menu, tool or status strip).
         public void RegisterSite(string siteName, object uiElement)
         {
-            IUIElementAdapter adapter = uiElement as IUIElementAdapter;
-            if (adapter == null && uiElement is ToolStrip)
-            {
-                adapter = new ToolStripItemCollectionUIAdapter(((ToolStrip)uiElement).Items);
-            }
-            if (adapter == null && uiElement is ToolStripDropDownItem)
-            {
-                adapter = new ToolStripItemCollectionUIAdapter(((ToolStripDropDownItem)uiElement).DropDownItems);
-            }
-            if (adapter == null)
-            {
-                throw new ArgumentException("A UI extension site needs a ToolStrip, a menu item or an IUIElementAdapter.", "uiElement");
-            }
-            _sites.Add(siteName, new UIExtensionSite(adapter));
+            _sites.Add(siteName, new UIExtensionSite(new ToolStripItemCollectionUIAdapter(((ToolStrip)uiElement).Items)));
         }
 
         private UIExtensionSite Find(string siteName)

@@ -37,7 +37,6 @@ namespace Microsoft.Practices.CompositeUI.WinForms
         private readonly List<Control> _deck = new List<Control>();
 
         public event EventHandler<WorkspaceEventArgs> SmartPartActivated;
-        public event EventHandler<WorkspaceCancelEventArgs> SmartPartClosing;
 
         public ReadOnlyCollection<object> SmartParts
         {
@@ -45,11 +44,6 @@ namespace Microsoft.Practices.CompositeUI.WinForms
         }
 
         public Control ActiveSmartPart { get; private set; }
-
-        object IWorkspace.ActiveSmartPart
-        {
-            get { return ActiveSmartPart; }
-        }
 
         public void Show(object smartPart)
         {
@@ -91,16 +85,7 @@ namespace Microsoft.Practices.CompositeUI.WinForms
         public void Close(object smartPart)
         {
             Control control = (Control)smartPart;
-            if (!_deck.Contains(control))
-            {
-                return;
-            }
-            WorkspaceCancelEventArgs closing = new WorkspaceCancelEventArgs(control);
-            if (SmartPartClosing != null)
-            {
-                SmartPartClosing(this, closing);
-            }
-            if (!closing.Cancel)
+            if (_deck.Contains(control))
             {
                 Controls.Remove(control);
                 Remove(control);
@@ -131,16 +116,10 @@ namespace Microsoft.Practices.CompositeUI.WinForms
         private readonly Dictionary<Control, TabPage> _pages = new Dictionary<Control, TabPage>();
 
         public event EventHandler<WorkspaceEventArgs> SmartPartActivated;
-        public event EventHandler<WorkspaceCancelEventArgs> SmartPartClosing;
 
         public ReadOnlyCollection<object> SmartParts
         {
             get { return new ReadOnlyCollection<object>(_pages.Keys.ToArray()); }
-        }
-
-        public object ActiveSmartPart
-        {
-            get { return _pages.FirstOrDefault(pair => pair.Value == SelectedTab).Key; }
         }
 
         public void Show(object smartPart)
@@ -175,16 +154,7 @@ namespace Microsoft.Practices.CompositeUI.WinForms
         {
             Control control = (Control)smartPart;
             TabPage page;
-            if (!_pages.TryGetValue(control, out page))
-            {
-                return;
-            }
-            WorkspaceCancelEventArgs closing = new WorkspaceCancelEventArgs(control);
-            if (SmartPartClosing != null)
-            {
-                SmartPartClosing(this, closing);
-            }
-            if (!closing.Cancel)
+            if (_pages.TryGetValue(control, out page))
             {
                 _pages.Remove(control);
                 TabPages.Remove(page);
@@ -196,9 +166,10 @@ namespace Microsoft.Practices.CompositeUI.WinForms
         protected override void OnSelectedIndexChanged(EventArgs e)
         {
             base.OnSelectedIndexChanged(e);
-            if (SmartPartActivated != null && ActiveSmartPart != null)
+            Control active = _pages.FirstOrDefault(pair => pair.Value == SelectedTab).Key;
+            if (SmartPartActivated != null && active != null)
             {
-                SmartPartActivated(this, new WorkspaceEventArgs(ActiveSmartPart));
+                SmartPartActivated(this, new WorkspaceEventArgs(active));
             }
         }
     }
@@ -208,24 +179,17 @@ namespace Microsoft.Practices.CompositeUI.WinForms
         private readonly Dictionary<Control, Form> _windows = new Dictionary<Control, Form>();
         private readonly IWin32Window _owner;
 
-        public WindowWorkspace()
-        {
-        }
-
         public WindowWorkspace(IWin32Window owner)
         {
             _owner = owner;
         }
 
         public event EventHandler<WorkspaceEventArgs> SmartPartActivated;
-        public event EventHandler<WorkspaceCancelEventArgs> SmartPartClosing;
 
         public ReadOnlyCollection<object> SmartParts
         {
             get { return new ReadOnlyCollection<object>(_windows.Keys.ToArray()); }
         }
-
-        public object ActiveSmartPart { get; private set; }
 
         // The form of each smart part shown here.
         protected Dictionary<Control, Form> Windows
@@ -236,7 +200,26 @@ namespace Microsoft.Practices.CompositeUI.WinForms
         public void Show(object smartPart)
         {
             Control control = (Control)smartPart;
-            OnShow(control, SmartPartInfo.Of<WindowSmartPartInfo>(control));
+            WindowSmartPartInfo smartPartInfo = SmartPartInfo.Of<WindowSmartPartInfo>(control);
+            Form form = GetOrCreateForm(control);
+            OnApplySmartPartInfo(control, smartPartInfo);
+            if (form.Visible)
+            {
+                form.Activate();
+            }
+            else if (smartPartInfo.Modal)
+            {
+                form.ShowDialog(_owner);
+                // A closed dialog is not disposed by Windows Forms.
+                if (!_windows.ContainsKey(control))
+                {
+                    form.Dispose();
+                }
+            }
+            else
+            {
+                form.Show(_owner);
+            }
         }
 
         public void Activate(object smartPart)
@@ -255,29 +238,6 @@ namespace Microsoft.Practices.CompositeUI.WinForms
             if (_windows.TryGetValue((Control)smartPart, out form))
             {
                 form.Close();
-            }
-        }
-
-        protected virtual void OnShow(Control smartPart, WindowSmartPartInfo smartPartInfo)
-        {
-            Form form = GetOrCreateForm(smartPart);
-            OnApplySmartPartInfo(smartPart, smartPartInfo);
-            if (form.Visible)
-            {
-                form.Activate();
-            }
-            else if (smartPartInfo.Modal)
-            {
-                form.ShowDialog(_owner);
-                // A closed dialog is not disposed by Windows Forms.
-                if (!_windows.ContainsKey(smartPart))
-                {
-                    form.Dispose();
-                }
-            }
-            else
-            {
-                form.Show(_owner);
             }
         }
 
@@ -303,7 +263,7 @@ namespace Microsoft.Practices.CompositeUI.WinForms
             }
         }
 
-        protected Form GetOrCreateForm(Control smartPart)
+        private Form GetOrCreateForm(Control smartPart)
         {
             Form form;
             if (_windows.TryGetValue(smartPart, out form))
@@ -316,29 +276,12 @@ namespace Microsoft.Practices.CompositeUI.WinForms
             form.Controls.Add(smartPart);
             form.Activated += (sender, e) =>
             {
-                ActiveSmartPart = smartPart;
                 if (SmartPartActivated != null)
                 {
                     SmartPartActivated(this, new WorkspaceEventArgs(smartPart));
                 }
             };
-            form.FormClosing += (sender, e) =>
-            {
-                WorkspaceCancelEventArgs closing = new WorkspaceCancelEventArgs(smartPart);
-                if (SmartPartClosing != null)
-                {
-                    SmartPartClosing(this, closing);
-                }
-                e.Cancel = closing.Cancel;
-            };
-            form.FormClosed += (sender, e) =>
-            {
-                _windows.Remove(smartPart);
-                if (ActiveSmartPart == smartPart)
-                {
-                    ActiveSmartPart = null;
-                }
-            };
+            form.FormClosed += (sender, e) => _windows.Remove(smartPart);
             // A smart part that disposes itself (a dialog's Close) takes its open window with it.
             smartPart.Disposed += (sender, e) =>
             {
@@ -363,7 +306,7 @@ namespace Microsoft.Practices.CompositeUI.WinForms
 
         public string SmartPartName { get; set; }
 
-        public object SmartPart
+        internal object SmartPart
         {
             get { return _smartPart; }
             set

@@ -35,7 +35,7 @@ namespace Microsoft.Practices.CompositeUI
         public Type RegisterAs { get; private set; }
     }
 
-    public class WorkItem : IBuilderAware
+    public class WorkItem
     {
         private Builder _builder;
         private ManagedObjectCollection<EventTopic> _eventTopics;
@@ -51,7 +51,7 @@ namespace Microsoft.Practices.CompositeUI
             SmartParts = new ManagedObjectCollection<object>(this, true, null, null);
             WorkItems = new ManagedObjectCollection<WorkItem>(this, true, null, null);
             Workspaces = new ManagedObjectCollection<IWorkspace>(this, false, w => w.Workspaces, null);
-            Commands = new ManagedObjectCollection<Command>(this, false, null, name => new Command(name));
+            Commands = new ManagedObjectCollection<Command>(this, false, null, name => new Command());
             UIExtensionSites = new UIExtensionSiteCollection(this);
         }
 
@@ -99,13 +99,9 @@ namespace Microsoft.Practices.CompositeUI
             }
         }
 
-        protected virtual void OnBuiltUp(string id)
+        // Called by the Builder once the WorkItem is built up.
+        protected internal virtual void OnBuiltUp(string id)
         {
-        }
-
-        void IBuilderAware.OnBuiltUp(string id)
-        {
-            OnBuiltUp(id);
         }
     }
 
@@ -128,12 +124,6 @@ namespace Microsoft.Practices.CompositeUI
         }
 
         public event EventHandler<DataEventArgs<TItem>> Added;
-        public event EventHandler<DataEventArgs<TItem>> Removed;
-
-        public int Count
-        {
-            get { lock (_items) return _items.Count; }
-        }
 
         public TItem this[string id]
         {
@@ -157,19 +147,9 @@ namespace Microsoft.Practices.CompositeUI
             return item;
         }
 
-        public TTypeToGet Get<TTypeToGet>(string id) where TTypeToGet : TItem
-        {
-            return (TTypeToGet)Get(id);
-        }
-
         public bool Contains(string id)
         {
             return Find(id) != null;
-        }
-
-        public void Add(TItem item)
-        {
-            Add(item, null);
         }
 
         public void Add(TItem item, string id)
@@ -217,10 +197,6 @@ namespace Microsoft.Practices.CompositeUI
             if (removed)
             {
                 _workItem.Builder.TearDown(item);
-                if (Removed != null)
-                {
-                    Removed(this, new DataEventArgs<TItem>(item));
-                }
             }
         }
 
@@ -326,18 +302,8 @@ namespace Microsoft.Practices.CompositeUI
 
         public void Add<TService>(TService service)
         {
-            Add(typeof(TService), service);
-        }
-
-        public void Add(Type serviceType, object service)
-        {
             _workItem.Builder.BuildUp(service, _workItem, null);
-            Register(serviceType, service);
-        }
-
-        public TService AddNew<TService>()
-        {
-            return AddNew<TService, TService>();
+            Register(typeof(TService), service);
         }
 
         public TService AddNew<TService, TRegisterAs>() where TService : TRegisterAs
@@ -345,11 +311,6 @@ namespace Microsoft.Practices.CompositeUI
             TService service = (TService)_workItem.Builder.BuildNew(typeof(TService), _workItem, null);
             Register(typeof(TRegisterAs), service);
             return service;
-        }
-
-        public void AddOnDemand<TService>()
-        {
-            AddOnDemand(typeof(TService), typeof(TService));
         }
 
         public void AddOnDemand<TService, TRegisterAs>() where TService : TRegisterAs
@@ -401,23 +362,6 @@ namespace Microsoft.Practices.CompositeUI
                 throw new InvalidOperationException("The service " + serviceType.FullName + " is not available in this WorkItem or its parents.");
             }
             return service;
-        }
-
-        public bool Contains<TService>()
-        {
-            return Contains(typeof(TService));
-        }
-
-        private bool Contains(Type serviceType)
-        {
-            lock (_services)
-            {
-                if (_services.ContainsKey(serviceType))
-                {
-                    return true;
-                }
-            }
-            return _workItem.Parent != null && _workItem.Parent.Services.Contains(serviceType);
         }
 
         public void Remove<TService>()
