@@ -1,7 +1,7 @@
 // Stand-in for the running Google Earth desktop program behind the Engineer's graphics (and the UI's map): it starts at
 // once; like Google Earth it loads a pushed KML file from its URL on its own (here: a pool thread), following the
-// network links the file holds, and loads pushed updates; it keeps what it is told: the URLs loaded, the layers shown
-// or hidden, the camera.
+// network links the file holds, and loads pushed updates; it keeps the KML loaded (where GetLayer finds the layers) and
+// the camera. Showing or hiding a built-in layer changes nothing that can be read back.
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Net;
@@ -23,11 +23,8 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
 
         public bool goolgeearth_already_run_by_other_application;
 
-        /// <summary>URLs loaded, in order; each with the KML it returned.</summary>
-        public readonly List<string> LoadedUrls = new List<string>();
-        public readonly Dictionary<string, XmlDocument> LoadedKml = new Dictionary<string, XmlDocument>();
-        /// <summary>Built-in layers shown (true) or hidden (false).</summary>
-        public readonly Dictionary<string, bool> DataBaseLayers = new Dictionary<string, bool>();
+        /// <summary>The KML each loaded URL returned.</summary>
+        private readonly Dictionary<string, XmlDocument> m_LoadedKml = new Dictionary<string, XmlDocument>();
 
         public void Start() { m_State = GoogleEarthState.Started_Ready; }
 
@@ -36,11 +33,8 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
         public void StopAndKillProcess()
         {
             m_State = GoogleEarthState.Stopped;
-            lock (LoadedUrls)
-            {
-                LoadedUrls.Clear();
-                LoadedKml.Clear();
-            }
+            lock (m_LoadedKml)
+                m_LoadedKml.Clear();
         }
 
         /// <summary>Loads a KML file and the files its network links point to.</summary>
@@ -49,15 +43,15 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
         /// <summary>Loads a NetworkLinkControl update file.</summary>
         public void PushUpdate(string url) { ThreadPool.QueueUserWorkItem(state => Load(url, false)); }
 
-        public void ShowInDataBase(string layer) { lock (DataBaseLayers) DataBaseLayers[layer] = true; }
-        public void HideInDataBase(string layer) { lock (DataBaseLayers) DataBaseLayers[layer] = false; }
+        public void ShowInDataBase(string layer) { }
+        public void HideInDataBase(string layer) { }
 
         /// <summary>The loaded feature of this name, or null.</summary>
         public IFeatureGE GetLayer(string name)
         {
-            lock (LoadedUrls)
+            lock (m_LoadedKml)
             {
-                foreach (XmlDocument doc in LoadedKml.Values)
+                foreach (XmlDocument doc in m_LoadedKml.Values)
                     foreach (string kind in FeatureGE.Kinds)
                         foreach (XmlElement element in doc.GetElementsByTagName(kind))
                         {
@@ -84,11 +78,8 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
                 Trace.WriteLine("Google Earth could not load " + url + ": " + e.Message);
                 return;
             }
-            lock (LoadedUrls)
-            {
-                LoadedUrls.Add(url);
-                LoadedKml[url] = doc;
-            }
+            lock (m_LoadedKml)
+                m_LoadedKml[url] = doc;
             if (followLinks)
                 foreach (XmlElement link in doc.GetElementsByTagName("NetworkLink"))
                     foreach (XmlElement href in link.GetElementsByTagName("href"))
