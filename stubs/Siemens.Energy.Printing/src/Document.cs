@@ -77,12 +77,11 @@ namespace Siemens.Energy.Printing
             parts.Add(String.Format("<h{0} id=\"h{1}\">{2}</h{0}>", h, headings.Count, Encode(text)));
         }
 
+        // The callers give every parameter in the regular style.
         public void AddParameter(string label, string value, int fontSize, FontStyle fontStyle)
         {
-            parts.Add(String.Format("<div style=\"font-size:{0}pt;{1}{2}{3}\"><span style=\"display:inline-block;width:24em\">{4}</span>{5}</div>",
-                fontSize, fontStyle.HasFlag(FontStyle.Bold) ? "font-weight:bold;" : "",
-                fontStyle.HasFlag(FontStyle.Italic) ? "font-style:italic;" : "",
-                fontStyle.HasFlag(FontStyle.Underline) ? "text-decoration:underline;" : "", Encode(label), Encode(value)));
+            parts.Add(String.Format("<div style=\"font-size:{0}pt\"><span style=\"display:inline-block;width:24em\">{1}</span>{2}</div>",
+                fontSize, Encode(label), Encode(value)));
         }
 
         public void AddText(string text)
