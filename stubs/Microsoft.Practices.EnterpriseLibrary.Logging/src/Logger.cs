@@ -26,19 +26,11 @@ namespace Microsoft.Practices.EnterpriseLibrary.Logging
     {
         static readonly object _lock = new object();
 
-        public static string LogFile
-        {
-            get
-            {
-                string exe = Process.GetCurrentProcess().ProcessName;
-                return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, exe + ".log");
-            }
-        }
-
         public static void Write(LogEntry entry)
         {
+            string logFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Process.GetCurrentProcess().ProcessName + ".log");
             lock (_lock)
-                File.AppendAllText(LogFile, entry + Environment.NewLine);
+                File.AppendAllText(logFile, entry + Environment.NewLine);
         }
     }
 }
