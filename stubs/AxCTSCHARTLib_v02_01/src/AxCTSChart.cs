@@ -41,8 +41,6 @@ namespace AxCTSCHARTLib_v02_01
         readonly List<TSDIAGRAM> diagrams = new List<TSDIAGRAM>();
         readonly CursorLine[] cursors = { new CursorLine(), new CursorLine(), new CursorLine() };
         readonly List<LegendBox> legendBoxes = new List<LegendBox>();
-        readonly Dictionary<short, bool> contextEnabled = new Dictionary<short, bool>();
-        readonly Dictionary<string, string> units = new Dictionary<string, string>();
         readonly System.Windows.Forms.ToolTip toolTip = new System.Windows.Forms.ToolTip();
         int draggedCursor = -1, toolTipSignal = -1, titleStart, titleEnd, periodIndex, periodEvent;
         bool handleReported;
@@ -119,8 +117,9 @@ namespace AxCTSCHARTLib_v02_01
             }
         }
 
-        public void AddUnit(string unit, string description) { units[unit] = description; }
-        public void set_ContextEnabled(short builtInItem, bool enabled) { contextEnabled[builtInItem] = enabled; }
+        // The chart shows no unit list and no built-in context-menu entries, so these keep nothing.
+        public void AddUnit(string unit, string description) { }
+        public void set_ContextEnabled(short builtInItem, bool enabled) { }
         public void EnableRelativeValuesAsValueTip(int cursor, bool on) { }
         public void ShowValueTipsAsPerYAxisLabels(int cursor, bool on) { }
 
