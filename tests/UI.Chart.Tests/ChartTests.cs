@@ -11,6 +11,7 @@ using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.Utility;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule;
 using Siemens.Energy.Siguard.UI.Domain.ChartModule.Types;
+using Siemens.Energy.Siguard.UI.Domain.PSRModule.Types;
 using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
 using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces;
 using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types;
@@ -211,6 +212,17 @@ public class ChartTests : IDisposable
             shown = Until(() => 2 < diagram().NumSignals, 1);
         }
         Assert.True(shown);
+    }
+
+    // A mode node of the PSR tree carries its two outputs (as the tree builds it from the sample configuration).
+    [Fact]
+    public void APSRModeNodeDrawsItsOutputs()
+    {
+        DetailedChartView view = OpenChartArea();
+        Drop(view, new TreeNode("Mode1") { Tag = new TreeNodeTagData(new List<MeasurementTagData> { new MeasurementTagData(10, "PSR1_Mode1_Frequency", "Frequency"), new MeasurementTagData(11, "PSR1_Mode1_DampingRatio", "Damping ratio") }) });
+
+        Assert.True(Until(() => Signal(view, 0, 0, 1).GetNumData() > 0));
+        Assert.Equal(new[] { "PSR1_Mode1_Frequency", "PSR1_Mode1_DampingRatio" }, new short[] { 0, 1 }.Select(s => Signal(view, 0, 0, s).Name));
     }
 
     [Fact]
