@@ -135,6 +135,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         /// non-empty slice arrives, so key order is only guaranteed after that.
         /// </summary>
         private IDictionary<double, IxChannelData> _PssValues = new Dictionary<double, IxChannelData>();
+        /// <summary>
+        /// The PSS values of the whole window, also while only the latest update goes to the chart.
+        /// </summary>
+        private IDictionary<double, IxChannelData> _PssWindowValues = new Dictionary<double, IxChannelData>();
 
         /// <summary>
         /// Constructor
@@ -219,6 +223,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         public void OnReceive(IxChannelDataContainer container)
         {           
             IDictionary<double, IxChannelData> dtSlice = null;
+            IDictionary<double, IxChannelData> window = container.dTimeSlice(_PSSChannelId);
+            if ((window != null) && (0 < window.Count))
+            {
+                _PssWindowValues = new SortedDictionary<double, IxChannelData>(window);
+            }
             // With update right set, only the latest update for the channel is taken; otherwise
             // the whole time slice of the container is used.
             if (container.ChannelUpdateRight(_PSSChannelId))
@@ -253,6 +262,17 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             get
             {
                 return _PssValues;
+            }
+        }
+
+        /// <summary>
+        /// Module property to get the PSS values of the whole window
+        /// </summary>
+        public IDictionary<double, IxChannelData> PssWindowValues
+        {
+            get
+            {
+                return _PssWindowValues;
             }
         }
 

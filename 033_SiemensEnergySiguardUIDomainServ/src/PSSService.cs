@@ -475,6 +475,17 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         }
 
         /// <summary>
+        /// The PSS values of the whole window, which the simulation corrects
+        /// </summary>
+        public IDictionary<double, IxChannelData> PSSWindowValues
+        {
+            get
+            {
+                return _Model.PssWindowValues;
+            }
+        }
+
+        /// <summary>
         /// Module property to get the PSS simulation values
         /// </summary>
         public IDictionary<double, IxChannelData> PSSSimulationValues

@@ -79,7 +79,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             }
 
             SortedDictionary<double, IxChannelData> simValues = new SortedDictionary<double, IxChannelData>();
-            foreach (KeyValuePair<double, IxChannelData> pss in _PSSService.PSSChartValues)
+            foreach (KeyValuePair<double, IxChannelData> pss in _PSSService.PSSWindowValues)
             {
                 double value = pss.Value.Value;
                 foreach (LimitTable table in _ChangedLimits)

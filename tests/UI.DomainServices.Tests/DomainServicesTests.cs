@@ -211,12 +211,14 @@ public class DomainServicesTests
         ILimitService limits = root.Services.AddNew<LimitService, ILimitService>();
         CurveEdit(limits);
         PSSService pss = root.Services.AddNew<PSSService, PSSService>();
-        // PSS values (channel 8) at t and t + 1 s; PMU1_F is 50.15 (over the new limit only) from t - 1 s, 50.0 from t + 0.5 s
+        // PSS values (channel 8) at t and t + 1 s, the latter a live update at the right; PMU1_F is 50.15 (over the new limit only) from t - 1 s, 50.0 from t + 0.5 s
         long t = new DateTime(2020, 1, 1, 12, 0, 0, DateTimeKind.Utc).Ticks;
         pss.SetResolution(1000);
-        ChannelDataContainer values = new ChannelDataContainer();
+        ChannelDataContainer values = new ChannelDataContainer(50000, true);
         values.addChannelValue(new AnalogChannelData { Id = 8, Time = t, Value = 0.2 });
+        values.FlushChanges();
         values.addChannelValue(new AnalogChannelData { Id = 8, Time = t + 10000000, Value = 0.3 });
+        values.setRightDataFlag(8, true);
         ((IxChannelDataCallback)channels.Last("SubscribeCallBack")[0]).OnReceive(values);
         string file = null;
         dp.On["SaveToCsv"] = a =>
