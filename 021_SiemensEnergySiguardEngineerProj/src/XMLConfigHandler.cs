@@ -1100,13 +1100,13 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                 switch (myName)
                                 {
                                     case keDigital:
-                                        cd.PDCServers[cd.NoPDCServers].PMUServers[myCurrentPMUserver].PMUServerMCs[myCurrentMC].channelType = ChannelType.Digital;
+                                        cd.PDCServers[cd.NoPDCServers].PMUServers[myCurrentPMUserver].PMUServerMCs[myCurrentMC].channelType = ChannelType.DigitalStatus;
                                         break;
                                     case keFreq:
-                                        cd.PDCServers[cd.NoPDCServers].PMUServers[myCurrentPMUserver].PMUServerMCs[myCurrentMC].channelType = ChannelType.Freq;
+                                        cd.PDCServers[cd.NoPDCServers].PMUServers[myCurrentPMUserver].PMUServerMCs[myCurrentMC].channelType = ChannelType.Frequency;
                                         break;
                                     case keDFreq:
-                                        cd.PDCServers[cd.NoPDCServers].PMUServers[myCurrentPMUserver].PMUServerMCs[myCurrentMC].channelType = ChannelType.DFreq;
+                                        cd.PDCServers[cd.NoPDCServers].PMUServers[myCurrentPMUserver].PMUServerMCs[myCurrentMC].channelType = ChannelType.Df_dt;
                                         break;
                                     case keAnalog:
                                     case kePhasor:
@@ -1765,7 +1765,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                             // Version 2.10 stores the name and internal id of the PDC server group
                             // on the PDCServers element itself.
                             cd.PDCServers_name = ReadString(xr, kePDCServers, kaname);
-                            cd.internalPDCServerID = ReadUInt16(xr, kePDCServers, kainternalpdcServerID);
+                            cd.internalPDCServerID = ReadInt16(xr, kePDCServers, kainternalpdcServerID);
                             break;
                         case kePDCServer:
                             if (xr.NodeType != XmlNodeType.Element)
@@ -1856,13 +1856,13 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                 switch (myName)
                                 {
                                     case keDigital:
-                                        cd.PDCServers[cd.NoPDCServers].PMUServers[myCurrentPMUserver].PMUServerMCs[myCurrentMC].channelType = ChannelType.Digital;
+                                        cd.PDCServers[cd.NoPDCServers].PMUServers[myCurrentPMUserver].PMUServerMCs[myCurrentMC].channelType = ChannelType.DigitalStatus;
                                         break;
                                     case keFreq:
-                                        cd.PDCServers[cd.NoPDCServers].PMUServers[myCurrentPMUserver].PMUServerMCs[myCurrentMC].channelType = ChannelType.Freq;
+                                        cd.PDCServers[cd.NoPDCServers].PMUServers[myCurrentPMUserver].PMUServerMCs[myCurrentMC].channelType = ChannelType.Frequency;
                                         break;
                                     case keDFreq:
-                                        cd.PDCServers[cd.NoPDCServers].PMUServers[myCurrentPMUserver].PMUServerMCs[myCurrentMC].channelType = ChannelType.DFreq;
+                                        cd.PDCServers[cd.NoPDCServers].PMUServers[myCurrentPMUserver].PMUServerMCs[myCurrentMC].channelType = ChannelType.Df_dt;
                                         break;
                                     case keUnknown:
                                         cd.PDCServers[cd.NoPDCServers].PMUServers[myCurrentPMUserver].PMUServerMCs[myCurrentMC].channelType = ChannelType.Unknown;
@@ -3119,11 +3119,19 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                             for (short k = 0; k <= cd.PDCServers[j].PMUServers[i].NoMeasurementChannels; k++)
                             {
                                 // The element name of a channel is derived from its channel type
-                                // group. Freq and DFreq are written under their own names, Digital
-                                // under Digital, and the sequence, RMS, basic and other types
-                                // under their group names.
+                                // group. Frequency and Df_dt are written as Freq and DFreq, DigitalStatus
+                                // as Digital, magnitude and angle types as Phasor, and the derived,
+                                // sequence, RMS, basic and other types under their group names.
                                 switch (cd.PDCServers[j].PMUServers[i].PMUServerMCs[k].channelType)
                                 {
+                                    case ChannelType.Magnitude:
+                                    case ChannelType.Angle:
+                                    case ChannelType.AngleDerived:
+                                        xw.WriteStartElement(ChannelGroup.Phasor.ToString());
+                                        break;
+                                    case ChannelType.MagnitudeDerived:
+                                    case ChannelType.AnalogDerived:
+                                    case ChannelType.UserDefinedMagnitudeDerived:
                                     case ChannelType.PositiveSequence:
                                     case ChannelType.RMS:
                                     case ChannelType.LowSequence:
@@ -3133,13 +3141,13 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                     case ChannelType.Basic:
                                         xw.WriteStartElement(ChannelGroup.Other.ToString());
                                         break;
-                                    case ChannelType.Freq:
+                                    case ChannelType.Frequency:
                                         xw.WriteStartElement(ChannelGroup.Freq.ToString());
                                         break;
-                                    case ChannelType.DFreq:
+                                    case ChannelType.Df_dt:
                                         xw.WriteStartElement(ChannelGroup.DFreq.ToString());
                                         break;
-                                    case ChannelType.Digital:
+                                    case ChannelType.DigitalStatus:
                                         xw.WriteStartElement(ChannelGroup.Digital.ToString());
                                         break;
                                     default:
@@ -3150,8 +3158,8 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                 xw.WriteAttributeString(karefID, cd.PDCServers[j].PMUServers[i].PMUServerMCs[k].refID.ToString(ifp));
                                 // Freq and DFreq channels are written without a name, which
                                 // matches the reader skipping the name for those elements.
-                                if ((cd.PDCServers[j].PMUServers[i].PMUServerMCs[k].channelType != ChannelType.DFreq) &&
-                                    (cd.PDCServers[j].PMUServers[i].PMUServerMCs[k].channelType != ChannelType.Freq))
+                                if ((cd.PDCServers[j].PMUServers[i].PMUServerMCs[k].channelType != ChannelType.Df_dt) &&
+                                    (cd.PDCServers[j].PMUServers[i].PMUServerMCs[k].channelType != ChannelType.Frequency))
                                     xw.WriteAttributeString(kaChannelName, cd.PDCServers[j].PMUServers[i].PMUServerMCs[k].ChannelName);
 
                                 // The type attribute is written only for types that share a group
@@ -3159,6 +3167,12 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                 // from it.
                                 switch (cd.PDCServers[j].PMUServers[i].PMUServerMCs[k].channelType)
                                 {
+                                    case ChannelType.Magnitude:
+                                    case ChannelType.Angle:
+                                    case ChannelType.AngleDerived:
+                                    case ChannelType.MagnitudeDerived:
+                                    case ChannelType.AnalogDerived:
+                                    case ChannelType.UserDefinedMagnitudeDerived:
                                     case ChannelType.PositiveSequence:
                                     case ChannelType.RMS:
                                     case ChannelType.LowSequence:

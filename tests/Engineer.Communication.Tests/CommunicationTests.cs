@@ -155,6 +155,19 @@ public class CommunicationTests : ProjectFixture
     }
 
     [Fact]
+    public void Channel_types_set_by_the_C37118_page_survive_save_and_open()
+    {
+        AddPdcAndPmu();
+        c37118.OnTreeNodeSelected(TreeTypes.PDCServer, Key("C37118", null, "[0]", PdcId, "[0]", "0"));
+        Drop(c37118, 1200, 1201);
+        project.SaveProject();
+        project.OpenProject(project.ProjectDir + "/Alpha.sef");
+
+        Assert.Equal(new[] { ChannelType.MagnitudeDerived, ChannelType.DigitalStatus },
+            Data.PDCServers[0].PMUServers[0].PMUServerMCs.Take(2).Select(c => c.channelType).ToArray());
+    }
+
+    [Fact]
     public void ICCP_server_page_shows_the_settings_of_the_selected_server_and_writes_one_back()
     {
         AddIccp();

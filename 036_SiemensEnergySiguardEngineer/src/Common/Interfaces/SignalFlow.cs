@@ -65,7 +65,7 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
     {
         V, C, Freq_7, DFreq_8, S, R, P, Digital, ApplicationResultAnalog, undefined,
         // Types of the project file's channels and of the communication views.
-        Freq, DFreq, PositiveSequence, RMS, LowSequence, Basic, Other, Unknown,
+        PositiveSequence, RMS, LowSequence, Basic, Other, Unknown,
         PHASOR_VOLTAGE, PHASOR_VOLTAGE_MAGNITUDE, PHASOR_POWER, PHASOR_CURRENT, ANALOG, ANALOG_VALUE,
         STATUS, DIGITAL_WORD, FREQUENCY_DEVIATION, MISC,
         Undefined, Magnitude, Angle, Frequency, Df_dt, DigitalStatus,
