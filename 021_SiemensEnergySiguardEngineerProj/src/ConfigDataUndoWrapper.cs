@@ -111,9 +111,8 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
         }
 
         /// <summary>
-        /// One call can advance twice: first onto a config generation, then onto a geo generation
-        /// that directly follows it. The second check uses the already incremented position. The
-        /// return value only says that at least one step was taken.
+        /// One call advances one step, onto a config or a geo generation; the other kind stays as
+        /// it is, which is its state at the new position.
         /// </summary>
         public Boolean Redo()
         {
@@ -128,7 +127,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                     _CurrentConfigData = HCloner.TurboCopy(History[_CurrentPosition]);
                     undo = true;
                 } // if
-                if (GeoHistory.ContainsKey(_CurrentPosition + 1))
+                else if (GeoHistory.ContainsKey(_CurrentPosition + 1))
                 {
                     ++_CurrentPosition;
                     XmlDocument xmlDoc = GeoHistory[_CurrentPosition];
@@ -297,9 +296,8 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
         }
 
         /// <summary>
-        /// A config step back also restores the geo state stored at the position it lands on, if
-        /// there is one. When the previous position is geo only, just the graphical state is
-        /// restored and the config data stays as it is.
+        /// A step back restores both kinds to their latest generation at or below the position it
+        /// lands on, so the step undone is a config or a geo step alike.
         /// </summary>
         public Boolean Undo()
         {
@@ -313,12 +311,13 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                     _CurrentConfigData = HCloner.TurboCopy(History[_CurrentPosition]);
                     undo = true;
                     // GeoHistory wird angepasst
-                    if (GeoHistory.ContainsKey(_CurrentPosition))
+                    Int32 geo = latestAt(GeoHistory, _CurrentPosition);
+                    if (geo >= 0)
                     {
                         // lade die entsprechende Generation
-                        XmlDocument xmlDoc = GeoHistory[_CurrentPosition];
+                        XmlDocument xmlDoc = GeoHistory[geo];
                         setGeoGeneration(xmlDoc);
-                    } // if (GeoHistory.ContainsKey(_CurrentPosition))
+                    } // if (geo >= 0)
                 } // if (History.ContainsKey(_CurrentPosition - 1))
                 else if (GeoHistory.ContainsKey(_CurrentPosition - 1))
                 {
@@ -327,6 +326,9 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                     XmlDocument xmlDoc = GeoHistory[_CurrentPosition];
                     setGeoGeneration(xmlDoc);
                     undo = true;
+                    Int32 config = latestAt(History, _CurrentPosition);
+                    if (config >= 0)
+                        _CurrentConfigData = HCloner.TurboCopy(History[config]);
                 }// else if (GeoHistory.ContainsKey(_CurrentPosition - 1))
             } // lock (_CurrentConfigData)
             return undo;
@@ -1192,6 +1194,16 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 gService.GeModel.SetGeneration(xmlDoc);
 
             }//if (gService != null)
+        }
+
+        /// <summary>
+        /// Key of the latest generation at or below position, or -1 when there is none.
+        /// </summary>
+        private static Int32 latestAt<T>(Dictionary<Int32, T> history, Int32 position)
+        {
+            while ((position >= 0) && !history.ContainsKey(position))
+                --position;
+            return position;
         }
 
         /// <summary>

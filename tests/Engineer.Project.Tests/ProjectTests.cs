@@ -2,9 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Xml;
 using System.Xml.Linq;
 using Microsoft.Practices.CompositeUI.EventBroker;
+using Moq;
 using Siemens.Energy.Siguard.Engineer.Common.Interfaces;
+using Siemens.Energy.Siguard.Engineer.Domain.Services.Interfaces;
 using Siemens.Energy.Siguard.Engineer.Infrastructure.Interface;
 using Siemens.Energy.Siguard.Engineer.ProjectModule;
 using Siemens.Energy.Siguard.Engineer.ProjectService;
@@ -94,6 +97,28 @@ public class ProjectTests : ProjectFixture
         Assert.True(project.CanRedo());
         project.RedoProject();
         Assert.Equal("A", Data.PSS.Name);
+    }
+
+    [Fact]
+    public void Undo_and_redo_over_a_config_edit_then_a_graphics_edit_take_one_step_each()
+    {
+        XmlDocument g0 = new XmlDocument(), g2 = new XmlDocument();
+        Mock<IxGeoModel> geo = new Mock<IxGeoModel>();
+        geo.SetupSequence(m => m.GetGeneration()).Returns(g0).Returns(g2);
+        project.GeService = Mock.Of<IGEService>(s => s.GeModel == geo.Object);
+        project.CreateProject("Alpha");
+        string first = Data.PSS.Name;
+        Rename("A");
+        Data.SaveChanges(eProjectUpdateType.ECSPECIFICATION);
+
+        project.UndoProject();
+        geo.Verify(m => m.SetGeneration(It.Is<XmlDocument>(d => d == g0)));
+        Assert.Equal("A", Data.PSS.Name);
+        project.UndoProject();
+        Assert.Equal(first, Data.PSS.Name);
+        project.RedoProject();
+        Assert.Equal("A", Data.PSS.Name);
+        geo.Verify(m => m.SetGeneration(It.Is<XmlDocument>(d => d == g2)), Times.Never());
     }
 
     [Fact]
