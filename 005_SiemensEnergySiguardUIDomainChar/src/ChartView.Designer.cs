@@ -18,6 +18,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             {
                 if (_presenter != null)
                 {
+                    // Closing the chart area releases its charts and leaves the chart service.
+                    _presenter.OnCloseView();
                     _presenter.Dispose();
                 }
                 if (components != null)

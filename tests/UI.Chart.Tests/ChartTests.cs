@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -18,6 +19,8 @@ using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types;
 using Siemens.Energy.Siguard.UI.Infrastructure.Interface;
 using Siemens.Energy.Siguard.UI.Infrastructure.Interface.Constants;
 using Siemens.Energy.Siguard.UI.Infrastructure.Interface.Services;
+using Siemens.Energy.Siguard.UI.Infrastructure.Library.Services;
+using Siemens.Energy.Siguard.UI.Infrastructure.Library.UI;
 using Xunit;
 
 // The chart module on the service module (037) and the PDP stand-in with the sample data, offline on the last two
@@ -44,6 +47,7 @@ public class ChartTests : IDisposable
         shell.On["get_FavoriteManager"] = a => favorites.Object;
         shell.On["ShowInDockWorkspace"] = a => Show((Control)a[0]);
         root.Services.Add<IShellService>(shell.Object);
+        root.Services.AddNew<WorkspaceLocatorService, IWorkspaceLocatorService>();
         root.UIExtensionSites.RegisterSite(UIExtensionSiteNames.MainToolbar, new ToolStrip());
         controller = root.WorkItems.AddNew<ControlledWorkItem<ModuleController>>().Controller;
         controller.Run();
@@ -245,6 +249,34 @@ public class ChartTests : IDisposable
         Assert.True(Until(() => 2 == ((List<ChartTable>)Field(again, "chartList")).Count && Signal(again, 1, 0, 0).GetNumData() > 0));
         Assert.Equal("PMU1_F", Signal(again, 0, 0, 0).Name);
         Assert.Equal("PMU1_U1", Signal(again, 1, 0, 0).Name);
+    }
+
+    // Through the shell's favourite manager on the dock workspace: loading clears the dock, the chart module releases
+    // the open area and restores the saved one, which is saved again.
+    [Fact]
+    public void LoadingAFavoriteTwiceOverOpenChartsRestoresThem()
+    {
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()));
+        SiguardDockPanelWorkspace dock = new SiguardDockPanelWorkspace { Dock = DockStyle.Fill };
+        Show(dock);
+        FavoriteManager manager = new FavoriteManager(dock);
+        favorites.On["GetIdOfSmartPart"] = a => manager.GetIdOfSmartPart((Control)a[0]);
+        favorites.On["GetTypeOfSmartPart"] = a => manager.GetTypeOfSmartPart((Control)a[0]);
+        manager.RegisterFavSerializer(controller);
+        DetailedChartView view = OpenChartArea();
+        dock.Show(forms.Last().Controls[0]);
+        DropFromList(view, "AllMeasurementListView", "PMU1_F");
+        Assert.True(Until(() => Signal(view, 0, 0, 0).GetNumData() > 0));
+        manager.SaveFavorite("Charts");
+
+        for (int i = 0; i < 2; i++)
+        {
+            manager.LoadFavorite("Charts");
+            DetailedChartView again = Find<DetailedChartView>(dock);
+            Assert.True(Until(() => 1 == ((List<ChartTable>)Field(again, "chartList")).Count && Signal(again, 0, 0, 0).GetNumData() > 0));
+            Assert.Equal("PMU1_F", Signal(again, 0, 0, 0).Name);
+            manager.SaveFavorite("Charts");
+        }
     }
 
     [Fact]
