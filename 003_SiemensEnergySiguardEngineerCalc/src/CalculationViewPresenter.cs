@@ -1,6 +1,7 @@
 using System;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
+using Microsoft.Practices.CompositeUI.Utility;
 using Siemens.Energy.Siguard.Engineer.Infrastructure.Interface;
 using Siemens.Energy.Siguard.Engineer.Common.Interfaces;
 
@@ -28,6 +29,18 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationModule
 		public void OnSetItemsInCalculationsTreeview(object sender, EventArgs e)
 		{
 			View.ShowCalculations(m_CalculationService.RootNodeCalculations, SelectedCalcID());
+		}
+
+		/// <summary>
+		/// Undo and redo change the data under the selection, so the details show the item the
+		/// refilled tree selects, as on a selection by the user. The service subscribed first, so
+		/// data and tree are already reloaded here.
+		/// </summary>
+		[EventSubscription("ProjectUpdate")]
+		public void OnProjectUpdate(object sender, DataEventArgs<sProjectUpdateData> e)
+		{
+			if (e.Data.Reason == eProjectUpdateReason.UndoRedo)
+				OnNodeSelected(View.SelectedCalcID() == 0 ? null : (object)View.SelectedCalcID());
 		}
 
 		[EventSubscription("ActualizeCalculationInTreeView")]

@@ -11,5 +11,6 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationModule
         void ShowCalculations(TreeNode rootNode, uint selectedCalcID);
         void ActualizeCalculation(Calculation calculation, int imageIndex);
         void SelectCalculation(uint calcID);
+        uint SelectedCalcID();
     }
 }

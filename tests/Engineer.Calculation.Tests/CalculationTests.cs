@@ -2,6 +2,7 @@ using System.Windows.Forms;
 using System;
 using System.Linq;
 using System.Xml.Linq;
+using Siemens.Energy.Siguard.Engineer.CalculationModule;
 using Siemens.Energy.Siguard.Engineer.CalculationService;
 using Siemens.Energy.Siguard.Engineer.Common.Interfaces;
 using Xunit;
@@ -103,5 +104,30 @@ public class CalculationTests : ProjectFixture
         Assert.Equal(new[] { "Unit type of the second input measurement of calculation 'Sum' is not valid.", "PSS Curve is not available. " },
             Errors());
         Assert.Equal(4, service.RootNodeCalculations.Nodes.Cast<TreeNode>().Last().ImageIndex);
+    }
+
+    /// <summary>The tree with a calculation selected.</summary>
+    class Tree : ICalculationView
+    {
+        public uint Selected;
+        public void ShowCalculations(TreeNode rootNode, uint selectedCalcID) { }
+        public void ActualizeCalculation(Calculation calculation, int imageIndex) { }
+        public void SelectCalculation(uint calcID) { }
+        public uint SelectedCalcID() { return Selected; }
+    }
+
+    [Fact]
+    public void Undo_gives_the_details_the_selected_calculation_as_it_was()
+    {
+        Calculation calc = Add("P", 0);
+        workItem.Items.AddNew<CalculationViewPresenter>().View = new Tree { Selected = calc.ID };
+        service.UpdateCalculationDetails(calc.ID);
+        Calculation edit = HCloner.DeepCopy(calc);
+        edit.Name = "Q";
+        service.UpdateActualCalculation(edit, eProjectUpdateType.UPDATE);
+
+        project.UndoProject();
+
+        Assert.Equal("P", service.GetSelectedCalculation().Name);
     }
 }
