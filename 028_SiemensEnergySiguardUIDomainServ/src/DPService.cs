@@ -343,7 +343,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 provider.ChangeOnline(IsOnline);
             }
             m_EventProvider.ChangeOnline(IsOnline);
-            publish(SiguardContextChanged, new DataEventArgs<bool>(IsOnline));
+            // Told at once (this runs on the UI thread): the PSS service takes its online flag
+            // from it before its favourite settings go on.
+            if (SiguardContextChanged != null)
+            {
+                SiguardContextChanged(this, new DataEventArgs<bool>(IsOnline));
+            }
         }
 
         public void UpdateDynamicLimit(long ChannelId, ILimitData data)

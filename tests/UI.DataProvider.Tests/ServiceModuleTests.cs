@@ -1,8 +1,10 @@
 using System;
+using System.Threading;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Siemens.Energy.Siguard.UI.Domain.Services;
 using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces;
+using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types;
 using Siemens.Energy.Siguard.UI.Domain.Services.SiGuardServiceModule;
 using Xunit;
 
@@ -33,5 +35,33 @@ public class ServiceModuleTests
         DPServiceTests.WaitFor(() => root.Services.Get<IDPService>().IsPdpStateUp);
         root.Items.AddNew<Shell>().Close();
         Assert.True(((DPService)root.Services.Get<IDPService>()).GlobalDisposeStarted);
+    }
+
+    // the UI thread, busy with the favourite: what is posted to it waits
+    class BusyUIThread : SynchronizationContext
+    {
+        public override void Post(SendOrPostCallback d, object state) { }
+    }
+
+    [Fact]
+    public void AnOfflineFavouriteIsOfflineBeforeItsSettingsAreShown()
+    {
+        SynchronizationContext ui = SynchronizationContext.Current;
+        SynchronizationContext.SetSynchronizationContext(new BusyUIThread());
+        try
+        {
+            WorkItem root = new WorkItem();
+            root.Items.AddNew<Module>().Load();
+            IPSSService pss = root.Services.Get<IPSSService>();
+            pss.PSSSettings = new PSSFavData();
+            Assert.False(pss.IsOnline);
+
+            DPServiceTests.WaitFor(() => root.Services.Get<IDPService>().IsPdpStateUp);
+            root.Items.AddNew<Shell>().Close();
+        }
+        finally
+        {
+            SynchronizationContext.SetSynchronizationContext(ui);
+        }
     }
 }
