@@ -318,8 +318,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         _diagCount[sigTable.Value.ChartInTable - 1] = Convert.ToInt32(_diagCount[sigTable.Value.ChartInTable - 1], m_CultureInfo) + 1;
       }
 
-      Control control = _detailedChartTableLayoutPanel.GetControlFromPosition(0, row);
-      _detailedChartTableLayoutPanel.Controls.Remove(control);
+      freeDiagramRow(row);
 
       _detailedChartTableLayoutPanel.RowStyles[chartrow].Height = (float)_rowHeight;
 

@@ -343,6 +343,16 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
             _detailedChartTableLayoutPanel.Scroll += new ScrollEventHandler(_detailedChartTableLayoutPanel_Scroll);
             _detailedChartTableLayoutPanel.SizeChanged += new EventHandler(_detailedChartTableLayoutPanel_Resize);
+            // Mono leaves docked cells out of the scrolled size, so the rows' heights give it.
+            _detailedChartTableLayoutPanel.Layout += delegate
+            {
+                float height = 0;
+                foreach (RowStyle style in _detailedChartTableLayoutPanel.RowStyles)
+                {
+                    height += style.Height;
+                }
+                _detailedChartTableLayoutPanel.AutoScrollMinSize = new Size(0, (int)height);
+            };
 
             // The empty panel in row 0 spans both columns and takes dropped signals before any
             // chart exists.
@@ -584,8 +594,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
         /// <summary>
         /// Adds a diagram below the last one of the chart in pan (as addFormulaDiagram does for
-        /// formulas): the empty row at row becomes the diagram's row, and the item its first
-        /// curve.
+        /// formulas) in row, which freeDiagramRow frees, with the item as its first curve.
         /// </summary>
         private void addDiagram(ListViewItem item, int row, Panel pan, int diagram, int favMeasIdCount)
         {
@@ -599,7 +608,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             int numberOfRows = (int)_diagCount[chartInTable - 1] + 1;
             _diagCount[chartInTable - 1] = numberOfRows;
 
-            _detailedChartTableLayoutPanel.Controls.Remove(_detailedChartTableLayoutPanel.GetControlFromPosition(0, row));
+            freeDiagramRow(row);
             _detailedChartTableLayoutPanel.RowStyles[row].Height = _rowHeight;
             _detailedChartTableLayoutPanel.SetRowSpan(pan, numberOfRows);
             addDiagramToolBar(pan, numberOfRows);
@@ -608,6 +617,36 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             initializeAnalogDiagram(item, row, sigTable.Value.Chart, chartInTable, numberOfRows);
             setDiagramToolStripLocation(sigTable.Value.Chart, pan, numberOfRows);
             RaiseAddCurveEvent(((ListViewItemTagData)item.Tag).MeasurementId, favMeasIdCount, sigTable.Value.CurveType);
+        }
+
+        /// <summary>
+        /// Frees row for a further diagram of the chart above it (addDiagram, addFormulaDiagram).
+        /// The empty row below the last chart is taken out; below a chart further up, the rows
+        /// from row on move one down into the row createNewPanel has added.
+        /// </summary>
+        private void freeDiagramRow(int row)
+        {
+            int last = _detailedChartTableLayoutPanel.RowCount - 1;
+            _detailedChartTableLayoutPanel.Controls.Remove(_detailedChartTableLayoutPanel.GetControlFromPosition(0, row < last - 1 ? last : row));
+            if (row < last - 1)
+            {
+                for (int i = last - 1; i >= row; i--)
+                {
+                    for (int column = 0; column < 2; column++)
+                    {
+                        Control control = _detailedChartTableLayoutPanel.GetControlFromPosition(column, i);
+                        if (null != control)
+                        {
+                            _detailedChartTableLayoutPanel.SetRow(control, i + 1);
+                        }
+                    }
+                }
+                signalList.ForEach(pair => pair.Value.Row += row <= pair.Value.Row ? 1 : 0);
+                chartList.ForEach(table => table.Row += row <= table.Row ? 1 : 0);
+                workspaceList = workspaceList.ConvertAll(pair => new KeyValuePair<int, LimitInfoViewData>(pair.Key + (row < pair.Key ? 1 : 0), pair.Value));
+                _curveCount.Insert(row, null);
+                _curveCount.RemoveAt(last + 1);
+            }
         }
 
         /// <summary>
@@ -684,6 +723,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         private void HandleDiagrams(KeyValuePair<long, SignalTable> found, int button, int plusOrMinus)
         {
             AxCTSChart chart = found.Value.Chart;
+            // The chart keeps the height of the diagrams left; rebuilding the ones below sets it again.
+            chart.Height = _rowHeight * ((int)_diagCount[found.Value.ChartInTable - 1] - 1);
             List<KeyValuePair<long, SignalTable>> below = signalList.FindAll(pair => chart == pair.Value.Chart && found.Value.DiagramInChart < pair.Value.DiagramInChart);
             below.Sort((a, b) => a.Value.Row == b.Value.Row ? a.Value.CurveInDiagram - b.Value.CurveInDiagram : a.Value.Row - b.Value.Row);
             signalList.RemoveAll(below.Contains);

@@ -233,6 +233,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 				int cnt = 0;
 				// Favoritendaten holen... (diese beinh Ält auch die Info mit welchem Document View sie verknüpft sind.
 				var fChartData = m_ChartService.ChartSettings;
+				// The reference phasor, read back by Deserialize from the DataProvider element.
+				var refPhasor = xmlDoc.CreateElement("ReferencePhasor");
+				refPhasor.SetAttribute("channelId", fChartData.RefPhasorData.ChannelId.ToString(m_CultureInfo));
+				refPhasor.SetAttribute("active", fChartData.RefPhasorData.Active.ToString());
+				xmlDoc.DocumentElement.AppendChild(xmlDoc.CreateElement("DataProvider")).AppendChild(refPhasor);
 				// Settings are paired with views by position, so when the counts differ the whole
 				// section is skipped instead of mismatching settings.
 				if (fChartData.SmartPartGroupList.Count == chartViews.Count)

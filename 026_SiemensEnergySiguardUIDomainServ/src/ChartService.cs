@@ -391,6 +391,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 // presenter lists are paired by index, so all three must have been registered and
                 // removed in step. Otherwise an index error or a mismatched group results.
                 _favData = new ChartFavData();
+                _favData.RefPhasorData.ChannelId = _refPhasorID;
+                _favData.RefPhasorData.Active = -1 != _refPhasorID;
 
                 for (int i = 0; i < _chartPresenters.Count; i++)
                 {
