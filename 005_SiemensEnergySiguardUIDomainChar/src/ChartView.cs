@@ -29,6 +29,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         private SizeChangedEventHandler h;
         private ChartViewPresenter _presenter;
         private int _panelWidth = 1000;
+        private bool _viewReady;
         private CultureInfo m_CultureInfo = CultureInfo.InvariantCulture;
 
         [ServiceDependency]
@@ -82,7 +83,13 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            _presenter.OnViewReady();
+            // Mono raises Load each time the handle is made again (the view floats or docks);
+            // the presenter starts once.
+            if (!_viewReady)
+            {
+                _viewReady = true;
+                _presenter.OnViewReady();
+            }
         }
 
         private void MeasurementBtn_Click(object sender, EventArgs e)

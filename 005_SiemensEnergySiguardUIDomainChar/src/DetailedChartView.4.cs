@@ -125,7 +125,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 Panel panel = new Panel();
                 for (int i = 0; i < rows - 1; i++)
                 {
-                    panel = (Panel)_detailedChartTableLayoutPanel.GetControlFromPosition(0, i);
+                    // A row that a chart of several diagrams covers holds no control of its own
+                    // and belongs to that chart's panel.
+                    panel = (Panel)_detailedChartTableLayoutPanel.GetControlFromPosition(0, i) ?? panel;
                     // searchRow is the shared row key used by FindRow and is kept in step with the
                     // row being processed.
                     searchRow = i;

@@ -51,6 +51,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         private bool chartCreateBusy = false;
         private bool m_AllSignalsAveraged;
         private bool moveUp = false;
+        private bool _viewReady;
         private Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types.PhasorTrailData phasorTrailData = new Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types.PhasorTrailData();
 
         private System.Collections.ArrayList _curveCount = new System.Collections.ArrayList();
@@ -375,8 +376,13 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         {
             // The presenter is notified before base.OnLoad, so its setup runs before Load
             // handlers. The button state is then taken from m_AllSignalsAveraged as the presenter
-            // may have set it.
-            _presenter.OnViewReady();
+            // may have set it. Mono raises Load each time the handle is made again (the view floats
+            // or docks); the presenter starts once.
+            if (!_viewReady)
+            {
+                _viewReady = true;
+                _presenter.OnViewReady();
+            }
             base.OnLoad(e);
             phasorTrailData.WorkspaceName = WorkspaceName;
             showAverageButton.Checked = m_AllSignalsAveraged;

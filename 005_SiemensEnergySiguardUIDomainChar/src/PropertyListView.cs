@@ -43,6 +43,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         /// Height given to an expanded list with no items, enough for the column header row alone.
         /// </summary>
         private const int listViewHeaderHeight = 20;
+        private bool _viewReady;
         /// <summary>
         /// Group tables are only built when themes are available, because ListView groups are only
         /// shown with visual styles.
@@ -190,8 +191,13 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         protected override void OnLoad(EventArgs e)
         {
             // The presenter fills the lists before base.OnLoad raises Load, so Load handlers
-            // already see populated lists.
-            _presenter.OnViewReady();
+            // already see populated lists. Mono raises Load each time the handle is made again
+            // (the view floats or docks); the presenter starts once.
+            if (!_viewReady)
+            {
+                _viewReady = true;
+                _presenter.OnViewReady();
+            }
             base.OnLoad(e);
         }
 

@@ -103,9 +103,10 @@ public class ChartTests : IDisposable
         DropOn(table.GetControlFromPosition(0, table.RowCount - 1), data);
     }
 
-    static void DropOn(Control target, object data)
+    static void DropOn(Control target, object data, int y = 0)
     {
-        DragEventArgs args = new DragEventArgs(new DataObject(data), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
+        System.Drawing.Point at = target.PointToScreen(new System.Drawing.Point(10, y));
+        DragEventArgs args = new DragEventArgs(new DataObject(data), 0, at.X, at.Y, DragDropEffects.Copy, DragDropEffects.Copy);
         typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, new object[] { args });
     }
 
@@ -213,6 +214,26 @@ public class ChartTests : IDisposable
         Assert.True(shown);
     }
 
+    // Dropped below the diagram of the first of two charts, a measurement makes a second diagram there; the chart
+    // below moves one row down.
+    [Fact]
+    public void ADiagramAddedToAChartFurtherUpMovesTheChartsBelowDown()
+    {
+        DetailedChartView view = OpenChartArea();
+        DropFromList(view, "AllMeasurementListView", "PMU1_F");
+        DropFromList(view, "AllMeasurementListView", "PMU1_U1");
+        TableLayoutPanel table = (TableLayoutPanel)Field(view, "_detailedChartTableLayoutPanel");
+        Assert.True(Until(() => 2 == ((List<ChartTable>)Field(view, "chartList")).Count && Signal(view, 1, 0, 0).GetNumData() > 0));
+        Control first = table.GetControlFromPosition(0, 0), phasor = table.GetControlFromPosition(0, 1);
+        DropOn(first, Select(view, "AllMeasurementListView", "PMU1_P"), first.Height - 5);
+
+        Assert.True(Until(() => "PMU1_P" == Signal(view, 0, 1, 0).Name));
+        Assert.Equal(2, table.GetRowSpan(first));
+        Assert.Equal(2, table.GetRow(phasor));
+        Assert.Equal(2, ((List<ChartTable>)Field(view, "chartList"))[1].Row);
+        Assert.Equal("Empty", table.GetControlFromPosition(0, 3).Name);
+    }
+
     [Fact]
     public void AFavoriteRestoresTheCharts()
     {
@@ -221,9 +242,13 @@ public class ChartTests : IDisposable
         Assert.True(Until(() => Signal(view, 0, 0, 0).GetNumData() > 0));
         DropFromList(view, "AllMeasurementListView", "PMU1_U1");
         Assert.True(Until(() => Signal(view, 1, 0, 0).GetNumData() > 0));
+        IChartService charts = root.Services.Get<IChartService>();
+        long u1 = ((ListViewItemTagData)Select(view, "AllMeasurementListView", "PMU1_U1")[0].Tag).MeasurementId;
+        charts.ReferencePhasor = u1;
         XmlDocument favorite = new XmlDocument();
         favorite.LoadXml("<Favorite/>");
         controller.Serialize(favorite);
+        charts.ReferencePhasor = -1;
 
         foreach (Control restored in controller.Deserialize(favorite).Values)
         {
@@ -233,6 +258,7 @@ public class ChartTests : IDisposable
         Assert.True(Until(() => 2 == ((List<ChartTable>)Field(again, "chartList")).Count && Signal(again, 1, 0, 0).GetNumData() > 0));
         Assert.Equal("PMU1_F", Signal(again, 0, 0, 0).Name);
         Assert.Equal("PMU1_U1", Signal(again, 1, 0, 0).Name);
+        Assert.Equal(u1, charts.ReferencePhasor);
     }
 
     [Fact]
