@@ -420,7 +420,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         limitViewData.Class = curveData.Value.MeasurementClass;
 
                         //Add view container to diagram row                       
-                        Control cCurve = _detailedChartTableLayoutPanel.GetControlFromPosition(0, curveData.Value.Row);
+                        // A further diagram's row holds no control of its own; its chart's panel covers it.
+                        Control cCurve = _detailedChartTableLayoutPanel.GetControlFromPosition(0, curveData.Value.Row) ?? curveData.Value.Chart.Parent;
                         if (cCurve is Panel)
                         {
                             Panel p = (Panel)cCurve;

@@ -241,7 +241,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                 _detailedChartTableLayoutPanel.Controls.Remove(curcontrol);
                             }
                         }
-                        Control diagramControl = _detailedChartTableLayoutPanel.GetControlFromPosition(0, keyValPair.Key - 1);
+                        Control diagramControl = _detailedChartTableLayoutPanel.GetControlFromPosition(0, keyValPair.Key - 1) ?? keyValPair.Value.Chart.Parent;
                         // With the editor column now empty, the diagram panel is widened again to
                         // span both columns.
                         if (diagramControl is Panel)
