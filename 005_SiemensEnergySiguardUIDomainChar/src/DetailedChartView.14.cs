@@ -88,7 +88,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                     newItem = new ListViewItem();
                                     //copy item
                                     newItem = new ListViewItem(new String[]{ 
-                                            data.Name, ChannelTypeText.Of(data.ChannelType), data.UnitType.Unit, "" });
+                                            data.Name, ChannelTypeText.Of(data.ChannelType), data.Multiplier + data.UnitType.Unit, "" });
 
                                     //set tag data
                                     ListViewItemTagData newItemTagData = new ListViewItemTagData();
@@ -281,7 +281,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                     if (null != data)//measurement signal
                                     {
                                         newItem = new ListViewItem(new String[] {
-                                  data.Name, ChannelTypeText.Of(data.ChannelType), data.UnitType.Unit, "" });
+                                  data.Name, ChannelTypeText.Of(data.ChannelType), data.Multiplier + data.UnitType.Unit, "" });
 
                                         //set tag data
                                         ListViewItemTagData newItemTagData = new ListViewItemTagData();
