@@ -651,13 +651,18 @@ namespace Siemens.Energy.Siguard.UI.Domain.AlarmEventModule
          // and the current cell is cleared, so the editor closes and the busy state ends.
          if (CurrentCell is ComboBoxCellFilter && IsCurrentCellDirty)
          {
-            EndEdit();
-            CheckTimeFrame();
-            this.Focus();
-            CurrentCell = null;
-            OnBusy(false);
+            CommitFilter();
          }
          base.OnCurrentCellDirtyStateChanged(e);
+      }
+
+      private void CommitFilter()
+      {
+         EndEdit();
+         CheckTimeFrame();
+         this.Focus();
+         CurrentCell = null;
+         OnBusy(false);
       }
 
 
@@ -1227,6 +1232,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.AlarmEventModule
       private void OnFilterDropDownClosed(object sender, EventArgs e)
       {
          ComboBox filter = (ComboBox)sender;
+         // Mono's grid never reports a dirty cell, so a filter picked from the list would neither
+         // apply nor end the busy state; it is committed when the list closes.
+         if (CurrentCell is ComboBoxCellFilter)
+         {
+            CommitFilter();
+         }
       }
 
       /// <summary>

@@ -126,8 +126,14 @@ public class AlarmEventTests : IDisposable
         IxEventPresentationCallback presenter;
         AlarmEventList grid = Open("Open events", out presenter);
         presenter.OnReceive(Batch(Events(Event(100, 7, "A"), Event(200, 8, "B"), Event(300, 7, "A")), null, null), false);
-        grid.Rows[0].Cells[3].Value = "A";
+        // Picked in the filter's drop-down: the filter applies and the list is busy no more.
+        grid.CurrentCell = grid.Rows[0].Cells[3];
+        grid.BeginEdit(false);
+        ComboBox filter = (ComboBox)grid.EditingControl;
+        filter.SelectedItem = "A";
+        typeof(ComboBox).GetMethod("OnDropDownClosed", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(filter, new object[] { EventArgs.Empty });
         Assert.Equal(new object[] { 300L, 100L }, Column(grid, 0, true));
+        Assert.Equal(false, provider.Last("SetClientBusy")[1]);
         presenter.OnReceive(Batch(null, Events(Event(400, 8, "B")), Events()), false);
         Assert.Equal(new object[] { 300L, 100L }, Column(grid, 0, true));
         grid.Rows[0].Cells[3].Value = "";
