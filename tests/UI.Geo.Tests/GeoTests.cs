@@ -1,13 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using System.Xml;
 using Microsoft.Practices.CompositeUI;
 using Siemens.Energy.Siguard.UI.Domain.Services;
 using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces;
+using Siemens.Energy.Siguard.UI.Infrastructure.Interface;
+using Siemens.Energy.Siguard.UI.Infrastructure.Interface.Services;
+using Siemens.Energy.Siguard.UI.Infrastructure.Library.UI;
 using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
 using Xunit;
 
@@ -143,6 +148,38 @@ public class GeoTests
             new WebClient().DownloadString(url + "Grid.kml");
             Assert.Contains("PMU1 substation", new WebClient().DownloadString(url + "Grid.kml"));
             Assert.True(server.BaseFileSent);
+        }
+    }
+
+    [Fact]
+    public void AFavouriteKeepsTheWorldMapDocked()
+    {
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString()));
+        using (Form shell = new Form())
+        {
+            SiguardDockPanelWorkspace dock = new SiguardDockPanelWorkspace();
+            shell.Controls.Add(dock);
+            shell.Show();
+            FavoriteManager favorites = new FavoriteManager(dock);
+            // another module's views, as in the shell
+            Fake<IxFavSerializer> lists = new Fake<IxFavSerializer>();
+            lists.On["get_FavId"] = a => "EventAlarm";
+            lists.On["Deserialize"] = a => new Dictionary<long, Control>();
+            favorites.RegisterFavSerializer(lists.Object);
+            WorkItem root = new WorkItem();
+            Fake<IShellService> shellService = new Fake<IShellService>();
+            shellService.On["get_FavoriteManager"] = a => favorites;
+            shellService.On["ShowInDockWorkspace"] = a => { dock.Show(a[0]); return null; };
+            root.Services.Add<IShellService>(shellService.Object);
+            Fake<IGEService> ge = new Fake<IGEService>();
+            ge.On["get_GeoControlData"] = a => new List<GeoControlData>();
+            root.Services.Add<IGEService>(ge.Object);
+            root.Services.Add<IConfigurationService>(new Fake<IConfigurationService>().Object);
+            root.Services.Add<IDPService>(new Fake<IDPService>().Object);
+            root.WorkItems.AddNew<ControlledWorkItem<Siemens.Energy.Siguard.UI.Domain.WorldmapModule.ModuleController>>().Controller.Run();
+            favorites.SaveFavorite("Map");
+            favorites.LoadFavorite("Map");
+            Assert.Equal("World map", ((Control)dock.SmartParts.Single()).Text);
         }
     }
 }
