@@ -1199,6 +1199,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             {
                 referencePhasorToolStripMenuItem.Visible = false;
             }
+            // Shown here rather than through the list's ContextMenuStrip, which Mono opens before
+            // MouseClick has set the entry up.
+            if (MouseButtons.Right == e.Button)
+            {
+                MeasurementContextMenuStrip.Show(AllMeasurementListView, e.Location);
+            }
         }
 
         /// <summary>
@@ -1233,6 +1239,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             else
             {
                 referencePhasorToolStripMenuItem.Visible = false;
+            }
+            if (MouseButtons.Right == e.Button)
+            {
+                MeasurementContextMenuStrip.Show(SelectedMeasurementListView, e.Location);
             }
         }
 
@@ -1269,6 +1279,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             {
                 referencePhasorToolStripMenuItem.Visible = false;
             }
+            if (MouseButtons.Right == e.Button)
+            {
+                MeasurementContextMenuStrip.Show(FavMeasurementListView, e.Location);
+            }
         }
 
         /// <summary>
@@ -1281,7 +1295,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             // Hiding the item on every mouse move means it only shows again after a click on a
             // phasor row. A right-click opens the context menu after the MouseClick handler has
             // set it.
-            referencePhasorToolStripMenuItem.Visible = false;
+            // Mono raises a MouseMove once the menu has opened; it must not hide the entry shown.
+            if (!MeasurementContextMenuStrip.Visible)
+            {
+                referencePhasorToolStripMenuItem.Visible = false;
+            }
         }
 
         /// <summary>
@@ -1291,7 +1309,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         /// <param name="e">The <see cref="System.Windows.Forms.MouseEventArgs"/> instance containing the event data.</param>
         private void SelectedMeasurementListView_MouseMove(object sender, MouseEventArgs e)
         {
-            referencePhasorToolStripMenuItem.Visible = false;
+            if (!MeasurementContextMenuStrip.Visible)
+            {
+                referencePhasorToolStripMenuItem.Visible = false;
+            }
         }
 
         /// <summary>
@@ -1301,7 +1322,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         /// <param name="e">The <see cref="System.Windows.Forms.MouseEventArgs"/> instance containing the event data.</param>
         private void FavMeasurementListView_MouseMove(object sender, MouseEventArgs e)
         {
-            referencePhasorToolStripMenuItem.Visible = false;
+            if (!MeasurementContextMenuStrip.Visible)
+            {
+                referencePhasorToolStripMenuItem.Visible = false;
+            }
         }
 
         /// <summary>
@@ -2637,7 +2661,6 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             this.columnSelType,
             this.columnSelUnit,
             this.columnSelReferencePhasor});
-            this.SelectedMeasurementListView.ContextMenuStrip = this.MeasurementContextMenuStrip;
             this.SelectedMeasurementListView.Dock = System.Windows.Forms.DockStyle.Fill;
             this.SelectedMeasurementListView.ForeColor = System.Drawing.Color.Black;
             this.SelectedMeasurementListView.FullRowSelect = true;
@@ -2731,7 +2754,6 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             this.columnType,
             this.columnUnit,
             this.columnReferencePhasor});
-            this.AllMeasurementListView.ContextMenuStrip = this.MeasurementContextMenuStrip;
             this.AllMeasurementListView.Dock = System.Windows.Forms.DockStyle.Fill;
             this.AllMeasurementListView.ForeColor = System.Drawing.Color.Black;
             this.AllMeasurementListView.FullRowSelect = true;
@@ -3079,7 +3101,6 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             this.columnFavType,
             this.columnFavUnit,
             this.columnFavReferencePhasor});
-            this.FavMeasurementListView.ContextMenuStrip = this.MeasurementContextMenuStrip;
             this.FavMeasurementListView.Dock = System.Windows.Forms.DockStyle.Fill;
             this.FavMeasurementListView.ForeColor = System.Drawing.Color.Black;
             this.FavMeasurementListView.FullRowSelect = true;
