@@ -784,8 +784,9 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         {
             this.dgvModes.AllowUserToAddRows = true;
 
-            // The ID column must be filled for a user-deleted row; a placeholder row has no ID and
-            // cannot be deleted by the user.
+            // A row without a mode id was never stored, so there is nothing to delete (Mono reports
+            // the new row it drops when the grid is cleared).
+            if (e.Row.Cells[COL4_MODES_ID].Value == null) return;
             _presenter.DeleteMODE(e.Row.Cells[COL4_MODES_ID].Value.ToString(), true);
 
         }
@@ -1153,6 +1154,12 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
             if (ignore_update == true) return;
             if (e.RowIndex < 0) return;
             if (e.ColumnIndex < 0) return;
+            // Mono reports a cell of the new row before its value is in: it is read once the edit has ended.
+            if (this.dgvModes.IsCurrentCellInEditMode)
+            {
+                BeginInvoke((MethodInvoker)delegate { dgvModes_CellValueChanged(sender, e); });
+                return;
+            }
 
             string newVal = this.dgvModes.Rows[e.RowIndex].Cells[e.ColumnIndex].Value == null ? "" :
                 this.dgvModes.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();

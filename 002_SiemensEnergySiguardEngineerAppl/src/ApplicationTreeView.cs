@@ -150,6 +150,13 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                 {
                     return;
                 }
+                // An edit arrives from inside its editor's event (a grid's commit): the node is
+                // selected again, and the editor filled anew, once that event has ended.
+                if (sender != this)
+                {
+                    BeginInvoke((MethodInvoker)delegate { OnUpdateProjectData(this, e); });
+                    return;
+                }
                 // Only the three known tree kinds take part. With Unknown, or any other kind, the
                 // method publishes nothing.
                 switch (treetypecurrent)
@@ -961,8 +968,9 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         private void treeViewBigTree_AfterSelect(object sender, TreeViewEventArgs e)
         {
             // Only the user's selections of nodes in the tree: Mono also reports the selections the
-            // code and the tree's rebuild make, and nodes of the tree before its rebuild.
-            if (e.Action == TreeViewAction.Unknown || e.Node.TreeView == null) return;
+            // code and the tree's rebuild make, and nodes of the tree before its rebuild. The first
+            // node the tree selects when it gets the focus stands while nothing is chosen.
+            if ((e.Action == TreeViewAction.Unknown && tncurrent != null) || e.Node.TreeView == null) return;
          
             if (e.Node.FullPath.IndexOf(Library.TreeTypes.PSRs.ToString()) == 0)//PSR_ROOT
             {

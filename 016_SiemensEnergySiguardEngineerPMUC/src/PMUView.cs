@@ -278,6 +278,7 @@ namespace Siemens.Energy.Siguard.Engineer.PMUConfigModule
         private class MeasurementGridView : DataGridView
         {
             private bool adding;
+            private int pendingValueChanges;
 
             protected override DataGridViewRowCollection CreateRowsInstance()
             {
@@ -288,7 +289,8 @@ namespace Siemens.Energy.Siguard.Engineer.PMUConfigModule
             {
                 if (IsCurrentCellInEditMode)
                 {
-                    BeginInvoke((Action)(() => base.OnCellValueChanged(e)));
+                    pendingValueChanges++;
+                    BeginInvoke((Action)(() => { pendingValueChanges--; base.OnCellValueChanged(e); }));
                 }
                 else if (!adding)
                 {
@@ -298,7 +300,12 @@ namespace Siemens.Energy.Siguard.Engineer.PMUConfigModule
 
             protected override void OnCurrentCellChanged(EventArgs e)
             {
-                if (!adding)
+                if (pendingValueChanges > 0)
+                {
+                    // Tab leaves the edit before the value reaches the presenter: the move follows it.
+                    BeginInvoke((Action)(() => base.OnCurrentCellChanged(e)));
+                }
+                else if (!adding)
                 {
                     base.OnCurrentCellChanged(e);
                 }

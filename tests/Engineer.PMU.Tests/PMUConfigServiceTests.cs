@@ -133,12 +133,20 @@ public class PMUConfigServiceTests : ProjectFixture
     }
 
     /// <summary>A cell edited as the user edits it: the value commits when the edit ends.</summary>
-    static void Edit(DataGridView grid, string column, int row, string text)
+    static void Edit(DataGridView grid, string column, int row, string text, string leaveTo = null)
     {
         grid.CurrentCell = grid[column, row];
         grid.BeginEdit(true);
         grid.EditingControl.Text = text;
-        grid.EndEdit();
+        if (leaveTo == null)
+        {
+            grid.EndEdit();
+        }
+        else
+        {
+            // As Tab does: the edit ends by moving on to the next cell of the row.
+            grid.CurrentCell = grid[leaveTo, row];
+        }
         Application.DoEvents();
     }
 
@@ -153,7 +161,7 @@ public class PMUConfigServiceTests : ProjectFixture
             form.Show();
             view.PmuTreeView.SelectedNode = pmu.FindTreeNodeByTag(Data.PMUDevs[0].PMUs[0]);
             DataGridView grid = view.MeasurementGrid;
-            Edit(grid, "MmName", grid.NewRowIndex, "D1U");
+            Edit(grid, "MmName", grid.NewRowIndex, "D1U", "PMUDevName");
             Edit(grid, "MmHigh1Val", 0, "55.5");
 
             Assert.Equal(1, Data.NoMeasurements);

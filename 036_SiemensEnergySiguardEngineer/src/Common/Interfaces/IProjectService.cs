@@ -52,6 +52,8 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
         GALVANIC_DATA_UPDATE = eApplication,
         MEASUREMENTS_UPDATE = eApplication,
         eIDBlocally = eApplication,
+        // An edit in an application editor (002), on which the application tree selects its node again.
+        ViewsChanged = eApplication,
         eChanged = eCalculation,
         UPDATE = eCalculation,
         MODIFICATION = eCalculation,
@@ -79,7 +81,6 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
         SAVED,
         SynchronizeFinished,
         Test,
-        ViewsChanged,
         XY,
         eProjectMerged
     }
