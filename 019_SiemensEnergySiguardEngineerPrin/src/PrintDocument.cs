@@ -677,7 +677,7 @@ namespace Siemens.Energy.Siguard.Engineer.PrintModule
 
                                     // If no application result matches, the output row keeps only
                                     // its mode name.
-                                    for (int i = 0; i < cd.NoApplicationResults; i++)
+                                    for (int i = 0; i <= cd.NoApplicationResults; i++)
                                     {
                                         if (cd.ApplicationResults[i].ID == refIDparsed)
                                         {

@@ -80,10 +80,14 @@ public class PrintTests : ProjectFixture
         project.ApplicationConfigData.SaveChanges(eProjectUpdateType.GALVANIC_DATA_UPDATE);
         project.DataDistributionData.iccp.ICCPServer[0].name = "C2";
         project.DataDistributionData.SaveChanges(eProjectUpdateType.eDataDistribution);
+        // The mode's output is the last application result.
+        project.PMUConfigData.psrs.PSR[0].Jobs[0].PSModes.PSMode[0].Outputs[0].refID = "1300";
 
-        string[] headings = Headings(Print());
+        string html = Print();
+        string[] headings = Headings(html);
 
         Assert.Contains("P2", headings);
         Assert.Contains("C2", headings);
+        Assert.Contains("<td>M</td><td>Frequency</td><td>R1</td><td>True</td>", html);
     }
 }
