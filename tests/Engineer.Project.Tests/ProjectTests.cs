@@ -158,6 +158,8 @@ public class ProjectTests : ProjectFixture
 
         Assert.True(project.ActivateProject());
         Assert.Equal(4, Directory.GetFiles(root + "RT").Length);
+        // The UI started on it reads the graphics file the configuration names.
+        Assert.True(File.Exists(root + "RT/" + (string)XElement.Load(root + "RT/PDP_Config.xml").Element("Common").Element("UIApplication").Attribute("geConfigFile")));
         Assert.False(project.RTmight_be_prevented_from_working());
         project.OpenProject(Dir + "Alpha.sef");
         Assert.True(project.RTmight_be_prevented_from_working());
