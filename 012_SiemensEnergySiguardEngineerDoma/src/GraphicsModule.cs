@@ -52,10 +52,11 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
 
         private TreeView _tree = new TreeView();
         private IxGeoItemModel _model;
+        private WorkItem _workItem;
+        private SplitContainer split = new SplitContainer();
 
         public GeoItemTreeView()
         {
-            SplitContainer split = new SplitContainer();
             split.Dock = DockStyle.Fill;
             _tree.Dock = DockStyle.Fill;
             _tree.HideSelection = false;
@@ -79,6 +80,28 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
         public IGEService GeService
         {
             set { _model = value.GeItemModel; }
+        }
+
+        [ServiceDependency]
+        public WorkItem WorkItem
+        {
+            set { _workItem = value; }
+        }
+
+        /// <summary>
+        /// The project module's list of measurements, whose channels are dropped on the properties
+        /// panel. That module loads after this one, so the list is placed once a project is ready.
+        /// </summary>
+        [EventSubscription("ProjectEventDataReady", ThreadOption.UserInterface)]
+        public void OnProjectReady(object sender, EventArgs e)
+        {
+            Control list = (Control)_workItem.RootWorkItem.SmartParts.Get("SmartPart_AvailableMeasurementsForGraph");
+            if (list.Parent == null)
+            {
+                list.Dock = DockStyle.Right;
+                list.Width = 300;
+                split.Panel2.Controls.Add(list);
+            }
         }
 
         [EventPublication("GeoEditOnItemSelected", PublicationScope.WorkItem)]
