@@ -92,6 +92,10 @@ public class ApplicationTests : ProjectFixture
         isds.NewISD(null);
         isds.UpdateAfterTextChanged(Data.ISDs[0].ID.ToString(), ISDsTypeOfInfo.ISDname, "Island North");
         isds.UpdateAfterTextChanged(Data.ISDs[0].ID.ToString(), ISDsTypeOfInfo.ISDHighStatic2, "0.4");
+        // A measurement dropped in a site's f column is the input of the static job (shown as f).
+        uint site = (uint)Data.GenerateID4Site(Data.ISDs[0].ID.ToString());
+        isds.UpdateAfterTextChanged(Data.ISDs[0].ID.ToString(), ISDsTypeOfInfo.ToSitefMeasTag, site, 1000);
+        Assert.Equal(1000u, Data.ISDs[0].Job.First(j => j.Type == ISD.EType.Static).Input[0].RefID);
         project.SaveProject();
 
         XElement isd = XElement.Load(root + "Engineer/Projects/Appl/PDP_Config.xml").Descendants("ISD").Single();
