@@ -167,10 +167,16 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                         //prüfung: Soll zum Alten (bleibt SELECTED) oder zum Selected_Item (wird SELECTED) gesprungen werden?
                         if (treenodecurrent != null)
                         {
+                            object tag = tncurrent.Tag;
                             // After the tree has been rebuilt, the stored node may belong to the
                             // old node set. This call maps it to its counterpart in the current
                             // tree.
                             treenodecurrent = Library.TreeNodeHelper.GetNewTreeNode_AfterUpdateTV(treenodecurrent, treeViewBigTree);  
+                            // A renamed item has another path: it is found again by its id below its root.
+                            if (treenodecurrent == null && tag != null)
+                            {
+                                treenodecurrent = findByTag(treeViewBigTree.Nodes, treetypecurrent.ToString(), tag.ToString());
+                            }
                         }
 
                         if (treenodecurrent != null)
@@ -273,6 +279,21 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         
 
         #region Helper
+        /// <summary>
+        /// The node below the root named root whose Tag is tag, or null.
+        /// </summary>
+        private static TreeNode findByTag(TreeNodeCollection nodes, string root, string tag)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                if (node.Parent == null && node.Text != root) continue;
+                if (node.Parent != null && node.Tag != null && node.Tag.ToString() == tag) return node;
+                TreeNode found = findByTag(node.Nodes, root, tag);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
 
         /// <summary>
         /// Rebuilds the whole tree from the model. The old nodes are cleared first, so a null tree
