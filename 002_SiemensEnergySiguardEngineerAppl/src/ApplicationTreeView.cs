@@ -150,6 +150,13 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                 {
                     return;
                 }
+                // An edit arrives from inside its editor's event (a grid's commit): the node is
+                // selected again, and the editor filled anew, once that event has ended.
+                if (sender != this)
+                {
+                    BeginInvoke((MethodInvoker)delegate { OnUpdateProjectData(this, e); });
+                    return;
+                }
                 // Only the three known tree kinds take part. With Unknown, or any other kind, the
                 // method publishes nothing.
                 switch (treetypecurrent)
@@ -160,10 +167,16 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                         //prüfung: Soll zum Alten (bleibt SELECTED) oder zum Selected_Item (wird SELECTED) gesprungen werden?
                         if (treenodecurrent != null)
                         {
+                            object tag = tncurrent.Tag;
                             // After the tree has been rebuilt, the stored node may belong to the
                             // old node set. This call maps it to its counterpart in the current
                             // tree.
                             treenodecurrent = Library.TreeNodeHelper.GetNewTreeNode_AfterUpdateTV(treenodecurrent, treeViewBigTree);  
+                            // A renamed item has another path: it is found again by its id below its root.
+                            if (treenodecurrent == null && tag != null)
+                            {
+                                treenodecurrent = findByTag(treeViewBigTree.Nodes, treetypecurrent.ToString(), tag.ToString());
+                            }
                         }
 
                         if (treenodecurrent != null)
@@ -266,6 +279,21 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         
 
         #region Helper
+        /// <summary>
+        /// The node below the root named root whose Tag is tag, or null.
+        /// </summary>
+        private static TreeNode findByTag(TreeNodeCollection nodes, string root, string tag)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                if (node.Parent == null && node.Text != root) continue;
+                if (node.Parent != null && node.Tag != null && node.Tag.ToString() == tag) return node;
+                TreeNode found = findByTag(node.Nodes, root, tag);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
 
         /// <summary>
         /// Rebuilds the whole tree from the model. The old nodes are cleared first, so a null tree
@@ -961,8 +989,9 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         private void treeViewBigTree_AfterSelect(object sender, TreeViewEventArgs e)
         {
             // Only the user's selections of nodes in the tree: Mono also reports the selections the
-            // code and the tree's rebuild make, and nodes of the tree before its rebuild.
-            if (e.Action == TreeViewAction.Unknown || e.Node.TreeView == null) return;
+            // code and the tree's rebuild make, and nodes of the tree before its rebuild. The first
+            // node the tree selects when it gets the focus stands while nothing is chosen.
+            if ((e.Action == TreeViewAction.Unknown && tncurrent != null) || e.Node.TreeView == null) return;
          
             if (e.Node.FullPath.IndexOf(Library.TreeTypes.PSRs.ToString()) == 0)//PSR_ROOT
             {
