@@ -47,22 +47,27 @@ namespace Siemens.Energy.Siguard.UI.Domain.MeasurementLimitModule
             view.Tag = new CloseLimitViewTagData(limitInfo.Id, limitInfo.Class);
             view.SetUnitName(limitInfo.UnitName);
             limitInfo.LimitViewWorkspace.Show(view);
+            // The chart area takes the view out of its workspace when it is closed, when all changed limits are saved
+            // and when the calculated signals of its formula are saved.
+            view.ParentChanged += CurveLimitView_ParentChanged;
 
             m_LimitService.CurveLimitViewLaunched();
             // The view's presenter registered itself as the service's curve limit callback when it was built.
             m_LimitService.GetMeasurementLimit(limitInfo.Id);
         }
 
-        [EventSubscription("CloseLimitViewEvent", ThreadOption.UserInterface)]
-        public void OnCloseLimitViewEvent(object sender, DataEventArgs<CloseLimitViewData> eventArgs)
+        private void CurveLimitView_ParentChanged(object sender, EventArgs e)
         {
-            m_LimitService.CurveLimitViewClosed();
-            LimitViewClosed();
+            if (((Control)sender).Parent == null)
+            {
+                m_LimitService.CurveLimitViewClosed();
+                LimitViewClosed();
+            }
         }
 
         /// <summary>
         /// "Save all changed limits": the changed limits go to the PDP server, and none is left to save. The chart
-        /// area (the sender) then removes its curve limit views without closing each, so they count as closed here.
+        /// area then removes its curve limit views.
         /// </summary>
         [EventSubscription("FinishCurveLimitEvent", ThreadOption.UserInterface)]
         public void OnFinishCurveLimitEvent(object sender, EventArgs eventArgs)
@@ -71,13 +76,6 @@ namespace Siemens.Energy.Siguard.UI.Domain.MeasurementLimitModule
             if (LimitChangedEvent != null)
             {
                 LimitChangedEvent(this, new DataEventArgs<eLimitStatus>(eLimitStatus.VALID));
-            }
-            foreach (CurveLimitView view in WorkItem.SmartParts.FindByType<CurveLimitView>())
-            {
-                if (((Control)sender).Contains(view))
-                {
-                    m_LimitService.CurveLimitViewClosed();
-                }
             }
             LimitViewClosed();
         }

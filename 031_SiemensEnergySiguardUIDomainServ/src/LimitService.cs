@@ -70,7 +70,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         /// <summary>
         /// Delegates registered by the limit views through the Callback methods below. Without a
         /// table view (_fn7) the limit tables are those of the curve limit views (_curveLimList),
-        /// and the table view's updates (_fn8, _fn9, _fn11) are left out.
+        /// which a save clears (_fn8), and the table view's other updates (_fn9, _fn11) are left out.
         /// </summary>
         private SetCurveLimCallback _fn1;
         private ChangeCurveLimCallback _fn2;
@@ -439,11 +439,15 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 				}
 			}
 
-			// The table view is cleared after persisting, regardless of whether anything was
-			// persisted.
+			// The table view (without one, the curve limit views' tables) is cleared after
+			// persisting, regardless of whether anything was persisted.
 			if (_fn8 != null)
 			{
 				_fn8();
+			}
+			else
+			{
+				_curveLimList.Clear();
 			}
 
             if (checkLimits)
@@ -454,7 +458,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 
         /// <summary>
         /// Drops the measurement from _curveLimList and from the table view, then reports Dirty or
-        /// Clean according to the remaining tables. The returned list is always empty.
+        /// Clean according to the remaining tables, and REMOVED when no limit view is open. The
+        /// returned list is always empty.
         /// </summary>
         public ILimits FinishLimitValuesForClassC(long measId)
         {
@@ -484,6 +489,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 else
                 {
                     LimitChangedEvent(this, new DataEventArgs<eLimitStatus>(eLimitStatus.Clean));
+                }
+                // Each status ends limit editing in the chart areas, which only REMOVED turns back
+                // on; with no limit view open, no closing view will send it.
+                if (!CurveLimitViewEnabled && !LimitEditorEnabled)
+                {
+                    LimitChangedEvent(this, new DataEventArgs<eLimitStatus>(eLimitStatus.REMOVED));
                 }
             }
 

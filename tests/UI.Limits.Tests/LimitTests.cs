@@ -138,6 +138,33 @@ public class LimitTests : IDisposable
     }
 
     [Fact]
+    public void SavedLimitsAreNoLongerChangedWhenTheCurveLimitsOpenAgain()
+    {
+        OpenCurveLimits()[2, 1].Value = "50.1";
+        chartArea.SaveAllChangedLimits(form);
+        workspace.Close(workspace.ActiveSmartPart);
+        Assert.Equal(eLimitStatus.REMOVED, chartArea.Statuses.Last());
+        DataGridView curve = OpenCurveLimits();
+        Assert.Equal("50.2", curve[2, 1].Value);
+        Assert.NotEqual(Color.Orange, curve[2, 1].Style.BackColor);
+    }
+
+    // "Save calculated signals": the limit service reports the limits left; the chart area then removes the formula's
+    // curve limit view, if open.
+    [Fact]
+    public void SavingAFormulasCalculatedSignalsGivesLimitEditingBack()
+    {
+        ILimitService limits = root.Services.Get<ILimitService>();
+        limits.FinishLimitValuesForClassC(7);
+        Assert.Equal(new[] { eLimitStatus.Clean, eLimitStatus.REMOVED }, chartArea.Statuses.ToArray());
+        OpenCurveLimits();
+        limits.FinishLimitValuesForClassC(3);
+        Assert.Equal(eLimitStatus.Clean, chartArea.Statuses.Last());
+        workspace.Close(workspace.ActiveSmartPart);
+        Assert.Equal(eLimitStatus.REMOVED, chartArea.Statuses.Last());
+    }
+
+    [Fact]
     public void NonNumericLimitTextRevertsAndChangesNothing()
     {
         DataGridView curve = OpenCurveLimits();
