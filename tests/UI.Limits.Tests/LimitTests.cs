@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
@@ -16,6 +18,7 @@ using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types;
 using Siemens.Energy.Siguard.UI.Infrastructure.Interface;
 using Siemens.Energy.Siguard.UI.Infrastructure.Interface.Constants;
 using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
+using Siemens.Energy.Siguard.UI.SSIManagedWrapper;
 using Xunit;
 
 // What the chart area (005) publishes and receives around the limit views.
@@ -147,6 +150,32 @@ public class LimitTests : IDisposable
         DataGridView curve = OpenCurveLimits();
         Assert.Equal("50.2", curve[2, 1].Value);
         Assert.NotEqual(Color.Orange, curve[2, 1].Style.BackColor);
+    }
+
+    // With the PDP server (DPService's PersistDynamicLimit: the SSI wrapper's SetLimit on the stand-in), a saved limit is
+    // written into the configuration beside the program, which the limit service reads again.
+    [Fact]
+    public void SavedLimitsAreReadBackFromThePdpServersConfiguration()
+    {
+        string config = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PDP_Config.xml"), configured = File.ReadAllText(config);
+        Fake<IxSsiCommandClient> client = new Fake<IxSsiCommandClient>();
+        IxSsiCommandFacade pdp = new SsiManagedObjectFactory("127.0.0.1", 4711).GetCommandFacade(client.Object);
+        dp.On["PersistDynamicLimit"] = a => pdp.SetLimit((long)a[0], (List<ILimitData>)a[1]);
+        try
+        {
+            OpenCurveLimits()[2, 1].Value = "50.1";
+            chartArea.SaveAllChangedLimits(form);
+            workspace.Close(workspace.ActiveSmartPart);
+            for (int i = 0; i < 50 && client.Count("OnCommandFinished") == 0; i++)
+                Thread.Sleep(50);
+            DataGridView curve = OpenCurveLimits();
+            Assert.Equal("50.1", curve[2, 1].Value);
+            Assert.NotEqual(Color.Orange, curve[2, 1].Style.BackColor);
+        }
+        finally
+        {
+            File.WriteAllText(config, configured);
+        }
     }
 
     // "Save calculated signals": the limit service reports the limits left; the chart area then removes the formula's

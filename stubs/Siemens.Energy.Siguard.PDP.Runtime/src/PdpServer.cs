@@ -7,7 +7,7 @@
 // All requests and commands are carried out on that thread, so the server's tables need no locks.
 //
 // The data file: the setting PdpStandInDataFile (environment variable, else app setting), else PdpStandInData.txt in the
-// program's folder.
+// program's folder. Saved limits are written into the configuration (ConfigFile).
 using System;
 using System.Collections.Generic;
 using System.Configuration;
@@ -16,6 +16,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Xml.Linq;
 
 namespace Siemens.Energy.Siguard.PDP.Runtime
 {
@@ -46,6 +47,8 @@ namespace Siemens.Energy.Siguard.PDP.Runtime
         }
 
         private static readonly List<PdpServer> s_Servers = new List<PdpServer>();
+        private static readonly string[] s_ValueSections = { "Measurements", "CalculatedObjects", "StatisticObjects", "ApplicationResults" };
+        private static readonly string[] s_LimitElements = { "Low3", "Low2", "Low1", "Nominal", "High1", "High2", "High3" };
 
         private readonly string m_Name;
         private readonly int m_Port;
@@ -98,6 +101,19 @@ namespace Siemens.Energy.Siguard.PDP.Runtime
         {
             lock (s_Servers)
                 return s_Servers[(int)handle - 1];
+        }
+
+        /// <summary>
+        /// The configuration the server serves: that of the program it runs in (its -xml: argument, else PDP_Config.xml
+        /// beside it).
+        /// </summary>
+        private static string ConfigFile
+        {
+            get
+            {
+                string arg = Environment.GetCommandLineArgs().FirstOrDefault(a => a.StartsWith("-xml:", StringComparison.OrdinalIgnoreCase));
+                return null != arg ? arg.Substring(5).Trim('"') : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PDP_Config.xml");
+            }
         }
 
         public long Now
@@ -322,9 +338,45 @@ namespace Siemens.Energy.Siguard.PDP.Runtime
             });
         }
 
+        /// <summary>
+        /// Keeps the limits (each in place of the kept one of its level) and writes them into the configuration the server
+        /// serves, where the UI reads the limits again.
+        /// </summary>
         public uint SetLimit(CCommandDataCallBack client, uint channelId, List<CLimitSettings> limits)
         {
-            return command(client, handle => { m_Limits[channelId] = limits; return 0; });
+            return command(client, handle =>
+            {
+                List<CLimitSettings> kept;
+                if (!m_Limits.TryGetValue(channelId, out kept))
+                    m_Limits[channelId] = kept = new List<CLimitSettings>();
+                kept.RemoveAll(k => limits.Any(l => l.Level == k.Level));
+                kept.AddRange(limits);
+                if (File.Exists(ConfigFile))
+                    saveLimits(channelId, limits);
+                return 0;
+            });
+        }
+
+        // the value's limit elements, by level: Low3..Low1 and High1..High3 in its Limits element, Nominal beside it
+        private void saveLimits(uint channelId, List<CLimitSettings> limits)
+        {
+            XDocument config = XDocument.Load(ConfigFile, LoadOptions.PreserveWhitespace);
+            string id = channelId.ToString(CultureInfo.InvariantCulture);
+            XElement value = s_ValueSections.SelectMany(s => config.Root.Elements(s).Elements()).FirstOrDefault(e => (string)e.Attribute("id") == id);
+            if (null == value)
+                return;
+            foreach (CLimitSettings limit in limits)
+            {
+                if (limit.Level != 0 && null == value.Element("Limits"))
+                    value.AddFirst(new XElement("Limits"));
+                XElement parent = limit.Level == 0 ? value : value.Element("Limits");
+                string name = s_LimitElements[limit.Level + 3];
+                if (null == parent.Element(name))
+                    parent.Add(new XElement(name));
+                parent.Element(name).SetAttributeValue("isActive", limit.Enabled);
+                parent.Element(name).SetAttributeValue("value", limit.Value);
+            }
+            config.Save(ConfigFile, SaveOptions.DisableFormatting);
         }
 
         /// <summary>
