@@ -228,9 +228,9 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
             this.cbJobActive.Checked = isActive;
             this.cbISD4Job.Checked = isUsingISD;
 
-            // Any mode other than PSRMODE_POWER is shown as phase angle, where the third input
+            // Any mode other than ActivePower is shown as phase angle, where the third input
             // column holds a second voltage instead of a current.
-            if (jobMode == PDP_CONFIG.tPSRJobMode.PSRMODE_POWER)
+            if (jobMode == PDP_CONFIG.tPSRJobMode.ActivePower)
             {
                 this.Current.HeaderText = "Current";
                 this.radioBtnActivePower.Checked = true;
@@ -455,7 +455,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                     this.dgvInput.Rows[r].Cells[2].
                         Style.BackColor = EColors.error;
                 }
-                else if (Mode == PDP_CONFIG.tPSRJobMode.PSRMODE_POWER)
+                else if (Mode == PDP_CONFIG.tPSRJobMode.ActivePower)
                 {
                     if (!this._presenter.IsValidCurrent(VoltageOrCurrent))
                     {
@@ -619,7 +619,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                 fFromTb = 0;
             }
             PDP_CONFIG.tPSRJobMode mode = this.radioBtnPhaseAngle.Checked == true ? 
-                PDP_CONFIG.tPSRJobMode.PSRMODE_ANGLE: PDP_CONFIG.tPSRJobMode.PSRMODE_POWER;
+                PDP_CONFIG.tPSRJobMode.PhaseAngle: PDP_CONFIG.tPSRJobMode.ActivePower;
 
             string Name = this.TBnameJob.Text;
             bool isISD = this.cbISD4Job.Checked;
@@ -1264,13 +1264,13 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                     return;
 
                 case 0:
-                    what = PDP_CONFIG.tPSEventType.PSEVENT_CRITICAL.ToString();
+                    what = PDP_CONFIG.tPSEventType.Critical.ToString();
                     break;
                 case 1:
-                    what = PDP_CONFIG.tPSEventType.PSEVENT_NOTIFY.ToString();
+                    what = PDP_CONFIG.tPSEventType.Notified.ToString();
                     break;
                 case 2:
-                    what = PDP_CONFIG.tPSEventType.PSEVENT_RESET.ToString();
+                    what = PDP_CONFIG.tPSEventType.Distinct.ToString();
                     break;
             }
 

@@ -379,9 +379,9 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                             {
                                 if (ar.ID.ToString(m_Ci) == job.Output.refID)
                                 {
-                                    // The unit type follows the job mode: vibration jobs use one
+                                    // The unit type follows the job mode: active power jobs use one
                                     // table entry, all other modes another.
-                                    ar.RefUnitTypeId = (short) ((jobmode == tPSRJobMode.kVibration)
+                                    ar.RefUnitTypeId = (short) ((jobmode == tPSRJobMode.ActivePower)
                                         ? UnitTypes.UnitTypeId[3]
                                         : UnitTypes.UnitTypeId[6]);
                                     break;
@@ -416,7 +416,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                                     // Any output found in both loops keeps the unit type set here,
                                     // not the one from the loop above. A null entry ends the
                                     // search here but not in the loop above.
-                                    ar.RefUnitTypeId = (short) ((jobmode == tPSRJobMode.kVibration)
+                                    ar.RefUnitTypeId = (short) ((jobmode == tPSRJobMode.ActivePower)
                                         ? UnitTypes.UnitTypeId[3]
                                         : UnitTypes.UnitTypeId[9] /* PosSeqState */ );
                                     m |= (ar.Name == NameOfOutputSignal) ? false : true;
@@ -585,9 +585,9 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                         {
                             // Event types are matched by their enum names, so "what" must be
                             // exactly tPSEventType.ToString() text.
-                            if (what == tPSEventType.kAmplitudeSymmetry.ToString() ||
-                                what == tPSEventType.kPhaseSymmetry.ToString() ||
-                                what == tPSEventType.kPhaseShift.ToString())
+                            if (what == tPSEventType.Critical.ToString() ||
+                                what == tPSEventType.Notified.ToString() ||
+                                what == tPSEventType.Distinct.ToString())
                             {
                                 foreach (PDP_CONFIGApplicationsPSRsPSRJobPSEvent psEvent in job.PSEvents)
                                 {

@@ -144,7 +144,7 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
                 for (int i = 0; i <= configData.NoCalculations; i++)
                 {
                     _Channels.Add(calculations[i].ID, calculations[i].Name);
-                    _ChannelType.Add(calculations[i].ID, calculations[i].Type.ToString());
+                    _ChannelType.Add(calculations[i].ID, Common.Helper.Helper.getName(calculations[i].Type));
                 }
             }
         }

@@ -281,7 +281,7 @@ namespace Siemens.Energy.Siguard.Engineer.PrintModule
                 {
                     DataRow row = table.NewRow();
                     row["Name"] = CalcArray[i].Name;
-                    row["Type"] = CalcArray[i].Type;
+                    row["Type"] = Common.Helper.Helper.getName(CalcArray[i].Type);
                     row["Unit"] = cd.UT.GetUnit(CalcArray[i].RefUnitTypeId);
                     row["Archive"] = CalcArray[i].Archive;
                     row["Factor"] = CalcArray[i].Factor;
@@ -481,16 +481,16 @@ namespace Siemens.Energy.Siguard.Engineer.PrintModule
                             currentDocument.AddHeading(headinglevel + 3, psrj.name);
                             string InputOneName = "", InputTwoName = "", UnitName = "";
                             #region Names
-                            // Score-based jobs compare two voltages and report the nominal in W.
-                            // Every other mode pairs a voltage with a current and reports the
-                            // nominal in degrees. These names also become the column headers of
-                            // the Inputs table.
-                            if (psrj.jobMode == PDP_CONFIG.tPSRJobMode.ScorBased)
+                            // Active power jobs pair a voltage with a current and report the
+                            // nominal in W; phase angle jobs compare two voltages and report the
+                            // nominal in degrees (as the PSR editor names its input columns).
+                            // These names also become the column headers of the Inputs table.
+                            if (psrj.jobMode == PDP_CONFIG.tPSRJobMode.ActivePower)
                             {
-                                InputOneName = "Voltage 1"; InputTwoName = "Voltage 2"; UnitName = "W";
+                                InputOneName = "Voltage"; InputTwoName = "Current"; UnitName = "W";
                             }
                             else
-                            { InputOneName = "Voltage"; InputTwoName = "Current"; UnitName = "°"; }
+                            { InputOneName = "Voltage 1"; InputTwoName = "Voltage 2"; UnitName = "°"; }
                             #endregion
 
                             currentDocument.AddParameter("Active", psrj.isActive.ToString(CultureInfo.InvariantCulture), 09, FontStyle.Regular);

@@ -150,7 +150,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectModule
                 {
                     itemArray[pos+calcpos, 0] = calc[calcpos].ID.ToString(m_Ci);
                     itemArray[pos+calcpos, 1] = calc[calcpos].Name;
-                    itemArray[pos+calcpos, 2] = calc[calcpos].Type.ToString();
+                    itemArray[pos+calcpos, 2] = Common.Helper.Helper.getName(calc[calcpos].Type);
 
                     // If-then-else calculations give only true or false, so they get no unit, the
                     // same as Boolean application results.
@@ -186,7 +186,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectModule
                     // past the last row of their block.
                     itemArray[pos+calcpos+i, 0] = ar[i].ID.ToString(m_Ci);
                     itemArray[pos+calcpos+i, 1] = ar[i].Name;
-                    itemArray[pos+calcpos+i, 2] = ar[i].AType.ToString();
+                    itemArray[pos+calcpos+i, 2] = Common.Helper.Helper.getName(ar[i].AType);
 
                     if (ar[i].AType != ApplicationResult.ATypes.Boolean)
                     {

@@ -49,11 +49,11 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                         }
                         if (o_job.Output.refID.ToString(m_Ci) == o_AR.ID.ToString(m_Ci))
                         {
-                            if (o_job.jobMode == PDP_CONFIG.tPSRJobMode.None)
+                            if (o_job.jobMode == PDP_CONFIG.tPSRJobMode.ActivePower)
                             {
                                 o_AR.RefUnitTypeId = 3;
                             }
-                            else if (o_job.jobMode == PDP_CONFIG.tPSRJobMode.Protection)
+                            else if (o_job.jobMode == PDP_CONFIG.tPSRJobMode.PhaseAngle)
                             {
                                 o_AR.RefUnitTypeId = 6;
                             }
@@ -75,12 +75,12 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                     if (o_Out.refID == o_AR.ID.ToString(m_Ci))
                                     {
                                         if (o_AR.RefUnitTypeId == 6 &&
-                                            o_job.jobMode == PDP_CONFIG.tPSRJobMode.None)
+                                            o_job.jobMode == PDP_CONFIG.tPSRJobMode.ActivePower)
                                         {
                                             o_AR.RefUnitTypeId = 3;
                                         }
                                         else if (o_AR.RefUnitTypeId == 3 &&
-                                       o_job.jobMode == PDP_CONFIG.tPSRJobMode.Protection)
+                                       o_job.jobMode == PDP_CONFIG.tPSRJobMode.PhaseAngle)
                                         {
                                             o_AR.RefUnitTypeId = 6;
                                         }

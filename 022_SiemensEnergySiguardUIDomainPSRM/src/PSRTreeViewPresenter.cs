@@ -410,17 +410,17 @@ namespace Siemens.Energy.Siguard.UI.Domain.PSRModule
         {
             switch (incidenceLevel)
             {
-                case eEventIncidence.CAU_NONE:
+                case eEventIncidence.eNormal:
                     return PSREventType.Healthy;
-                case eEventIncidence.CAU_UNDEFINED:
+                case eEventIncidence.ePSR:
                     return PSREventType.Healthy;
-                case eEventIncidence.CAU_LEVEL_3:
+                case eEventIncidence.ePSRUndampedCriticalPowerSwing:
                     return PSREventType.Fatal;
-                case eEventIncidence.CAU_LEVEL_2:
+                case eEventIncidence.ePSRCriticalPowerSwing:
                     return PSREventType.Critical;
-                case eEventIncidence.CAU_LEVEL_1:
+                case eEventIncidence.ePSRDistinctPowerSwing:
                     return PSREventType.Warning;
-                case eEventIncidence.CAU_LEVEL_0:
+                case eEventIncidence.ePSRNotifiedPowerSwing:
                     return PSREventType.Info;
                 default:
                     return PSREventType.Healthy;

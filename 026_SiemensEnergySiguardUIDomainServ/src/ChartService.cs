@@ -665,7 +665,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             if (selMeas == MeasurementGroup.Selected)
             {
                 // only data measurements
-                return SelectedMeasurements.FindAll(meas => meas.ChannelType != eChannelDataType.Binary);
+                return SelectedMeasurements.FindAll(meas => meas.ChannelType != eChannelDataType.Digital);
             }
 
             // application result list
@@ -673,16 +673,16 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             {
                 // Results and statistics are re-read from the configuration service each time.
                 // Selected uses the cached selection and does not read again.
-                return GetAllAppResult().FindAll(meas => meas.ChannelType != eChannelDataType.Binary);
+                return GetAllAppResult().FindAll(meas => meas.ChannelType != eChannelDataType.Digital);
             }
 
             // statistic list
             if (MeasurementGroup.Statistics == selMeas)
             {
-                return GetAllStatistic().FindAll(meas => meas.ChannelType != eChannelDataType.Binary);
+                return GetAllStatistic().FindAll(meas => meas.ChannelType != eChannelDataType.Digital);
             }
 
-            return GetAllMeasurement().FindAll(meas => meas.ChannelType != eChannelDataType.Binary);
+            return GetAllMeasurement().FindAll(meas => meas.ChannelType != eChannelDataType.Digital);
         }
 
         public eChannelDataClass GetMeasurementClass(long measId)

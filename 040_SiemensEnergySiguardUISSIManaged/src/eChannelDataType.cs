@@ -29,13 +29,6 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         /// Swing value, evaluate "Value" (analog swing value), digital and discrete accessors will be zero and minimumum and maximum values are available
         /// </summary>
         Swing = 5,
-        eForBoolean = Digital,
-        eForString = 6,
-        eForDouble = Analog,
-        eForVoltagePhasor = Phasor,
-        Binary = Digital,
-        eAnalogChannelData = Analog,
-        eDigitalChannelData = Digital,
-        ePhasorChannelData = Phasor
+        eForString = 6
     }
 }

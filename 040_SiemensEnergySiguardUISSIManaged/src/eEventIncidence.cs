@@ -68,14 +68,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         eConfigChanged = 7001,
         ePDC = 8000,
         eOPCDA = 9000,
-        eICCP = 10000,
-        // The names the PSR tree (022) uses for the power swing levels, lowest first.
-        CAU_NONE = eNormal,
-        CAU_UNDEFINED = ePSR,
-        CAU_LEVEL_0 = ePSRNotifiedPowerSwing,
-        CAU_LEVEL_1 = ePSRDistinctPowerSwing,
-        CAU_LEVEL_2 = ePSRCriticalPowerSwing,
-        CAU_LEVEL_3 = ePSRUndampedCriticalPowerSwing
+        eICCP = 10000
 
     }
 }

@@ -312,15 +312,15 @@ namespace Siemens.Energy.Siguard.UI.Domain.WorldmapModule
 
           Name = measurement.Name;
 
-          if (measurement.ChannelType == eChannelDataType.eAnalogChannelData)
+          if (measurement.ChannelType == eChannelDataType.Analog)
           {
             Type = "Analog";
           }
-          else if (measurement.ChannelType == eChannelDataType.ePhasorChannelData)
+          else if (measurement.ChannelType == eChannelDataType.Phasor)
           {
             Type = "Phasor";
           }
-          else if (measurement.ChannelType == eChannelDataType.eDigitalChannelData)
+          else if (measurement.ChannelType == eChannelDataType.Digital)
           {
             Type = "Digital";
           }

@@ -4,6 +4,7 @@ using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Siemens.Energy.Siguard.Engineer.Common.Interfaces;
+using Siemens.Energy.Siguard.Engineer.Common.Helper;
 
 namespace Siemens.Energy.Siguard.Engineer.ValidationModule
 {
@@ -39,7 +40,7 @@ namespace Siemens.Energy.Siguard.Engineer.ValidationModule
             _messages.Items.Clear();
             foreach (ValidationInfo info in _validationService.GetValidationInfo())
             {
-                _messages.Items.Add(new ListViewItem(new string[] { info.ValidationType.ToString(), info.Topic.ToString(), info.Message }));
+                _messages.Items.Add(new ListViewItem(new string[] { Helper.getName(info.ValidationType), Helper.getTopic(info.Topic), info.Message }));
             }
         }
 

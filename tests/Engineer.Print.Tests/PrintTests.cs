@@ -65,7 +65,7 @@ public class PrintTests : ProjectFixture
         // the PDC channel; the OPC item; the geo item's channels.
         Assert.Contains("<td>U1</td><td>Phasor</td><td>V</td><td>True</td><td>True</td><td>230</td><td>False</td><td>0</td><td>False</td><td>0</td>"
             + "<td>True</td><td>210</td><td>True</td><td>250</td><td>False</td><td>0</td><td>False</td><td>0</td><td>0.5</td>", html);
-        Assert.Contains("<td>C1</td><td>PHASOR</td><td>V</td><td>False</td><td>1</td><td>Sum of two phasors</td><td>X = A + B</td>", html);
+        Assert.Contains("<td>C1</td><td>CalculatedPhasor</td><td>V</td><td>False</td><td>1</td><td>Sum of two phasors</td><td>X = A + B</td>", html);
         Assert.Contains("<td>U1.MAGN</td><td>Magnitude</td><td>False</td><td>1</td><td>0</td><td>True</td>", html);
         Assert.Contains("<td>PDPLimitHigh1Violated</td><td>Channel</td>", html);
         Assert.Contains("<td>U1</td><td>U1</td><td>PositiveSequence</td>", html);
@@ -82,6 +82,7 @@ public class PrintTests : ProjectFixture
         project.DataDistributionData.SaveChanges(eProjectUpdateType.eDataDistribution);
         // The mode's output is the last application result.
         project.PMUConfigData.psrs.PSR[0].Jobs[0].PSModes.PSMode[0].Outputs[0].refID = "1300";
+        project.PMUConfigData.psrs.PSR[0].Jobs[0].jobMode = PDP_CONFIG.tPSRJobMode.ActivePower;
 
         string html = Print();
         string[] headings = Headings(html);
@@ -89,5 +90,6 @@ public class PrintTests : ProjectFixture
         Assert.Contains("P2", headings);
         Assert.Contains("C2", headings);
         Assert.Contains("<td>M</td><td>Frequency</td><td>R1</td><td>True</td>", html);
+        Assert.Contains("Job Mode:</span>ActivePower</div>", html);
     }
 }

@@ -212,14 +212,6 @@ namespace PDP_CONFIG
 
         /// <remarks/>
         PhaseAngle,
-
-        // Other names the callers use for the same values.
-        PSRMODE_POWER = ActivePower,
-        None = ActivePower,
-        kVibration = ActivePower,
-        ScorBased = ActivePower,
-        PSRMODE_ANGLE = PhaseAngle,
-        Protection = PhaseAngle,
     }
 
     [Serializable]
@@ -260,14 +252,6 @@ namespace PDP_CONFIG
 
         /// <remarks/>
         Notified,
-
-        // Other names the callers use for the same values.
-        PSEVENT_CRITICAL = Critical,
-        kAmplitudeSymmetry = Critical,
-        PSEVENT_RESET = Distinct,
-        kPhaseShift = Distinct,
-        PSEVENT_NOTIFY = Notified,
-        kPhaseSymmetry = Notified,
     }
 
     [Serializable]

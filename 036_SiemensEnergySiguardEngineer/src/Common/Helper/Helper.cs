@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using Siemens.Energy.Siguard.Engineer.Common.Library;
 using Siemens.Energy.Siguard.Engineer.Common.Interfaces;
 
@@ -27,6 +28,22 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Helper
                 case eValidationTopic.eProject: return "Project";
                 default: return "";
             }
+        }
+
+        /// <summary>
+        /// The first declared name of an enum value. Some enums give a value further (alias)
+        /// names, and ToString may print any of them.
+        /// </summary>
+        public static String getName(Enum value)
+        {
+            foreach (FieldInfo field in value.GetType().GetFields(BindingFlags.Public | BindingFlags.Static))
+            {
+                if (value.Equals(field.GetValue(null)))
+                {
+                    return field.Name;
+                }
+            }
+            return value.ToString();
         }
 
         /// <summary>

@@ -282,7 +282,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedWrapper
                 Siemens.Energy.Siguard.UI.SSIManagedLibrary.FunctionTypeInfo typeInfo = _TypeInfos[0];
                 if (typeInfo.Type == Siemens.Energy.Siguard.UI.SSIManagedLibrary.FormulaTypeEnum.eForOperator)
                 {
-                    return Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.eForBoolean;
+                    return Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.Digital;
                 }
                 else if (typeInfo.Type == Siemens.Energy.Siguard.UI.SSIManagedLibrary.FormulaTypeEnum.eString)
                 {
@@ -290,7 +290,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedWrapper
                 }
                 else
                 {
-                    return ((typeInfo.Type != Siemens.Energy.Siguard.UI.SSIManagedLibrary.FormulaTypeEnum.eFphasor) ? Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.eForDouble : Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.eForVoltagePhasor);
+                    return ((typeInfo.Type != Siemens.Energy.Siguard.UI.SSIManagedLibrary.FormulaTypeEnum.eFphasor) ? Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.Analog : Siemens.Energy.Siguard.UI.SSIManagedLibrary.eChannelDataType.Phasor);
                 }
             }
 
