@@ -30,6 +30,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         public ApplicationDetails4ISDs()
         {
             InitializeComponent();
+            MonoGridDelete.PassOnUserDeletedRow(this.dataGridView1, this.dataGridView1_UserDeletedRow);
         }
         #endregion // Konstruktor
 

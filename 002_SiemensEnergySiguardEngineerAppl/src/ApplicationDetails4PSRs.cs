@@ -67,6 +67,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         public ApplicationDetails4PSRs()
         {
             InitializeComponent();
+            MonoGridDelete.PassOnUserDeletedRow(this.dgvModes, this.dgvModes_UserDeletedRow);
         }        
 
         protected override void OnLoad(EventArgs e)
@@ -711,7 +712,9 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
             // turns it on again.
             if (dgvModes.Rows.Count >= (maxModes + 1))
             {
-                dgvModes.AllowUserToAddRows = false;
+                // Mono raises UserAddedRow while the current cell is still moving into the new row,
+                // which it then selects: the new row is taken away once that move has ended.
+                BeginInvoke((MethodInvoker)delegate { dgvModes.AllowUserToAddRows = false; });
             }
         }
 
