@@ -67,7 +67,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         public ApplicationDetails4PSRs()
         {
             InitializeComponent();
-            MonoGridDelete.PassOnUserDeletedRow(this.dgvModes, this.dgvModes_UserDeletedRow);
+            Common.Helper.MonoGridDelete.PassOnUserDeletedRow(this.dgvModes, this.dgvModes_UserDeletedRow);
         }        
 
         protected override void OnLoad(EventArgs e)

@@ -64,6 +64,7 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
             _ElementMeasurementGridView.AllowUserToResizeRows = false;
             _ElementMeasurementGridView.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             _ElementMeasurementGridView.UserDeletedRow += new DataGridViewRowEventHandler(_ElementMeasurementGridView_UserDeletedRow);
+            Common.Helper.MonoGridDelete.PassOnUserDeletedRow(_ElementMeasurementGridView, _ElementMeasurementGridView_UserDeletedRow);
             _ElementMeasurementGridView.AllowDrop = true;
 
             _ElementCoordinatesGridView.AllowUserToAddRows = false;

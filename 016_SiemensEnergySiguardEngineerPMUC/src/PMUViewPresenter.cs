@@ -89,6 +89,7 @@ namespace Siemens.Energy.Siguard.Engineer.PMUConfigModule
             base.View.MeasurementGrid.CellValueChanged += new DataGridViewCellEventHandler(MeasurementGrid_CellValueChanged);
             base.View.MeasurementGrid.DefaultValuesNeeded += new DataGridViewRowEventHandler(MeasurementGrid_DefaultValuesNeeded);
             base.View.MeasurementGrid.UserDeletedRow += new DataGridViewRowEventHandler(MeasurementGrid_UserDeletedRow);
+            Common.Helper.MonoGridDelete.PassOnUserDeletedRow(base.View.MeasurementGrid, MeasurementGrid_UserDeletedRow);
             base.View.MeasurementGrid.UserAddedRow += new DataGridViewRowEventHandler(MeasurementGrid_UserAddedRow);
             base.View.MeasurementGrid.DataError += new DataGridViewDataErrorEventHandler(MeasurementGrid_DataError);
             base.View.MeasurementGrid.KeyDown += new KeyEventHandler(MeasurementGrid_KeyDown);

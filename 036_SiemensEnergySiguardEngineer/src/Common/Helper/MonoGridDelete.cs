@@ -2,14 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
+namespace Siemens.Energy.Siguard.Engineer.Common.Helper
 {
     /// <summary>
     /// Mono's DataGridView removes the selected rows on Delete without raising UserDeletedRow, which
     /// Windows raises after each removal: under Mono the removed rows are handed to the handler once
     /// they are gone.
     /// </summary>
-    internal static class MonoGridDelete
+    public static class MonoGridDelete
     {
         public static void PassOnUserDeletedRow(DataGridView grid, DataGridViewRowEventHandler handler)
         {
