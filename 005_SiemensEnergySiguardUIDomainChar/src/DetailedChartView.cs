@@ -567,8 +567,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         {
             _chartCount++;
             _diagCount.Add(1);
-            // A placeholder chart (measurement id -1) has no curve yet.
-            _curveCount[row] = -1 < ((ListViewItemTagData)items[0].Tag).MeasurementId ? 1 : 0;
+            // A placeholder chart (measurement id -1) has no curve yet: its count stays null, which
+            // the favourite (FillDiagram) saves as an empty diagram.
+            if (-1 < ((ListViewItemTagData)items[0].Tag).MeasurementId)
+            {
+                _curveCount[row] = 1;
+            }
 
             AxCTSChart chart = new AxCTSChart();
             chart.HandleExists += axCTSChart_HandleExists;

@@ -258,6 +258,8 @@ public class ChartTests : IDisposable
         Assert.True(Until(() => Signal(view, 0, 0, 0).GetNumData() > 0));
         DropFromList(view, "AllMeasurementListView", "PMU1_U1");
         Assert.True(Until(() => Signal(view, 1, 0, 0).GetNumData() > 0));
+        ((ToolStripButton)Field(view, "createDummyChartButton")).PerformClick();
+        Assert.True(Until(() => 3 == ((System.Collections.IList)Field(view, "signalList")).Count));
         IChartService charts = root.Services.Get<IChartService>();
         long u1 = ((ListViewItemTagData)Select(view, "AllMeasurementListView", "PMU1_U1")[0].Tag).MeasurementId;
         charts.ReferencePhasor = u1;
@@ -271,7 +273,7 @@ public class ChartTests : IDisposable
             Show(restored);
         }
         DetailedChartView again = Find<DetailedChartView>(forms.Last());
-        Assert.True(Until(() => 2 == ((List<ChartTable>)Field(again, "chartList")).Count && Signal(again, 1, 0, 0).GetNumData() > 0));
+        Assert.True(Until(() => 3 == ((List<ChartTable>)Field(again, "chartList")).Count && Signal(again, 1, 0, 0).GetNumData() > 0));
         Assert.Equal("PMU1_F", Signal(again, 0, 0, 0).Name);
         Assert.Equal("PMU1_U1", Signal(again, 1, 0, 0).Name);
         Assert.Equal(u1, charts.ReferencePhasor);
