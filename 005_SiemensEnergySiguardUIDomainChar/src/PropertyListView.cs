@@ -1200,9 +1200,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 referencePhasorToolStripMenuItem.Visible = false;
             }
             // Shown here rather than through the list's ContextMenuStrip, which Mono opens before
-            // MouseClick has set the entry up.
+            // MouseClick has set the entry up. Mono's right-click leaves the focus where it was,
+            // and the menu's click looks for the list that holds it.
             if (MouseButtons.Right == e.Button)
             {
+                AllMeasurementListView.Focus();
                 MeasurementContextMenuStrip.Show(AllMeasurementListView, e.Location);
             }
         }
@@ -1242,6 +1244,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             }
             if (MouseButtons.Right == e.Button)
             {
+                SelectedMeasurementListView.Focus();
                 MeasurementContextMenuStrip.Show(SelectedMeasurementListView, e.Location);
             }
         }
@@ -1281,6 +1284,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             }
             if (MouseButtons.Right == e.Button)
             {
+                FavMeasurementListView.Focus();
                 MeasurementContextMenuStrip.Show(FavMeasurementListView, e.Location);
             }
         }
