@@ -1142,8 +1142,11 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                         }
 
                         configData.statistics_helper.createStatisticBlocks(configData);
-                        // The data with statistic blocks is pushed as a further generation.
+                        // The data with statistic blocks starts the history anew as its first
+                        // generation, which is tagged PMU again (the restart tags it INVALID), so an
+                        // undo back to the opened data refreshes the PMU tab.
                         _HistoryDecorator.AddNewGeneration(configData);
+                        _HistoryDecorator.CurrentUpdateType = eProjectUpdateType.PMU;
                        
 
                         // Set helper instance to next generation

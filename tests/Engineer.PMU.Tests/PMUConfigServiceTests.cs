@@ -170,4 +170,24 @@ public class PMUConfigServiceTests : ProjectFixture
             Assert.Equal(Color.Yellow, grid["MmName", 1].Style.BackColor);
         }
     }
+    [Fact]
+    public void Undo_of_the_first_edit_after_opening_shows_the_opened_measurement_again()
+    {
+        AddDevice("D1", 1);
+        project.SaveProject();
+        project.CloseProject();
+        project.OpenProject(Dir + "Alpha.sef");
+        using (Form form = new Form())
+        {
+            PMUView view = workItem.SmartParts.AddNew<PMUView>();
+            form.Controls.Add(view);
+            form.Show();
+            view.PmuTreeView.SelectedNode = pmu.FindTreeNodeByTag(Data.PMUDevs[0].PMUs[0]);
+            Edit(view.MeasurementGrid, "MmName", 0, "MX");
+            Assert.Equal("MX", Data.Measurements[0].Name);
+
+            project.UndoProject();
+            Assert.Equal("D1U", view.MeasurementGrid["MmName", 0].Value);
+        }
+    }
 }
