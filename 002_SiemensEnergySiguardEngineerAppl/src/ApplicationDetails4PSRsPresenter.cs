@@ -723,7 +723,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 
         public bool UpdateAfterTVSelect(string id)
         {
-            // Nodes outside the Applications tree are ignored and report false.
+            // Nodes outside the PSRs tree are ignored and report false.
             if (TreeNodeHelper.ExtractTreeType(id) != TreeTypes.PSRs)
             {
                 return false;
@@ -734,7 +734,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                 View.ShowName_4_ALL_PSR(iData.psrs.name);
             string item = TreeNodeHelper.ExtractLastTag(id, false);
             if (item == null) return false;
-            // A node directly under Applications is a group; any deeper node is taken as a job.
+            // A node directly under PSRs is a PSR; any deeper node is taken as a job.
             if (TreeNodeHelper.ExtractParent(id) == TreeTypes.PSRs.ToString())
             {
                 psrid = item;

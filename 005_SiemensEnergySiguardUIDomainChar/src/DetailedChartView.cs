@@ -177,7 +177,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             foreach (KeyValuePair<long, SignalTable> keyValPair in keyValPairList)
             {
                 // The adapt-axis button is enabled as soon as one valid signal (key above -1) is
-                // NORMAL or MAXIMIZED_ALIGNED. The flag never returns to false once set, so the
+                // MAXIMIZED or MAXIMIZED_ALIGNED. The flag never returns to false once set, so the
                 // rest of the loop cannot change the result.
                 if (keyValPair.Key > -1 && !stateMaxAligned && (keyValPair.Value.YAxisSetting == YAxisSettingsEnum.MAXIMIZED || keyValPair.Value.YAxisSetting == YAxisSettingsEnum.MAXIMIZED_ALIGNED))
                     stateMaxAligned = true;

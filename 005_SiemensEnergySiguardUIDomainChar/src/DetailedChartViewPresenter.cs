@@ -1221,7 +1221,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     }
 
                     // A result is produced only when the channel count matches the curve type: 4
-                    // channels for PEPCO, 2 for SIEMENS. Any other combination returns null.
+                    // channels for NC_2PMU, 2 for NC_1PMU. Any other combination returns null.
                     if (4 == noseChannelValues.Count & eNoseCurveType.NC_2PMU == m_ChartService.GetNoseCurveData(ncid).NoseCurveType)
                     {
                         return m_ChartService.GetNoseCurveResult(noseChannelValues);

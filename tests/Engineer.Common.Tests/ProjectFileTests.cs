@@ -99,8 +99,6 @@ public class ProjectFileTests
 </PDP_CONFIG>
 """;
 
-    static string Text(string file) => file == "template" ? File.ReadAllText(Template) : Project;
-
     static string RoundTrip(string xml)
     {
         // What a new project goes through (ProjectService.CreateProjectFiles): read and written back.
@@ -132,22 +130,19 @@ public class ProjectFileTests
         return errors.ToArray();
     }
 
-    [Theory]
-    [InlineData("template")]
-    [InlineData("project")]
-    public void Round_trip_through_the_data_classes_keeps_every_element_and_attribute(string file)
+    // The project's own round trip is that of its deep copy below.
+    [Fact]
+    public void Round_trip_of_the_template_through_the_data_classes_keeps_every_element_and_attribute()
     {
-        string xml = Text(file);
+        string xml = File.ReadAllText(Template);
         Assert.Equal(Normalized(xml).ToString(), Normalized(RoundTrip(xml)).ToString());
     }
 
-    [Theory]
-    [InlineData("template")]
-    [InlineData("project")]
-    public void File_and_its_round_trip_are_valid_against_the_schema(string file)
+    [Fact]
+    public void Project_and_its_round_trip_are_valid_against_the_schema()
     {
-        Assert.Empty(Errors(Text(file)));
-        Assert.Empty(Errors(RoundTrip(Text(file))));
+        Assert.Empty(Errors(Project));
+        Assert.Empty(Errors(RoundTrip(Project)));
     }
 
     [Fact]

@@ -69,6 +69,13 @@ public class CommunicationTests : ProjectFixture
         page.GetType().GetMethod("DropMeasurements", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { ids.ToList(), System.Drawing.Point.Empty });
     }
 
+    // a node of the ICCP tree of events dropped on the events page's grid, below its rows
+    static void DropEvents(Control rows, TreeNode node)
+    {
+        typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rows,
+            new object[] { new DragEventArgs(new DataObject(TreeNodeHelper.ToString(node)), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+    }
+
     string PdcId { get { return Data.PDCServers[0].internalPDCServerID.ToString(); } }
 
     string IccpId { get { return Iccp.iccpID.ToString(); } }
@@ -204,8 +211,7 @@ public class CommunicationTests : ProjectFixture
         page.OnTreeNodeSelected(TreeTypes.ICCPServerEventObjects, selection);
         DataGridView rows = page.Controls.OfType<DataGridView>().Single();
 
-        typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rows,
-            new object[] { new DragEventArgs(new DataObject(TreeNodeHelper.ToString(new TreeNode("tree4_2nd_page_EventObjects").Nodes.Add("CommFail"))), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+        DropEvents(rows, new TreeNode("tree4_2nd_page_EventObjects").Nodes.Add("CommFail"));
         page.OnTreeNodeSelected(TreeTypes.ICCPServerEventObjects, selection);
         ((ICCPServerEventObjectsPresenter)Presenter(page)).UpdateICCPServerEventObject_4_2ndPage("1", "CommAlarms", true, selection.Data, false);
 
@@ -213,6 +219,24 @@ public class CommunicationTests : ProjectFixture
         Assert.Equal("CommAlarms", events.objectName);
         Assert.All(events.SIGUARDEvent, e => Assert.Equal(PDP_CONFIG.tIncidenceKey.CommFail, e.refIncidenceKey));
         Assert.Equal(1 + events.SIGUARDEvent.Length, rows.Rows.Count);
+    }
+
+    [Fact]
+    public void ICCP_events_page_shows_each_object_before_its_events_in_order()
+    {
+        AddIccp();
+        ICCPServerEventObjects page = workItem.SmartParts.AddNew<ICCPServerEventObjects>();
+        EventArgs<string> selection = Key("ICCP", null, Iccp.name, IccpId, "Groupindication", IccpId);
+        page.OnTreeNodeSelected(TreeTypes.ICCPServerEventObjects, selection);
+        DataGridView rows = page.Controls.OfType<DataGridView>().Single();
+
+        // the root of the event tree: every event of the configuration in one new object
+        DropEvents(rows, new TreeNode("tree4_2nd_page_EventObjects"));
+        page.OnTreeNodeSelected(TreeTypes.ICCPServerEventObjects, selection);
+
+        Assert.Null(rows.Rows[0].Cells[3].Value);
+        string[] events = rows.Rows.Cast<DataGridViewRow>().Skip(1).Select(r => r.Cells[3].Value + "\t" + r.Cells[4].Value + "\t" + r.Cells[5].Value).ToArray();
+        Assert.Equal(events.OrderBy(e => e, StringComparer.Ordinal), events);
     }
 
     [Fact]
