@@ -112,7 +112,7 @@ public class HelperTests
     public void Statistics_block_gets_one_object_per_statistic_type()
     {
         var helper = new STATISTICS_HELPER { ProjectService = project.Object };
-        string[] names = { "undefined", "Current", "Voltage", "Active power", "Reactive power", "Apparent power", "Angle", "Frequency", "Frequency change", "noUnit", "Deprecated", "Time" };
+        string[] names = { "unit not given", "electric current", "electric voltage", "real power P", "reactive power Q", "apparent power S", "phase angle", "frequency f", "rate of change of f", "noUnit", "Deprecated", "Time" };
         for (short i = 0; i < names.Length; i++) { UnitTypes.Name[i] = names[i]; UnitTypes.UnitTypeId[i] = i; }
         data.Values["UT"] = new UnitTypes();
         data.Values["PMUDevs"] = new[] { new PMUDev() };

@@ -109,7 +109,7 @@ public class CommunicationTests : ProjectFixture
         dd.UpdateApplicationTrees(TreeTypes.tree4_2nd_page_EventObjects);
         Tree commFail = dd.GetTree4Communication(TreeTypes.tree4_2nd_page_EventObjects).Children.Single().Children.Single(c => c.Node._name == "CommFail");
 
-        Assert.Equal(new[] { "PMU device communication failed", "PDC communication failed", "ICCP communication failed", "OPC communication failed", "PDC" },
+        Assert.Equal(new[] { "No link to the PMU device", "No link to the PDC", "No link to the ICCP server", "No link to the OPC server", "PDC" },
             commFail.Children.Select(c => c.Node._name));
         Assert.Equal("pdc1", commFail.Children[1].Children[0].Node._name);
         Assert.Equal("pdc1", commFail.Children[4].Children[0].Node._name);

@@ -65,7 +65,7 @@ public class PrintTests : ProjectFixture
         // the PDC channel; the OPC item; the geo item's channels.
         Assert.Contains("<td>U1</td><td>Phasor</td><td>V</td><td>True</td><td>True</td><td>230</td><td>False</td><td>0</td><td>False</td><td>0</td>"
             + "<td>True</td><td>210</td><td>True</td><td>250</td><td>False</td><td>0</td><td>False</td><td>0</td><td>0.5</td>", html);
-        Assert.Contains("<td>C1</td><td>CalculatedPhasor</td><td>V</td><td>False</td><td>1</td><td>Sum of two phasors</td><td>X = A + B</td>", html);
+        Assert.Contains("<td>C1</td><td>CalculatedPhasor</td><td>V</td><td>False</td><td>1</td><td>Phasor E plus phasor F</td><td>A = E + F</td>", html);
         Assert.Contains("<td>U1.MAGN</td><td>Magnitude</td><td>False</td><td>1</td><td>0</td><td>True</td>", html);
         Assert.Contains("<td>PDPLimitHigh1Violated</td><td>Channel</td>", html);
         Assert.Contains("<td>U1</td><td>U1</td><td>PositiveSequence</td>", html);

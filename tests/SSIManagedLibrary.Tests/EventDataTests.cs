@@ -59,7 +59,7 @@ public class EventDataTests
     public void IsdSplitEventGivesItsZonesAfterMessageProcessing()
     {
         EventMessageConfig config = new EventMessageConfig();
-        config.EventDict.Add(eEventElement.eISD, eEventIncidence.eISDActualNetworkSplit, new string[] { "Network split" });
+        config.EventDict.Add(eEventElement.eISD, eEventIncidence.eISDActualNetworkSplit, new string[] { "ISD: actual split of the network" });
         EventMessageProcessor.Instance.SetConfig(config);
         EventData split = Event(100, eEventTransition.Appearing, 3, eEventElement.eISD, eEventIncidence.eISDActualNetworkSplit);
         split.Message = "ZONE=1 ID=12 ID=13 ZONE=2 ID=20";
@@ -67,7 +67,7 @@ public class EventDataTests
 
         EventMessageProcessor.Instance.ProcessEvents(container);
         List<IsdZoneData> zones = new EventIsdMessageProcessor().ProcessEvents(container);
-        Assert.Equal("Network split ZONE=1 ID=12 ID=13 ZONE=2 ID=20", split.Message);
+        Assert.Equal("ISD: actual split of the network ZONE=1 ID=12 ID=13 ZONE=2 ID=20", split.Message);
         Assert.Equal(2, zones.Count);
         Assert.Equal(new long[] { 12, 13 }, zones[0].Measurements);
         Assert.Equal(new long[] { 20 }, zones[1].Measurements);

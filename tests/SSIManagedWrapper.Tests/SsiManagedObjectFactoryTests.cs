@@ -130,7 +130,7 @@ public class SsiManagedObjectFactoryTests
     {
         long to = DateTime.UtcNow.Ticks - Second;
         List<IxEventData> events = Events(to - 20 * Second + 1, to).Events;
-        Assert.Equal(new[] { "Breaker closed", "Breaker opened", "Distinct power swing", "Distinct power swing", "PMU not synchronised", "PMU synchronised" }, events.Select(e => e.Message).OrderBy(m => m));
+        Assert.Equal(new[] { "Breaker closed", "Breaker opened", "PMU not synchronised", "PMU synchronised", "Swing in Mode1", "Swing in Mode1" }, events.Select(e => e.Message).OrderBy(m => m));
         IxEventData noSync = events.Single(e => e.Message == "PMU not synchronised");
         Assert.Equal(new object[] { eEventElement.ePMU, 1L, eEventIncidence.ePmuNoSync, eEventTransition.Appearing, "PMU1" },
             new object[] { noSync.ElementType, noSync.ElementId, noSync.Incidence, noSync.Transition, noSync.ElementName });

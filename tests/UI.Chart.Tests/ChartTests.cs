@@ -177,7 +177,7 @@ public class ChartTests : IDisposable
     public void AFormulaOfTheConfigurationOnTwoVoltagesIsComputed()
     {
         DetailedChartView view = OpenChartArea();
-        DropFromList(view, "PredefinedListView", "Sum of two phasors");
+        DropFromList(view, "PredefinedListView", "Phasor E plus phasor F");
         Assert.True(Until(() => 0 < ((System.Collections.ICollection)Field(view, "signalList")).Count));
         Panel formula = (Panel)Find<Label>(view, "-1").Parent;
         Type(Find<TextBox>(formula, "0"), "U_SUM");

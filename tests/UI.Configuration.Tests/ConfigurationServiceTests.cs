@@ -102,9 +102,9 @@ public class ConfigurationServiceTests
         container.AddEvents(new[] { data });
 
         EventMessageProcessor.Instance.ProcessEvents(container);
-        Assert.Equal(new[] { "PMU2", "PMU not time synchronized", "coming" }, new[] { data.ElementName, data.Message, EventMessageProcessor.Instance.Transition(data.Transition) });
-        Assert.Equal("PDC communication failed", config.EventDict[eEventElement.ePDC, eEventIncidence.eCommFail][0]);
-        Assert.Equal(48, config.EventList.Count);
+        Assert.Equal(new[] { "PMU2", "PMU has no time sync", "appearing" }, new[] { data.ElementName, data.Message, EventMessageProcessor.Instance.Transition(data.Transition) });
+        Assert.Equal("No link to the PDC", config.EventDict[eEventElement.ePDC, eEventIncidence.eCommFail][0]);
+        Assert.Equal(55, config.EventList.Count);
     }
 
     [Fact]
@@ -125,7 +125,7 @@ public class ConfigurationServiceTests
     public void CommonDataPointsAtThisMachine()
     {
         ICommonData common = Sample().GetCommonData;
-        Assert.Equal(new object[] { "127.0.0.1", 4712, 1000, 500 }, new object[] { common.PdpIpAddress, common.PdpPort, common.InstantChartCycleTime, common.MinLineChartCycleTime });
+        Assert.Equal(new object[] { "127.0.0.1", 49152, 1000, 1000 }, new object[] { common.PdpIpAddress, common.PdpPort, common.InstantChartCycleTime, common.MinLineChartCycleTime });
     }
 
     [Fact]
