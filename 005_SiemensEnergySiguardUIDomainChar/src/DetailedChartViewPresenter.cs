@@ -861,8 +861,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 Double opPointX = noseCurveValues.OperationalPower.Value;
                 Double opPointY = noseCurveValues.OperationalVoltage.Value;
 
-                // Bad operational power quality clears the curve. OK draws it with the flag true;
-                // any other quality draws it with the flag false.
+                // Bad operational power quality clears the curve. OK draws it valid; any other
+                // quality draws it with invalid marks.
                 if (eChannelDataQualityEnum.PMU_ERROR == noseCurveValues.OperationalPower.Quality)
                 {
                     View.ClearCurve(ncid);
@@ -871,12 +871,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
                 if (eChannelDataQualityEnum.NO_ERROR == noseCurveValues.OperationalPower.Quality)
                 {
-                    View.UpdateNoseCurve(ncid, noseCurveTable, true);
+                    View.UpdateNoseCurve(ncid, noseCurveTable, false);
                     View.UpdateOperationPoint(ncid, opPointX, opPointY);
                 }
                 else
                 {
-                    View.UpdateNoseCurve(ncid, noseCurveTable, false);
+                    View.UpdateNoseCurve(ncid, noseCurveTable, true);
                     View.UpdateOperationPoint(ncid, opPointX, opPointY);
                 }
             }

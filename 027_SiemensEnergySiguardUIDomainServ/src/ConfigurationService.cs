@@ -399,7 +399,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 measurement._name = Text(e, "name");
                 measurement._uType = Unit((int)Number(e, "refUnitTypeID"));
                 measurement._cType = type.EndsWith("Phasor") ? eChannelDataType.Phasor : type.EndsWith("Digital") ? eChannelDataType.Digital : eChannelDataType.Analog;
-                measurement._multiplier = Text(e, "unitMultiplier") ?? string.Empty;
+                // The Engineer writes "0" for no multiplier.
+                measurement._multiplier = Text(e, "unitMultiplier") is string multiplier && multiplier != "0" ? multiplier : string.Empty;
                 measurement._cClass = dataClass;
                 m_Measurements[measurement._id] = e;
                 measurements.Add(measurement);

@@ -199,6 +199,8 @@ public class ChartTests : IDisposable
         DropFromList(view, "NoseCurveListView", "Line1 nose curve");
 
         Assert.True(Until(() => Signal(view, 0, 0, 0).GetNumData() > 10));
+        // The stand-in's samples are good, so no point is marked invalid.
+        Assert.Equal(0, Signal(view, 0, 0, 0).GetNumInvalidX());
     }
 
     [Fact]

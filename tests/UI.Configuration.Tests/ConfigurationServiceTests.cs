@@ -50,6 +50,14 @@ public class ConfigurationServiceTests
         Assert.Equal(eChannelDataClass.CLASS_B, config.ChartMeasurementList[6].Class);
     }
 
+    // The Engineer writes unitMultiplier="0" for no multiplier.
+    [Fact]
+    public void AZeroMultiplierShowsTheUnitAlone()
+    {
+        IChartMeasurement u = Assert.Single(FromText("<PDP_CONFIG><UnitTypes><UnitType unit='V' unitTypeID='2' /></UnitTypes><Measurements><Phasor id='1' refUnitTypeID='2' unitMultiplier='0' /></Measurements></PDP_CONFIG>").ChartMeasurementList);
+        Assert.Equal("V", u.Multiplier + u.UnitType.Unit);
+    }
+
     [Fact]
     public void FunctionsGiveResultAndInputTypes()
     {
