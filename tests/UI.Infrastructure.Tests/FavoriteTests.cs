@@ -30,14 +30,15 @@ public class FavoriteTests
     {
         public IxFavManager Manager;
         public List<View> Views = new List<View>();
+        public string Id = "Test";
 
-        public string FavId { get { return "Test"; } }
+        public string FavId { get { return Id; } }
 
         public void Serialize(XmlDocument xmlDoc)
         {
             foreach (View view in Views.Where(v => !v.IsDisposed))
             {
-                XmlElement element = xmlDoc.CreateElement("View");
+                XmlElement element = xmlDoc.CreateElement(Id);
                 element.SetAttribute("id", Manager.GetIdOfSmartPart(view).ToString());
                 element.SetAttribute("title", view.Text);
                 element.SetAttribute("place", view.Place.ToString());
@@ -48,7 +49,7 @@ public class FavoriteTests
         public Dictionary<long, Control> Deserialize(XmlDocument xmlDoc)
         {
             Dictionary<long, Control> views = new Dictionary<long, Control>();
-            foreach (XmlElement element in xmlDoc.GetElementsByTagName("View"))
+            foreach (XmlElement element in xmlDoc.GetElementsByTagName(Id))
             {
                 View view = new View { Text = element.GetAttribute("title"), Place = (eSiguardDocType)Enum.Parse(typeof(eSiguardDocType), element.GetAttribute("place")) };
                 Views.Add(view);
@@ -103,6 +104,38 @@ public class FavoriteTests
             favorites.DeleteFavorite("Shift A");
             Assert.Empty(favorites.FavoriteNames);
             Assert.Empty(new FavoriteManager(workspace).FavoriteNames);
+        }
+    }
+
+    // At a restart the start-up favourite saved on close loads once the last of the five modules with a serializer
+    // (status view, alarm/event lists, chart area, PSR tree, world map, in the shell's module order) registers.
+    [Fact]
+    public void TheStartUpFavoriteLoadsOnceTheProgramsFiveModulesHaveRegistered()
+    {
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()));
+        using (Form shell = new Form())
+        {
+            SiguardDockPanelWorkspace workspace = new SiguardDockPanelWorkspace { Dock = DockStyle.Fill };
+            shell.Controls.Add(workspace);
+            shell.Show();
+            FavoriteManager favorites = new FavoriteManager(workspace);
+            Serializer charts = new Serializer { Manager = favorites, Id = "Chartmodule" };
+            favorites.RegisterFavSerializer(charts);
+            View chart = new View { Text = "Chart", Place = eSiguardDocType.Document };
+            charts.Views.Add(chart);
+            workspace.Show(chart);
+            favorites.SaveDefaultFavorite();
+            workspace.Close(chart);
+
+            FavoriteManager restarted = new FavoriteManager(workspace);
+            foreach (string id in new[] { "PSSModule", "EventAlarm", "Chartmodule", "PSRModule" })
+            {
+                restarted.RegisterFavSerializer(new Serializer { Manager = restarted, Id = id });
+            }
+            Assert.Empty(workspace.SmartParts);
+            restarted.RegisterFavSerializer(new Serializer { Manager = restarted, Id = "Worldmap" });
+            Assert.Equal("Chart", ((Control)workspace.SmartParts.Single()).Text);
+            Assert.Equal("StartUpFavorite", restarted.SelectedFavoriteName);
         }
     }
 }

@@ -18,10 +18,12 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Library.UI
     public class FavoriteManager : IxFavManager
     {
         /// <summary>
-        /// The default favorite loads whenever a registration leaves exactly 7 serializers. This
-        /// includes a duplicate registration once 7 are present; fewer than 7 never trigger it.
+        /// The default favorite loads whenever a registration leaves exactly 5 serializers, the
+        /// number the program's modules register (alarm/event lists, chart area, PSR tree, status
+        /// view, world map), so it loads once the last of them has registered. This includes a
+        /// duplicate registration once 5 are present; fewer than 5 never trigger it.
         /// </summary>
-        private const Int32 _expectedSerializer = 7;
+        private const Int32 _expectedSerializer = 5;
         private SiguardDockPanelWorkspace _workspace;
 
         private Dictionary<String, IxFavSerializer> _serializer = new Dictionary<string, IxFavSerializer>();
