@@ -1056,7 +1056,16 @@ namespace Siemens.Energy.Siguard.UI.Domain.AlarmEventModule
             }
                            
          }
-         base.Dispose(disposing);
+         // Mono's grid keeps a deleted current row selected when the row before it is hidden (its
+         // selection moves on to the deleted row itself), and its disposal then throws.
+         try
+         {
+            base.Dispose(disposing);
+         }
+         catch(InvalidOperationException invalidOperationException)
+         {
+            ErrorInfoLog.LogException(invalidOperationException, TraceEventType.Information);
+         }
       }
 
       protected override void InitLayout()

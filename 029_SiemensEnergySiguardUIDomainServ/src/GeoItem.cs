@@ -431,9 +431,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             XmlElement xmlsnip = createSnippet(kmlDoc);
             if (xmlsnip.InnerXml.Length > 0)
             {
-                // "hh" is a 12-hour clock with no AM/PM marker. Formatting with the invariant
-                // culture keeps the output the same on every machine.
-                xmlsnip.InnerText = "Last Update: " + System.DateTime.Now.ToString("hh:mm:ss.fff", m_Ci);
+                // "HH" is the 24-hour clock. Formatting with the invariant culture keeps the
+                // output the same on every machine.
+                xmlsnip.InnerText = "Last Update: " + System.DateTime.Now.ToString("HH:mm:ss.fff", m_Ci);
                 xmlroot.AppendChild(xmlsnip);
             }
 
@@ -497,7 +497,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 XmlElement xmlsnip = createSnippet(kmlDoc);
                 if (xmlsnip.InnerText.Length > 0)
                 {
-                    xmlsnip.InnerText = "Last Update: " + System.DateTime.Now.ToString("hh:mm:ss.fff", m_Ci);
+                    xmlsnip.InnerText = "Last Update: " + System.DateTime.Now.ToString("HH:mm:ss.fff", m_Ci);
                     xmlroot.AppendChild(xmlsnip);
                 }
             }

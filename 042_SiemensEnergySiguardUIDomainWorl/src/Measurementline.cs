@@ -38,10 +38,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.WorldmapModule
 
     public void update(IxChannelData mvalue)
     {
-      // "##.#" drops a leading zero, so 0.5 prints as ".5" and 0 prints as an empty string;
-      // invariant culture keeps the dot separator.
-      value = mvalue.Value.ToString("##.#", m_Ci);
-      angle = mvalue.Angle.ToString("##.#", m_Ci);
+      // "0.#" keeps the leading zero, so 0 prints as 0 and 0.5 as 0.5; invariant culture keeps
+      // the dot separator.
+      value = mvalue.Value.ToString("0.#", m_Ci);
+      angle = mvalue.Angle.ToString("0.#", m_Ci);
     }
   }
 }

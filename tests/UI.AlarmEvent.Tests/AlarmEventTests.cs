@@ -141,6 +141,24 @@ public class AlarmEventTests : IDisposable
     }
 
     [Fact]
+    public void AFilteredListClosesAfterItsSelectedLastRowWasDeleted()
+    {
+        IxEventPresentationCallback presenter;
+        AlarmEventList grid = Open("Open events", out presenter);
+        IxEventData oldest = Event(100, 9, "A");
+        presenter.OnReceive(Batch(Events(Event(300, 7, "A"), Event(200, 8, "B"), oldest), null, null), false);
+        grid.Rows[0].Cells[3].Value = "A";
+        grid.CurrentCell = grid.Rows[3].Cells[3];
+        presenter.OnReceive(Batch(null, Events(), Events(oldest)), false);
+        Exception thrown = null;
+        ThreadExceptionEventHandler handler = (s, e) => thrown = e.Exception;
+        Application.ThreadException += handler;
+        workspace.Close(grid.Parent);
+        Application.ThreadException -= handler;
+        Assert.Null(thrown);
+    }
+
+    [Fact]
     public void EachClickOnTheTimeHeaderTurnsTheOrderAndKeepsTheFilterRowFirst()
     {
         IxEventPresentationCallback presenter;

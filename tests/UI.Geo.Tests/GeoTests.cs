@@ -10,6 +10,7 @@ using System.Xml;
 using Microsoft.Practices.CompositeUI;
 using Siemens.Energy.Siguard.UI.Domain.Services;
 using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces;
+using Siemens.Energy.Siguard.UI.Domain.WorldmapModule;
 using Siemens.Energy.Siguard.UI.Infrastructure.Interface;
 using Siemens.Energy.Siguard.UI.Infrastructure.Interface.Services;
 using Siemens.Energy.Siguard.UI.Infrastructure.Library.UI;
@@ -29,12 +30,13 @@ public class GeoTests
         public void onGeoItemUpdate(string Id, XmlDocument kmlDoc) { Last = kmlDoc; }
     }
 
+    readonly IConfigurationService config;
     readonly GeoConfig model;
     readonly GPSData substation = new GPSData(48.1, 11.5, 0);
 
     public GeoTests()
     {
-        IConfigurationService config = new WorkItem().Services.AddNew<ConfigurationService, IConfigurationService>();
+        config = new WorkItem().Services.AddNew<ConfigurationService, IConfigurationService>();
         model = new GeoConfig(config, new GeoService { ConfigService = config });
         model.LoadConfguration(config.GetGeoConfigFiles());
     }
@@ -89,6 +91,31 @@ public class GeoTests
         Assert.Equal("ff0000ff", Color(sink.Last));
         item.EventCallback.OnReceiveEvent(Alarms());
         Assert.Equal("ff00ff00", Color(sink.Last));
+    }
+
+    [Fact]
+    public void LastUpdateOfAPlacemarkIsOnTheTwentyFourHourClock()
+    {
+        // a local time of 15 h, where the 12-hour clock reads 03
+        string tz = Environment.GetEnvironmentVariable("TZ");
+        int offset = (39 - DateTime.UtcNow.Hour) % 24;
+        offset = offset > 14 ? offset - 24 : offset;
+        Environment.SetEnvironmentVariable("TZ", "Etc/GMT" + (offset > 0 ? "-" : "+") + Math.Abs(offset));
+        TimeZoneInfo.ClearCachedData();
+        try
+        {
+            IxGeoItemEdit item = model.FindGeoItemById("1");
+            Sink sink = new Sink();
+            XmlDocument grid = model.GetView("Grid").build();
+            item.SetGeoItemUpdateSink(sink);
+            item.EventCallback.OnReceiveEvent(Alarms(Alarm(eEventElement.eChannel, 6, eEventIncidence.ePDPLimitHigh1Violated)));
+            Assert.All(new[] { grid, sink.Last }, kml => Assert.StartsWith("Last Update: 15:", kml.GetElementsByTagName("snippet")[0].InnerText));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("TZ", tz);
+            TimeZoneInfo.ClearCachedData();
+        }
     }
 
     [Fact]
@@ -148,6 +175,20 @@ public class GeoTests
             new WebClient().DownloadString(url + "Grid.kml");
             Assert.Contains("PMU1 substation", new WebClient().DownloadString(url + "Grid.kml"));
             Assert.True(server.BaseFileSent);
+        }
+    }
+
+    [Fact]
+    public void InfoBoxShowsAnOpenBreakerAndASmallAngleWithTheirLeadingZero()
+    {
+        using (GeoControl box = new GeoControl("PMU1 substation", "1", new List<long> { 1, 6 }, System.Drawing.Point.Empty))
+        {
+            box.setChart(config.ChartMeasurementList);
+            ChannelDataContainer data = new ChannelDataContainer();
+            data.addChannelValue(new ChannelData { Id = 1, Time = 1, Value = 245, Angle = 0.5 });
+            data.addChannelValue(new ChannelData { Id = 6, Time = 1, Value = 0 });
+            box.OnReceive(data);
+            Assert.Equal("PMU1_U1: 245 V < 0.5°\nCB1_CLOSED: 0  \n", box.Controls.OfType<Label>().Single().Text);
         }
     }
 
