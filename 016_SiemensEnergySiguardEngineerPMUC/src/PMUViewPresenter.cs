@@ -141,6 +141,12 @@ namespace Siemens.Energy.Siguard.Engineer.PMUConfigModule
         [EventSubscription("ProjectSave")]
         public void OnProjectSave(object sender, EventArgs e)
         {
+            // A measurement cell still in edit is taken before the file is written and the grid is
+            // filled again; the grid hands its value on once the edit has ended.
+            if (base.View.MeasurementGrid.IsCurrentCellInEditMode && base.View.MeasurementGrid.EndEdit())
+            {
+                Application.DoEvents();
+            }
             base.View.ViewEnabled = false;
         }
 
@@ -183,7 +189,22 @@ namespace Siemens.Energy.Siguard.Engineer.PMUConfigModule
                 base.View.IdxPMU = idxPMU;
                 UpdateMeasurementGrid();
             }
-            if (e.Data.UpdateType == eProjectUpdateType.Forced ||
+            if (e.Data.Reason == eProjectUpdateReason.UndoRedo)
+            {
+                // Undo and redo change the data under the selection: the tree is refilled and the
+                // item at the selected place, else its device, else the root, is selected again, as
+                // on a selection by the user.
+                int pmuDev = idxPMUDev, pmu = idxPMU;
+                _pmuConfigService.UpdatePMUDevsTreeView();
+                object tag = pmuDev < 0 || pmuDev > cd.NoPMUDevs ? (object)cd.PMUDevs
+                    : pmu < 0 || pmu > cd.PMUDevs[pmuDev].NoPMUs ? (object)cd.PMUDevs[pmuDev] : cd.PMUDevs[pmuDev].PMUs[pmu];
+                TreeNode node = _pmuConfigService.FindTreeNodeByTag(tag);
+                if (base.View.PmuTreeView.SelectedNode == node)
+                    OnTreeNodeSelect(new TreeViewEventArgs(node));
+                else
+                    base.View.PmuTreeView.SelectedNode = node;
+            }
+            else if (e.Data.UpdateType == eProjectUpdateType.Forced ||
                 e.Data.UpdateType == eProjectUpdateType.SaveData ||
                 e.Data.UpdateType == eProjectUpdateType.AddData)
             {

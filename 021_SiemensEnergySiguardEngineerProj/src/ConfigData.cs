@@ -1769,7 +1769,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 }
             }
             //check calculations
-            for (int i = 0; i < this.NoCalculations; i++)
+            for (int i = 0; i <= this.NoCalculations; i++)
             {
                 if (id == this.Calculations[i].ID)
                 {

@@ -57,6 +57,19 @@ public class CalculationTests : ProjectFixture
     }
 
     [Fact]
+    public void New_calculation_after_a_save_gets_a_free_id()
+    {
+        Calculation first = Add("A", 0);
+        // The first save drops the number given out and left unused, the second checks the calculation's own.
+        Assert.True(project.SaveProject() && project.SaveProject());
+
+        Calculation second = Add("B", 0);
+
+        Assert.NotEqual(first.ID, second.ID);
+        Assert.Equal(new[] { "A", "B" }, service.RootNodeCalculations.Nodes.Cast<TreeNode>().Select(n => n.Text));
+    }
+
+    [Fact]
     public void Duplicate_gets_a_new_id_and_the_same_operands()
     {
         Calculation calc = Add("P", 12, 901, 902, 901, 902, 901, 902);

@@ -190,4 +190,52 @@ public class PMUConfigServiceTests : ProjectFixture
             Assert.Equal("D1U", view.MeasurementGrid["MmName", 0].Value);
         }
     }
+
+    [Fact]
+    public void Undo_and_redo_give_the_PMU_tab_the_data_they_make_current()
+    {
+        AddDevice("D1", 1);
+        AddDevice("D2", 2);
+        using (Form form = new Form())
+        {
+            PMUView view = workItem.SmartParts.AddNew<PMUView>();
+            form.Controls.Add(view);
+            form.Show();
+            view.PmuTreeView.SelectedNode = pmu.FindTreeNodeByTag(Data.PMUDevs[0]);
+            Edit(view.PMUConfigGrid, "tbTimeout", 0, "9");
+            project.UndoProject();
+            Assert.Equal("5", view.PMUConfigGrid["tbTimeout", 0].Value);
+            project.RedoProject();
+            Edit(view.PMUConfigGrid, "tbTimeout", 0, "7");
+            project.SaveProject();
+            Assert.Equal("7", (string)XElement.Load(Dir + "PDP_Config.xml").Descendants("PMUDevice").First().Attribute("timeout"));
+
+            view.PmuTreeView.SelectedNode = pmu.FindTreeNodeByTag(Data.PMUDevs[1]);
+            view.Controls.OfType<Panel>().Single().Controls.OfType<ToolStrip>().Single().Items[2].PerformClick();
+            project.UndoProject();
+            Assert.Equal(new[] { "D1", "D2" }, view.PmuTreeView.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+        }
+    }
+
+    [Fact]
+    public void Save_takes_the_edit_of_a_unit_cell_still_open()
+    {
+        AddDevice("D1", 1);
+        using (Form form = new Form())
+        {
+            PMUView view = workItem.SmartParts.AddNew<PMUView>();
+            form.Controls.Add(view);
+            form.Show();
+            view.PmuTreeView.SelectedNode = pmu.FindTreeNodeByTag(Data.PMUDevs[0].PMUs[0]);
+            DataGridView grid = view.MeasurementGrid;
+            grid.CurrentCell = grid["MmUnit", 0];
+            grid.BeginEdit(true);
+            ((ComboBox)grid.EditingControl).SelectedItem = UnitTypes.Unit[1];
+
+            Assert.True(project.SaveProject());
+
+            Assert.Equal(UnitTypes.Unit[1], grid["MmUnit", 0].Value);
+            Assert.Equal("1", (string)XElement.Load(Dir + "PDP_Config.xml").Element("Measurements").Elements().Single().Attribute("refUnitTypeID"));
+        }
+    }
 }
