@@ -791,11 +791,12 @@ namespace Siemens.Energy.Siguard.Engineer.PMUService
 
             if (hasMeasInPSS)
             {
-                // Shifts every later operand down one place over the removed one before the count
-                // drops.
+                // Shifts every later operand and its factor down one place over the removed one
+                // before the count drops.
                 for (int i = idxMeasurementInPSS; i <= pConfigData.PSS.NoOperands; i++)
                 {
                     pConfigData.PSS.RefID[i] = HCloner.DeepCopy(pConfigData.PSS.RefID[i + 1]);
+                    pConfigData.PSS.Factor[i] = pConfigData.PSS.Factor[i + 1];
                 }
                 pConfigData.PSS.NoOperands--;
             }

@@ -171,6 +171,28 @@ public class PMUConfigServiceTests : ProjectFixture
         }
     }
     [Fact]
+    public void PSS_factor_column_makes_operands_and_a_removed_one_leaves_the_others_their_factors()
+    {
+        AddDevice("D1", 1);
+        using (Form form = new Form())
+        {
+            PMUView view = workItem.SmartParts.AddNew<PMUView>();
+            form.Controls.Add(view);
+            form.Show();
+            view.PmuTreeView.SelectedNode = pmu.FindTreeNodeByTag(Data.PMUDevs[0].PMUs[0]);
+            DataGridView grid = view.MeasurementGrid;
+            Edit(grid, "MmName", grid.NewRowIndex, "D1I", "PMUDevName");
+            Edit(grid, "PSSFactor", 0, "2");
+            Edit(grid, "PSSFactor", 1, "3");
+            Edit(grid, "PSSFactor", 0, "0");
+
+            double factor;
+            Assert.Equal(0, Data.PSS.NoOperands);
+            Assert.True(Data.PSS.GetFactor(Data.Measurements[1].ID, out factor));
+            Assert.Equal(3, factor);
+        }
+    }
+    [Fact]
     public void Undo_of_the_first_edit_after_opening_shows_the_opened_measurement_again()
     {
         AddDevice("D1", 1);
