@@ -240,6 +240,28 @@ public class CommunicationTests : ProjectFixture
     }
 
     [Fact]
+    public void ICCP_events_page_names_the_OPC_server_and_each_item_when_shown_again_after_a_start()
+    {
+        AddIccp();
+        OPC opc = workItem.SmartParts.AddNew<OPC>();
+        c37118.OnTreeNodeNew(TreeTypes.OPCServer, Key("OPC", null));
+        opc.OnTreeNodeSelected(TreeTypes.OPCServer, Key("OPC", null));
+        Drop(opc, 1200, 1201);
+        ICCPServerEventObjects page = workItem.SmartParts.AddNew<ICCPServerEventObjects>();
+        EventArgs<string> selection = Key("ICCP", null, Iccp.name, IccpId, "Groupindication", IccpId);
+        page.OnTreeNodeSelected(TreeTypes.ICCPServerEventObjects, selection);
+        DataGridView rows = page.Controls.OfType<DataGridView>().Single();
+        DropEvents(rows, new TreeNode("tree4_2nd_page_EventObjects").Nodes.Add("CommFail").Nodes.Add("No link to the OPC server"));
+
+        // a fresh start of the program has no names cached; the page is shown twice
+        Siemens.Energy.Siguard.Engineer.ProjectService.ICCP_HELPER.ID2NAME4Events = null;
+        page.OnTreeNodeSelected(TreeTypes.ICCPServerEventObjects, selection);
+        page.OnTreeNodeSelected(TreeTypes.ICCPServerEventObjects, selection);
+
+        Assert.Equal(new[] { Data.opc.name, "Trip", "Vsum" }, rows.Rows.Cast<DataGridViewRow>().Skip(1).Select(r => r.Cells[5].Value));
+    }
+
+    [Fact]
     public void OPC_page_takes_server_settings_and_dropped_measurements()
     {
         OPC page = workItem.SmartParts.AddNew<OPC>();

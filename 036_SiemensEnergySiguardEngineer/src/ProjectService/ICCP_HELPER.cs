@@ -1003,14 +1003,15 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 case tElementType.OPC:
                     if (refID == configData.opc.opcdaID.ToString())
                     {
-                        ID2NAME4Events[etype.ToString() + refID.ToString()] = configData.ISDsName;
+                        ID2NAME4Events[etype.ToString() + refID.ToString()] = configData.opc.name;
                         return configData.opc.name;
                     }
                     foreach (PDP_CONFIG.PDP_CONFIGOPCDAServersOPCDAServerOPCDAItem obj in configData.opc.OPCDAServer.OPCDAItems)
                     {
-                        // The first OPC item's name is returned whatever refID was passed. refID
-                        // is overwritten with that item's ID.
-                        refID = obj.refID.ToString(m_Ci);
+                        if (obj.refID.ToString(m_Ci) != refID)
+                        {
+                            continue;
+                        }
                         ID2NAME4Events[etype.ToString() + refID.ToString(m_Ci)] = configData.GetNameOfMeasurement(long.Parse(refID, m_Ci));
                         return ID2NAME4Events[etype.ToString() + refID.ToString(m_Ci)];
                     }
