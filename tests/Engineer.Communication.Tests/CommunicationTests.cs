@@ -262,6 +262,32 @@ public class CommunicationTests : ProjectFixture
     }
 
     [Fact]
+    public void ICCP_events_page_makes_the_PMU_events_of_the_device_dropped_under_a_PMU_event()
+    {
+        IPMUConfigService pmu = workItem.Services.AddNew<Siemens.Energy.Siguard.Engineer.PMUService.PMUConfigService, IPMUConfigService>();
+        foreach (string device in new[] { "DevA", "DevB" })
+        {
+            pmu.CreateNewPMUDev();
+            Data.PMUDevs[Data.NoPMUDevs].name = device;
+            pmu.CreateNewPMU(Data.NoPMUDevs);
+            Data.PMUDevs[Data.NoPMUDevs].PMUs[0].name = device + "1";
+            Data.PMUDevs[Data.NoPMUDevs].PMUs[0].PMUID = (short)(Data.NoPMUDevs + 1);
+        }
+        Data.SaveChanges(eProjectUpdateType.Forced);
+        AddIccp();
+        dd.UpdateApplicationTrees(TreeTypes.tree4_2nd_page_EventObjects);
+        Tree noSync = dd.GetTree4Communication(TreeTypes.tree4_2nd_page_EventObjects).Children.Single().Children.Single(c => c.Node._name == "PmuNoSync").Children.Single();
+        ICCPServerEventObjects page = workItem.SmartParts.AddNew<ICCPServerEventObjects>();
+        page.OnTreeNodeSelected(TreeTypes.ICCPServerEventObjects, Key("ICCP", null, Iccp.name, IccpId, "Groupindication", IccpId));
+
+        DropEvents(page.Controls.OfType<DataGridView>().Single(),
+            new TreeNode("tree4_2nd_page_EventObjects").Nodes.Add("PmuNoSync").Nodes.Add(noSync.Node._name).Nodes.Add(noSync.Children[1].Node._name));
+
+        Assert.Equal(new[] { "DevA", "DevB" }, noSync.Children.Select(c => c.Node._name));
+        Assert.Equal(new long[] { 2 }, Iccp.ICCPServerData.ICCPServerEventObjects.Single().SIGUARDEvent.Select(e => e.refElementID));
+    }
+
+    [Fact]
     public void OPC_page_takes_server_settings_and_dropped_measurements()
     {
         OPC page = workItem.SmartParts.AddNew<OPC>();

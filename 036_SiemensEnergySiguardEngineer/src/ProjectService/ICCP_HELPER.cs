@@ -1351,7 +1351,8 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                             break;
                                         }
                                         refID = obj2.PMUID;
-                                        if (name != null && obj2.name != name)
+                                        // The event tree lists the devices under a PMU event, so a name picks a device's PMUs.
+                                        if (name != null && obj.name != name)
                                         {
                                             continue;
                                         }
