@@ -1043,15 +1043,17 @@ namespace Siemens.Energy.Siguard.Engineer.PMUConfigModule
                         forceTreeViewUpdate = true;
                     }
                     break;
-                // The case is named PMUDevName but it writes to the name of the current PMU, and
-                // the colour check uses bit 128 of the PMU status.
+                // The column shows the device's name, so an edit renames the device (and its
+                // statistics, as the device grid does); bit 128 of the device status is the name.
                 case 2: // PMUDevName
-                    if ( currentPMUDev.PMUs[idxPMU].name != newValue )
+                    if ( cd.PMUDevs[idxPMUDev].name != newValue )
                     {
-                        currentPMUDev.PMUs[idxPMU].name = newValue;
+                        cd.statistics_helper.UpdateStatisticPmuDevName( idxPMUDev, cd.PMUDevs[idxPMUDev].name, newValue, cd );
+                        cd.PMUDevs[idxPMUDev].name = newValue;
 					    infoChanged = true;
-					    pmuErrorStatus = cd.PMUDevs[idxPMUDev].PMUs[idxPMU].ValidatePMU();
-                        base.View.SetPMUsGridCellBgColor(e.RowIndex, e.ColumnIndex, false, pmuErrorStatus, 128);
+					    pmuDevErrorStatus = cd.PMUDevs[idxPMUDev].ValidatePMUDev();
+                        base.View.SetPMUsGridCellBgColor(e.RowIndex, e.ColumnIndex, false, pmuDevErrorStatus, 128);
+                        forceTreeViewUpdate = true;
                     }
                     break;
                 case 3: // PMUID

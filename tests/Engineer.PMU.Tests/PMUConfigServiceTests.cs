@@ -171,6 +171,25 @@ public class PMUConfigServiceTests : ProjectFixture
         }
     }
     [Fact]
+    public void PMU_device_cell_of_a_measurement_renames_the_device_its_statistics_and_its_node()
+    {
+        AddDevice("D1", 1);
+        project.SaveProject();
+        using (Form form = new Form())
+        {
+            PMUView view = workItem.SmartParts.AddNew<PMUView>();
+            form.Controls.Add(view);
+            form.Show();
+            view.PmuTreeView.SelectedNode = pmu.FindTreeNodeByTag(Data.PMUDevs[0].PMUs[0]);
+            Edit(view.MeasurementGrid, "PMUDevName", 0, "D9");
+
+            Assert.Equal(new[] { "D9", "D1P" }, new[] { Data.PMUDevs[0].name, Data.PMUDevs[0].PMUs[0].name });
+            Assert.Equal(6, Data.statistics.Items.Count(i => i.name.StartsWith("PMUDevice D9 ", StringComparison.Ordinal)));
+            TreeNode device = view.PmuTreeView.Nodes[0].Nodes.Cast<TreeNode>().Single();
+            Assert.Equal(new[] { "D9", "D1P" }, new[] { device.Text, device.Nodes.Cast<TreeNode>().Single().Text });
+        }
+    }
+    [Fact]
     public void PSS_factor_column_makes_operands_and_a_removed_one_leaves_the_others_their_factors()
     {
         AddDevice("D1", 1);
