@@ -262,6 +262,10 @@ namespace Siemens.Energy.Siguard.Engineer.PMUConfigModule
 		{
 			if ( null != currentPMUDev )
 			{
+				// Every save gives cd a fresh copy, and a measurement edit reselects no node, so
+				// the device and PMU are taken from cd again.
+				currentPMUDev = cd.PMUDevs[idxPMUDev];
+				currentPMU = null == currentPMU ? null : currentPMUDev.PMUs[idxPMU];
 				bool infoChanged    = false;
 				String controlName  = ((Control) sender).Name;
 				short tmpValueSigned;

@@ -279,4 +279,22 @@ public class PMUConfigServiceTests : ProjectFixture
             Assert.Equal("1", (string)XElement.Load(Dir + "PDP_Config.xml").Element("Measurements").Elements().Single().Attribute("refUnitTypeID"));
         }
     }
+
+    [Fact]
+    public void PMU_renamed_in_the_device_grid_after_a_limit_edit_is_saved()
+    {
+        AddDevice("D1", 1);
+        using (Form form = new Form())
+        {
+            PMUView view = workItem.SmartParts.AddNew<PMUView>();
+            form.Controls.Add(view);
+            form.Show();
+            view.PmuTreeView.SelectedNode = pmu.FindTreeNodeByTag(Data.PMUDevs[0].PMUs[0]);
+            Edit(view.MeasurementGrid, "MmHigh1Val", 0, "55.5");
+            Edit(view.PMUConfigGrid, "tbPMUName", 0, "P9");
+            project.SaveProject();
+
+            Assert.Equal("P9", (string)XElement.Load(Dir + "PDP_Config.xml").Descendants("PMU").Single().Attribute("name"));
+        }
+    }
 }
