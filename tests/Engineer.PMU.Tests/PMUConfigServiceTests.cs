@@ -150,15 +150,22 @@ public class PMUConfigServiceTests : ProjectFixture
         Application.DoEvents();
     }
 
+    /// <summary>The PMU tab in a shown form, as the shell shows it.</summary>
+    PMUView ShowTab(Form form)
+    {
+        PMUView view = workItem.SmartParts.AddNew<PMUView>();
+        form.Controls.Add(view);
+        form.Show();
+        return view;
+    }
+
     [Fact]
     public void PMU_tab_adds_a_measurement_edits_a_limit_and_colours_a_duplicate_name()
     {
         AddDevice("D1", 1);
         using (Form form = new Form())
         {
-            PMUView view = workItem.SmartParts.AddNew<PMUView>();
-            form.Controls.Add(view);
-            form.Show();
+            PMUView view = ShowTab(form);
             view.PmuTreeView.SelectedNode = pmu.FindTreeNodeByTag(Data.PMUDevs[0].PMUs[0]);
             DataGridView grid = view.MeasurementGrid;
             Edit(grid, "MmName", grid.NewRowIndex, "D1U", "PMUDevName");
@@ -177,9 +184,7 @@ public class PMUConfigServiceTests : ProjectFixture
         project.SaveProject();
         using (Form form = new Form())
         {
-            PMUView view = workItem.SmartParts.AddNew<PMUView>();
-            form.Controls.Add(view);
-            form.Show();
+            PMUView view = ShowTab(form);
             view.PmuTreeView.SelectedNode = pmu.FindTreeNodeByTag(Data.PMUDevs[0].PMUs[0]);
             Edit(view.MeasurementGrid, "PMUDevName", 0, "D9");
 
@@ -195,9 +200,7 @@ public class PMUConfigServiceTests : ProjectFixture
         AddDevice("D1", 1);
         using (Form form = new Form())
         {
-            PMUView view = workItem.SmartParts.AddNew<PMUView>();
-            form.Controls.Add(view);
-            form.Show();
+            PMUView view = ShowTab(form);
             view.PmuTreeView.SelectedNode = pmu.FindTreeNodeByTag(Data.PMUDevs[0].PMUs[0]);
             DataGridView grid = view.MeasurementGrid;
             Edit(grid, "MmName", grid.NewRowIndex, "D1I", "PMUDevName");
@@ -220,9 +223,7 @@ public class PMUConfigServiceTests : ProjectFixture
         project.OpenProject(Dir + "Alpha.sef");
         using (Form form = new Form())
         {
-            PMUView view = workItem.SmartParts.AddNew<PMUView>();
-            form.Controls.Add(view);
-            form.Show();
+            PMUView view = ShowTab(form);
             view.PmuTreeView.SelectedNode = pmu.FindTreeNodeByTag(Data.PMUDevs[0].PMUs[0]);
             Edit(view.MeasurementGrid, "MmName", 0, "MX");
             Assert.Equal("MX", Data.Measurements[0].Name);
@@ -239,9 +240,7 @@ public class PMUConfigServiceTests : ProjectFixture
         AddDevice("D2", 2);
         using (Form form = new Form())
         {
-            PMUView view = workItem.SmartParts.AddNew<PMUView>();
-            form.Controls.Add(view);
-            form.Show();
+            PMUView view = ShowTab(form);
             view.PmuTreeView.SelectedNode = pmu.FindTreeNodeByTag(Data.PMUDevs[0]);
             Edit(view.PMUConfigGrid, "tbTimeout", 0, "9");
             project.UndoProject();
@@ -264,9 +263,7 @@ public class PMUConfigServiceTests : ProjectFixture
         AddDevice("D1", 1);
         using (Form form = new Form())
         {
-            PMUView view = workItem.SmartParts.AddNew<PMUView>();
-            form.Controls.Add(view);
-            form.Show();
+            PMUView view = ShowTab(form);
             view.PmuTreeView.SelectedNode = pmu.FindTreeNodeByTag(Data.PMUDevs[0].PMUs[0]);
             DataGridView grid = view.MeasurementGrid;
             grid.CurrentCell = grid["MmUnit", 0];
@@ -286,9 +283,7 @@ public class PMUConfigServiceTests : ProjectFixture
         AddDevice("D1", 1);
         using (Form form = new Form())
         {
-            PMUView view = workItem.SmartParts.AddNew<PMUView>();
-            form.Controls.Add(view);
-            form.Show();
+            PMUView view = ShowTab(form);
             view.PmuTreeView.SelectedNode = pmu.FindTreeNodeByTag(Data.PMUDevs[0].PMUs[0]);
             Edit(view.MeasurementGrid, "MmHigh1Val", 0, "55.5");
             Edit(view.PMUConfigGrid, "tbPMUName", 0, "P9");
