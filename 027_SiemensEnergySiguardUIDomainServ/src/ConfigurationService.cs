@@ -400,7 +400,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 measurement._uType = Unit((int)Number(e, "refUnitTypeID"));
                 measurement._cType = type.EndsWith("Phasor") ? eChannelDataType.Phasor : type.EndsWith("Digital") ? eChannelDataType.Digital : eChannelDataType.Analog;
                 // The Engineer writes "0" for no multiplier.
-                measurement._multiplier = Text(e, "unitMultiplier") is string multiplier && multiplier != "0" ? multiplier : string.Empty;
+                string multiplier = Text(e, "unitMultiplier");
+                measurement._multiplier = multiplier == null || multiplier == "0" ? string.Empty : multiplier;
                 measurement._cClass = dataClass;
                 m_Measurements[measurement._id] = e;
                 measurements.Add(measurement);
