@@ -43,6 +43,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.MeasurementLimitModule
                     LimitData newLimit = table.NewLimits.Find(l => l.Type == configLimit.Type) ?? configLimit;
                     int row = limitDataGridView.Rows.Add(
                         ("" == table.MeasName) ? table.MeasId.ToString(ci) : table.MeasName,
+                        table.MeasUnit,
                         LimitName(configLimit.Type),
                         newLimit.Enabled,
                         newLimit.Value.ToString(ci),
@@ -78,6 +79,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.MeasurementLimitModule
             this.limitDataGridView.RowHeadersVisible = false;
             this.limitDataGridView.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.Fill;
             this.limitDataGridView.Columns.Add("measurementColumn", "Measurement");
+            this.limitDataGridView.Columns.Add("unitColumn", "Unit");
             this.limitDataGridView.Columns.Add("limitColumn", "Limit");
             this.limitDataGridView.Columns.Add(new System.Windows.Forms.DataGridViewCheckBoxColumn { Name = "enabledColumn", HeaderText = "On" });
             this.limitDataGridView.Columns.Add("valueColumn", "Value");

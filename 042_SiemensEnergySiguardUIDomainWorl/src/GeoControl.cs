@@ -325,7 +325,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.WorldmapModule
             Type = "Digital";
           }
 
-          Unit = measurement.UnitType.Unit;
+          Unit = measurement.Multiplier + measurement.UnitType.Unit;
 
           return (true);
         }

@@ -179,7 +179,7 @@ public class GeoTests
     }
 
     [Fact]
-    public void InfoBoxShowsAnOpenBreakerAndASmallAngleWithTheirLeadingZero()
+    public void InfoBoxShowsKiloVoltsAnOpenBreakerAndASmallAngleWithTheirLeadingZero()
     {
         using (GeoControl box = new GeoControl("PMU1 substation", "1", new List<long> { 1, 6 }, System.Drawing.Point.Empty))
         {
@@ -188,7 +188,7 @@ public class GeoTests
             data.addChannelValue(new ChannelData { Id = 1, Time = 1, Value = 245, Angle = 0.5 });
             data.addChannelValue(new ChannelData { Id = 6, Time = 1, Value = 0 });
             box.OnReceive(data);
-            Assert.Equal("PMU1_U1: 245 V < 0.5°\nCB1_CLOSED: 0  \n", box.Controls.OfType<Label>().Single().Text);
+            Assert.Equal("PMU1_U1: 245 kV < 0.5°\nCB1_CLOSED: 0  \n", box.Controls.OfType<Label>().Single().Text);
         }
     }
 

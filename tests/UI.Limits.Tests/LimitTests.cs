@@ -67,10 +67,7 @@ public class LimitTests : IDisposable
     public LimitTests()
     {
         Fake<IChartService> charts = new Fake<IChartService>();
-        Fake<IChartMeasurement> frequency = new Fake<IChartMeasurement>();
-        frequency.On["get_ID"] = a => 3L;
-        frequency.On["get_Name"] = a => "PMU1_F";
-        charts.On["GetMeasurement"] = a => new List<IChartMeasurement> { frequency.Object };
+        charts.On["GetMeasurement"] = a => root.Services.Get<IConfigurationService>().ChartMeasurementList.Where(m => 3 == m.ID).ToList();
         charts.On["GetMeasurementClass"] = a => eChannelDataClass.CLASS_A;
         root.Services.Add<IDPService>(dp.Object);
         root.Services.Add<IChartService>(charts.Object);
@@ -114,8 +111,8 @@ public class LimitTests : IDisposable
         Assert.Equal(Color.Orange, curve[2, 1].Style.BackColor);
         Assert.Equal(50.1, chartArea.LimitLines.Single().NewValue);
         Assert.Equal(new object[] { 3L, 50.1 }, new[] { dp.Last("UpdateDynamicLimit")[0], ((ILimitData)dp.Last("UpdateDynamicLimit")[1]).Value });
-        DataGridViewRow listed = table.Rows.Cast<DataGridViewRow>().Single(r => "Max2" == (string)r.Cells[1].Value);
-        Assert.Equal(new object[] { "PMU1_F", true, "50.1", "on 50.2" }, new[] { listed.Cells[0].Value, listed.Cells[2].Value, listed.Cells[3].Value, listed.Cells[4].Value });
+        DataGridViewRow listed = table.Rows.Cast<DataGridViewRow>().Single(r => "Max2" == (string)r.Cells[2].Value);
+        Assert.Equal(new object[] { "PMU1_F", "Hz", "Max2", true, "50.1", "on 50.2" }, listed.Cells.Cast<DataGridViewCell>().Select(c => c.Value));
         Assert.Equal(Color.Orange, listed.DefaultCellStyle.BackColor);
 
         // the service reuses its list after each call, so it is read at once
