@@ -201,6 +201,11 @@ public class ChartTests : IDisposable
         Assert.True(Until(() => Signal(view, 0, 0, 0).GetNumData() > 10));
         // The stand-in's samples are good, so no point is marked invalid.
         Assert.Equal(0, Signal(view, 0, 0, 0).GetNumInvalidX());
+        // The operating point, the centre of the cross, lies inside the curve's axes.
+        AxCTSChart chart = ((List<ChartTable>)Field(view, "chartList"))[0].Chart;
+        Assert.True(Until(() => Signal(view, 0, 0, 1).GetNumData() == 5));
+        Assert.InRange(Signal(view, 0, 0, 1).GetXData(2), chart.XBegin, chart.XEnd);
+        Assert.InRange(Signal(view, 0, 0, 1).GetYData(2), chart.Diagram(0).YAxis(0).Begin, chart.Diagram(0).YAxis(0).End);
     }
 
     [Fact]

@@ -70,8 +70,8 @@ public class ConfigurationServiceTests
     public void OnePmuNoseCurveHasVoltageCurrentAndLine()
     {
         INoseCurve curve = Assert.Single(Sample().NoseCurveList);
-        Assert.Equal(new object[] { 13L, eNoseCurveType.NC_1PMU, 1L, 2L, 500.0, 250.0 }, new object[] { curve.NoseCurveID, curve.NoseCurveType, curve.VoltageID, curve.CurrentID, curve.MaxPower, curve.MaxVoltage });
-        Assert.Equal(new[] { 2.5, 25, 0, 150 }, new[] { curve.OhmR, curve.OhmX, curve.MicroSiemensG, curve.MicroSiemensB });
+        Assert.Equal(new object[] { 13L, eNoseCurveType.NC_1PMU, 1L, 2L, 2000000.0, 250.0 }, new object[] { curve.NoseCurveID, curve.NoseCurveType, curve.VoltageID, curve.CurrentID, curve.MaxPower, curve.MaxVoltage });
+        Assert.Equal(new[] { 0.0025, 0.025, 0, 150000 }, new[] { curve.OhmR, curve.OhmX, curve.MicroSiemensG, curve.MicroSiemensB });
     }
 
     [Fact]
