@@ -502,6 +502,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.AlarmEventModule
                 {
                     if (row.Cells[2].Value != null && (string)row.Cells[2].Value == ID)
                     {
+                        // Mono's grid moves a removed current row's cell on to the row itself when the
+                        // row before it is hidden, and a later removal then fails on it.
+                        if (row == eventList.CurrentRow)
+                            eventList.CurrentCell = null;
                         eventList.Rows.Remove(row);
                         row.Dispose();
                         break;

@@ -159,6 +159,21 @@ public class AlarmEventTests : IDisposable
     }
 
     [Fact]
+    public void AFilteredListCompletesTheUpdatesAfterItsSelectedLastRowWasDeleted()
+    {
+        IxEventPresentationCallback presenter;
+        AlarmEventList grid = Open("Open events", out presenter);
+        IxEventData hidden = Event(200, 8, "B"), oldest = Event(100, 9, "A");
+        presenter.OnReceive(Batch(Events(Event(300, 7, "A"), hidden, oldest), null, null), false);
+        grid.Rows[0].Cells[3].Value = "A";
+        grid.CurrentCell = grid.Rows[3].Cells[3];
+        presenter.OnReceive(Batch(null, Events(Event(400, 10, "A")), Events(oldest)), false);
+        presenter.OnReceive(Batch(null, Events(Event(500, 11, "A")), Events(hidden)), false);
+        Assert.Equal(new object[] { 500L, 400L, 300L }, Column(grid, 0));
+        Assert.Equal(false, provider.Last("SetClientBusy")[1]);
+    }
+
+    [Fact]
     public void EachClickOnTheTimeHeaderTurnsTheOrderAndKeepsTheFilterRowFirst()
     {
         IxEventPresentationCallback presenter;
