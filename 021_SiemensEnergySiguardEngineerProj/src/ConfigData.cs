@@ -1886,6 +1886,12 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 }
             }
 
+            //check opc ids
+            if (this.opc != null && (this.opc.opcdaID == id.ToString(m_Ci) || this.opc.OPCDAServer != null && this.opc.OPCDAServer.opcdaID == id.ToString(m_Ci)))
+            {
+                return ret;
+            }
+
             return false;                    // id not used; create a new one
 
         }

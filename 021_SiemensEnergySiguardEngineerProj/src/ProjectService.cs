@@ -142,6 +142,11 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
             if (idhandler != null)
             {
                 uint temp = idhandler.getNextID();
+                // An id freed by a delete or a save is in use again once Undo brings its item back.
+                while (this._HistoryDecorator.IsIdUsed(temp))
+                {
+                    temp = idhandler.getNextID();
+                }
                 return (temp);
             }
             else

@@ -116,15 +116,17 @@ public class ApplicationTests : ProjectFixture
     }
 
     [Fact]
-    public void PSR_editor_adds_a_PSR_with_a_job_then_a_job_and_sets_its_thresholds()
+    public void PSR_editor_adds_a_PSR_with_a_job_then_a_job_sets_its_thresholds_and_adds_a_mode()
     {
         psrs.NewPSR(Key());
         PDP_CONFIG.PDP_CONFIGApplicationsPSRsPSR psr = Data.psrs.PSR.Single();
         psrs.NewPSR(Key(psr.psrID));
         psrs.UpdateAfterTVSelect(Key(psr.psrID, Data.psrs.PSR[0].Jobs[1].psrID));
         psrs.Update_JOB_related_Data_4_Threholds(PDP_CONFIG.tPSRPhysType.kDampingRatio.ToString(), true, -0.04f, true);
+        psrs.NewMODE("M1", 0);
 
         Assert.Equal(2, Data.psrs.PSR[0].Jobs.Length);
         Assert.Equal(-0.04f, Data.psrs.PSR[0].Jobs[1].PSDampingRatio.PSDampingRatioAlarm.value);
+        Assert.Equal("M1", Data.psrs.PSR[0].Jobs[1].PSModes.PSMode.Single().name);
     }
 }

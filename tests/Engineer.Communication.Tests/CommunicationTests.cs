@@ -300,4 +300,15 @@ public class CommunicationTests : ProjectFixture
         Assert.Equal("4840", Data.opc.OPCDAServer.port);
         Assert.Equal(new long[] { 1200, 1201 }, Data.opc.OPCDAServer.OPCDAItems.Select(i => i.refID));
     }
+
+    [Fact]
+    public void OPC_server_ids_stay_taken_after_a_save()
+    {
+        AddIccp();
+        c37118.OnTreeNodeNew(TreeTypes.OPCServer, Key("OPC", null));
+        project.SaveProject();
+        AddIccp();
+
+        Assert.DoesNotContain(Data.iccp.ICCPServer.Last().iccpID.ToString(), new[] { Data.opc.opcdaID, Data.opc.OPCDAServer.opcdaID });
+    }
 }

@@ -96,6 +96,20 @@ public class PMUConfigServiceTests : ProjectFixture
     }
 
     [Fact]
+    public void Measurement_of_a_deleted_device_brought_back_by_undo_keeps_its_id_from_a_new_one()
+    {
+        AddDevice("D1", 1);
+        AddDevice("D2", 2);
+        pmu.DeletePMUDev(1, true);
+        Data.SaveChanges(eProjectUpdateType.Forced);
+        project.UndoProject();
+
+        pmu.CreateNewMeasurement(1, 0);
+
+        Assert.Equal(3, Enumerable.Range(0, 3).Select(i => Data.Measurements[i].ID).Distinct().Count());
+    }
+
+    [Fact]
     public void Names_IDs_and_addresses_are_unique_when_only_their_own_item_has_them()
     {
         AddDevice("D1", 1);

@@ -640,12 +640,13 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                         {
                             // Create recursive substructures if needed for first insertion.
                             if (jobitem.PSModes.PSMode == null) jobitem.PSModes.PSMode = new PDP_CONFIG.PDP_CONFIGApplicationsPSRsPSRJobPSModesPSMode[0];
+                            // Drawn before the new slot exists: GetUniqueId reads every mode.
+                            uint new_id = this.ProjectService.GetUniqueId();
                             // c is the index of the appended mode.
                             int c = jobitem.PSModes.PSMode.Length;
                             jobitem.PSModes.PSMode = HCloner.ResizeMe(jobitem.PSModes.PSMode, c + 1);
 
                             // Fill the mode item.
-                            uint new_id = this.ProjectService.GetUniqueId();
                             jobitem.PSModes.PSMode[c] = new PDP_CONFIG.PDP_CONFIGApplicationsPSRsPSRJobPSModesPSMode();
                             // The mode id is stored as an invariant decimal string, the form
                             // DeleteMODE matches against.
