@@ -107,6 +107,32 @@ public class FavoriteTests
         }
     }
 
+    // A favourite saved from a larger shell, with a tall pane at the bottom, loads into a smaller one with room for
+    // every view: a view sized to nothing made Mono's form code recurse until the program ended, at every start.
+    [Fact]
+    public void AFavoriteFromALargerShellLoadsWithRoomForEveryView()
+    {
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()));
+        using (Form shell = new Form { ClientSize = new System.Drawing.Size(1000, 900) })
+        {
+            SiguardDockPanelWorkspace workspace = new SiguardDockPanelWorkspace { Dock = DockStyle.Fill };
+            shell.Controls.Add(workspace);
+            shell.Show();
+            FavoriteManager favorites = new FavoriteManager(workspace);
+            Serializer serializer = new Serializer { Manager = favorites };
+            favorites.RegisterFavSerializer(serializer);
+            View events = new View { Text = "Events", Place = eSiguardDocType.OperationalLogDock };
+            serializer.Views.AddRange(new[] { new View { Text = "Chart", Place = eSiguardDocType.Document }, events });
+            serializer.Views.ForEach(workspace.Show);
+            ((DockContent)events.FindForm()).DockHandler.Pane.Height = 800;
+            favorites.SaveFavorite("Large");
+
+            shell.ClientSize = new System.Drawing.Size(1000, 400);
+            favorites.LoadFavorite("Large");
+            Assert.All(workspace.SmartParts.Cast<View>(), view => Assert.True(view.Height > 0, view.Text));
+        }
+    }
+
     // At a restart the start-up favourite saved on close loads once the last of the five modules with a serializer
     // (status view, alarm/event lists, chart area, PSR tree, world map, in the shell's module order) registers.
     [Fact]

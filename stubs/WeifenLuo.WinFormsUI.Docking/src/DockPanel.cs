@@ -17,6 +17,8 @@ namespace WeifenLuo.WinFormsUI.Docking
     {
         static readonly DockState[] Sides = { DockState.DockLeft, DockState.DockRight, DockState.DockTop, DockState.DockBottom };
         static readonly TypeConverter RectangleConverter = TypeDescriptor.GetConverter(typeof(Rectangle));
+        /// <summary>The least width or height a side pane, and the document area (splitters included), keeps, also when a splitter is dragged.</summary>
+        const int MinPaneSize = 50;
 
         readonly List<IDockContent> _contents = new List<IDockContent>();
         readonly Dictionary<DockState, DockPane> _panes = new Dictionary<DockState, DockPane>();
@@ -26,11 +28,13 @@ namespace WeifenLuo.WinFormsUI.Docking
         {
             // Docked controls are laid out from the last added to the first: the sides (each after its splitter)
             // take the edges, the document pane fills the rest.
+            SuspendLayout();
             AddPane(DockState.Document, DockStyle.Fill);
             AddPane(DockState.DockLeft, DockStyle.Left);
             AddPane(DockState.DockRight, DockStyle.Right);
             AddPane(DockState.DockTop, DockStyle.Top);
             AddPane(DockState.DockBottom, DockStyle.Bottom);
+            ResumeLayout();
         }
 
         void AddPane(DockState state, DockStyle dock)
@@ -38,7 +42,7 @@ namespace WeifenLuo.WinFormsUI.Docking
             var pane = new DockPane(this, state, null) { Dock = dock, Visible = false };
             if (dock != DockStyle.Fill)
             {
-                pane.Splitter = new Splitter { Dock = dock, Visible = false };
+                pane.Splitter = new Splitter { Dock = dock, Visible = false, MinSize = MinPaneSize, MinExtra = MinPaneSize };
                 Controls.Add(pane.Splitter);
             }
             Controls.Add(pane);
@@ -101,6 +105,37 @@ namespace WeifenLuo.WinFormsUI.Docking
                     ActiveContentChanged(this, EventArgs.Empty);
                 }
             }
+        }
+
+        /// <summary>
+        /// Fits each shown side pane to the room the panel has before the panes are laid out: it keeps MinPaneSize and
+        /// leaves MinPaneSize to the document area beside the opposite side's pane. Sizes from a larger window (a
+        /// favourite, a shell made smaller) would otherwise leave contents sized to nothing, which Mono cannot show: it
+        /// recurses between showing and sizing such a form until the stack overflows.
+        /// </summary>
+        protected override void OnLayout(LayoutEventArgs levent)
+        {
+            for (int i = 0; i < Sides.Length; i++)
+            {
+                DockPane pane = _panes[Sides[i]], opposite = _panes[Sides[i ^ 1]];
+                if (pane.Contents.Count == 0)
+                {
+                    continue;
+                }
+                bool across = pane.Dock == DockStyle.Left || pane.Dock == DockStyle.Right;
+                int room = (across ? ClientSize.Width : ClientSize.Height) - MinPaneSize
+                    - (opposite.Contents.Count > 0 ? (across ? opposite.Width : opposite.Height) : 0);
+                int size = Math.Max(MinPaneSize, Math.Min(room, across ? pane.Width : pane.Height));
+                if (across)
+                {
+                    pane.Width = size;
+                }
+                else
+                {
+                    pane.Height = size;
+                }
+            }
+            base.OnLayout(levent);
         }
 
         /// <summary>
