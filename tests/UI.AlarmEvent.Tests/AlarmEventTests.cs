@@ -16,6 +16,7 @@ using Siemens.Energy.Siguard.UI.Infrastructure.Interface.Services;
 using Siemens.Energy.Siguard.UI.Infrastructure.Library.Services;
 using Siemens.Energy.Siguard.UI.Infrastructure.Library.UI;
 using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
+using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
 
 // WinForms under Mono must not build windows on two threads at once.
@@ -118,6 +119,16 @@ public class AlarmEventTests : IDisposable
 
         workspace.Close(grid.Parent);
         Assert.Same(presenter, provider.Last("Unsubscribe")[0]);
+    }
+
+    [Fact]
+    public void AListMovedToAnotherPaneStaysSubscribedOnce()
+    {
+        IxEventPresentationCallback presenter;
+        AlarmEventList grid = Open("Open events", out presenter);
+        ((DockContent)grid.Parent.Parent).DockHandler.DockState = DockState.Document;
+        Application.DoEvents();
+        Assert.Equal(1, provider.Calls.Count(c => c.Key == "Subscribe" && c.Value[0] == presenter));
     }
 
     [Fact]

@@ -53,13 +53,22 @@ namespace WeifenLuo.WinFormsUI.Docking
         internal void Add(IDockContent content)
         {
             Form form = content.DockHandler.Form;
-            var page = new TabPage(content.DockHandler.TabText) { Tag = content };
-            form.Dock = DockStyle.Fill;
-            page.Controls.Add(form);
+            // A content keeps its tab page from pane to pane: Mono makes a form a new window whenever its parent changes,
+            // and the controls in it then raise Load again, which a move in the real panel does not do.
+            var page = form.Parent as TabPage;
+            if (page == null)
+            {
+                page = new TabPage { Tag = content };
+                form.Dock = DockStyle.Fill;
+                page.Controls.Add(form);
+                form.Disposed += delegate { if (!page.Disposing) page.Dispose(); };
+            }
+            page.Text = content.DockHandler.TabText;
             form.Visible = true;
+            // Shown first, so that a moved page gets a window to go into.
+            ShowPane(true);
             _tabs.TabPages.Add(page);
             _tabs.SelectedTab = page;
-            ShowPane(true);
         }
 
         internal void Remove(IDockContent content)
@@ -69,9 +78,14 @@ namespace WeifenLuo.WinFormsUI.Docking
             {
                 return;
             }
-            page.Controls.Remove(content.DockHandler.Form);
+            // As in the real panel, the focus leaves a content before it is taken out (Mono's tab control, left with
+            // no page, would take it and fail).
+            IContainerControl container = _tabs.GetContainerControl();
+            if (container != null && page.Contains(container.ActiveControl))
+            {
+                _tabs.Select();
+            }
             _tabs.TabPages.Remove(page);
-            page.Dispose();
             if (_tabs.TabCount == 0)
             {
                 ShowPane(false);
