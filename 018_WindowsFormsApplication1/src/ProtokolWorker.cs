@@ -932,6 +932,13 @@ namespace WindowsFormsApplication1
             {
                 return -1;
             }
+            // The offsets may carry the fraction over a whole second, forward or back (a negative sum wrapped in UInt32).
+            if (TimeBase > 0)
+            {
+                long frac = (int)m_TelegramFracSec, carry = (frac < 0 ? frac - TimeBase + 1 : frac) / TimeBase;
+                m_TelegramSeconds = (UInt32)(m_TelegramSeconds + carry);
+                m_TelegramFracSec = (UInt32)(frac - carry * TimeBase);
+            }
             #endregion active
             return 0;
         }
