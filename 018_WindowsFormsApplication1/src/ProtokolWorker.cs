@@ -433,8 +433,8 @@ namespace WindowsFormsApplication1
                 ConfigFrame[index++] = 0x00;
                 ConfigFrame[index++] = 0x00;
                 // Every word except the last is marked fully valid. Example: 20 digitals give
-                // 0xFFFF for the first word and (1<<4)-1 = 0x000F for the second. When the count
-                // is an exact multiple of 16, the last word gets 0.
+                // 0xFFFF for the first word and (1<<4)-1 = 0x000F for the second; a full last word
+                // is 0xFFFF.
                 if ((i + 1) < DigMask)
                 {
                     ConfigFrame[index++] = 0xFF;
@@ -442,7 +442,7 @@ namespace WindowsFormsApplication1
                 }
                 else
                 {
-                    int valid = DigNum % 16;
+                    int valid = DigNum - i * 16;
                     int tmp = (1 << valid);
                     tmp--;
                     ConfigFrame[index++] = Convert.ToByte((tmp >> 8) & 0xFF);
