@@ -481,13 +481,12 @@ namespace WindowsFormsApplication1
 
 
         /// <summary>
-        /// Converts to an unsigned 16-bit integer: fractions are cut off, and the result for
-        /// negative or out-of-range input depends on the conversion, so fixed-point callers are
-        /// expected to pass values in range.
+        /// Converts to a 16-bit integer: fractions are cut off, negative values wrap into the
+        /// unsigned field (two's complement), so fixed-point callers are expected to pass values in range.
         /// </summary>
         public Int32 FloatToIntBuf(float fVal, ref byte[] buf, int index)
         {
-            UInt16 val = (ushort)fVal;
+            UInt16 val = (ushort)(int)fVal;
             byte[] b_arr = BitConverter.GetBytes(val);
             buf[index++] = b_arr[1];
             buf[index++] = b_arr[0];
@@ -746,9 +745,9 @@ namespace WindowsFormsApplication1
             {
                 // Fixed-point frequency is the deviation from nominal in millihertz, and ROCOF is
                 // in hundredths of Hz/s; negative values wrap into the unsigned 16-bit field.
-                UInt16 ifreq = (UInt16)((freq - FNom) * 1000.0f);
+                UInt16 ifreq = (UInt16)(int)((freq - FNom) * 1000.0f);
                 pos += Int16ToBuf(ifreq, ref DataFrame, pos);
-                pos += Int16ToBuf((UInt16)((dfreq) * 100.0f), ref DataFrame, pos);
+                pos += Int16ToBuf((UInt16)(int)((dfreq) * 100.0f), ref DataFrame, pos);
             }
             // The frequency above comes from the sample UpdateDataTmp used; the next frame takes the next one.
             timeIndex++;// index for SimulationData
