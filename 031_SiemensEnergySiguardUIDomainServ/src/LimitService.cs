@@ -155,6 +155,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 					data = new LimitData(eLimitType.NominalLimit);
 					limits.Add(data);
 
+					data = new LimitData(eLimitType.LOW_1);
+					limits.Add(data);
+
 					data = new LimitData(eLimitType.LowLimitError);
 					limits.Add(data);
 
@@ -272,6 +275,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                     limits.Add(data);
 
                     data = new LimitData(eLimitType.NominalLimit);
+                    limits.Add(data);
+
+                    data = new LimitData(eLimitType.LOW_1);
                     limits.Add(data);
 
                     data = new LimitData(eLimitType.LowLimitError);

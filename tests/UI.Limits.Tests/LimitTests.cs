@@ -42,9 +42,9 @@ public class ChartArea
     [EventSubscription("UpdateChartLimitEvent")]
     public void OnUpdateChartLimit(object sender, DataEventArgs<List<NewLimitData>> e) { LimitLines = e.Data; }
 
-    public void DoubleClickCurve(DeckWorkspace workspace)
+    public void DoubleClickCurve(DeckWorkspace workspace, long id = 3)
     {
-        LimitInfoViewData data = new LimitInfoViewData { LimitViewWorkspace = workspace, Id = 3, UnitName = "Hz", Class = eChannelDataClass.CLASS_A };
+        LimitInfoViewData data = new LimitInfoViewData { LimitViewWorkspace = workspace, Id = id, UnitName = "Hz", Class = eChannelDataClass.CLASS_A };
         CreateCurveLimitEvent(this, new DataEventArgs<LimitInfoViewData>(data));
     }
 
@@ -91,9 +91,9 @@ public class LimitTests : IDisposable
         return parent.Controls.OfType<Control>().Select(c => c as T ?? Find<T>(c)).FirstOrDefault(c => c != null);
     }
 
-    DataGridView OpenCurveLimits()
+    DataGridView OpenCurveLimits(long id = 3)
     {
-        chartArea.DoubleClickCurve(workspace);
+        chartArea.DoubleClickCurve(workspace, id);
         return Find<DataGridView>((Control)workspace.ActiveSmartPart);
     }
 
@@ -188,6 +188,19 @@ public class LimitTests : IDisposable
         Assert.Equal(eLimitStatus.Clean, chartArea.Statuses.Last());
         workspace.Close(workspace.ActiveSmartPart);
         Assert.Equal(eLimitStatus.REMOVED, chartArea.Statuses.Last());
+    }
+
+    // PMU2_F has no configured limits: each of its rows gets a place holder, so an edit of Min1 (row 3) is saved too.
+    [Fact]
+    public void MinOneOfAMeasurementWithoutLimitsIsSaved()
+    {
+        DataGridView curve = OpenCurveLimits(5);
+        curve[2, 3].Value = "49.9";
+        Assert.Equal(Color.Orange, curve[2, 3].Style.BackColor);
+        List<(eLimitType, double)> persisted = null;
+        dp.On["PersistDynamicLimit"] = a => persisted = ((List<ILimitData>)a[1]).Select(l => (l.Type, l.Value)).ToList();
+        chartArea.SaveAllChangedLimits(form);
+        Assert.Contains((eLimitType.LOW_1, 49.9), persisted);
     }
 
     [Fact]
