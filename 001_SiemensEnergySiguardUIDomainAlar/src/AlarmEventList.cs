@@ -1033,7 +1033,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.AlarmEventModule
          }
          if (e.Button == MouseButtons.Right)
          {
-            cmsColumnVisibility.Show(e.Location);
+            // At the pointer: e.Location is relative to the clicked cell, and Show takes screen
+            // coordinates.
+            cmsColumnVisibility.Show(Cursor.Position);
          }
       }
 

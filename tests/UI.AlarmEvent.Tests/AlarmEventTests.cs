@@ -200,6 +200,20 @@ public class AlarmEventTests : IDisposable
     }
 
     [Fact]
+    public void ARightClickOnAColumnHeaderShowsTheColumnMenuAtThePointer()
+    {
+        IxEventPresentationCallback presenter;
+        AlarmEventList grid = Open("Open alarm", out presenter);
+        Cursor.Position = grid.PointToScreen(new Point(150, 10));
+        DataGridViewCellMouseEventArgs click = new DataGridViewCellMouseEventArgs(1, -1, 50, 10, new MouseEventArgs(MouseButtons.Right, 1, 50, 10, 0));
+        typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { click });
+        ContextMenuStrip menu = grid.Columns[1].HeaderCell.ContextMenuStrip;
+        Assert.True(menu.Visible);
+        Assert.Equal(Cursor.Position, menu.Location);
+        menu.Close();
+    }
+
+    [Fact]
     public void RowsLaterThanTheLocatorAreGreyed()
     {
         IxEventPresentationCallback presenter;
