@@ -17,6 +17,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.WorldmapModule
     public void AddContent(Control content)
     {
       Controls.Add(content);
+      // The content covers the box: pressing, moving and releasing the mouse on it act as on the box, which is dragged so.
+      content.MouseDown += delegate(object sender, MouseEventArgs e) { OnMouseDown(e); };
+      content.MouseMove += delegate(object sender, MouseEventArgs e) { OnMouseMove(e); };
+      content.MouseUp += delegate(object sender, MouseEventArgs e) { OnMouseUp(e); };
     }
   }
 }

@@ -193,6 +193,25 @@ public class GeoTests
     }
 
     [Fact]
+    public void AnInfoBoxIsDraggedByItsText()
+    {
+        using (GeoControl box = new GeoControl("PMU1 substation", "1", new List<long> { 1, 6 }, System.Drawing.Point.Empty))
+        {
+            box.setChart(config.ChartMeasurementList);
+            box.MoveTo(new System.Drawing.Point(20, 100));
+            Label text = box.Controls.OfType<Label>().Single();
+            // pressed at (10, 20) on the text, moved to (40, 50) and released there
+            foreach (string handler in new[] { "OnMouseDown", "OnMouseMove", "OnMouseUp" })
+            {
+                int at = handler == "OnMouseDown" ? 10 : 40;
+                typeof(Control).GetMethod(handler, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(text, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at, at + 10, 0) });
+            }
+            Assert.Equal(new System.Drawing.Point(50, 130), box.Location);
+        }
+    }
+
+    [Fact]
     public void AFavouriteKeepsTheWorldMapDocked()
     {
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString()));
