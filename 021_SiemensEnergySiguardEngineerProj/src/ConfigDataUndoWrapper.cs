@@ -162,7 +162,10 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                 // Only PSRs with the same name whose job count grew are searched.
                                 // The first job name missing from the previous PSR is returned.
                                 // The break after the inner job scan stops the search of previous
-                                // PSRs once the matching one has been handled.
+                                // PSRs once the matching one has been handled. Without PSRs now or
+                                // before, no job of a known PSR can be new.
+                                if (_CurrentConfigData.psrs == null || previous.psrs == null)
+                                    return null;
                                 foreach (PDP_CONFIG.PDP_CONFIGApplicationsPSRsPSR _psr in _CurrentConfigData.psrs.PSR)
                                 {
                                     foreach (PDP_CONFIG.PDP_CONFIGApplicationsPSRsPSR psr in previous.psrs.PSR)

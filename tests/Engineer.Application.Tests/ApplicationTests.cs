@@ -116,6 +116,15 @@ public class ApplicationTests : ProjectFixture
     }
 
     [Fact]
+    public void Tree_check_for_a_new_job_answers_none_after_the_first_PSR_and_names_a_new_job()
+    {
+        psrs.NewPSR(Key());
+        Assert.Null(project.Check_4_New_Item(TreeTypes.PSRJobs));
+        psrs.NewPSR(Key(Data.psrs.PSR[0].psrID));
+        Assert.Equal(Data.psrs.PSR[0].Jobs[1].name, project.Check_4_New_Item(TreeTypes.PSRJobs));
+    }
+
+    [Fact]
     public void PSR_editor_adds_a_PSR_with_a_job_then_a_job_sets_its_thresholds_and_adds_a_mode()
     {
         psrs.NewPSR(Key());
