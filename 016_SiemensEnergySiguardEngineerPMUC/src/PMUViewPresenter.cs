@@ -76,6 +76,8 @@ namespace Siemens.Energy.Siguard.Engineer.PMUConfigModule
             updateData.Reason = eProjectUpdateReason.NewProject;
             updateData.UpdateType = eProjectUpdateType.Forced;
             this.OnUpdateProjectData(this, new DataEventArgs<sProjectUpdateData>(updateData));
+            // With no project open yet, New and the grids stay off until ProjectEventDataReady.
+            base.View.ViewEnabled = _projectService.ProjectName.Length > 0;
 			//  add the PMUDevs/PMUs/Measurements namespace in the tree view at appropriate position 
             base.View.PmuTreeView.ShowRootLines = true;
             base.View.PmuTreeView.Nodes.Clear();

@@ -307,3 +307,22 @@ public class PMUConfigServiceTests : ProjectFixture
         }
     }
 }
+
+/// <summary>The PMU tab shown at the Engineer's start, before any project is made or opened.</summary>
+public class PMUTabAtStartTests : ProjectFixture
+{
+    [Fact]
+    public void PMU_tab_is_off_until_a_project_is_made()
+    {
+        workItem.Services.AddNew<PMUConfigService, IPMUConfigService>();
+        using (Form form = new Form())
+        {
+            PMUView view = workItem.SmartParts.AddNew<PMUView>();
+            form.Controls.Add(view);
+            form.Show();
+            Assert.False(view.ViewEnabled);
+            project.CreateProject("Alpha");
+            Assert.True(view.ViewEnabled);
+        }
+    }
+}
