@@ -262,6 +262,22 @@ public class CommunicationTests : ProjectFixture
     }
 
     [Fact]
+    public void ICCP_events_page_names_the_ICCP_servers_when_shown_again_after_a_start()
+    {
+        AddIccp();
+        ICCPServerEventObjects page = workItem.SmartParts.AddNew<ICCPServerEventObjects>();
+        EventArgs<string> selection = Key("ICCP", null, Iccp.name, IccpId, "Groupindication", IccpId);
+        page.OnTreeNodeSelected(TreeTypes.ICCPServerEventObjects, selection);
+        DataGridView rows = page.Controls.OfType<DataGridView>().Single();
+        DropEvents(rows, new TreeNode("tree4_2nd_page_EventObjects").Nodes.Add("CommFail").Nodes.Add("No link to the ICCP server"));
+
+        Siemens.Energy.Siguard.Engineer.ProjectService.ICCP_HELPER.ID2NAME4Events = null;
+        page.OnTreeNodeSelected(TreeTypes.ICCPServerEventObjects, selection);
+
+        Assert.Equal(new[] { Data.iccp.name, Iccp.name }, rows.Rows.Cast<DataGridViewRow>().Skip(1).Select(r => r.Cells[5].Value));
+    }
+
+    [Fact]
     public void ICCP_events_page_makes_the_PMU_events_of_the_device_dropped_under_a_PMU_event()
     {
         IPMUConfigService pmu = workItem.Services.AddNew<Siemens.Energy.Siguard.Engineer.PMUService.PMUConfigService, IPMUConfigService>();

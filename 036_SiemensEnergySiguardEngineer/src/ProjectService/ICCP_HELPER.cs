@@ -1000,6 +1000,23 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                     }
                     break;
 
+                case tElementType.ICCP:
+                    if (refID == configData.iccp.iccpID.ToString(m_Ci))
+                    {
+                        ID2NAME4Events[etype.ToString() + refID] = configData.iccp.name;
+                        return configData.iccp.name;
+                    }
+                    foreach (PDP_CONFIGICCPServersICCPServer obj in configData.iccp.ICCPServer)
+                    {
+                        if (refID != obj.iccpID.ToString(m_Ci))
+                        {
+                            continue;
+                        }
+                        ID2NAME4Events[etype.ToString() + refID] = obj.name;
+                        return obj.name;
+                    }
+                    break;
+
                 case tElementType.OPC:
                     if (refID == configData.opc.opcdaID.ToString())
                     {
