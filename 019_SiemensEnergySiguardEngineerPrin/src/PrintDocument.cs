@@ -951,7 +951,7 @@ namespace Siemens.Energy.Siguard.Engineer.PrintModule
                     currentDocument.AddParameter("Communication Type:", pdcserver.CommType, 09, FontStyle.Regular);
                     if (pdcserver.CommType == PMUDev.eCommTypes.udp.ToString())
                     {
-                        currentDocument.AddParameter("Remote Port:", pdcserver.CommType, 09, FontStyle.Regular);
+                        currentDocument.AddParameter("Remote Port:", pdcserver.remotePort.ToString(CultureInfo.InvariantCulture), 09, FontStyle.Regular);
                     }
                     currentDocument.AddText("");
                     #region PMU

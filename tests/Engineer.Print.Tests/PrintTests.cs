@@ -62,13 +62,14 @@ public class PrintTests : ProjectFixture
             "Island State Detections", "I1", "Phasor Swing Recognitions", "P", "J", "Communication", "ICCP", "C", "Measurements",
             "Group Events", "PDC Servers", "S1", "OPC Server", "Graphics" }, Headings(html));
         // PMU U1 with unit, limits and its PSS factor; the calculation's formula; the ICCP object of U1, global; the event's key;
-        // the PDC channel; the OPC item; the geo item's channels.
+        // the PDC server's remote port and channel; the OPC item; the geo item's channels.
         Assert.Contains("<td>U1</td><td>Phasor</td><td>V</td><td>True</td><td>True</td><td>230</td><td>False</td><td>0</td><td>False</td><td>0</td>"
             + "<td>True</td><td>210</td><td>True</td><td>250</td><td>False</td><td>0</td><td>False</td><td>0</td><td>0.5</td>", html);
         Assert.Contains("<td>C1</td><td>CalculatedPhasor</td><td>V</td><td>False</td><td>1</td><td>Phasor E plus phasor F</td><td>A = E + F</td>", html);
         Assert.Contains("<td>U1.MAGN</td><td>Magnitude</td><td>False</td><td>1</td><td>0</td><td>True</td>", html);
         Assert.Contains("<td>PDPLimitHigh1Violated</td><td>Channel</td>", html);
         Assert.Contains("<td>U1</td><td>U1</td><td>PositiveSequence</td>", html);
+        Assert.Contains("Remote Port:</span>4713</div>", html);
         Assert.Contains("<tr><td>U1</td><td>True</td></tr>", html);
         Assert.Contains("<td>G1</td><td>Bus 1</td><td>North</td><td>Substation</td><td>U1\nB1</td>", html);
     }
