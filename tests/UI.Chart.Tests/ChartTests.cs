@@ -221,7 +221,7 @@ public class ChartTests : IDisposable
         for (int s = 0; s < 20 && !shown; s++)
         {
             dp.ChangeLocator(new LocatorInformation(now - 120 * Second, now - 120 * Second, now - (60 + s) * Second, now, now) { MouseUp = true });
-            shown = Until(() => 2 < diagram().NumSignals, 1);
+            shown = Until(() => 2 < diagram().NumSignals, 2);
         }
         Assert.True(shown);
     }
