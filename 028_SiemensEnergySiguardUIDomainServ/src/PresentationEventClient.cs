@@ -112,7 +112,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             if (_type == eEventSubscriptionType.eTimeRangeFiltered)
             {
                 TimeRange containertimerange = new TimeRange(container.MinTime, container.MaxTime);
-                if (_locatorTimeRange.Intersects(containertimerange))
+                if (_locatorTimeRange.Intersects(containertimerange) || containertimerange.Intersects(_locatorTimeRange))
                 {
                     return true;
                 }

@@ -138,6 +138,20 @@ public class DPServiceTests : IDisposable
         Assert.True(views.Has("SiguardLicenseInvalide") && service.IsLicenseInvalid && service.IsPdpStateUp);
     }
 
+    // the selection narrowed while the wider one loads: its events still come to the list
+    [Fact]
+    public void ANarrowedSelectionGetsItsEventsFromTheWiderLoadStillRunning()
+    {
+        WaitFor(() => views.Has("StatusUpdate Ready"));
+        service.GetEventDataProvider("MainEventProvider").Subscribe(views, eEventSubscriptionType.ePresentation);
+        long now = DateTime.UtcNow.Ticks;
+        views.Window(now - 61 * Second, now - Second);
+        views.Window(now - 41 * Second, now - 21 * Second);
+
+        WaitFor(() => !service.IsReadingData);
+        WaitFor(() => views.Events.Count == 6);
+    }
+
     [Fact]
     public void SelectionIsSavedAsTimeSliceLoadedLeftDeletedAndAsCsv()
     {
