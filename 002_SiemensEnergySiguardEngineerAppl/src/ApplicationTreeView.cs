@@ -122,7 +122,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                     return;
                 }
 
-                ApplicationDetailsTreeNodeSelected(treetypecurrent, new EngineerInterfaces.EventArgs<string>(treenodecurrent.Tag != null ? treenodecurrent.Tag.ToString() : ""));
+                ApplicationDetailsTreeNodeSelected(treetypecurrent, new EngineerInterfaces.EventArgs<string>(treenodecurrent.Tag != null ? treenodecurrent.Tag.ToString() : treenodecurrent.Text));
             }
             catch (Exception exc)
             {
@@ -241,8 +241,8 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                         }
                         // Power swing selections are published as the helper's string form of the
                         // node, which can carry more than the Tag. The other kinds publish only
-                        // the Tag. A missing node is sent as the text "null" and a missing Tag as
-                        // an empty string.
+                        // the Tag. A missing node is sent as the text "null" and a root (no Tag) as its
+                        // name, as a click on the root sends it.
                         if (treetypecurrent == Library.TreeTypes.PSRs)
                         {
                             if (treenodecurrent != null)
@@ -258,7 +258,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                         {
                             ApplicationDetailsTreeNodeSelected(
                                 treetypecurrent,
-                                new EngineerInterfaces.EventArgs<string>(treenodecurrent == null ? "null" : treenodecurrent.Tag == null ? "" : treenodecurrent.Tag.ToString()));
+                                new EngineerInterfaces.EventArgs<string>(treenodecurrent == null ? "null" : treenodecurrent.Tag == null ? treenodecurrent.Text : treenodecurrent.Tag.ToString()));
                         }
                         return;
 

@@ -77,6 +77,21 @@ public class ApplicationTests : ProjectFixture
     }
 
     [Fact]
+    public void Save_with_the_ISDs_root_selected_keeps_the_ISD_overview_shown()
+    {
+        ApplicationTreeView tree = workItem.SmartParts.AddNew<ApplicationTreeView>();
+        ApplicationDetails4ISDs page = workItem.SmartParts.AddNew<ApplicationDetails4ISDs>();
+        service.UpdateApplicationTrees();
+        tree.FillTreeView(service.GetTree());
+        tree.treetypecurrent = TreeTypes.ISDs;
+        tree.treenodecurrent = ((TreeView)tree.Controls.Find("treeViewBigTree", true)[0]).Nodes.Cast<TreeNode>().Single(n => n.Text == "ISDs");
+
+        tree.OnProjectSave(null, EventArgs.Empty);
+
+        Assert.True(page.Visible);
+    }
+
+    [Fact]
     public void PMU_server_check_hands_its_ids_on_in_the_configuration_order()
     {
         Mock<IConfigData> data = new Mock<IConfigData>();
