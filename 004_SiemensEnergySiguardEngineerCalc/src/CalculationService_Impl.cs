@@ -408,6 +408,19 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationService
                                 case Func.EInOutType.BinaryStatus:
                                     shUnittype = 9;
                                     break;
+                                // The input kinds of the project file, as in FillCalculationInputUnitType.
+                                default:
+                                    shUnittype = 0;
+                                    for (iz = 0; iz < MyFunc.InputCount; iz++)
+                                    {
+                                        GetUnitTypeByMeasOrCalIDAsString((uint)currentCalc.Operands[iz], out shUnittypeHelp);
+                                        if (MyFunc.InType[iz] == MyFunc.InType[iy] && shUnittypeHelp != (short)EUnitTypeAlias.UnitUnspecified)
+                                        {
+                                            shUnittype = shUnittypeHelp;
+                                            break;
+                                        }
+                                    }
+                                    break;
                             }
                             this.m_CalculationInputUnitType[ix].ParameterUnitTypeID[iy] = shUnittype;
                         }

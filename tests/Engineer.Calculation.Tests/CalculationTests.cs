@@ -106,6 +106,10 @@ public class CalculationTests : ProjectFixture
         Assert.Equal(new short[] { 2, 1, 2, 1, 2, 1 }, types.Take(6));
         service.GetCalculationInputUnitType(sum, out types);
         Assert.Equal(new short[] { 1, 1 }, types.Take(2));
+        // The details choose the formula again when a calculation is selected after one of another group.
+        service.SetCalculationInputUnitTypesWithSelectedFunction(power);
+        service.GetCalculationInputUnitType(power, out types);
+        Assert.Equal(new short[] { 2, 1, 2, 1, 2, 1 }, types.Take(6));
     }
 
     [Fact]
