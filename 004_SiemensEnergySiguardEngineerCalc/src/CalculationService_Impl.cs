@@ -723,7 +723,8 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationService
         /// <summary>
         /// Reloads all cached data from the project, then re-points the selected calculation at the
         /// new copy with the same ID. SaveCalculations holds the previous array and is indexed with
-        /// the new count, so the old array must be at least as long. Order matters: the unit table
+        /// the new count, so the old array must be at least as long; its empty slots (an undone delete
+        /// makes the new count larger) are skipped. Order matters: the unit table
         /// must be filled before the tree is built, because the tooltips read it.
         /// </summary>
         private void UpdateAllCalculationModules()
@@ -744,7 +745,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationService
             {
                 for (int x = 0; x < m_CalculationCounts; x++)
                 {
-                    if (m_SelectedCalculation.ID == SaveCalculations[x].ID)
+                    if (SaveCalculations[x] != null && m_SelectedCalculation.ID == SaveCalculations[x].ID)
                     {
                         this.m_SelectedCalculation = HCloner.DeepCopy(SaveCalculations[x]);
                         break;

@@ -96,6 +96,19 @@ public class CalculationTests : ProjectFixture
     }
 
     [Fact]
+    public void Undo_of_a_delete_brings_the_selected_calculation_back()
+    {
+        Calculation calc = Add("P", 0);
+        service.UpdateCalculationDetails(calc.ID);
+        Assert.True(service.DeleteTheActualCalculation(calc.ID));
+        service.UpdateAllViews();
+
+        project.UndoProject();
+
+        Assert.Equal(new[] { "P" }, service.RootNodeCalculations.Nodes.Cast<TreeNode>().Select(n => n.Text));
+    }
+
+    [Fact]
     public void Each_input_expects_the_unit_of_the_first_operand_of_its_kind()
     {
         Calculation power = Add("P", 12, 901, 902, 901, 902, 901, 902);
