@@ -96,6 +96,19 @@ public class CalculationTests : ProjectFixture
     }
 
     [Fact]
+    public void Undo_of_a_delete_brings_the_selected_calculation_back()
+    {
+        Calculation calc = Add("P", 0);
+        service.UpdateCalculationDetails(calc.ID);
+        Assert.True(service.DeleteTheActualCalculation(calc.ID));
+        service.UpdateAllViews();
+
+        project.UndoProject();
+
+        Assert.Equal(new[] { "P" }, service.RootNodeCalculations.Nodes.Cast<TreeNode>().Select(n => n.Text));
+    }
+
+    [Fact]
     public void Each_input_expects_the_unit_of_the_first_operand_of_its_kind()
     {
         Calculation power = Add("P", 12, 901, 902, 901, 902, 901, 902);
@@ -106,6 +119,10 @@ public class CalculationTests : ProjectFixture
         Assert.Equal(new short[] { 2, 1, 2, 1, 2, 1 }, types.Take(6));
         service.GetCalculationInputUnitType(sum, out types);
         Assert.Equal(new short[] { 1, 1 }, types.Take(2));
+        // The details choose the formula again when a calculation is selected after one of another group.
+        service.SetCalculationInputUnitTypesWithSelectedFunction(power);
+        service.GetCalculationInputUnitType(power, out types);
+        Assert.Equal(new short[] { 2, 1, 2, 1, 2, 1 }, types.Take(6));
     }
 
     [Fact]
