@@ -446,6 +446,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                     // cannot be scrolled outside the shared range.
                                     currentChart.XMin = XBegin;
                                     currentChart.XMax = XEnd;
+                                    currentChart.Refresh();
                                 }
                             }
                             catch (System.Runtime.InteropServices.InvalidComObjectException comObjectException)
