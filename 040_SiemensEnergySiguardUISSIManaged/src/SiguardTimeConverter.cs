@@ -33,14 +33,14 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         {
             get
             {
-                // Now is read before UtcNow, so the two reads differ by a few ticks; the delta is
-                // the local offset plus that small jitter. Example: UTC+1 gives about 36000000000
-                // ticks, one hour.
-                DateTime MyDateTimeMachine = System.DateTime.Now;
+                // The local offset of one clock read. Example: UTC+1 gives 36000000000 ticks, one
+                // hour.
+                DateTime MyUtcTime = System.DateTime.UtcNow;
+                DateTime MyDateTimeMachine = MyUtcTime.ToLocalTime();
                 // The offset is recomputed on every access, so a daylight saving change moves
                 // results between calls, and it uses today's offset even for ticks from another
                 // season.
-                return (MyDateTimeMachine.Ticks - System.DateTime.UtcNow.Ticks);
+                return (MyDateTimeMachine.Ticks - MyUtcTime.Ticks);
             }
         }
 

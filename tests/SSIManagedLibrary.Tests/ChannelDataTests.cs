@@ -82,5 +82,11 @@ public class ChannelDataTests
         Assert.Equal(86401.0, SiguardTimeConverter.UtcDoubleFromUtcTicks(ticks));
         Assert.Equal(ticks, SiguardTimeConverter.UtcTickFromUtcDouble(86401.0));
         Assert.Equal(10, SiguardTimeConverter.TicksToMilliseconds(109999));
+        // Local time is shifted by the whole local offset, at each call.
+        double local = 86401.0 + TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).TotalSeconds;
+        for (int i = 0; i < 1000; i++)
+        {
+            Assert.Equal(local, SiguardTimeConverter.LocalDoubleFromUtcTicks(ticks));
+        }
     }
 }

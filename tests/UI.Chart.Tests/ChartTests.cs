@@ -214,8 +214,8 @@ public class ChartTests : IDisposable
         DetailedChartView view = OpenChartArea();
         Drop(view, new Label { Name = "PSROverviewChart" });
         Func<TSDIAGRAM> diagram = () => ((List<ChartTable>)Field(view, "chartList"))[0].Chart.Diagram(0);
-        // The two dashed damping ratio lines.
-        Assert.True(Until(() => 2 == diagram().NumSignals));
+        // The two dashed damping ratio lines (the mode may already swing at the first marker).
+        Assert.True(Until(() => 2 <= diagram().NumSignals));
         // Mode1 swings for 5 s of each 20 s cycle of the sample; the marker is moved through a cycle.
         bool shown = false;
         for (int s = 0; s < 20 && !shown; s++)
