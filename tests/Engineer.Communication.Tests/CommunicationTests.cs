@@ -240,7 +240,7 @@ public class CommunicationTests : ProjectFixture
     }
 
     [Fact]
-    public void ICCP_events_page_names_the_OPC_server_and_each_item_when_shown_again_after_a_start()
+    public void ICCP_events_page_names_the_OPC_and_ICCP_servers_and_each_item_when_shown_again_after_a_start()
     {
         AddIccp();
         OPC opc = workItem.SmartParts.AddNew<OPC>();
@@ -252,29 +252,14 @@ public class CommunicationTests : ProjectFixture
         page.OnTreeNodeSelected(TreeTypes.ICCPServerEventObjects, selection);
         DataGridView rows = page.Controls.OfType<DataGridView>().Single();
         DropEvents(rows, new TreeNode("tree4_2nd_page_EventObjects").Nodes.Add("CommFail").Nodes.Add("No link to the OPC server"));
+        DropEvents(rows, new TreeNode("tree4_2nd_page_EventObjects").Nodes.Add("CommFail").Nodes.Add("No link to the ICCP server"));
 
         // a fresh start of the program has no names cached; the page is shown twice
         Siemens.Energy.Siguard.Engineer.ProjectService.ICCP_HELPER.ID2NAME4Events = null;
         page.OnTreeNodeSelected(TreeTypes.ICCPServerEventObjects, selection);
         page.OnTreeNodeSelected(TreeTypes.ICCPServerEventObjects, selection);
 
-        Assert.Equal(new[] { Data.opc.name, "Trip", "Vsum" }, rows.Rows.Cast<DataGridViewRow>().Skip(1).Select(r => r.Cells[5].Value));
-    }
-
-    [Fact]
-    public void ICCP_events_page_names_the_ICCP_servers_when_shown_again_after_a_start()
-    {
-        AddIccp();
-        ICCPServerEventObjects page = workItem.SmartParts.AddNew<ICCPServerEventObjects>();
-        EventArgs<string> selection = Key("ICCP", null, Iccp.name, IccpId, "Groupindication", IccpId);
-        page.OnTreeNodeSelected(TreeTypes.ICCPServerEventObjects, selection);
-        DataGridView rows = page.Controls.OfType<DataGridView>().Single();
-        DropEvents(rows, new TreeNode("tree4_2nd_page_EventObjects").Nodes.Add("CommFail").Nodes.Add("No link to the ICCP server"));
-
-        Siemens.Energy.Siguard.Engineer.ProjectService.ICCP_HELPER.ID2NAME4Events = null;
-        page.OnTreeNodeSelected(TreeTypes.ICCPServerEventObjects, selection);
-
-        Assert.Equal(new[] { Data.iccp.name, Iccp.name }, rows.Rows.Cast<DataGridViewRow>().Skip(1).Select(r => r.Cells[5].Value));
+        Assert.Equal(new[] { Data.opc.name, "Trip", "Vsum", null, Data.iccp.name, Iccp.name }, rows.Rows.Cast<DataGridViewRow>().Skip(1).Select(r => r.Cells[5].Value));
     }
 
     [Fact]
