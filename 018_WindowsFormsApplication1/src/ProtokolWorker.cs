@@ -907,8 +907,8 @@ namespace WindowsFormsApplication1
                 }
                 else
                 {
-                    m_ActSecond = m_NextSecond;
-                    m_NextSecond++;
+                    // The tick that completes the rate falls due at the end of m_NextSecond, so it opens the second now running.
+                    m_ActSecond = m_NextSecond = (UInt32)nowTotalSeconds;
                     m_Ticks = 0;
                     m_TelegramSeconds = (UInt32)(m_ActSecond + secrosses);
                     m_TelegramFracSec = (UInt32)(FOffset + fracsec);
