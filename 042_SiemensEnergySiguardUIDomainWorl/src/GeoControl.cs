@@ -228,6 +228,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.WorldmapModule
       if (container != null)
       {
         IxChannelData ixData;
+        _container = container;
 
         foreach (long chanID in container.ChannelIds())
         {

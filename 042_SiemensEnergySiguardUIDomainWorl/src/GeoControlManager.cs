@@ -163,6 +163,14 @@ namespace Siemens.Energy.Siguard.UI.Domain.WorldmapModule
       }
     }
 
+    public void OnLocatorChange(long currentLocator)
+    {
+      foreach (IxGeoControl c in m_Controls.Values)
+      {
+        c.OnLocatorChange(currentLocator);
+      }
+    }
+
     public void LoadSettings(string Setting)
     {
       if (!checkReferences())

@@ -18,5 +18,6 @@ namespace Siemens.Energy.Siguard.UI.Domain.WorldmapModule
     void Hide();
     bool Visible { get; set; }
     IEnumerable<long> ChannelIds { get; }
+    void OnLocatorChange(long currentLocator);
   }
 }

@@ -4,9 +4,12 @@ using System.Globalization;
 using System.Windows.Forms;
 using System.Xml;
 using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.CompositeUI.EventBroker;
+using Microsoft.Practices.CompositeUI.Utility;
 using Siemens.Energy.Siguard.UI.Infrastructure.Interface;
 using Siemens.Energy.Siguard.UI.Infrastructure.Interface.Services;
 using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces;
+using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types;
 
 namespace Siemens.Energy.Siguard.UI.Domain.WorldmapModule
 {
@@ -47,6 +50,15 @@ namespace Siemens.Energy.Siguard.UI.Domain.WorldmapModule
         m_GeoControlManager.openControl(data.Name, new Point(20, top));
         top += 40 + 15 * data.MeasurementId.Count;
       }
+    }
+
+    /// <summary>
+    /// The info boxes show the values at the current locator, as the other views do.
+    /// </summary>
+    [EventSubscription("LocatorChanged", ThreadOption.UserInterface)]
+    public void OnLocatorChange(object sender, DataEventArgs<LocatorInformation> e)
+    {
+      m_GeoControlManager.OnLocatorChange(e.Data.CurrentLocator);
     }
 
     /// <summary>

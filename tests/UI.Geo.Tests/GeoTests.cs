@@ -10,6 +10,7 @@ using System.Xml;
 using Microsoft.Practices.CompositeUI;
 using Siemens.Energy.Siguard.UI.Domain.Services;
 using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces;
+using Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types;
 using Siemens.Energy.Siguard.UI.Domain.WorldmapModule;
 using Siemens.Energy.Siguard.UI.Infrastructure.Interface;
 using Siemens.Energy.Siguard.UI.Infrastructure.Interface.Services;
@@ -241,5 +242,44 @@ public class GeoTests
             favorites.LoadFavorite("Map");
             Assert.Equal("World map", ((Control)dock.SmartParts.Single()).Text);
         }
+    }
+
+    [Fact]
+    public void OfflineTheInfoBoxShowsTheValuesAtTheTimeMarker()
+    {
+        const long Second = 10000000L;
+        WorkItem root = new WorkItem();
+        root.Items.AddNew<Siemens.Energy.Siguard.UI.Domain.Services.SiGuardServiceModule.Module>().Load();
+        IDPService dp = root.Services.Get<IDPService>();
+        Fake<IShellService> shell = new Fake<IShellService>();
+        shell.On["get_FavoriteManager"] = a => new Fake<IxFavManager>().Object;
+        root.Services.Add<IShellService>(shell.Object);
+        root.WorkItems.AddNew<ControlledWorkItem<Siemens.Energy.Siguard.UI.Domain.WorldmapModule.ModuleController>>().Controller.Run();
+        using (GeoControl box = Application.OpenForms.OfType<GeoControl>().Single())
+        {
+            Label text = box.Controls.OfType<Label>().Single();
+            long now = DateTime.UtcNow.Ticks;
+            Action<int> pump = n => { for (int i = 0; i < n; i++, Thread.Sleep(20)) Application.DoEvents(); };
+            Func<long, string> marker = at =>
+            {
+                dp.ChangeLocator(new LocatorInformation(now - 120 * Second, now - 120 * Second, now - at * Second, now, now) { MouseUp = true });
+                pump(50);
+                return text.Text;
+            };
+            for (int i = 0; i < 20 && !dp.IsPdpStateUp; i++)
+            {
+                pump(10);
+            }
+            dp.ChangeOnline(false);
+            marker(60);
+            for (int i = 0; i < 20 && (text.Text.Contains("Value") || dp.IsReadingData); i++)
+            {
+                pump(50);
+            }
+            // the window's data loaded, the box reads the sample at the marker: five samples (s) on, PMU1_U1's angle differs
+            // anywhere in the stand-in's 20 s cycle
+            Assert.NotEqual(marker(55), marker(60));
+        }
+        ((IDisposable)dp).Dispose();
     }
 }
