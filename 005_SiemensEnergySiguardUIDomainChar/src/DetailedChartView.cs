@@ -354,6 +354,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 }
                 _detailedChartTableLayoutPanel.AutoScrollMinSize = new Size(0, (int)height);
             };
+            // Mono sets the scroll bars of the hidden grid to 0 but leaves its rows scrolled, so the
+            // bars are set back to where the rows stand.
+            _detailedChartTableLayoutPanel.VisibleChanged += delegate
+            {
+                _detailedChartTableLayoutPanel.AutoScrollPosition = new Point(-_detailedChartTableLayoutPanel.AutoScrollPosition.X, -_detailedChartTableLayoutPanel.AutoScrollPosition.Y);
+            };
 
             // The empty panel in row 0 spans both columns and takes dropped signals before any
             // chart exists.

@@ -257,6 +257,22 @@ public class ChartTests : IDisposable
         Assert.Equal("Empty", table.GetControlFromPosition(0, 3).Name);
     }
 
+    // The grid is hidden while a chart is set up; the second chart, scrolled into view, leaves the scroll bar where the
+    // rows stand, so that the arrows and the wheel go on from there.
+    [Fact]
+    public void TheScrollBarStaysWithTheRowsWhenASecondChartIsScrolledIntoView()
+    {
+        DetailedChartView view = OpenChartArea();
+        forms.Last().Height = 600;
+        DropFromList(view, "AllMeasurementListView", "PMU1_F");
+        DropFromList(view, "AllMeasurementListView", "PMU1_U1");
+        TableLayoutPanel table = (TableLayoutPanel)Field(view, "_detailedChartTableLayoutPanel");
+        Assert.True(Until(() => 2 == ((List<ChartTable>)Field(view, "chartList")).Count && Signal(view, 1, 0, 0).GetNumData() > 0));
+
+        Assert.True(0 < -table.AutoScrollPosition.Y);
+        Assert.Equal(-table.AutoScrollPosition.Y, table.VerticalScroll.Value);
+    }
+
     [Fact]
     public void AFavoriteRestoresTheCharts()
     {
