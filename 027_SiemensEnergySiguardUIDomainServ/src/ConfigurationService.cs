@@ -399,7 +399,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 measurement._name = Text(e, "name");
                 measurement._uType = Unit((int)Number(e, "refUnitTypeID"));
                 measurement._cType = type.EndsWith("Phasor") ? eChannelDataType.Phasor : type.EndsWith("Digital") ? eChannelDataType.Digital : eChannelDataType.Analog;
-                // The Engineer writes "0" for no multiplier.
+                // No multiplier is "0" or "" (the Engineer writes its multiplier as a number).
                 string multiplier = Text(e, "unitMultiplier");
                 measurement._multiplier = multiplier == null || multiplier == "0" ? string.Empty : multiplier;
                 measurement._cClass = dataClass;
