@@ -559,11 +559,12 @@ namespace Siemens.Energy.Siguard.PDP.Runtime
         }
 
         /// <summary>
-        /// Requests the samples of the subscription in the time range (to = 1 or 2: then live).
+        /// Requests the samples of the subscription in the time range (to = 1 or 2: then live), one value per resolution
+        /// milliseconds (the channel data provider's milliseconds per pixel).
         /// </summary>
         public uint RequestRange(long from, long to, long resolution)
         {
-            return m_Server.RequestChannels(this, () => Subscription, from, to, resolution);
+            return m_Server.RequestChannels(this, () => Subscription, from, to, resolution * TimeSpan.TicksPerMillisecond);
         }
 
         /// <summary>
