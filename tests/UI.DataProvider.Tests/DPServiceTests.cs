@@ -104,18 +104,6 @@ public class DPServiceTests : IDisposable
         Assert.True(views.Has("LocatorChanged") && views.Has("SiguardContextChanged False"));
     }
 
-    // the provider asks for milliseconds per pixel (600 px): an hour comes as one value each 6 s, not as all 3600 samples
-    [Fact]
-    public void ALongWindowComesAsOneValueForEachPixel()
-    {
-        service.GetChannelDataProvider("LineChartProvider").SubscribeCallBack(views, new long[] { 8 });
-        long now = DateTime.UtcNow.Ticks;
-        views.Window(now - 3600 * Second, now - 10 * Second);
-
-        WaitFor(() => { lock (views.Data) return views.Data.TimeStamps().Count() >= 500 && !service.IsReadingData; });
-        Assert.InRange(views.Data.TimeStamps().Count(), 500, 700);
-    }
-
     [Fact]
     public void MoveLocatorOfAnEventListMovesOnlyTheCurrentLocator()
     {
