@@ -3142,7 +3142,6 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
                         names.Add(geoView.Properties.Name, 1);
                     }
                     ret.AddRange(geoView.Properties.Validate());
-                    foreach (IxGeoViewEdit v in m_GeoViews.Values)
                     {
                         int ret1 = 0;
                         //SUP-44484: used root as currentView, not property.

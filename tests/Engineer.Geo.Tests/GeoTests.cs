@@ -15,7 +15,7 @@ using Xunit;
 
 /// <summary>
 /// The graphics service as the Engineer's catalog builds it, on a copy of the shipped graphics template holding the
-/// substation "Sub A" (channels 7 and 99) in the layer "Grid", served on a free port. The project has measurement 7.
+/// substation "Sub A" (channels 7 and 99) in the layer "Grid", which also links the top layer "Area", served on a free port. The project has measurement 7.
 /// IniFileHandler reads the settings file named by the program's first argument, the runner's test assembly path,
 /// relative to the working directory: a settings file with the InstallPath stands there in the test folder.
 /// </summary>
@@ -56,7 +56,9 @@ public class GeoTests : IDisposable
             server.SetAttribute("Port", port.ToString());
         doc.SelectSingleNode("//GeoItems").InnerXml = "<GeoItem id=\"2\" name=\"Sub A\" displayedName=\"Sub A\" GeoItemType=\"Substation\">" +
             "<coordinates>11.5,48.1,0</coordinates><ChannelReferences><Channel id=\"7\" /><Channel id=\"99\" /></ChannelReferences></GeoItem>";
-        doc.SelectSingleNode("//GeoView").InnerXml = "<GeoItemReference id=\"2\" order=\"1\" />";
+        doc.SelectSingleNode("//GeoView").InnerXml = "<GeoItemReference id=\"2\" order=\"1\" /><GeoViewReference id=\"3\" order=\"2\" />";
+        XmlElement area = (XmlElement)doc.SelectSingleNode("//GeoViews").AppendChild(doc.SelectSingleNode("//GeoView").CloneNode(false));
+        area.SetAttribute("id", "3"); area.SetAttribute("name", "Area"); area.SetAttribute("NetworkLink", "Area");
         file = Path.Combine(dir, "GraphicConfig.xml");
         doc.Save(file);
 
@@ -124,6 +126,7 @@ public class GeoTests : IDisposable
 
         Assert.Contains(infos, i => i.Contains("non existing Channel: 99"));
         Assert.DoesNotContain(infos, i => i.Contains("Channel: 7 "));
+        Assert.Single(infos, i => i == "Graphics Element 'Area' is referenced more than one time");
     }
 
     [Fact]
