@@ -125,12 +125,18 @@ public class DPServiceTests : IDisposable
         Assert.True(views.Has("SiguardContextChanged True"));
     }
 
-    [Fact]
-    public void EventsComeToTheListAndTheLicenceStaysInvalid()
+    // Subscribes the views to the events once the server is ready; gives the time it did.
+    long SubscribeEvents()
     {
         WaitFor(() => views.Has("StatusUpdate Ready"));
         service.GetEventDataProvider("MainEventProvider").Subscribe(views, eEventSubscriptionType.ePresentation);
-        long now = DateTime.UtcNow.Ticks;
+        return DateTime.UtcNow.Ticks;
+    }
+
+    [Fact]
+    public void EventsComeToTheListAndTheLicenceStaysInvalid()
+    {
+        long now = SubscribeEvents();
         views.Window(now - 21 * Second, now - Second);
 
         WaitFor(() => views.Events.Count == 6);
@@ -142,9 +148,7 @@ public class DPServiceTests : IDisposable
     [Fact]
     public void ANarrowedSelectionGetsItsEventsFromTheWiderLoadStillRunning()
     {
-        WaitFor(() => views.Has("StatusUpdate Ready"));
-        service.GetEventDataProvider("MainEventProvider").Subscribe(views, eEventSubscriptionType.ePresentation);
-        long now = DateTime.UtcNow.Ticks;
+        long now = SubscribeEvents();
         views.Window(now - 61 * Second, now - Second);
         views.Window(now - 41 * Second, now - 21 * Second);
 
