@@ -782,7 +782,7 @@ namespace WindowsFormsApplication1
                 mask++;
                 // Flushes a word every 16 bits and at the last digital; this relies on the Tmp
                 // table having DigNum rows.
-                if (mask == 16 || DigNum == mask)
+                if (mask == 16 || row == DigitalTableTmp.Rows[DigNum - 1])
                 {
                     mask = 0;
                     pos += Int16ToBuf(intVal, ref DataFrame, pos);
