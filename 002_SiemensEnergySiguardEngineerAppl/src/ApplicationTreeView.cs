@@ -102,8 +102,8 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 
         /// <summary>
         /// On save, this first runs the update handler directly with a Test update, so the
-        /// selection is re-resolved against the tree. It then publishes the current node's Tag
-        /// again, using the tree kind as the sender.
+        /// selection is re-resolved against the tree. It then publishes the current node again as a
+        /// click sends it (a PSR node in the helper's string form), using the tree kind as the sender.
         /// </summary>
         [EventSubscription("ProjectSave")]
         public void OnProjectSave(object sender, EventArgs e)
@@ -122,7 +122,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                     return;
                 }
 
-                ApplicationDetailsTreeNodeSelected(treetypecurrent, new EngineerInterfaces.EventArgs<string>(treenodecurrent.Tag != null ? treenodecurrent.Tag.ToString() : treenodecurrent.Text));
+                ApplicationDetailsTreeNodeSelected(treetypecurrent, new EngineerInterfaces.EventArgs<string>(treetypecurrent == Library.TreeTypes.PSRs ? Library.TreeNodeHelper.ToString(treenodecurrent) : treenodecurrent.Tag != null ? treenodecurrent.Tag.ToString() : treenodecurrent.Text));
             }
             catch (Exception exc)
             {

@@ -92,6 +92,22 @@ public class ApplicationTests : ProjectFixture
     }
 
     [Fact]
+    public void Save_with_a_PSR_job_selected_keeps_the_job_editor_shown()
+    {
+        psrs.NewPSR(Key());
+        ApplicationTreeView tree = workItem.SmartParts.AddNew<ApplicationTreeView>();
+        ApplicationDetails4PSRs page = workItem.SmartParts.AddNew<ApplicationDetails4PSRs>();
+        service.UpdateApplicationTrees();
+        tree.FillTreeView(service.GetTree());
+        tree.treetypecurrent = TreeTypes.PSRs;
+        tree.treenodecurrent = ((TreeView)tree.Controls.Find("treeViewBigTree", true)[0]).Nodes.Cast<TreeNode>().Single(n => n.Text == "PSRs").Nodes[0].Nodes[0];
+
+        tree.OnProjectSave(null, EventArgs.Empty);
+
+        Assert.True(page.Controls.Find("TBnameJob", true)[0].Visible);
+    }
+
+    [Fact]
     public void PMU_server_check_hands_its_ids_on_in_the_configuration_order()
     {
         Mock<IConfigData> data = new Mock<IConfigData>();
