@@ -21,7 +21,7 @@ public class FavoriteTests
 
         public ISmartPartInfo GetSmartPartInfo(Type smartPartInfoType)
         {
-            return new SiguardDockPanelSmartPartInfo { Title = Text, SiguardDockType = Place, SmartPartType = eSiguardSmartPartType.Kernel };
+            return new SiguardDockPanelSmartPartInfo { Title = Text, SiguardDockType = Place, SmartPartType = eSiguardSmartPartType.Kernel, FloatWidth = 750, FloatHeight = 400 };
         }
     }
 
@@ -162,6 +162,35 @@ public class FavoriteTests
             restarted.RegisterFavSerializer(new Serializer { Manager = restarted, Id = "Worldmap" });
             Assert.Equal("Chart", ((Control)workspace.SmartParts.Single()).Text);
             Assert.Equal("StartUpFavorite", restarted.SelectedFavoriteName);
+        }
+    }
+
+    // A view floated from its tab menu opens at its info's float size; a favourite with the view floating restores it
+    // at the bounds it was saved with.
+    [Fact]
+    public void AFloatedViewOpensAtItsFloatSizeAndAFavoriteRestoresItsBounds()
+    {
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()));
+        using (Form shell = new Form { ClientSize = new System.Drawing.Size(1000, 700) })
+        {
+            SiguardDockPanelWorkspace workspace = new SiguardDockPanelWorkspace { Dock = DockStyle.Fill };
+            shell.Controls.Add(workspace);
+            shell.Show();
+            FavoriteManager favorites = new FavoriteManager(workspace);
+            Serializer serializer = new Serializer { Manager = favorites };
+            favorites.RegisterFavSerializer(serializer);
+            View events = new View { Text = "Events", Place = eSiguardDocType.OperationalLogDock };
+            serializer.Views.Add(events);
+            workspace.Show(events);
+            DockContentHandler handler = ((DockContent)events.FindForm()).DockHandler;
+            handler.DockState = DockState.Float;
+            Assert.Equal(new System.Drawing.Size(750, 400), handler.Pane.FloatWindow.Size);
+
+            System.Drawing.Rectangle saved = new System.Drawing.Rectangle(100, 120, 640, 360);
+            handler.Pane.FloatWindow.Bounds = saved;
+            favorites.SaveFavorite("Floating");
+            favorites.LoadFavorite("Floating");
+            Assert.Equal(saved, ((DockContent)serializer.Views.Last().FindForm()).DockHandler.Pane.FloatWindow.Bounds);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Drawing;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
@@ -216,8 +217,22 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Library.UI
             smartPart.Dock = DockStyle.Fill;
             content.Controls.Add(smartPart);
             _contents.Add(smartPart, content);
+            // The first float of a view opens at its info's float size, about the middle of the window the panel
+            // opened; a view first shown floating (restored from a favourite) keeps the bounds it was shown with.
+            bool floated = info.FloatWidth <= 0 || info.FloatHeight <= 0, shown = false;
             content.DockHandler.DockStateChanged += delegate(object sender, EventArgs e)
             {
+                if (!floated && content.DockHandler.DockState == DockState.Float)
+                {
+                    floated = true;
+                    if (shown)
+                    {
+                        Form window = content.DockHandler.Pane.FloatWindow;
+                        window.Bounds = new Rectangle(window.Left + (window.Width - info.FloatWidth) / 2,
+                            window.Top + (window.Height - info.FloatHeight) / 2, info.FloatWidth, info.FloatHeight);
+                    }
+                }
+                shown = true;
                 if (SmartPartDockStateChanged != null)
                 {
                     SmartPartDockStateChanged(sender, e);
