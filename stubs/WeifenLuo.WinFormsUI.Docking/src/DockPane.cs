@@ -90,6 +90,11 @@ namespace WeifenLuo.WinFormsUI.Docking
             {
                 ShowPane(false);
             }
+            else
+            {
+                // Mono keeps the index of a removed selected page that was not the last, and leaves the page now at it hidden.
+                _tabs.SelectedTab.Show();
+            }
             OnSelectionChanged();
         }
 
