@@ -156,6 +156,25 @@ namespace Siemens.Energy.Siguard.UI.Domain.AlarmEventModule
                   bool visible = Rows[1].Visible;
                   Rows[1].Visible = !visible;
                   Rows[1].Visible = visible;
+                  // Mono's grid keeps its scroll offset when the rows above its first displayed
+                  // row are removed, and then shows only the last rows, with no scroll bar once
+                  // the rows left fit. The offset goes back to the last one that fills the view.
+                  int offset = 0, rest = Rows.GetRowsHeight(DataGridViewElementStates.Visible);
+                  foreach (DataGridViewRow row in Rows)
+                  {
+                     if (rest + ColumnHeadersHeight <= Height)
+                        break;
+                     if (row.Visible)
+                     {
+                        offset += row.Height;
+                        rest -= row.Height;
+                     }
+                  }
+                  if (VerticalScrollBar.Value > offset)
+                  {
+                     VerticalScrollBar.Value = offset;
+                     OnResize(EventArgs.Empty);
+                  }
                }
             }
          }

@@ -185,6 +185,23 @@ public class AlarmEventTests : IDisposable
     }
 
     [Fact]
+    public void ANarrowedListScrolledToItsEndShowsAllItsRows()
+    {
+        shell.Size = new Size(800, 600);
+        IxEventPresentationCallback presenter;
+        AlarmEventList grid = Open("Open events", out presenter);
+        IxEventData[] events = Enumerable.Range(1, 40).Select(i => Event(i * 1000L, i, "A")).ToArray();
+        presenter.OnReceive(Batch(Events(events), null, null), false);
+        // The thumb dragged to the end.
+        ScrollBar bar = grid.Controls.OfType<VScrollBar>().Single();
+        bar.Value = bar.Maximum - bar.LargeChange + 1;
+        typeof(ScrollBar).GetMethod("OnScroll", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(bar, new object[] { new ScrollEventArgs(ScrollEventType.ThumbPosition, bar.Value) });
+        presenter.OnReceive(Batch(null, Events(), Events(events.Take(37).ToArray())), false);
+        Assert.Equal(4, grid.RowCount);
+        Assert.Equal(grid.RowCount, grid.DisplayedRowCount(false));
+    }
+
+    [Fact]
     public void EachClickOnTheTimeHeaderTurnsTheOrderAndKeepsTheFilterRowFirst()
     {
         IxEventPresentationCallback presenter;
