@@ -6,7 +6,8 @@ namespace Siemens.Energy.Siguard.PDP.Tools
 {
     /// <summary>
     /// Main window: overall traffic light and the Install, Automatic and Start buttons for all
-    /// services, and a Details box that shows one row per service in tlpMain.
+    /// services, and a Details box that shows one row per service in tlpMain. Once shown it reads the
+    /// service states again every second, so pending states settle and changes made elsewhere show.
     /// </summary>
     public class MainWindow : Form
     {
@@ -17,6 +18,7 @@ namespace Siemens.Energy.Siguard.PDP.Tools
         private Button btAutomatic;
         private Button btStart;
         private CheckBox cbDetails;
+        private Timer timerUpdate = new Timer { Interval = 1000 };
         private SSCWin.InstallButtonText installAction;
         private SSCWin.AutomaticButtonText automaticAction;
         private SSCWin.StartButtonText startAction;
@@ -66,11 +68,13 @@ namespace Siemens.Energy.Siguard.PDP.Tools
             this.Controls.Add(this.flpOverall);
             this.Text = "PDP Service Control";
             this.Load += new EventHandler(this.MainWindow_Load);
+            this.timerUpdate.Tick += delegate { SSCWin.UpdateMainWindowForms(); };
         }
 
         private void MainWindow_Load(object sender, EventArgs e)
         {
             SSCWin.detailedInformationVisible(cbDetails.Checked);
+            timerUpdate.Start();
         }
 
         private void cbDetails_CheckedChanged(object sender, EventArgs e)

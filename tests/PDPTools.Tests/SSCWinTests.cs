@@ -59,4 +59,18 @@ public class SSCWinTests
         SSCWin.startService(2);
         Assert.Equal(Color.LimeGreen.ToArgb(), ((Bitmap)mw.pbTrafficLight.Image).GetPixel(8, 8).ToArgb());  // one started: Running
     }
+
+    [Fact]
+    public void ShownWindowFollowsAServiceStartedElsewhere()
+    {
+        MainWindow mw = Start();
+        SSCWin.installAllServices();
+        mw.Show();
+        new ServiceController("SIGUARD-PDP").Start(null);                 // e.g. from a second panel
+        for (DateTime end = DateTime.UtcNow.AddSeconds(5); DateTime.UtcNow < end && mw.pbTrafficLight.Image != null
+            && ((Bitmap)mw.pbTrafficLight.Image).GetPixel(8, 8).ToArgb() != Color.LimeGreen.ToArgb(); System.Threading.Thread.Sleep(50))
+            System.Windows.Forms.Application.DoEvents();
+        Assert.Equal(Color.LimeGreen.ToArgb(), ((Bitmap)mw.pbTrafficLight.Image).GetPixel(8, 8).ToArgb());
+        mw.Dispose();
+    }
 }
