@@ -107,8 +107,9 @@ public class FavoriteTests
         }
     }
 
-    // A favourite saved from a larger shell, with a tall pane at the bottom, loads into a smaller one with room for
-    // every view: a view sized to nothing made Mono's form code recurse until the program ended, at every start.
+    // A favourite saved from a larger shell, with a tall pane at the bottom, loads into a smaller one not yet shown (as
+    // at the start) with room for every view: a view sized to nothing made Mono's form code recurse until the program
+    // ended, at every start.
     [Fact]
     public void AFavoriteFromALargerShellLoadsWithRoomForEveryView()
     {
@@ -127,8 +128,10 @@ public class FavoriteTests
             ((DockContent)events.FindForm()).DockHandler.Pane.Height = 800;
             favorites.SaveFavorite("Large");
 
+            shell.Hide();
             shell.ClientSize = new System.Drawing.Size(1000, 400);
             favorites.LoadFavorite("Large");
+            shell.Show();
             Assert.All(workspace.SmartParts.Cast<View>(), view => Assert.True(view.Height > 0, view.Text));
         }
     }

@@ -65,9 +65,12 @@ namespace WeifenLuo.WinFormsUI.Docking
             }
             page.Text = content.DockHandler.TabText;
             form.Visible = true;
-            // Shown first, so that a moved page gets a window to go into.
+            // Shown first, so that a moved page gets a window to go into; the panel's layout waits for the page, as
+            // OnLayout fits only a pane with contents.
+            DockPanel.SuspendLayout();
             ShowPane(true);
             _tabs.TabPages.Add(page);
+            DockPanel.ResumeLayout();
             _tabs.SelectedTab = page;
         }
 
