@@ -188,6 +188,21 @@ public class CommunicationTests : ProjectFixture
     }
 
     [Fact]
+    public void ICCP_server_page_writes_to_its_server_after_a_change_of_its_ID()
+    {
+        AddIccp();
+        ICCPServer page = workItem.SmartParts.AddNew<ICCPServer>();
+        page.OnTreeNodeSelected(TreeTypes.ICCPServer, Key("ICCP", null, Iccp.name, IccpId));
+        ICCPServerPresenter presenter = (ICCPServerPresenter)Presenter(page);
+
+        presenter.UpdateValue(ICCPServerPresenter.ICCP_FIELDS.VALUE4_ICCP_ID, "5");
+        presenter.UpdateValue(ICCPServerPresenter.ICCP_FIELDS.VALUE4_Name, "ICCPX");
+
+        Assert.Equal(5, Iccp.iccpID);
+        Assert.Equal("ICCPX", Iccp.name);
+    }
+
+    [Fact]
     public void ICCP_objects_page_makes_objects_of_the_dropped_measurements_kinds_and_the_ticked_events()
     {
         AddIccp();

@@ -109,13 +109,13 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
                             break;
                         // A value that does not parse as a 64-bit integer is dropped without
                         // notice, but the project is still saved. After a valid change,
-                        // current_iccp still holds the old ID, so further edits match no server
-                        // until the tree is reselected.
+                        // current_iccp follows the new ID, so further edits reach the server.
                         case ICCP_FIELDS.VALUE4_ICCP_ID:
                             long l = 0;
                             if (Int64.TryParse(value, out l))
                             {
                                 iccp.iccpID = l;
+                                current_iccp = l.ToString(m_Ci);
                             }
                             break;
                         case ICCP_FIELDS.VALUE4_ICCP_Version:
