@@ -90,12 +90,19 @@ namespace Siemens.Energy.Siguard.UI.Domain.MeasurementLimitModule
                 return;
             }
 
+            // Read before the limit table registers, which the service then reads its limits from.
+            bool changed = m_LimitService.CheckTableLimitValues();
             _limitEditorView = WorkItem.SmartParts.AddNew<LimitEditorView>();
             _limitEditorView.LimitEditorWorkspace.Show(WorkItem.SmartParts.AddNew<LimitTableView>());
             // Closing the window disposes the editor with its limit table.
             _limitEditorView.Disposed += LimitEditorView_Disposed;
             windows.Show(_limitEditorView);
             m_LimitService.LimitEditorLaunched();
+            // Any status ends limit editing in the chart areas until REMOVED; the changed limits stay changed.
+            if (LimitChangedEvent != null)
+            {
+                LimitChangedEvent(this, new DataEventArgs<eLimitStatus>(changed ? eLimitStatus.Dirty : eLimitStatus.Clean));
+            }
         }
 
         private void LimitEditorView_Disposed(object sender, EventArgs e)

@@ -120,7 +120,19 @@ public class LimitTests : IDisposable
         dp.On["PersistDynamicLimit"] = a => persisted = ((List<ILimitData>)a[1]).Select(l => ((long)a[0], l.Type, l.Value)).ToList();
         chartArea.SaveAllChangedLimits(form);
         Assert.Equal(new[] { (3L, eLimitType.HIGH_2, 50.1) }, persisted);
-        Assert.Equal(new[] { eLimitStatus.INVALID, eLimitStatus.VALID }, chartArea.Statuses.ToArray());
+        Assert.Equal(new[] { eLimitStatus.Clean, eLimitStatus.INVALID, eLimitStatus.VALID }, chartArea.Statuses.ToArray());
+    }
+
+    // While the limit editor is open, no chart area opens a curve limit view (any status but REMOVED ends it there);
+    // an edit not saved yet stays changed.
+    [Fact]
+    public void TheLimitEditorEndsLimitEditingInTheChartAreas()
+    {
+        OpenCurveLimits()[2, 1].Value = "50.1";
+        workspace.Close(workspace.ActiveSmartPart);
+        Assert.Equal(eLimitStatus.REMOVED, chartArea.Statuses.Last());
+        chartArea.EditLimits();
+        Assert.Equal(eLimitStatus.Dirty, chartArea.Statuses.Last());
     }
 
     [Fact]
