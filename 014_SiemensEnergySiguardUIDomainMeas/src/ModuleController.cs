@@ -54,6 +54,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.MeasurementLimitModule
             m_LimitService.CurveLimitViewLaunched();
             // The view's presenter registered itself as the service's curve limit callback when it was built.
             m_LimitService.GetMeasurementLimit(limitInfo.Id);
+            LimitViewOpened(m_LimitService.CheckTableLimitValues());
         }
 
         private void CurveLimitView_ParentChanged(object sender, EventArgs e)
@@ -98,11 +99,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.MeasurementLimitModule
             _limitEditorView.Disposed += LimitEditorView_Disposed;
             windows.Show(_limitEditorView);
             m_LimitService.LimitEditorLaunched();
-            // Any status ends limit editing in the chart areas until REMOVED; the changed limits stay changed.
-            if (LimitChangedEvent != null)
-            {
-                LimitChangedEvent(this, new DataEventArgs<eLimitStatus>(changed ? eLimitStatus.Dirty : eLimitStatus.Clean));
-            }
+            LimitViewOpened(changed);
         }
 
         private void LimitEditorView_Disposed(object sender, EventArgs e)
@@ -110,6 +107,18 @@ namespace Siemens.Energy.Siguard.UI.Domain.MeasurementLimitModule
             _limitEditorView = null;
             m_LimitService.LimitEditorClosed();
             LimitViewClosed();
+        }
+
+        /// <summary>
+        /// A limit view is open: any status ends limit editing in the chart areas until REMOVED, and Dirty lets them
+        /// save the limits changed so far.
+        /// </summary>
+        private void LimitViewOpened(bool changed)
+        {
+            if (LimitChangedEvent != null)
+            {
+                LimitChangedEvent(this, new DataEventArgs<eLimitStatus>(changed ? eLimitStatus.Dirty : eLimitStatus.Clean));
+            }
         }
 
         /// <summary>

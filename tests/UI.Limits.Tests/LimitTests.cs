@@ -120,7 +120,7 @@ public class LimitTests : IDisposable
         dp.On["PersistDynamicLimit"] = a => persisted = ((List<ILimitData>)a[1]).Select(l => ((long)a[0], l.Type, l.Value)).ToList();
         chartArea.SaveAllChangedLimits(form);
         Assert.Equal(new[] { (3L, eLimitType.HIGH_2, 50.1) }, persisted);
-        Assert.Equal(new[] { eLimitStatus.Clean, eLimitStatus.INVALID, eLimitStatus.VALID }, chartArea.Statuses.ToArray());
+        Assert.Equal(new[] { eLimitStatus.Clean, eLimitStatus.Clean, eLimitStatus.INVALID, eLimitStatus.VALID }, chartArea.Statuses.ToArray());
     }
 
     // While the limit editor is open, no chart area opens a curve limit view (any status but REMOVED ends it there);
@@ -144,6 +144,8 @@ public class LimitTests : IDisposable
         Assert.Equal(eLimitStatus.REMOVED, chartArea.Statuses.Last());
 
         DataGridView curve = OpenCurveLimits();
+        // the edit can be saved from any chart area, also one opened since
+        Assert.Equal(eLimitStatus.Dirty, chartArea.Statuses.Last());
         Assert.Equal(new object[] { "50.1", "49.8" }, new[] { curve[2, 1].Value, curve[2, 4].Value });
         Assert.Contains("50.2", curve[2, 1].ToolTipText);
         Assert.Equal(50.1, chartArea.LimitLines.Single(l => l.LimitType == eLimitType.HIGH_2).NewValue);
@@ -222,6 +224,6 @@ public class LimitTests : IDisposable
         curve[2, 1].Value = "50,1";
         Assert.Equal("50.2", curve[2, 1].Value);
         Assert.Equal(0, dp.Count("UpdateDynamicLimit"));
-        Assert.Empty(chartArea.Statuses);
+        Assert.Equal(new[] { eLimitStatus.Clean }, chartArea.Statuses.ToArray());
     }
 }
