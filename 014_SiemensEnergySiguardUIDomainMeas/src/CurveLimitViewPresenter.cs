@@ -109,6 +109,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.MeasurementLimitModule
             
             // Marking follows the update, so the colors apply to the limits just shown.
             View.UpdateCurveLimit(measId, configLimits, newLimits);
+            // Limits changed before this view opened keep saving on after a cell edit here.
+            View.LimitChanged(m_LimitService.CheckTableLimitValues());
 
 
             // Only differing entries are colored here. Entries that match, and configured types

@@ -59,6 +59,7 @@ public class LimitTests : IDisposable
 {
     readonly WorkItem root = new WorkItem();
     readonly Fake<IDPService> dp = new Fake<IDPService>();
+    readonly Fake<IChartService> charts = new Fake<IChartService>();
     readonly ChartArea chartArea = new ChartArea();
     readonly WindowWorkspace windows = new WindowWorkspace(null);
     readonly Form form = new Form();
@@ -66,7 +67,6 @@ public class LimitTests : IDisposable
 
     public LimitTests()
     {
-        Fake<IChartService> charts = new Fake<IChartService>();
         charts.On["GetMeasurement"] = a => root.Services.Get<IConfigurationService>().ChartMeasurementList.Where(m => 3 == m.ID).ToList();
         charts.On["GetMeasurementClass"] = a => eChannelDataClass.CLASS_A;
         root.Services.Add<IDPService>(dp.Object);
@@ -146,6 +146,11 @@ public class LimitTests : IDisposable
         DataGridView curve = OpenCurveLimits();
         // the edit can be saved from any chart area, also one opened since
         Assert.Equal(eLimitStatus.Dirty, chartArea.Statuses.Last());
+        // and a cell left unchanged here does not turn "Save all changed limits" off
+        curve.CurrentCell = curve[2, 4];
+        curve.BeginEdit(false);
+        curve.EndEdit();
+        Assert.Equal(false, charts.Last("CellEditActive")[0]);
         Assert.Equal(new object[] { "50.1", "49.8" }, new[] { curve[2, 1].Value, curve[2, 4].Value });
         Assert.Contains("50.2", curve[2, 1].ToolTipText);
         Assert.Equal(50.1, chartArea.LimitLines.Single(l => l.LimitType == eLimitType.HIGH_2).NewValue);
