@@ -54,6 +54,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.MeasurementLimitModule
             m_LimitService.CurveLimitViewLaunched();
             // The view's presenter registered itself as the service's curve limit callback when it was built.
             m_LimitService.GetMeasurementLimit(limitInfo.Id);
+            LimitViewOpened(m_LimitService.CheckTableLimitValues());
         }
 
         private void CurveLimitView_ParentChanged(object sender, EventArgs e)
@@ -90,12 +91,15 @@ namespace Siemens.Energy.Siguard.UI.Domain.MeasurementLimitModule
                 return;
             }
 
+            // Read before the limit table registers, which the service then reads its limits from.
+            bool changed = m_LimitService.CheckTableLimitValues();
             _limitEditorView = WorkItem.SmartParts.AddNew<LimitEditorView>();
             _limitEditorView.LimitEditorWorkspace.Show(WorkItem.SmartParts.AddNew<LimitTableView>());
             // Closing the window disposes the editor with its limit table.
             _limitEditorView.Disposed += LimitEditorView_Disposed;
             windows.Show(_limitEditorView);
             m_LimitService.LimitEditorLaunched();
+            LimitViewOpened(changed);
         }
 
         private void LimitEditorView_Disposed(object sender, EventArgs e)
@@ -103,6 +107,18 @@ namespace Siemens.Energy.Siguard.UI.Domain.MeasurementLimitModule
             _limitEditorView = null;
             m_LimitService.LimitEditorClosed();
             LimitViewClosed();
+        }
+
+        /// <summary>
+        /// A limit view is open: any status ends limit editing in the chart areas until REMOVED, and Dirty lets them
+        /// save the limits changed so far.
+        /// </summary>
+        private void LimitViewOpened(bool changed)
+        {
+            if (LimitChangedEvent != null)
+            {
+                LimitChangedEvent(this, new DataEventArgs<eLimitStatus>(changed ? eLimitStatus.Dirty : eLimitStatus.Clean));
+            }
         }
 
         /// <summary>

@@ -59,6 +59,7 @@ public class LimitTests : IDisposable
 {
     readonly WorkItem root = new WorkItem();
     readonly Fake<IDPService> dp = new Fake<IDPService>();
+    readonly Fake<IChartService> charts = new Fake<IChartService>();
     readonly ChartArea chartArea = new ChartArea();
     readonly WindowWorkspace windows = new WindowWorkspace(null);
     readonly Form form = new Form();
@@ -66,7 +67,6 @@ public class LimitTests : IDisposable
 
     public LimitTests()
     {
-        Fake<IChartService> charts = new Fake<IChartService>();
         charts.On["GetMeasurement"] = a => root.Services.Get<IConfigurationService>().ChartMeasurementList.Where(m => 3 == m.ID).ToList();
         charts.On["GetMeasurementClass"] = a => eChannelDataClass.CLASS_A;
         root.Services.Add<IDPService>(dp.Object);
@@ -120,7 +120,19 @@ public class LimitTests : IDisposable
         dp.On["PersistDynamicLimit"] = a => persisted = ((List<ILimitData>)a[1]).Select(l => ((long)a[0], l.Type, l.Value)).ToList();
         chartArea.SaveAllChangedLimits(form);
         Assert.Equal(new[] { (3L, eLimitType.HIGH_2, 50.1) }, persisted);
-        Assert.Equal(new[] { eLimitStatus.INVALID, eLimitStatus.VALID }, chartArea.Statuses.ToArray());
+        Assert.Equal(new[] { eLimitStatus.Clean, eLimitStatus.Clean, eLimitStatus.INVALID, eLimitStatus.VALID }, chartArea.Statuses.ToArray());
+    }
+
+    // While the limit editor is open, no chart area opens a curve limit view (any status but REMOVED ends it there);
+    // an edit not saved yet stays changed.
+    [Fact]
+    public void TheLimitEditorEndsLimitEditingInTheChartAreas()
+    {
+        OpenCurveLimits()[2, 1].Value = "50.1";
+        workspace.Close(workspace.ActiveSmartPart);
+        Assert.Equal(eLimitStatus.REMOVED, chartArea.Statuses.Last());
+        chartArea.EditLimits();
+        Assert.Equal(eLimitStatus.Dirty, chartArea.Statuses.Last());
     }
 
     [Fact]
@@ -132,6 +144,13 @@ public class LimitTests : IDisposable
         Assert.Equal(eLimitStatus.REMOVED, chartArea.Statuses.Last());
 
         DataGridView curve = OpenCurveLimits();
+        // the edit can be saved from any chart area, also one opened since
+        Assert.Equal(eLimitStatus.Dirty, chartArea.Statuses.Last());
+        // and a cell left unchanged here does not turn "Save all changed limits" off
+        curve.CurrentCell = curve[2, 4];
+        curve.BeginEdit(false);
+        curve.EndEdit();
+        Assert.Equal(false, charts.Last("CellEditActive")[0]);
         Assert.Equal(new object[] { "50.1", "49.8" }, new[] { curve[2, 1].Value, curve[2, 4].Value });
         Assert.Contains("50.2", curve[2, 1].ToolTipText);
         Assert.Equal(50.1, chartArea.LimitLines.Single(l => l.LimitType == eLimitType.HIGH_2).NewValue);
@@ -210,6 +229,6 @@ public class LimitTests : IDisposable
         curve[2, 1].Value = "50,1";
         Assert.Equal("50.2", curve[2, 1].Value);
         Assert.Equal(0, dp.Count("UpdateDynamicLimit"));
-        Assert.Empty(chartArea.Statuses);
+        Assert.Equal(new[] { eLimitStatus.Clean }, chartArea.Statuses.ToArray());
     }
 }
