@@ -202,6 +202,48 @@ public class CommunicationTests : ProjectFixture
         Assert.Equal("ICCPX", Iccp.name);
     }
 
+    // the tree of the tab, filled, with the node at the given positions selected as on a click
+    DataDistributionTreeView Tree(TreeTypes page, params int[] place)
+    {
+        DataDistributionTreeView tree = workItem.SmartParts.AddNew<DataDistributionTreeView>();
+        ((DataDistributionTreeViewPresenter)Presenter(tree)).OnProjectReady(null, EventArgs.Empty);
+        TreeView view = (TreeView)typeof(DataDistributionTreeView).GetField("treeViewDD", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tree);
+        TreeNodeCollection nodes = view.Nodes;
+        foreach (int i in place.Take(place.Length - 1)) nodes = nodes[i].Nodes;
+        tree.treetypecurrent = page;
+        tree.CreateControl();
+        view.SelectedNode = nodes[place.Last()];
+        return tree;
+    }
+
+    [Fact]
+    public void ICCP_server_page_follows_the_server_whose_ID_a_redo_changed()
+    {
+        AddIccp();
+        ICCPServer page = workItem.SmartParts.AddNew<ICCPServer>();
+        Tree(TreeTypes.ICCPServer, 1, 0);
+        ICCPServerPresenter presenter = (ICCPServerPresenter)Presenter(page);
+        presenter.UpdateValue(ICCPServerPresenter.ICCP_FIELDS.VALUE4_ICCP_ID, "7");
+        project.UndoProject();
+
+        project.RedoProject();
+        presenter.UpdateValue(ICCPServerPresenter.ICCP_FIELDS.VALUE4_Name, "ICCPX");
+
+        Assert.Equal("ICCPX", Iccp.name);
+    }
+
+    [Fact]
+    public void C37118_page_leaves_a_deleted_PMU_server_for_its_PDC_server()
+    {
+        AddPdcAndPmu();
+        DataDistributionTreeView tree = Tree(TreeTypes.PDCServer, 0, 0, 0);
+
+        tree.GetType().GetMethod("toolStripButton_Delete_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { null, EventArgs.Empty });
+
+        Assert.Equal(-1, Data.PDCServers[0].NoPMUServers);
+        Assert.Null(c37118.GetType().GetField("pmuInArray", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(c37118));
+    }
+
     [Fact]
     public void ICCP_objects_page_makes_objects_of_the_dropped_measurements_kinds_and_the_ticked_events()
     {

@@ -243,7 +243,7 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule {
                 if (treenodecurrent_dd != null) {
                     // The stored current node belongs to the cleared tree, so it is mapped to its
                     // counterpart in the rebuilt one.
-                    treeViewDD.SelectedNode =  TreeNodeHelper.GetNewTreeNode_AfterUpdateTV(treenodecurrent_dd, treeViewDD);
+                    treeViewDD.SelectedNode = NodeAfterUpdate(treenodecurrent_dd);
                     string sBuffer;
                     if (treenodecurrent_dd.Parent == null) sBuffer = DD_LEVEL.DD_LEVEL_IS_ROOT.ToString();
                     else if (treenodecurrent_dd.Parent.Parent == null) sBuffer = " " + DD_LEVEL.DD_LEVEL_IS_TREETYPE;
@@ -295,6 +295,18 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule {
                 ErrorInfoHandler.Show(e.Message + e.StackTrace, "DataDistributionTreeView.OnUpdateProjectData");
                 throw;
             }
+        }
+
+        /// <summary>
+        /// The node of the rebuilt tree for tnOld. An item whose id or name was changed (by an
+        /// edit, undo or redo), or that was deleted, has another key: the item at its place is
+        /// taken, else its parent, so the pages show what the tree selects.
+        /// </summary>
+        private TreeNode NodeAfterUpdate(TreeNode tnOld) {
+            TreeNode tn = TreeNodeHelper.GetNewTreeNode_AfterUpdateTV(tnOld, treeViewDD);
+            if (tn != null || tnOld.Parent == null) return tn;
+            TreeNode parent = NodeAfterUpdate(tnOld.Parent);
+            return parent != null && tnOld.Index < parent.Nodes.Count ? parent.Nodes[tnOld.Index] : parent;
         }
 
         /// <summary>
