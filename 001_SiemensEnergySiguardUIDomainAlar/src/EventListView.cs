@@ -410,7 +410,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.AlarmEventModule
                 {
                     // Ascending: searches from both ends at once; loop moves up from the first
                     // data row and rev down from the last, and it stops at the first row with a
-                    // larger timestamp or once the new row is larger than the row at rev.
+                    // larger timestamp or once the new row is not smaller than the row at rev,
+                    // where it goes right after that row.
                     for (int loop = 1, rev = eventList.RowCount; loop <= rev; )
                     {
                         rev--;
@@ -433,9 +434,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.AlarmEventModule
                                 break;
                             }
                             loop++;
-                            if ((long)obj[0] > (long)eventList.Rows[rev].Cells[0].Value)
+                            if ((long)obj[0] >= (long)eventList.Rows[rev].Cells[0].Value)
                             {
-                                eventList.Rows.Add(row);
+                                eventList.Rows.Insert(rev + 1, row);
                                 if (m_Presenter.Online == false)
                                     break;
                                 m_LastAddedRowIndex = rev;

@@ -217,6 +217,21 @@ public class AlarmEventTests : IDisposable
     }
 
     [Fact]
+    public void RowsAddedToAListInTimeOrderGoInTheirPlace()
+    {
+        DataGridViewCellMouseEventArgs click = new DataGridViewCellMouseEventArgs(0, -1, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
+        foreach (string button in new[] { "Open events", "Open alarm" })
+        {
+            IxEventPresentationCallback presenter;
+            AlarmEventList grid = Open(button, out presenter);
+            presenter.OnReceive(Batch(Events(Event(100, 1, "A"), Event(200, 2, "A"), Event(300, 3, "A")), null, null), false);
+            typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { click });
+            presenter.OnReceive(Batch(null, Events(Event(250, 5, "A"), Event(200, 6, "A")), Events()), false);
+            Assert.Equal(new object[] { 100L, 200L, 200L, 250L, 300L }, Column(grid, 0));
+        }
+    }
+
+    [Fact]
     public void ARightClickOnAColumnHeaderShowsTheColumnMenuAtThePointer()
     {
         IxEventPresentationCallback presenter;
