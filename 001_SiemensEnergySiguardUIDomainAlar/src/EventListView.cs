@@ -339,6 +339,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.AlarmEventModule
         {
             this.eventList.CurrentLocator = currentLocator;
             this.eventList.CheckTimeFrame();
+            // The old line may lie on rows whose state did not change, which are not redrawn.
+            this.eventList.Invalidate();
         }
 
         public void StartUpdate(int rowsCount)
