@@ -113,6 +113,8 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
             m_Stopped = true;
             try
             {
+                // The accept loop adds workers under this lock, also while Stop runs.
+                lock (m_ResponseWorker)
                 foreach (GeoWebServerWorker socketWorker in m_ResponseWorker)
                 {
                     // Do not abort a worker thread, so the current catch operation could be finished...

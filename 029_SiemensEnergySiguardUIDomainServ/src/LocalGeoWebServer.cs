@@ -117,6 +117,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 
             try
             {
+                // The accept loop adds workers under this lock, also while Stop runs.
+                lock (m_ResponseWorker)
                 foreach (GeoWebServerWorker worker in m_ResponseWorker)
                 {
                     worker.Join();
