@@ -141,8 +141,8 @@ public class ConfigurationServiceTests
     {
         IConfigurationService config = Sample();
         // eLimitType has alias names, so the values are compared, not their text
-        Assert.Equal(new[] { (eLimitType.HIGH_1, true, 240.0), (eLimitType.LOW_1, true, 220.0), (eLimitType.NOMINAL, true, 230.0) }, config.GetLimit(1).Limits.Select(l => (l.Type, l.Enabled, l.Value)));
-        Assert.Equal(new[] { (eLimitType.HIGH_2, true, 50.2), (eLimitType.LOW_2, false, 49.8) }, config.GetLimit(3).Limits.Select(l => (l.Type, l.Enabled, l.Value)));
+        Assert.Equal(new[] { (eLimitType.HIGH_3, false, 0.0), (eLimitType.HIGH_2, false, 0.0), (eLimitType.HIGH_1, true, 240.0), (eLimitType.LOW_1, true, 220.0), (eLimitType.LOW_2, false, 0.0), (eLimitType.LOW_3, false, 0.0), (eLimitType.NOMINAL, true, 230.0) }, config.GetLimit(1).Limits.Select(l => (l.Type, l.Enabled, l.Value)));
+        Assert.Equal(new[] { (eLimitType.HIGH_3, false, 0.0), (eLimitType.HIGH_2, true, 50.2), (eLimitType.HIGH_1, false, 0.0), (eLimitType.LOW_1, false, 0.0), (eLimitType.LOW_2, false, 49.8), (eLimitType.LOW_3, false, 0.0) }, config.GetLimit(3).Limits.Select(l => (l.Type, l.Enabled, l.Value)));
         config.GetLimit(2).Limits.Add(new LimitData(eLimitType.HIGH_3));
         Assert.Empty(config.GetLimit(2).Limits);
     }

@@ -147,7 +147,7 @@ public class DomainServicesTests
 
         limits.GetMeasurementLimit(3);
         Assert.Equal(50.2, configured.Single(l => l.Type == eLimitType.HIGH_2).Value);
-        Assert.Equal(new[] { 50.1, 49.8 }, merged.Select(l => l.Value));
+        Assert.Equal(new[] { 0, 50.1, 0, 0, 49.8, 0 }, merged.Select(l => l.Value));
         Assert.Equal(50.1, toCharts.Single(l => l.LimitType == eLimitType.HIGH_2).NewValue);
         Assert.True(limits.CheckTableLimitValues());
 
