@@ -248,7 +248,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 					// Globale Struktur anlegen geq alle SmartPart IDs werden geördert werden
 					xmlDoc.DocumentElement.AppendChild(sgL);
 
-					foreach (var view in chartViews)
+					// Settings come in the order of the views' numbers, so the views go in that order
+					// too (the smart part collection may hold them in another after a reload).
+					foreach (var view in chartViews.OrderBy(v => int.Parse(v.Name.Replace("ChartView", String.Empty), m_CultureInfo)))
 					{
 						var sgGroup = xmlDoc.CreateElement("ChartView");
 						var chartId = m_ShellService.FavoriteManager.GetIdOfSmartPart(view);

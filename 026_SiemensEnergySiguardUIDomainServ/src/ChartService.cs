@@ -390,6 +390,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 // A fresh set of favourites is built on each read. The chart, list and detailed
                 // presenter lists are paired by index, so all three must have been registered and
                 // removed in step. Otherwise an index error or a mismatched group results.
+                ChartFavData restored = _favData;
                 _favData = new ChartFavData();
                 _favData.RefPhasorData.ChannelId = _refPhasorID;
                 _favData.RefPhasorData.Active = -1 != _refPhasorID;
@@ -410,6 +411,15 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                         // A non-numeric suffix makes Convert.ToInt32 throw a FormatException.
                         int Id = Convert.ToInt32(_chartPresenters[i].Callback.ChartViewName.Replace("ChartView", String.Empty), m_CultureInfo);
                         _favData.SmartPartGroupList.Add(Id, SPGroup);
+                    }
+                }
+                // A view restored from a favourite registers once it is first shown (a tab behind
+                // another is not); until then it keeps its restored settings.
+                foreach (KeyValuePair<int, SmartPartGroup> group in restored.SmartPartGroupList)
+                {
+                    if (group.Value.Name.Length > 0 && !_favData.SmartPartGroupList.ContainsKey(group.Key))
+                    {
+                        _favData.SmartPartGroupList.Add(group.Key, group.Value);
                     }
                 }
 
@@ -530,6 +540,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             // the "ChartView" prefix are ignored.
             if (chartViewName.StartsWith("ChartView"))
             {
+                // A view closed before it was shown leaves no restored settings behind.
+                _favData.SmartPartGroupList.Remove(Convert.ToInt32(chartViewName.Replace("ChartView", String.Empty), m_CultureInfo));
+
                 // Remove chart presenter
                 for (int i = 0; i < _chartPresenters.Count; i++)
                 {

@@ -302,6 +302,28 @@ public class ChartTests : IDisposable
         Assert.Equal(u1, charts.ReferencePhasor);
     }
 
+    // A restored chart area behind another tab is not shown yet: a favourite saved meanwhile keeps its chart, and the
+    // area still brings it back once shown.
+    [Fact]
+    public void AFavoriteSavedBeforeARestoredChartAreaIsShownKeepsItsCharts()
+    {
+        DetailedChartView view = OpenChartArea();
+        DropFromList(view, "AllMeasurementListView", "PMU1_F");
+        Assert.True(Until(() => Signal(view, 0, 0, 0).GetNumData() > 0));
+        XmlDocument favorite = new XmlDocument(), saved = new XmlDocument();
+        favorite.LoadXml("<Favorite/>");
+        controller.Serialize(favorite);
+        Control restored = controller.Deserialize(favorite).Values.Single();
+
+        saved.LoadXml("<Favorite/>");
+        controller.Serialize(saved);
+        Assert.Equal(1, saved.SelectNodes("//ChartSmartParts/ChartView//Signal").Count);
+        Show(restored);
+        DetailedChartView again = Find<DetailedChartView>(forms.Last());
+        Assert.True(Until(() => 1 == ((List<ChartTable>)Field(again, "chartList")).Count));
+        Assert.Equal("PMU1_F", Signal(again, 0, 0, 0).Name);
+    }
+
     // Through the shell's favourite manager on the dock workspace: loading clears the dock, the chart module releases
     // the open area and restores the saved one, which is saved again.
     [Fact]
