@@ -462,11 +462,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         }
 
         /// <summary>
-        /// Saves the selection between the locators.
+        /// Saves the selection between the locators; for the PSS simulation the whole window, which it corrects.
         /// </summary>
         public void SaveToCsv(string FileName)
         {
-            m_CommandFacade.SaveToCsv(FileName, m_CurrentLocator.LeftLocator, m_CurrentLocator.RightLocator, CurrentPermanentNumber());
+            m_CommandFacade.SaveToCsv(FileName, IsPSSSimulation ? m_CurrentLocator.Left : m_CurrentLocator.LeftLocator, IsPSSSimulation ? m_CurrentLocator.Right : m_CurrentLocator.RightLocator, CurrentPermanentNumber());
         }
 
         /// <summary>

@@ -181,4 +181,17 @@ public class DPServiceTests : IDisposable
         Assert.InRange(File.ReadAllLines(file).Count(l => l.Contains(";8;Power system state;")), 10, 11);
         File.Delete(file);
     }
+
+    [Fact]
+    public void PssSimulationSavesTheWholeWindowAsCsv()
+    {
+        long now = DateTime.UtcNow.Ticks;
+        views.Window(now - 20 * Second, now - 10 * Second);
+        service.IsPSSSimulation = true;
+        string file = Path.GetTempFileName();
+        service.SaveToCsv(file);
+        WaitFor(() => File.ReadAllLines(file).Length > 1);
+        Assert.InRange(File.ReadAllLines(file).Count(l => l.Contains(";8;Power system state;")), 20, 21);
+        File.Delete(file);
+    }
 }
