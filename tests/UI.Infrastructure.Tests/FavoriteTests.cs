@@ -64,6 +64,16 @@ public class FavoriteTests
         return ((DockContent)view.FindForm()).DockHandler.DockState;
     }
 
+    // The dock workspace in the shown shell, with the favourites in a folder of their own.
+    private static SiguardDockPanelWorkspace ShownWorkspace(Form shell)
+    {
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()));
+        SiguardDockPanelWorkspace workspace = new SiguardDockPanelWorkspace { Dock = DockStyle.Fill };
+        shell.Controls.Add(workspace);
+        shell.Show();
+        return workspace;
+    }
+
     [Fact]
     public void AFavoriteIsSavedListedLoadedWithItsLayoutAndDeleted()
     {
@@ -113,12 +123,9 @@ public class FavoriteTests
     [Fact]
     public void AFavoriteFromALargerShellLoadsWithRoomForEveryView()
     {
-        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()));
         using (Form shell = new Form { ClientSize = new System.Drawing.Size(1000, 900) })
         {
-            SiguardDockPanelWorkspace workspace = new SiguardDockPanelWorkspace { Dock = DockStyle.Fill };
-            shell.Controls.Add(workspace);
-            shell.Show();
+            SiguardDockPanelWorkspace workspace = ShownWorkspace(shell);
             FavoriteManager favorites = new FavoriteManager(workspace);
             Serializer serializer = new Serializer { Manager = favorites };
             favorites.RegisterFavSerializer(serializer);
@@ -141,12 +148,9 @@ public class FavoriteTests
     [Fact]
     public void TheStartUpFavoriteLoadsOnceTheProgramsFiveModulesHaveRegistered()
     {
-        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()));
         using (Form shell = new Form())
         {
-            SiguardDockPanelWorkspace workspace = new SiguardDockPanelWorkspace { Dock = DockStyle.Fill };
-            shell.Controls.Add(workspace);
-            shell.Show();
+            SiguardDockPanelWorkspace workspace = ShownWorkspace(shell);
             FavoriteManager favorites = new FavoriteManager(workspace);
             Serializer charts = new Serializer { Manager = favorites, Id = "Chartmodule" };
             favorites.RegisterFavSerializer(charts);
@@ -173,12 +177,9 @@ public class FavoriteTests
     [Fact]
     public void AFloatedViewOpensAtItsFloatSizeAndAFavoriteRestoresItsBounds()
     {
-        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()));
         using (Form shell = new Form { ClientSize = new System.Drawing.Size(1000, 700) })
         {
-            SiguardDockPanelWorkspace workspace = new SiguardDockPanelWorkspace { Dock = DockStyle.Fill };
-            shell.Controls.Add(workspace);
-            shell.Show();
+            SiguardDockPanelWorkspace workspace = ShownWorkspace(shell);
             FavoriteManager favorites = new FavoriteManager(workspace);
             Serializer serializer = new Serializer { Manager = favorites };
             favorites.RegisterFavSerializer(serializer);
