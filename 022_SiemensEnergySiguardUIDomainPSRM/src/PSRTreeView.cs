@@ -275,9 +275,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.PSRModule
 
         public PSRFavTreeView FavoriteSettings
         {
+            // A view restored from a favourite builds its tree once first shown (a tab behind
+            // another is not); until then it keeps its restored settings.
             get
             {
-                return GetFavorites();
+                return Created ? GetFavorites() : m_PSRService.GetPSRTreeViewFavorites(Name);
             }
             set
             {

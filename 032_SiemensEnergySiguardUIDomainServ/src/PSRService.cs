@@ -169,16 +169,17 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
          {
             // Each read rebuilds the favorites from the views open right now and replaces anything
             // assigned through the setter, so GetPSRTreeViewFavorites sees the layout from the
-            // latest read or assignment.
-            m_FavData = new PSRFavData();
+            // latest read or assignment. A view not shown yet answers from the settings so far.
+            PSRFavData favorites = new PSRFavData();
             PSRFavTreeView favData;
             foreach (TreePresenter treePresenter in m_TreePresenters)
             {
                favData = new PSRFavTreeView();
                favData = treePresenter.Callback.TreeViewFavorites;
-               m_FavData.TreeViewList.Add(favData);
+               favorites.TreeViewList.Add(favData);
             }
 
+            m_FavData = favorites;
             return m_FavData;
          }
 

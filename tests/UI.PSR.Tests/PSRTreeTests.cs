@@ -148,4 +148,29 @@ public class PSRTreeTests
         Assert.Equal("Mode1", restoredTree.Nodes[0].Nodes[1].Text);
         Assert.False(Tree(restored[2]).Nodes[0].IsExpanded);
     }
+
+    // A restored tree behind another tab is not shown yet: a favourite saved meanwhile keeps its settings, and the tree
+    // still brings them back once shown.
+    [Fact]
+    public void AFavoriteSavedBeforeARestoredTreeIsShownKeepsItsSettings()
+    {
+        PSRTreeView view = OpenTree();
+        Tree(view).Nodes[0].Expand();
+        ((ToolStrip)view.Controls.Find("treeViewToolStrip", true)[0]).Items["showNamesButton"].PerformClick();
+        favorites.On["GetIdOfSmartPart"] = a => 1;
+        XmlDocument favorite = new XmlDocument(), saved = new XmlDocument();
+        favorite.LoadXml("<Favorite/>");
+        controller.Serialize(favorite);
+        view.FindForm().Close();
+        Control restored = controller.Deserialize(favorite).Values.Single();
+
+        saved.LoadXml("<Favorite/>");
+        controller.Serialize(saved);
+        Assert.Equal(favorite.OuterXml, saved.OuterXml);
+        Form form = new Form();
+        form.Controls.Add(restored);
+        form.Show();
+        Assert.True(Tree(restored).Nodes[0].IsExpanded);
+        Assert.Equal("PSR1_Job1_P", Tree(restored).Nodes[0].Nodes[0].Text);
+    }
 }
