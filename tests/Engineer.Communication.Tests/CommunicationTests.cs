@@ -369,4 +369,21 @@ public class CommunicationTests : ProjectFixture
 
         Assert.DoesNotContain(Data.iccp.ICCPServer.Last().iccpID.ToString(), new[] { Data.opc.opcdaID, Data.opc.OPCDAServer.opcdaID });
     }
+
+    [Fact]
+    public void Drag_and_drop_options_stay_hidden_over_the_measurement_list_when_a_C37118_node_is_selected()
+    {
+        using (Form form = new Form())
+        {
+            DataDistributionView_4ALL_3DD view = workItem.SmartParts.AddNew<DataDistributionView_4ALL_3DD>();
+            form.Controls.Add(view);
+            form.Show();
+            // the tree publishes a selection twice for a click (AfterSelect, then MouseUp)
+            view.OnTreeNodeSelected(TreeTypes.PDCServer, Key("C37118", null));
+            view.OnTreeNodeSelected(TreeTypes.PDCServer, Key("C37118", null));
+
+            // under Mono a collapsed pane shown again covers the list at its former height
+            Assert.False(view.Controls.Find("smartPartPlaceholder2a", true).Single().Visible);
+        }
+    }
 }

@@ -128,9 +128,9 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
 
                 //---- full visible
                 smartPartPlaceholder2_RightLower.Visible = true;
-                // All three right and middle panes are first made visible. The checks below then
-                // hide the right panes for root and folder nodes.
-                smartPartPlaceholder2a_RightUpper.Visible = true;
+                // The lower right and middle panes are first made visible (the upper right pane is
+                // left as Show_DragDropOptions set it). The checks below then hide the right panes
+                // for root and folder nodes.
                 smartPartPlaceholder3_Middle.Visible = true;
 
                 //-------------- invisible
