@@ -387,8 +387,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.AlarmEventModule
                     // The search runs from both ends at once, starting at index 1 to skip the
                     // filter row. If the time is smaller than the row at the top index it is
                     // inserted there, and if it is not smaller than the row at the bottom index it
-                    // goes right after that row. For example, with times 10, 20, 30 in rows 1 to 3, the value 25 is
-                    // compared with 10 and 30, then with 20 and 20, and is inserted at row 3.
+                    // goes right after that row. For example, with times 10, 20, 30 in rows 1 to
+                    // 3, the value 25 is compared with 10 and 30, then with 20 and 20, and is
+                    // inserted at row 3.
                     for (int up = 1, down = eventList.RowCount; up <= down; )
                     {
                         down--;
