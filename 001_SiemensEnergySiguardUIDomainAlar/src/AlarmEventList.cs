@@ -365,7 +365,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.AlarmEventModule
                      // The value also counts as in use while it is the filter cell's current
                      // selection. Otherwise the active filter value would disappear from its own
                      // list.
-                     if ((row.Index != dataRow.Index && row.Cells[cell.ColumnIndex].Value == filterValue) || (string)filterCell.Value == (string)filterValue)
+                     if ((row.Index != dataRow.Index && Object.Equals(row.Cells[cell.ColumnIndex].Value, filterValue)) || Object.Equals(filterCell.Value, filterValue))
                      {
                         isInUse = true;
                      }
