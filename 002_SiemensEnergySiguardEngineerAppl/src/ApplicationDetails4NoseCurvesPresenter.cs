@@ -250,11 +250,13 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                             break;
                         case NoseCurveTypeOfInfo.Pmax:
                             dvalue=nosecurve.Pmax ;
-                            // Six zeros are appended to the text before parsing, so an input of
+                            // The parsed value is multiplied by 1000000, so an input of
                             // "12" is stored as 12000000.
-                            svalue += "000000";
                             if (double.TryParse(svalue, out nosecurve.Pmax))
+                            {
+                                nosecurve.Pmax *= 1000000;
                                 datashouldberesaved = dvalue != nosecurve.Pmax;
+                            }
                             break;
                         case NoseCurveTypeOfInfo.ROhm:
                             dvalue=nosecurve.Line.ROhm ;
@@ -272,12 +274,14 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                             datashouldberesaved = oldstringvalue != nosecurve.Type.ToString();
                             break;
                         case NoseCurveTypeOfInfo.Umax:
-                            // Three zeros are appended before parsing, so "400" is stored as
+                            // The parsed value is multiplied by 1000, so "400" is stored as
                             // 400000.
-                            svalue += "000";
                             dvalue=nosecurve.Umax ;
                             if (double.TryParse(svalue, out nosecurve.Umax))
+                            {
+                                nosecurve.Umax *= 1000;
                                 datashouldberesaved = dvalue != nosecurve.Umax;
+                            }
                             break;
                         case NoseCurveTypeOfInfo.XOhm:
                             dvalue=nosecurve.Line.XOhm ;

@@ -147,6 +147,18 @@ public class ApplicationTests : ProjectFixture
     }
 
     [Fact]
+    public void Curve_editor_scales_a_fractional_Pmax_and_Umax()
+    {
+        curves.NewNoseCurve();
+        string id = Data.NCs[0].ID.ToString();
+        curves.UpdateAfterTextChanged(id, NoseCurveTypeOfInfo.Pmax, 12.5.ToString());
+        curves.UpdateAfterTextChanged(id, NoseCurveTypeOfInfo.Umax, 0.4.ToString());
+
+        Assert.Equal(12.5e6, Data.NCs[0].Pmax);
+        Assert.Equal(400, Data.NCs[0].Umax);
+    }
+
+    [Fact]
     public void Tree_check_for_a_new_job_answers_none_after_the_first_PSR_and_names_a_new_job()
     {
         psrs.NewPSR(Key());
