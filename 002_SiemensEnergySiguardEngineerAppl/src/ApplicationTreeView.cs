@@ -594,7 +594,6 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 
                     if (tncurrent != null)
                     {
-                        treeViewBigTree.SelectedNode = tncurrent;
                         tncurrent.BackColor = System.Drawing.Color.White;
                     }
 
