@@ -172,6 +172,10 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationModule
                     {
                         bIsValid = true;
                     }
+                    else
+                    {
+                        bIsValid = false;
+                    }
                 }
                 else
                 {
