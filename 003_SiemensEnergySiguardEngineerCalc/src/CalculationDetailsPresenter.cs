@@ -658,7 +658,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationModule
 								// A function outside all groups keeps its inputs only when the
 								// same formula is chosen again.
 								List<int> newFuncIDsDefault = new List<int>();
-								newFuncIDsDefault.Add(m_FunctionID);
+								newFuncIDsDefault.Add(iLastFuncID);
 								bIsPrevCalculation = TakePreviousCalculation(newFuncIDsDefault, currentCalculation, aFuncs[ii]);
 							break;
 						} 
