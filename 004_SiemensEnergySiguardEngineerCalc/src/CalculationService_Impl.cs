@@ -432,7 +432,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationService
                     if (MyFunc != null && this.ProveOnCircularReferences(currentCalc, out errorMessage, out inputArray, false) == true)
                     {
                         //inputArray[] informs about input parameter which is involved in circular reference.
-                        for (ix1 = 0; ix1 < m_AllCalculations[ix].NoRefIDs + 1; ix1++)
+                        for (ix1 = 0; ix1 < inputArray.Count; ix1++)
                         {
                             if (inputArray[ix1] == true)
                             {
@@ -891,7 +891,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationService
                     }
                 }
             }
-            bInvalidDescription = ProofOfDoubleNames(MyCalculation);
+            bInvalidDescription = bInvalidDescription || ProofOfDoubleNames(MyCalculation);
             return bInvalidDescription;
         }
         /// <summary>
@@ -998,7 +998,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationService
             Calculation[] myCalculation = _ProjectService.CalculationConfigData.Calculations;
             string TooltipString = "";
             bool bErrorIsFound = false;
-            for (int ix = 0; ix <= _ProjectService.CalculationConfigData.NoCalculations + 1; ix++)
+            for (int ix = 0; ix < _ProjectService.CalculationConfigData.NoCalculations + 1; ix++)
             {
                 if (myCalculation[ix].ID == CalcID)
                 {
@@ -1358,6 +1358,10 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationService
                             else
                             {
                                 MyFunction = GetFunctionOfACalculation(MyCalc);
+                                if (MyFunction == null)
+                                {
+                                    continue;
+                                }
                                 bool bUnitTypeMismatch = false;
 
                                 // InType is indexed by operand position, so the function's input
@@ -1797,7 +1801,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationService
             {
                 ErrorInfoHandler.Show("MyCalculation is not initialized!", "AddNewCalculation!");
             }
-            return this.m_SelectedCalculation.ID;
+            return this.m_SelectedCalculation != null ? this.m_SelectedCalculation.ID : 0;
         }
         /// <summary>
         /// Handles the deletion of calculations when the action is made by the user.
