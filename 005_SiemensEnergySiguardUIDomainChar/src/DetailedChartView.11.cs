@@ -54,7 +54,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     // Workspace keys are one above the table row. If a limit editor sits in any
                     // row the chart covers, the panel keeps to column 0 so column 1 stays free for
                     // the editor.
-                    for (int i = (row - rowOffset); i <= (row - rowOffset + cntDiagram); i++)
+                    for (int i = (row - rowOffset); i < (row - rowOffset + cntDiagram); i++)
                     {
                         if ((limitPair.Key - 1) == i)
                         {
