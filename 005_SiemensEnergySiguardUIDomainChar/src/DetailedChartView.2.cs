@@ -346,10 +346,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 													}
 													else
 													{
-														// Dynamic scaling widens the stored YMin/YMax with
+														// Maximized scaling widens the stored YMin/YMax with
 														// the visible range, so the axis can grow but never
 														// shrink.
-														if (minY != null && maxY != null && YAxisSettingsEnum.DYNAMIC == entry.Value.YAxisSetting)
+														if (minY != null && maxY != null && YAxisSettingsEnum.MAXIMIZED == entry.Value.YAxisSetting)
 														{
 															minY = Math.Min(signal.GetMinYValue(chart.XBegin, chart.XEnd), minY.Value);
 															maxY = Math.Max(signal.GetMaxYValue(chart.XBegin, chart.XEnd), maxY.Value);
@@ -498,7 +498,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 																						minY = -maxY;
 
 																						kvp.Value.YAxis.End = maxY.Value + ((maxY.Value - minY.Value) * 0.2);
-																						kvp.Value.YAxis.Begin = (-1) * yAxis.End;
+																						kvp.Value.YAxis.Begin = (-1) * kvp.Value.YAxis.End;
 																					}
 																				}
 																				else
@@ -672,8 +672,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 																break;
 														}
 
-														// These values are stored for the next call: dynamic
-														// and maximized modes widen from them, and manual
+														// These values are stored for the next call: maximized
+														// modes widen from them, and manual
 														// mode does not use them.
 														entry.Value.YMin = minY;
 														entry.Value.YMax = maxY;
