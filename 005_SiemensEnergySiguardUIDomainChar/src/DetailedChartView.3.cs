@@ -725,9 +725,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                     }
                                 }
                             }
-                            // Redrawn once for each matching workspace entry, so the change
+                            // Redrawn once for the first matching workspace entry, so the change
                             // becomes visible.
                             chart.Refresh();
+                            break;
                         }
                     }
                 }
