@@ -186,6 +186,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         }
                     }
 
+                    panel = (Panel)_detailedChartTableLayoutPanel.GetControlFromPosition(0, index) ?? panel;
                     if (ChartPanelType.Empty.ToString() != panel.Name)
                     {
                         this.RemoveElementsFromLimitList(index, false);
