@@ -449,6 +449,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         {
                             favMeasIdCount = itemTagData.FavMeasIdCount;
                         }
+                        else if (null == itemArray)
+                        {
+                            favMeasIdCount = 1;
+                        }
                         else if (item == itemArray[0])
                         {
                             favMeasIdCount = Math.Min(16, itemArray.Length); ;

@@ -192,6 +192,24 @@ public class ChartTests : IDisposable
         Assert.InRange(Math.Sqrt(Math.Pow(signal.GetXData(last), 2) + Math.Pow(signal.GetYData(last), 2)), 445, 465);
     }
 
+    // An event row (as the alarm and event lists drag it) of a phasor dropped on a phasor chart adds its curve.
+    [Fact]
+    public void AnEventRowOfAPhasorDroppedOnAPhasorChartAddsItsCurve()
+    {
+        DetailedChartView view = OpenChartArea();
+        DropFromList(view, "AllMeasurementListView", "PMU1_U1");
+        Assert.True(Until(() => Signal(view, 0, 0, 0).GetNumData() > 0));
+        DataGridViewRow row = new DataGridViewRow();
+        for (int i = 0; i < 3; i++)
+        {
+            row.Cells.Add(new DataGridViewTextBoxCell());
+        }
+        row.Cells[2].Value = ((ListViewItemTagData)Select(view, "AllMeasurementListView", "PMU2_U1")[0].Tag).MeasurementId.ToString();
+        DropOn(((TableLayoutPanel)Field(view, "_detailedChartTableLayoutPanel")).GetControlFromPosition(0, 0), row.Cells);
+
+        Assert.True(Until(() => "PMU2_U1" == Signal(view, 0, 0, 1).Name));
+    }
+
     [Fact]
     public void ANoseCurveDrawsItsCurve()
     {
