@@ -56,7 +56,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
 			// Protect the Division chart from deleting the axis diagram.
 			if (other_diag_in_chart && ChartPanelType.FormulaLineChart.ToString() == openedForm.Name && 
-				  row != ((int)_diagCount[found.Value.ChartInTable-1]-1) )
+				  button != ((int)_diagCount[found.Value.ChartInTable-1]-1) )
 			{
 				// In a formula line chart that shares a chart, only the diagram at the last row
 				// index of that chart may be closed. Any other diagram in it only produces a
