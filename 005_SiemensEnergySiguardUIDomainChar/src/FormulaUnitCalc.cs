@@ -141,8 +141,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         return unitList[0];    // A = unit of E
                     }
                     return (int)UnitListEnum.UL_NO_UNIT;    // F = no fitting Unit
-                // Here, unlike MUL and DIV, only a unitless F keeps E's unit. E=5 and F=5 give no
-                // unit.
+                // Like MUL and DIV, a unitless F or F equal to E keeps E's unit. E=5 and F=5 give
+                // 5.
                 case 20:    //ADD => Compare unit depending on E value
                     if (unitList[0] == (int)UnitListEnum.UL_NO_UNIT) // E = No Unit
                     {
@@ -152,7 +152,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     {
                         return (int)UnitListEnum.UL_NO_UNIT;
                     }
-                    if (unitList[1] == (int)UnitListEnum.UL_NO_UNIT) // F = no Unit
+                    if (unitList[1] == (int)UnitListEnum.UL_NO_UNIT || unitList[1] == unitList[0]) // F = no Unit or F = E
                     {
                         return unitList[0];    // A = unit of E
                     }

@@ -27,6 +27,7 @@ public class RuleTests
 
     [Theory]
     [InlineData(20, Voltage, NoUnit, Voltage)]
+    [InlineData(20, Voltage, Voltage, Voltage)]    // the sum of two voltages is a voltage
     [InlineData(21, Voltage, Voltage, 9)]          // equal units give the dimensionless id 9
     [InlineData(1, Voltage, Voltage, Voltage)]
     [InlineData(1, Voltage, Current, NoUnit)]
