@@ -499,10 +499,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule.Views.AxisDialogView
             {
                 if (0 <= kvp.Key && kvp.Value.Signal != null && kvp.Value.YAxis != null)
                 {
-                    // A curve without data stops the whole first pass, not just this curve, so
-                    // later curves keep their old YAxisMax and are not saved in kvpList.
+                    // A curve without data is skipped in the first pass. It keeps its old
+                    // YAxisMax and is not saved in kvpList.
                     if (GetPhasorValue(kvp.Value) < 0)
-                        break;
+                        continue;
                     else
                     {
                         kvp.Value.MaxValueInPhasorSignal = GetPhasorValue(kvp.Value);
