@@ -66,12 +66,12 @@ namespace Siemens.Energy.Siguard.PDP.PMU_Comm_UI_cs
                 nativeHandle = IntPtr.Zero;
                 throw new SharedMemoryException("Unable to map shared memory segment PDC. GetLastError = " + win32ErrorCode);
             }
-            segmentSize = (int)Marshal.ReadIntPtr(nativePointer);
+            segmentSize = Marshal.ReadInt32(nativePointer);
             this.segmentName = MAPFILENAME;
         }
         public int getSegmentSize()
         {
-            segmentSize = (int)Marshal.ReadIntPtr(nativePointer);
+            segmentSize = Marshal.ReadInt32(nativePointer);
             return segmentSize;
         }
         public int getConnCount()
