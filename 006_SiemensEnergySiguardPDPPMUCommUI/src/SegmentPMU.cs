@@ -66,12 +66,12 @@ namespace Siemens.Energy.Siguard.PDP.PMU_Comm_UI_cs
             }
             // The size is read once here. getConnCount uses this cached value until getSegmentSize
             // is called.
-            this.segmentSize = (int) Marshal.ReadIntPtr(nativePointer);
+            this.segmentSize = Marshal.ReadInt32(nativePointer);
             this.segmentName = MAPFILENAME;
         }
         public int getSegmentSize()
         {
-            this.segmentSize = (int)Marshal.ReadIntPtr(nativePointer);
+            this.segmentSize = Marshal.ReadInt32(nativePointer);
             return this.segmentSize;
         }
         public int getConnCount()
