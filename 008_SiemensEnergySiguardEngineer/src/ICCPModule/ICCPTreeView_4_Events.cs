@@ -42,6 +42,7 @@ namespace Siemens.Energy.Siguard.Engineer.ICCPModule
 
         private TreeNode tncurrent;
         private TreeTypes ttcurrent;
+        private bool m_SelectingFromMouseUp;
         /// <summary>
         /// Set from the mouse-up path classification and passed as the sender of the selection
         /// event.
@@ -434,6 +435,9 @@ namespace Siemens.Energy.Siguard.Engineer.ICCPModule
         {
             // Assigning here moves the gray highlight to the new node.
             treenodecurrent_dd = e.Node;
+            // A selection made by a click or by MouseUp is announced in MouseUp, with the tree
+            // type of the new node.
+            if (m_SelectingFromMouseUp || e.Action == TreeViewAction.ByMouse) { return; }
             string strKey;
             // Key format by depth. A root gives "DD @tag path", a level-1 node gives " OUT @tag
             // path", and deeper nodes give " IN @parentTag @tag path".
@@ -482,7 +486,9 @@ namespace Siemens.Energy.Siguard.Engineer.ICCPModule
             {
                 // The node under the pointer is selected explicitly, so a click on an already
                 // selected node still announces it.
-                iccpTree_2ndPage.SelectedNode = nodeAt;
+                m_SelectingFromMouseUp = true;
+                try { iccpTree_2ndPage.SelectedNode = nodeAt; }
+                finally { m_SelectingFromMouseUp = false; }
 
                      MouseButtons relButton = e.Button;
                 treenodecurrent_dd = nodeAt;
