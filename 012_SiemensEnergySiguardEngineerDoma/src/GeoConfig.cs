@@ -275,27 +275,26 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
                     }
 
                     if (entry.Value.Parent == null)
-                        break;
+                        continue;
 
                     CreateView(entry.Value.Properties, entry.Value.Parent.Properties, -1, eProjectUpdateReason.Update);
-                    break;
 
                 }
 
 
                 //delete views that are deleted
-                foreach (KeyValuePair<string, IxGeoViewEdit> entry in m_GeoViews)
+                foreach (KeyValuePair<string, IxGeoViewEdit> entry in m_GeoViews.ToList())
                 {
                     // The root entries are not in the incoming document and must not be deleted.
                     if ((entry.Key == "root") || (entry.Key == ""))
                         continue;
-                    if (!views.ContainsKey(entry.Key))
+                    // CreateView gave each view it created a new id in the incoming properties, so
+                    // the ids are looked up there rather than among the keys.
+                    if (!views.Values.Any(v => v.Properties.Id == entry.Key))
                     {
+                        // DeleteView removes entries from m_GeoViews, so the loop runs over a
+                        // copy of the entries.
                         DeleteView(entry.Value.Properties, eProjectUpdateReason.Delete);
-                        // DeleteView removes entries from m_GeoViews, so the loop stops after the
-                        // first deletion. Enumerating the changed dictionary further would throw
-                        // InvalidOperationException.
-                        break;
                     }
 
                 }
@@ -313,18 +312,19 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
                         }
                         continue;
                     }
+                    if (entry.Value.Parent == null)
+                        continue;
                     CreateItem(entry.Value.Properties, entry.Value.Parent.Properties, -1, eProjectUpdateReason.Update);
                 }
 
                 //delete items that are deleted
-                foreach (KeyValuePair<string, IxGeoItemEdit> entry in m_GeoItems)
+                foreach (KeyValuePair<string, IxGeoItemEdit> entry in m_GeoItems.ToList())
                 {
                     if (!items.ContainsKey(entry.Key))
                     {
                         DeleteItem(entry.Value.Properties, eProjectUpdateReason.Update);
-                        // DeleteItem removes from m_GeoItems, so the loop stops after one deletion
-                        // for the same reason.
-                        break;
+                        // DeleteItem removes from m_GeoItems, so the loop runs over a copy for
+                        // the same reason.
                     }
                 }
             }
@@ -1017,6 +1017,7 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
             else
             {
                 m_GeoViews["root"].Properties.NetworkLink = "EngineerUI.kml";
+                m_RootGeoView = m_GeoViews["root"];
 
                 //foreach loaded element that has no parent add to m_RootView
                 foreach (IxGeoViewEdit view in m_GeoViews.Values)
@@ -1027,7 +1028,6 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
                         m_RootGeoView.addChild(view, -1);  //Serialize ALL Items in ADDING ORDER!!!!
                     }
                 }
-                m_RootGeoView = m_GeoViews["root"];
             }
 
             //create new Google root view
@@ -1036,14 +1036,14 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
                 m_GoogleRootGeoViewData = m_Factory.CreateGoogleRootView(m_GeoWebServerData.Href);
                 m_GoogleRootGeoView = new GeoView(m_GoogleRootGeoViewData);
                 m_GoogleRootGeoView.addChild(m_RootGeoView, 0);
+                m_GeoViews.Add("GoogleRootGeoView", m_GoogleRootGeoView);
             }
             else
             {
                 m_GeoViews["GoogleRootGeoView"].Properties.NetworkLink = "RootLayer.kml";
+                m_GoogleRootGeoView = m_GeoViews["GoogleRootGeoView"];
                 m_GoogleRootGeoView.addChild(m_RootGeoView, 0);
             }
-
-            m_GeoViews.Add("GoogleRootGeoView", m_GoogleRootGeoView);
         }
 
         /// <summary>

@@ -120,6 +120,22 @@ public class GeoTests : IDisposable
     }
 
     [Fact]
+    public void UndoAndRedoOfTwoNewLayersRemoveAndRestoreBoth()
+    {
+        GeoConfig geo = (GeoConfig)service.GeModel;
+        IxGeoViewProperties grid = geo.Views.First(v => v.Properties.Name == "Grid").Properties;
+        XmlDocument before = geo.GetGeneration();
+        geo.CreateView(new GeoViewProperties { Name = "New 1" }, grid, -1, eProjectUpdateReason.Update);
+        geo.CreateView(new GeoViewProperties { Name = "New 2" }, grid, -1, eProjectUpdateReason.Update);
+        XmlDocument after = geo.GetGeneration();
+
+        geo.SetGeneration(before);
+        Assert.Empty(geo.Views.Where(v => v.Properties.Name.StartsWith("New")));
+        geo.SetGeneration(after);
+        Assert.Equal(new[] { "New 1", "New 2" }, geo.Views.Select(v => v.Properties.Name).Where(n => n.StartsWith("New")).OrderBy(n => n));
+    }
+
+    [Fact]
     public void ValidationReportsChannelsTheProjectLacks()
     {
         string[] infos = service.Validate().Select(v => v.Message).ToArray();
