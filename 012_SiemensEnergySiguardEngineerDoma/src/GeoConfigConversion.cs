@@ -34,8 +34,8 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
 
 		private void GetConfVersionInfo()
 		{
-			// Throws if the file could not be loaded, because m_LinqDoc is then still null.
-			XAttribute versionAttr = m_LinqDoc.Attribute("version");
+			// If the file could not be loaded, m_LinqDoc is still null and the attribute counts as missing.
+			XAttribute versionAttr = m_LinqDoc != null ? m_LinqDoc.Attribute("version") : null;
 			// A missing version attribute counts as 2.0.
 			m_ConfVersionMajor = 2;
 			m_ConfVersionMinor = 0;
