@@ -446,9 +446,9 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
                 double dLongitude = 0;
                 double dAltitude = 0;
                 //Cell[0] has Longitude value ; Cell[1] has Latitude value ; Cell[2] has Height value.
-                bool bSuccess = double.TryParse(row.Cells[0].Value.ToString(), System.Globalization.NumberStyles.Any, CultureInfo.InstalledUICulture, out dLongitude);
-                bSuccess = bSuccess && double.TryParse(row.Cells[1].Value.ToString(), System.Globalization.NumberStyles.Any, CultureInfo.InstalledUICulture, out dLatitude);
-                bSuccess = bSuccess && double.TryParse(row.Cells[2].Value.ToString(), System.Globalization.NumberStyles.Any, CultureInfo.InstalledUICulture, out dAltitude);
+                bool bSuccess = double.TryParse(row.Cells[0].Value.ToString(), System.Globalization.NumberStyles.Any, m_CI, out dLongitude);
+                bSuccess = bSuccess && double.TryParse(row.Cells[1].Value.ToString(), System.Globalization.NumberStyles.Any, m_CI, out dLatitude);
+                bSuccess = bSuccess && double.TryParse(row.Cells[2].Value.ToString(), System.Globalization.NumberStyles.Any, m_CI, out dAltitude);
 
                 if (bSuccess == false)
                     break;
