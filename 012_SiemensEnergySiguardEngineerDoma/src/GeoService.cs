@@ -447,6 +447,10 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
         public void OnProjectLoad(object sender, EventArgs e)
         {
             m_Instance = GoogleEarthInstance.Instance;
+            if (m_Instance.goolgeearth_already_run_by_other_application && Process.GetProcessesByName("googleearth").Length <= 0)
+            {
+                m_Instance.goolgeearth_already_run_by_other_application = false;
+            }
             // Repeated ProjectLoad events are ignored until OnProjectEmpty clears m_Loaded.
             // StartDataModel must run after m_Instance is assigned, because the presenter is built
             // with it.
