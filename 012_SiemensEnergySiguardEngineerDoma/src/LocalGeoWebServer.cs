@@ -121,7 +121,10 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
                     socketWorker.Join();
                 }
                 // Now, after completion of all other worker's actions, abort this thread (it is blocked in a call to Accept())
-                m_ListenerThread.Abort();
+                if (m_ListenerThread != null)
+                {
+                    m_ListenerThread.Abort();
+                }
                 if (m_Socket.Connected)
                 {
                     m_Socket.Disconnect(false);
@@ -142,7 +145,10 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
             {
                 // In finally, so the aborted listener gets up to 500 ms to end even when closing
                 // the socket threw.
-                this.m_ListenerThread.Join(500);
+                if (this.m_ListenerThread != null)
+                {
+                    this.m_ListenerThread.Join(500);
+                }
             }
             // Only the delivery flags and the temp name list are dropped here; the documents stay
             // in m_Files until Clear.
