@@ -10,13 +10,13 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Library.UI
 
         void IShowStrategy.Show(IDockPanelWorkspace workspace, IDockContent content)
         {
-            // Floating content is shown again at its float pane's client rectangle. Docked content
+            // Floating content is shown again at its float window's screen bounds. Docked content
             // reopens in the state given by ShowHint.
             if (content.DockHandler.DockState == DockState.Float)
             {
                 content.DockHandler.Show(
                     workspace.DockPanel,
-                    ((Control)content.DockHandler.FloatPane).ClientRectangle);
+                    content.DockHandler.FloatPane.FloatWindow.Bounds);
             }
             else
             {
