@@ -183,8 +183,8 @@ namespace Siemens.Energy.Siguard.Engineer.PMUService
         /// </summary>
         public PMUDev GetNodePMUDev(TreeNode node)
         {
-            // no tag - so the root node
-            if (node.Tag == null)
+            // no tag or top level - so the root node
+            if (node.Tag == null || node.Level == 0)
             {
                 // for a stupid reason I have to test for "this.Level == 0" so that "this.Parent.Parent == null" 
                 if (node.Level == 0)
