@@ -60,9 +60,9 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectModule
 
         public ISmartPartInfo GetSmartPartInfo(Type smartPartInfoType)
         {
-            // Window settings are returned only when the requested type is a base class of
-            // WindowSmartPartInfo. Any other request gets just the title and description.
-            if (typeof(WindowSmartPartInfo).IsSubclassOf(smartPartInfoType))
+            // Window settings are returned only when the requested type is WindowSmartPartInfo or a
+            // base class of it. Any other request gets just the title and description.
+            if (smartPartInfoType == typeof(WindowSmartPartInfo) || typeof(WindowSmartPartInfo).IsSubclassOf(smartPartInfoType))
             {
                 var wspi = new WindowSmartPartInfo();
                 wspi.Title = "Create New Project";
