@@ -373,7 +373,10 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectModule
             //apply skins once more, otherwise sorting removes them
             ISkinObject skinObject = _presenter.WorkItem.Services.Get<ISkinObject>();
 
-            AllMeasurementListView.BackColor = skinObject.GetLightButtonBackgoundSkinColor();
+            if (skinObject != null)
+            {
+                AllMeasurementListView.BackColor = skinObject.GetLightButtonBackgoundSkinColor();
+            }
 
             // Repaints so the reapplied back color shows right away.
             Refresh();
