@@ -39,6 +39,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.PSSModule
         
         static Thread s_resizeThread = null;
         static Thread s_moveCursorThread = null;
+        private SynchronizationContext _uiContext;
 
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1044:PropertiesShouldNotBeWriteOnly")]
          [ServiceDependency]
@@ -762,6 +763,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.PSSModule
         private void _OnView_ToggleSimulation_Handler()
         {
             _PSSService.TogglePSSSimulation();
+            _RefreshSimulationState();
+        }
+
+        private void _RefreshSimulationState()
+        {
             View.SetSimulationText(_PSSService.SimulationButtonLabel(_PSSService.IsSimulation));
             if ((_PSSService.IsServerUp) && _limitChanged && (!_PSSService.IsOnline))
             {
@@ -815,6 +821,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.PSSModule
 
         private void StartMoveCursorThread()
         {
+            _uiContext = SynchronizationContext.Current;
             ThreadStart start = new ThreadStart(SendLocation);
             s_moveCursorThread = new Thread(start);
             s_moveCursorThread.Name = @"SendLocation";
@@ -829,7 +836,14 @@ namespace Siemens.Energy.Siguard.UI.Domain.PSSModule
             {
                 Thread.Sleep(200);
             }
-            _OnView_SelectionChanged_Handler();
+            if (_uiContext != null)
+            {
+                _uiContext.Post(delegate { _OnView_SelectionChanged_Handler(); }, null);
+            }
+            else
+            {
+                _OnView_SelectionChanged_Handler();
+            }
         }
 
         private void UpdateView()
@@ -864,7 +878,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.PSSModule
         {
             // Refreshes the simulation button and provider state before drawing. Simulated curves
             // are replaced only when the new set is non-empty.
-            _OnView_ToggleSimulation_Handler();
+            _RefreshSimulationState();
             IDictionary<double, IxChannelData> simulationData = _PSSService.PSSSimulationValues;
             if (null != simulationData)
             {

@@ -136,4 +136,15 @@ public class PssTests
         presenter.OnLimitChange(null, new DataEventArgs<eLimitStatus>(eLimitStatus.VALID));
         Assert.False(view.Object.SimulationEnabled);
     }
+
+    [Fact]
+    public void ArrivingSimulationValuesKeepTheSimulationRunning()
+    {
+        Mock<IPSSService> service = new Mock<IPSSService>();
+        Mock<IPowerSystemStatusView> view = new Mock<IPowerSystemStatusView>();
+        PowerSystemStatusViewPresenter presenter = Ready(service, view);
+        service.Setup(s => s.IsSimulation).Returns(true);
+        presenter.OnUpdateSimulation(null, EventArgs.Empty);
+        service.Verify(s => s.TogglePSSSimulation(), Times.Never());
+    }
 }
