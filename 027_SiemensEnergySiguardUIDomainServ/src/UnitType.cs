@@ -100,10 +100,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         /// <returns> HashCode.</returns>
         public override int GetHashCode()
         {
-            // This throws NullReferenceException when Name or Unit is null, although Equals
-            // accepts nulls. XOR also lets fields cancel; for example, Id 3 with equal Name and
-            // Unit strings hashes to 3.
-            return Id.GetHashCode() ^ Name.GetHashCode() ^ Unit.GetHashCode();
+            // A null Name or Unit contributes 0, since Equals accepts nulls. XOR also lets fields
+            // cancel; for example, Id 3 with equal Name and Unit strings hashes to 3.
+            return Id.GetHashCode() ^ (Name == null ? 0 : Name.GetHashCode()) ^ (Unit == null ? 0 : Unit.GetHashCode());
         }
 
         /// <summary>
