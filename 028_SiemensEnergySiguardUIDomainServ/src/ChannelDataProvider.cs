@@ -533,7 +533,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                         // No locator is known yet, so every channel is registered with the queue's
                         // default compression.
                         List<int> multiCompression = new List<int>();
-                        for (int i = 0; i < ChannelIds.Count; i++)
+                        for (int i = 0; i < _ChannelIdList.Count; i++)
                         {
                             multiCompression.Add(_RequestQueue.Compression);
                         }
@@ -1547,20 +1547,21 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                         _ChannelProcessor.PreProcessContainer(_Buffer);
                         trace_stopProcess();
 
-                        if (_Cache.TimeStamps().Count() >= _maxNumberOfTimestamps)
+                        lock (_Cache)
                         {
-                            System.Diagnostics.Trace.WriteLine("ChannelDataProvider: " + _Name + ", Cache Overflow: Cache from " + _Cache.TimeStamps().Count() + " timestamps to " + _reducedNumberOfTimestamps + " timestamps reduced");
-                            _Cache.TrimLeft((int)(_Cache.TimeStamps().Count() - _reducedNumberOfTimestamps));
+                            if (_Cache.TimeStamps().Count() >= _maxNumberOfTimestamps)
+                            {
+                                System.Diagnostics.Trace.WriteLine("ChannelDataProvider: " + _Name + ", Cache Overflow: Cache from " + _Cache.TimeStamps().Count() + " timestamps to " + _reducedNumberOfTimestamps + " timestamps reduced");
+                                _Cache.TrimLeft((int)(_Cache.TimeStamps().Count() - _reducedNumberOfTimestamps));
+                            }
+                            _Cache.addContainer(_Buffer);
+                            _ChannelProcessor.setRightDataFlagForFormulas(_Buffer, _Cache);
+
+                            trace_startProcess();
+                            _ChannelProcessor.PostProcessContainer(_Buffer, _Cache);
+                            trace_stopProcess();
                         }
-                        _Cache.addContainer(_Buffer);
-                        _ChannelProcessor.setRightDataFlagForFormulas(_Buffer, _Cache);
 
-                        trace_startProcess();
-                        _ChannelProcessor.PostProcessContainer(_Buffer, _Cache);
-                        trace_stopProcess();
-
-                        // A new buffer is created, not cleared, since the old instance is now part
-                        // of the cache contents.
                         _Buffer = new ChannelDataContainer();
                         trace_stopCache();
                         trace_cache();
@@ -2354,6 +2355,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         /// </summary>
         private void processFormula(long ChannelId)
         {
+            lock (_Buffer)
             lock (_Cache)
             {
                 lock (_ClassCCache)
@@ -2365,9 +2367,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                             _Buffer.addChannelValues(_ClassCCache.TimeSlice(l).Values);
                         }
                     }
-                    flushBuffer();
                 }
             }
+            flushBuffer();
         }
 
 
