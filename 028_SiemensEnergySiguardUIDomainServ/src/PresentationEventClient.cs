@@ -133,9 +133,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             {
                 if (_type == eEventSubscriptionType.eLatestFiltered)
                 {
-                    // Whatever AddAlarmContainer returns becomes the flag, so a false return can
-                    // cancel an update that has not been dispatched yet.
-                    _bUpdated = _presentationEvents.AddAlarmContainer(container);
+                    // Whatever AddAlarmContainer returns is OR-ed into the flag, so a false return
+                    // keeps an update that has not been dispatched yet.
+                    _bUpdated |= _presentationEvents.AddAlarmContainer(container);
                 }
                 else
                 {
@@ -144,15 +144,14 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                     {
                         IxEventDataContainer containerChopped;
                         containerChopped = container.GetSubSet(_locatorTimeRange);
-                        // Assigning the result, rather than OR-ing it, can clear a pending update
-                        // the same way.
-                        _bUpdated = _presentationEvents.AddEventContainer(containerChopped);
+                        // The result is OR-ed in, so a pending update is kept the same way.
+                        _bUpdated |= _presentationEvents.AddEventContainer(containerChopped);
                         containerChopped.Clear();
                         containerChopped = null;
                     }
                     else
                     {
-                        _bUpdated = _presentationEvents.AddEventContainer(container);
+                        _bUpdated |= _presentationEvents.AddEventContainer(container);
                     }
                 }
             }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Siemens.Energy.Siguard.UI.Domain.Services;
 using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
@@ -54,5 +55,29 @@ public class EventDataTests
         Assert.Equal(new long[] { 1 }, shown.DelEvents.TimeStamps());
         Assert.False(shown.AddAlarmContainer(List(2, 3, 4)));
         Assert.Equal(3, shown.Count);
+    }
+
+    class AlarmList : IxEventPresentationCallback
+    {
+        public List<bool> Resets = new List<bool>();
+        public long Shown;
+        public void OnReceive(IxEventDataPresentationContainer container, bool reset) { Resets.Add(reset); Shown = container.AllEvents.Count; }
+    }
+
+    [Fact]
+    public void AlarmGoneWhileTheListIsBusyReloadsTheListOnceItIsFree()
+    {
+        AlarmList list = new AlarmList();
+        PresentationEventClient client = new PresentationEventClient(eEventSubscriptionType.eLatestFiltered, list, new TimeRange(0, 0));
+        client.AddContainer(List(1, 2));
+        client.Dispatch();
+        client.SetClientBusy(true);
+        client.AddContainer(List(2));
+        client.Dispatch();
+        client.AddContainer(List(2));
+        client.SetClientBusy(false);
+        client.Dispatch();
+        Assert.Equal(new[] { false, true }, list.Resets);
+        Assert.Equal(1, list.Shown);
     }
 }
