@@ -719,7 +719,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             { 
                 lLayer.Add(view.Properties.Name);
             }
-            return null;
+            return lLayer;
         }
 
         /// <summary>
@@ -1793,10 +1793,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 if (StateStyle.Attributes[i].Name == "MaxValue")
                 {
                     string str_max = StateStyle.Attributes[i].Value;
-                    // Unlike the other numbers in this file, MaxValue and MinValue are parsed with
-                    // the current culture, so the decimal separator depends on the machine. On
-                    // failure the bound stays 0 and a warning is logged.
-                    bool Parsed = double.TryParse(str_max, out max);
+                    // MaxValue and MinValue are parsed with the invariant culture, like the other
+                    // numbers in this file. On failure the bound stays 0 and a warning is logged.
+                    bool Parsed = double.TryParse(str_max, System.Globalization.NumberStyles.Float, m_Ci, out max);
 
                     if (!Parsed)
                     {
@@ -1806,7 +1805,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 else if (StateStyle.Attributes[i].Name == "MinValue")
                 {
                     string str_min = StateStyle.Attributes[i].Value;
-                    bool Parsed = double.TryParse(str_min, out min);
+                    bool Parsed = double.TryParse(str_min, System.Globalization.NumberStyles.Float, m_Ci, out min);
 
                     if (!Parsed)
                     {

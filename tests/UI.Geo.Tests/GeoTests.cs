@@ -95,6 +95,32 @@ public class GeoTests
     }
 
     [Fact]
+    public void StateBoundWithADecimalPointHoldsOnAMachineWithADecimalComma()
+    {
+        string file = System.IO.Path.GetTempFileName();
+        System.IO.File.WriteAllText(file, System.IO.File.ReadAllText(config.GetGeoConfigFiles()[0]).Replace("MinValue=\"1\"", "MinValue=\"0.5\""));
+        System.Globalization.CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            GeoConfig german = new GeoConfig(config, new GeoService { ConfigService = config });
+            german.LoadConfguration(new List<string> { file });
+            IxGeoItemEdit item = german.FindGeoItemById("1");
+            Sink sink = new Sink();
+            german.GetView("Grid").build();
+            item.SetGeoItemUpdateSink(sink);
+
+            item.EventCallback.OnReceiveEvent(Alarms(Alarm(eEventElement.eChannel, 6, eEventIncidence.ePDPLimitHigh1Violated)));
+            Assert.Equal("ff0000ff", Color(sink.Last));
+        }
+        finally
+        {
+            Thread.CurrentThread.CurrentCulture = culture;
+            System.IO.File.Delete(file);
+        }
+    }
+
+    [Fact]
     public void LastUpdateOfAPlacemarkIsOnTheTwentyFourHourClock()
     {
         // a local time of 15 h, where the 12-hour clock reads 03
