@@ -253,6 +253,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                         // Reset GE and all items will be shown new
 						m_GeoConfig.GeoService.WrongGeItemModelRepresentation = true;
 
+                        foreach (string deleteItemName in deletedItemsToRemove)
+                        {
+                            app.DeletedSubItems.Remove(deleteItemName);
+                            m_CountExtraDeleteForSubItems.Remove(deleteItemName);
+                        }
+
                         return;
                     }
 
