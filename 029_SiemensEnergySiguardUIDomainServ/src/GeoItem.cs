@@ -104,10 +104,20 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             _properties = (IxGeoItemProperties)((ICloneable)geoitem.Properties).Clone();
             _GeoItemType = geoitem.GeoItemType;
 
+            IEnumerable<GPSData> tmp = GPSData.convertKmlVector(_properties.GPS);
+            if (tmp != null && tmp.Count() > 0)
+            {
+                _GpsData.AddRange(tmp);
+            }
+
+            foreach (IxGeoItemStyle style in _GeoItemType.Styles)
+            {
+                _style.Add(style.Clone());
+            }
+
             if (_properties.MeasurementIds.Count > 0)
             {
-                // In this constructor _style is never filled, so the processor gets an empty list,
-                // and _GpsData also stays empty.
+                // The processor receives the same list of cloned styles as in the other constructor.
                 _geoItemEventProcessor = new GeoItemEventProcessor(_style, this);
             }
         }
