@@ -90,11 +90,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             _gps.AddRange(p.GPS);
             _maxCoordinates = p.MaxCoordinates;
             m_MeasurementIds.AddRange(p.MeasurementIds);
+            _pmuId.AddRange(p.PmuIds);
             _styleReferences.AddRange(p.StyleReferences);
 
             _lod = p.LevelOfDetail;
-            // This fills _data, not _camInfo, so CameraInfo on the copy stays null.
-            _data = p.CameraInfo;
+            // Goes through the CameraInfo setter, so the copy gets its own camera data.
+            CameraInfo = p.CameraInfo;
             _imList = p.Images;
 
             // Dictionary.Add throws on a duplicate key, which cannot occur here because the copy
@@ -339,8 +340,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 
         /// <summary>
         /// Same capacity rules as the IxGpsData overload, applied to each point parsed from the KML
-        /// coordinate string. With a fixed index, each later point is inserted before the one added
-        /// just before it, so a run of points lands in reverse order.
+        /// coordinate string. With a fixed index, each later point goes after the one added just
+        /// before it, so a run of points keeps its order.
         /// </summary>
         [CLSCompliant(false)]
         public virtual void AddCoordinate(int index, string GpsData)
@@ -373,6 +374,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                             _gps.RemoveAt(index);
                             _gps.Insert(index, gpsdata.ToKmlString());
                         }
+                        index++;
                     }
                     else
                     {
@@ -418,10 +420,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         [CLSCompliant(false)]
         public virtual void ReplaceCoordinate(string OldPosition, string NewGpsData )
         {
-            // The index comes from the last match, but Remove deletes the first one, so with
-            // duplicates the new value can land at a different slot. If there is no match, the
-            // index is -1 and Insert throws.
-            int index= _gps.LastIndexOf(OldPosition);
+            // The index comes from the first match, which is the one Remove deletes, so the new
+            // value takes its slot. If there is no match, nothing changes.
+            int index= _gps.IndexOf(OldPosition);
+            if (index < 0)
+                return;
 
             this._gps.Remove(OldPosition);
             this._gps.Insert(index, NewGpsData);
