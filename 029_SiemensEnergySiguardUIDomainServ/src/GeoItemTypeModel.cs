@@ -415,6 +415,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             // Style names are copied into the clone's own list through the setter.
             retval.StyleNames = _styleNames;
             retval.ToolTip = _toolTip;
+            retval.GeometryProperties = _geometryProperties;
+            retval.LevelOfDetail = _levelOfDetail;
             return retval;
         }
 
