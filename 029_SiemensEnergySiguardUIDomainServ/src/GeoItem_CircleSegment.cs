@@ -82,7 +82,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             //Create geometry
             XmlElement geometry = createCircleSegment(kmlDoc);
 
-            geometry.SetAttribute("targetId", "CircleOfElement" + _properties.Id.ToString());
+            geometry.SetAttribute("id", "CircleOfElement" + _properties.Id.ToString());
 
             //Add geometry to new placemark
             placemark.AppendChild(geometry);
