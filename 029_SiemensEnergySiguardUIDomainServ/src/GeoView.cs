@@ -19,6 +19,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         IxGeoItemSubscription m_GeoItemSubsciptionSink = null;
 
         XmlDocument m_UpdateXmlDoc = null;
+        readonly object m_UpdateLock = new object();
         int m_UpdateBufferMilliSeconds = 350;
         int m_Updates = 0;
         int m_MaxUpdates = 25;
@@ -670,7 +671,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             // and imp_PushUpdate take only the buffer lock.
             lock (m_geoItems)
             {
-                lock (m_UpdateXmlDoc)
+                lock (m_UpdateLock)
                 {
                     try
                     {
@@ -730,7 +731,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         {
             lock (m_geoItems)
             {
-                lock (m_UpdateXmlDoc)
+                lock (m_UpdateLock)
                 {
                     try
                     {
@@ -738,7 +739,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                         {
                             m_isValid = false;
                             XmlDocument kmlDoc = createUpdateDocument();
-                            XmlElement document = getNode(kmlDoc, "Document");
+                            XmlElement creates = getNode(kmlDoc, "Create");
+                            XmlElement document = (XmlElement)creates.FirstChild;
 
                             foreach (IxGeoItemEdit item in m_geoItems)
                             {
@@ -872,7 +874,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         /// </summary>
         public void imp_PushUpdate()
         {
-            lock (m_UpdateXmlDoc)
+            lock (m_UpdateLock)
             {
                 // Before the view is created, the buffer is kept and the push is only postponed by
                 // one buffer interval.
@@ -1168,7 +1170,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         /// </summary>
         public void onGeoItemUpdate(string Id, XmlDocument kmlDoc)
         {
-            lock (m_UpdateXmlDoc)
+            lock (m_UpdateLock)
             {
                 if (kmlDoc.ChildNodes.Count > 0)
                 {
