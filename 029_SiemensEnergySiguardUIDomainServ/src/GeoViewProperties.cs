@@ -28,6 +28,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
          _isPushing = properties.Pushing;
          _showChildren = properties.ShowChildrenList;
          _href = properties.Href;
+         string link = properties.NetworkLink;
+         if (_href != null && !string.IsNullOrEmpty(link) && _href.EndsWith(link, StringComparison.Ordinal))
+            _href = _href.Substring(0, _href.Length - link.Length);
          _NetworkLink = properties.NetworkLink;
          _threaded = properties.Threaded;
       }
