@@ -51,7 +51,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
          {
             // Returns true when the thread is unstarted or finished, so the name reads the
             // opposite of the states it checks.
-            if (_responseThread.ThreadState == System.Threading.ThreadState.Unstarted || _responseThread.ThreadState == System.Threading.ThreadState.Stopped)
+            if ((_responseThread.ThreadState & (System.Threading.ThreadState.Unstarted | System.Threading.ThreadState.Stopped)) != 0)
                return true;
             else
                return false;
@@ -78,14 +78,14 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                if (m_GeoWebServer != null)
                {
 
-                  // Held for the whole request, so only one worker serves a file at a time, and
-                  // the file counter is only read and written under this lock.
+                  string Content = GetContent();
+
+                  string Filename = GetFileName(Content);
+
+                  // Held while the file is fetched and sent, so only one worker serves a file at a
+                  // time, and the file counter is only read and written under this lock.
                   lock (_lastTempFileNrLock)
                   {
-
-                     string Content = GetContent();
-
-                     string Filename = GetFileName(Content);
                      XmlDocument XmlDoc = m_GeoWebServer.GetFile(Filename);
                      if (XmlDoc != null)
                      {
