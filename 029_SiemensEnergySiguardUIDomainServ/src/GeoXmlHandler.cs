@@ -269,18 +269,18 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                     // With the invariant culture "12.5" parses to 12.5, but "12,5" fails and
                     // yields 0.
                     string str_max = StateStyle.Attributes[i].Value; // Format correct for G 2.8.01
-                    // AllowDecimalPoint permits no sign, exponent or group separators, so "-5" or
-                    // "1,000" fails. On failure TryParse sets max to 0, so the bound silently
+                    // A leading sign and surrounding whitespace are permitted, but no exponent or
+                    // group separators, so "1,000" fails. On failure TryParse sets max to 0, so the bound silently
                     // becomes 0 and only a warning is logged.
-                    if (!double.TryParse(str_max, NumberStyles.AllowDecimalPoint, m_Ci, out max))
+                    if (!double.TryParse(str_max, NumberStyles.AllowDecimalPoint | NumberStyles.AllowLeadingSign | NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite, m_Ci, out max))
                         ErrorInfoLog.LogMessage("TryParse of str_max in xExtractStateStyleElement failed.", TraceEventType.Warning);
                 }
                 else if (StateStyle.Attributes[i].Name == "MinValue")
                 {
                     string str_min = StateStyle.Attributes[i].Value; // Format correct for G 2.8.01
-                    // Same rule as MaxValue: no sign and a dot as separator. A failed parse leaves
+                    // Same rule as MaxValue: optional sign and a dot as separator. A failed parse leaves
                     // min at 0.
-                    if (!double.TryParse(str_min, NumberStyles.AllowDecimalPoint, m_Ci, out min))
+                    if (!double.TryParse(str_min, NumberStyles.AllowDecimalPoint | NumberStyles.AllowLeadingSign | NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite, m_Ci, out min))
                         ErrorInfoLog.LogMessage("TryParse of str_min in xExtractStateStyleElement failed.", TraceEventType.Warning);
                 }
                 else if (StateStyle.Attributes[i].Name == "MinInIntervall")
