@@ -125,6 +125,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             r.SetAttribute("targetId", "Folder" + this._properties.Id);
             XmlElement n = kmlDoc.CreateElement("visibility");
             n.InnerText = this._hidden ? "0" : "1";
+            r.AppendChild(n);
             return r;
         }
 
