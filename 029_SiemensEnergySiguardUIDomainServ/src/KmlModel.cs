@@ -324,6 +324,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                     WorkNode((XmlElement)xnode, tree);
                 }
             }
+            if (nodelist.Count == 0)
+            {
+                WorkNode(xmlDoc.DocumentElement, tree);
+            }
             return tree;
         }
 
