@@ -169,6 +169,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 m_Stopped = true;
                 string s = ex.StackTrace;
             }
+            catch (ObjectDisposedException)
+            {
+                // The socket was closed by Stop, so the accept loop below never runs.
+                m_Stopped = true;
+            }
             while (!m_Stopped)
             {
                 try
