@@ -164,11 +164,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types
             Right -= Delta;
             LeftLocator -= Delta;
             RightLocator -= Delta;
-            // This condition is the opposite of the one in ScrollRight. A marker anywhere inside
-            // the selection is reset to its left edge.
-            if (CurrentLocator > LeftLocator)
+            // This condition mirrors the one in ScrollRight. A marker past the right edge of the
+            // selection is clamped to that edge.
+            if (CurrentLocator > RightLocator)
             {
-                CurrentLocator = LeftLocator;
+                CurrentLocator = RightLocator;
             }
         }
         /// <summary>
