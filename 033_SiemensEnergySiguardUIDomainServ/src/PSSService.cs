@@ -669,9 +669,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         {
             get
             {
-                // This returns the window's left edge, not LeftLocator, unlike
-                // SelectionLeftTimeString.
-                return _Model.LocatorInfo.Left;
+                // This returns LeftLocator, like SelectionLeftTimeString.
+                return _Model.LocatorInfo.LeftLocator;
             }
         }
 
