@@ -51,6 +51,10 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Library
             if (ks.ToString() == cpval)
             {
                 var p = Path.GetDirectoryName(path);
+                if (string.IsNullOrEmpty(p))
+                {
+                    p = Directory.GetCurrentDirectory();
+                }
                 var pp = p + "\\";
 
                 if (IsValidFilename(pp))
@@ -68,7 +72,16 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Library
             string pattern = @"([a-zA-Z]:[\\](.*)*)|([\\\\](.*)*)";
             RegexOptions options = RegexOptions.Multiline;
 
-            string text = File.ReadAllText(path);
+            string text;
+            try
+            {
+                text = File.ReadAllText(path);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(" Cannot read IniFile " + path + " : " + ex.Message);
+                return null;
+            }
             // Tabs are removed so they cannot end up inside a matched path.
             text = text.Replace("\t", "");
 
