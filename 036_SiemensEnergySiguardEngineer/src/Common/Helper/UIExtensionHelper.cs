@@ -300,11 +300,12 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Helper
         {
             UIExtensionSite uiExtension = _workitem.RootWorkItem.UIExtensionSites[SiteName];
 
-            // Every entry in the site is cast to ToolStripMenuItem, so a separator, label or
-            // button in the same site would make this cast fail.
-            foreach (ToolStripMenuItem menu in uiExtension as IEnumerable<object>)
+            // Only menu entries are compared; a separator, label or button in the same site is
+            // skipped.
+            foreach (object item in uiExtension as IEnumerable<object>)
             {
-                if (menu.Text == Text)
+                ToolStripMenuItem menu = item as ToolStripMenuItem;
+                if (menu != null && menu.Text == Text)
                 {
                     return menu;
                 }
@@ -314,9 +315,10 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Helper
             // loop.
             uiExtension = _workitem.RootWorkItem.UIExtensionSites[SiteName];
 
-            foreach (ToolStripMenuItem menu in uiExtension as IEnumerable<object>)
+            foreach (object item in uiExtension as IEnumerable<object>)
             {
-                if (menu.Text == Text)
+                ToolStripMenuItem menu = item as ToolStripMenuItem;
+                if (menu != null && menu.Text == Text)
                 {
                     return menu;
                 }
