@@ -336,9 +336,9 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
             cloned.name = this.name;
             cloned.NoRef = this.NoRef;
             cloned.PMUID = this.PMUID;
-            // sRef is a struct, so the array clone copies the values. IsActive is not copied and
-            // stays true.
+            // sRef is a struct, so the array clone copies the values.
             cloned.Ref=(PMU.sRef[])this.Ref.Clone();
+            cloned.IsActive = this.IsActive;
 
             return cloned;
         }
@@ -516,9 +516,10 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
         {
             SystemConfig cloned = new SystemConfig();
 
-            // Archive is a struct, but its CacheParameterTable array is shared with the original.
-            // Protocol is not copied and keeps the constructor defaults.
+            // Archive is a struct, and its CacheParameterTable array is copied separately.
             cloned.Archive = this.Archive;
+            cloned.Archive.CacheParameterTable = (sArchiveCacheParameterTableRow[])this.Archive.CacheParameterTable.Clone();
+            cloned.Protocol = this.Protocol;
             cloned.dummy = this.dummy;
             cloned.PDP = this.PDP;
             cloned.UIApplication = this.UIApplication;
@@ -760,10 +761,10 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
             cloned.RefFunctionID = this.RefFunctionID;
             cloned.NoRefIDs = this.NoRefIDs;
             // This is a shallow copy of the array, so Operand elements that are reference types
-            // are shared. Limit and Nominal are shared by reference rather than copied.
+            // are shared. LiNo is a struct, so the Limit array clone and Nominal copy the values.
             cloned.Operands = (Operand[])this.Operands.Clone();
             cloned.hasLimit=this.hasLimit;
-            cloned.Limit = this.Limit;
+            cloned.Limit = (LiNo[])this.Limit.Clone();
             cloned.hasNominal=this.hasNominal;
             cloned.Nominal = this.Nominal;
      
