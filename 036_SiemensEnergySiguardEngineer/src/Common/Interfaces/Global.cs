@@ -621,6 +621,7 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
             ret.Factor1 = Factor1;
             ret.Factor2 = Factor2;
             ret.Factor3 = Factor3;
+            ret.FunctionFactor = FunctionFactor;
             ret.ID = ID;
             ret.Limit = Limit;
             ret.Name = Name;
@@ -906,7 +907,7 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
             ret.OutType = this.OutType;
             ret.RefUnitTypeID = this.RefUnitTypeID;
             ret.InputCount = this.InputCount;
-            ret.InType = this.InType;
+            ret.InType = (EInOutType[])this.InType.Clone();
             return ret;
         }
     }
@@ -1492,7 +1493,14 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
             ret.Timeout = Timeout;
             ret.NoJobs = NoJobs;
             ret.NoSites = NoSites;
-            ret.Job = Job;
+            ret.ID = ID;
+            ret.Site = (SSite[])Site.Clone();
+            ret.Job = (SJob[])Job.Clone();
+            for (short k = 0; k < ret.Job.Length; k++)
+            {
+                ret.Job[k].Input = (SInput[])Job[k].Input.Clone();
+                ret.Job[k].Limits = (SLimit[])Job[k].Limits.Clone();
+            }
             return ret;
         }
 
@@ -1755,9 +1763,9 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
             {
                 return ret;
             }
-            if (0 > mode || Job[job].NoModes > mode)
+            if (0 <= mode && Job[job].NoModes >= mode)
             {
-                for (short i = mode; i < (Job[job].NoModes - 1); i++)
+                for (short i = mode; i < Job[job].NoModes; i++)
                 {
                     Job[job].PSModes[i].NoOutput = Job[job].PSModes[i + 1].NoOutput;
                     Job[job].PSModes[i].Output = Job[job].PSModes[i + 1].Output;
