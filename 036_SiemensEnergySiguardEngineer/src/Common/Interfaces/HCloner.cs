@@ -120,8 +120,8 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
         /// <returns></returns>
         public static IConfigData TurboCopy(IConfigData obj)
         {
-            // Stays null if DeepCopy yields null, which happens when Process swallows an internal
-            // error.
+            // Stays null if DeepCopy yields null, which happens when Process meets an unknown
+            // type.
             IConfigData cfg = null;
             try
             {
@@ -160,7 +160,7 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
         /// <summary>
         /// Recursive reflection copy. Strings and value types without array fields are returned
         /// as-is. Classes are rebuilt with a parameterless constructor and field-by-field copies.
-        /// Any exception is reported and turned into a null return.
+        /// Any exception is reported and rethrown.
         /// </summary>
         private static object Process(object obj)
         {
@@ -547,9 +547,8 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
             catch (Exception ex)
             {
                 ErrorInfoHandler.Show(ex.Message.ToString()+ex.StackTrace.ToString(),"Process");
-                // Errors are swallowed here, so a failed nested copy leaves that field null and
-                // the outer copy continues.
-                return null;
+                // Errors are reported and rethrown, so a failed nested copy stops the outer copy.
+                throw;
             }
         }
 
