@@ -334,6 +334,8 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 // 2, ca = 6, slots 2..4 take 3..5, slot 5 is nulled and the count becomes 4. The
                 // array length never changes, and only the first entry with a given ID is removed.
                 int ca = iconfigdata.NoApplicationResults + 1;
+                if (jj >= ca)
+                    break;
                 if (hitem.ID == refID)
                 {
                     // found
