@@ -81,13 +81,12 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
 
         /// <summary>
         /// Destructor / finalizer for internal memory release.
-        /// Calls the 'clear' method to release all internal containers.
+        /// Empties only the outer container; inner dictionaries may be shared and stay intact.
         /// </summary>
         ~ChannelDataContainer()
         {
-            // The finalizer locks and clears managed collections that are themselves about to be
-            // collected.
-            clear();
+            // The finalizer clears a managed collection that is itself about to be collected.
+            _dataContainer.Clear();
         }
 
         #region Public properties 
@@ -230,8 +229,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
                 long newestTime = 0;
                 if (_timeStamps.Count > 0)
                 {
-                    // Sorting happens in place on the shared list, which also changes the order
-                    // TrimLeft(int) and Trim rely on.
+                    // Sorting happens in place on the shared list.
                     _timeStamps.Sort();
                     foreach (long timeStamp in _timeStamps)
                     {
@@ -294,11 +292,14 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
 
             IDictionary<long, IxChannelData> ts = TimeSlice(ChannelId);
 
-            if (ts != null && ts.Count > 0)
+            lock (_dataContainer)
             {
-                foreach (var item in ts)
+                if (ts != null && ts.Count > 0)
                 {
-                    result.Add(SiguardTimeConverter.UtcDoubleFromUtcTicks( item.Key ), item.Value);
+                    foreach (var item in ts)
+                    {
+                        result.Add(SiguardTimeConverter.UtcDoubleFromUtcTicks( item.Key ), item.Value);
+                    }
                 }
             }
 
@@ -572,6 +573,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
                         {
                             _dataContainer.Add(pair.Key, new SortedDictionary<long, IxChannelData>());
                             _dataContainer[pair.Key].Add(pair.Value.Time, pair.Value);
+                            setChannelChanged(pair.Key);
                         }
 
                         // Contains is checked before the timestamp lock is taken, so another
@@ -600,7 +602,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
             //
             // don't continue without data!
             //
-            if (container.TimeStamps().Count() <= 0 )
+            if (container.ChannelIds().Count() <= 0 )
                 return;
 
             IEnumerable<long> channelId = container.ChannelIds();
@@ -614,11 +616,9 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
                     }
                     else
                     {
-                        // The cast throws InvalidCastException if the argument is another
-                        // implementation of IxChannelDataContainer. The incoming container becomes
-                        // the last chunk itself, and later chunks are merged into that same
-                        // object.
-                        _lastChunk = (ChannelDataContainer)container;
+                        // The incoming container is copied into a new last chunk, and later
+                        // chunks are merged into that copy.
+                        _lastChunk = new ChannelDataContainer(container);
                     }
                 }
 
@@ -703,12 +703,14 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
             {
                 lock (_timeStamps)
                 {
-                    // Assumes at least TimestampsCount stamps are present; otherwise the indexer
-                    // throws ArgumentOutOfRangeException. It clears from the first stored stamp
-                    // through the stamp at index TimestampsCount - 1, in list order rather than
-                    // sorted order.
-                    mintime = _timeStamps[0];
-                    maxtime = _timeStamps[TimestampsCount - 1];
+                    // Sorts the stamps and clears from the oldest stamp through the stamp at index
+                    // TimestampsCount - 1, or through the newest stamp when fewer are present.
+                    _timeStamps.Sort();
+                    if (_timeStamps.Count > 0)
+                    {
+                        mintime = _timeStamps[0];
+                        maxtime = _timeStamps[Math.Min(TimestampsCount, _timeStamps.Count) - 1];
+                    }
                     
                     // A stamp of 0 is treated as "no data" here, so a range bounded by 0 is never
                     // cleared.
@@ -782,12 +784,12 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
                 {
                     if (_timeStamps.Count > _nMaxNumberTimeStamps)
                     {
-                        // Example: 50010 stamps with a limit of 50000 give numToRemove 10. Because
-                        // clear() includes both ends, the range First() to element 10 removes 11
-                        // entries when the list is sorted in ascending order. The list is not
-                        // sorted here, so this depends on insertion order.
+                        // Example: 50010 stamps with a limit of 50000 give numToRemove 10. The list
+                        // is sorted first, and because clear() includes both ends, the range
+                        // First() to element 9 removes the 10 oldest entries.
+                        _timeStamps.Sort();
                         int numToRemove = _timeStamps.Count - _nMaxNumberTimeStamps;
-                        maxtimeNumeric = _timeStamps.ElementAt(numToRemove);
+                        maxtimeNumeric = _timeStamps.ElementAt(numToRemove - 1);
                         mintimeNumeric = _timeStamps.First();
                     }
                 }
@@ -942,8 +944,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
 
         /// <summary>
         /// Resets all change, right-only and initial flags. The last chunk is emptied before being
-        /// dropped, which also empties any container that was passed to addContainer as the first
-        /// chunk.
+        /// dropped.
         /// </summary>
         public void FlushChanges()
         {

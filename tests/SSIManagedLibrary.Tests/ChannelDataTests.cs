@@ -28,6 +28,17 @@ public class ChannelDataTests
     }
 
     [Fact]
+    public void CountTrimDropsTheOldestStampsWhateverTheirArrivalOrder()
+    {
+        ChannelDataContainer cache = new ChannelDataContainer();
+        foreach (long t in new long[] { 3000, 1000, 2000 })
+            cache.addChannelValue(new AnalogChannelData { Id = 7, Time = t, Value = t / 1000 });
+
+        Assert.True(cache.TrimLeft(1));
+        Assert.Equal(new long[] { 2000, 3000 }, cache.TimeStamps().OrderBy(t => t));
+    }
+
+    [Fact]
     public void QueueRunsMainJobsInTurnAndTrimsOverlaps()
     {
         ChannelDataRequestQueue queue = new ChannelDataRequestQueue();
