@@ -192,9 +192,9 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
             // A running request keeps its range so the query already in progress stays consistent.
             if ( _bRunning == false)
             {
-                // To is compared raw here, so the marker 2 loses to any real end time under
-                // Math.Max.
-                _timeTo = Math.Max(To, cdrData.To);
+                // To goes through f and the setter, so the marker 2 wins over any real end time
+                // under Math.Max.
+                To = Math.Max(f(To), f(cdrData.To));
                 _timeFrom = Math.Min(f(From), f(cdrData.From));
 
                 if (_timeFrom == long.MaxValue)
