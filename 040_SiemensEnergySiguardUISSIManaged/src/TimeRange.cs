@@ -66,7 +66,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
 
         public bool Intersects(TimeRange tr)
         {
-            if (this.Contains(tr) || this.IntersectRight(tr) || this.IntersectLeft(tr)) return (true);
+            if (this.Contains(tr) || tr.Contains(this) || this.IntersectRight(tr) || this.IntersectLeft(tr)) return (true);
             return false;
         }
 
