@@ -23,6 +23,7 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule {
         private static CultureInfo m_Ci = CultureInfo.InvariantCulture;
         private TreeNode tncurrent;
         private TreeTypes ttcurrent;
+        private bool m_SelectingFromMouseUp;
         private DataDistributionTreeViewPresenter _presenter;
 
         private IContainer components;
@@ -416,6 +417,9 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule {
         }
 
         private void treeViewDD_AfterSelect(object sender, TreeViewEventArgs e) {
+            // A selection made by a click or by MouseUp is announced in MouseUp, with the tree
+            // type of the new node.
+            if (m_SelectingFromMouseUp || e.Action == TreeViewAction.ByMouse) return;
             SelectNode(e.Node);
         }
 
@@ -504,7 +508,9 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule {
             Point p = new Point(e.X, e.Y);
             TreeNode tn = treeViewDD.GetNodeAt(p);
             if (tn != null) {
+                m_SelectingFromMouseUp = true;
                 treeViewDD.SelectedNode = tn;
+                m_SelectingFromMouseUp = false;
                 if (e.Button == MouseButtons.Right) {
                     this.contextMenuStrip1.Show(treeViewDD, p);
                 }
