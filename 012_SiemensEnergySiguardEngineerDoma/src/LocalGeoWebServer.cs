@@ -173,6 +173,11 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
                 this.m_Stopped = true;
                 System.Diagnostics.Debug.Print(sEx.Message);
             }
+            catch (ObjectDisposedException)
+            {
+                // The socket was closed by Stop, so the accept loop never runs.
+                this.m_Stopped = true;
+            }
             while (!this.m_Stopped)
             {
                 try
