@@ -703,7 +703,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         {
             get
             {
-                return _Model.LocatorInfo.Right;
+                return _Model.LocatorInfo.RightLocator;
             }
         }
 
