@@ -2104,7 +2104,7 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
                     string strMax = StateStyle.Attributes[i].Value;
                     // A failed parse is logged and leaves the bound at 0, because TryParse sets
                     // its out value to 0.
-                    bool isTryParse = double.TryParse(strMax, out dMax);
+                    bool isTryParse = double.TryParse(strMax, NumberStyles.Float, m_Ci, out dMax);
                     if (!isTryParse)
                     {
                         ErrorInfoLog.LogMessage("TryParse of str_max in ExtractStateStyleElement failed.", TraceEventType.Warning);
@@ -2113,7 +2113,7 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
                 else if (StateStyle.Attributes[i].Name == "MinValue")
                 {
                     string strMin = StateStyle.Attributes[i].Value;
-                    bool isTryParse = double.TryParse(strMin, out dMin);
+                    bool isTryParse = double.TryParse(strMin, NumberStyles.Float, m_Ci, out dMin);
                     if (!isTryParse)
                     {
                         ErrorInfoLog.LogMessage("TryParse of str_min in ExtractStateStyleElement failed.", TraceEventType.Warning);
