@@ -1,4 +1,4 @@
-namespace WindowsFormsApplication1
+namespace C37Simulator
 {
     using System;
     using System.Windows.Forms;
@@ -901,19 +901,19 @@ namespace WindowsFormsApplication1
             this.value1DataGridViewTextBoxColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.value2DataGridViewTextBoxColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.phasorBindingSource = new System.Windows.Forms.BindingSource(this.components);
-            this.phasor = new WindowsFormsApplication1.Phasor();
+            this.phasor = new C37Simulator.Phasor();
             this.AnalogGridView = new System.Windows.Forms.DataGridView();
             this.nameDataGridViewTextBoxColumn1 = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.dataGridViewComboBoxColumn1 = new System.Windows.Forms.DataGridViewComboBoxColumn();
             this.factorDataGridViewTextBoxColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.valueDataGridViewTextBoxColumn1 = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.analogBindingSource = new System.Windows.Forms.BindingSource(this.components);
-            this.analog = new WindowsFormsApplication1.Analog();
+            this.analog = new C37Simulator.Analog();
             this.DigitalGridView = new System.Windows.Forms.DataGridView();
             this.nameDataGridViewTextBoxColumn2 = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.onDataGridViewTextBoxColumn = new System.Windows.Forms.DataGridViewCheckBoxColumn();
             this.digitalBindingSource = new System.Windows.Forms.BindingSource(this.components);
-            this.digital = new WindowsFormsApplication1.Digital();
+            this.digital = new C37Simulator.Digital();
             this.StartButton = new System.Windows.Forms.Button();
             this.PMUName = new System.Windows.Forms.TextBox();
             this.PMUNameLabel = new System.Windows.Forms.Label();

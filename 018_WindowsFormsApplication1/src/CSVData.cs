@@ -1,4 +1,4 @@
-namespace WindowsFormsApplication1
+namespace C37Simulator
 {
     using System;
     using System.Collections.Generic;

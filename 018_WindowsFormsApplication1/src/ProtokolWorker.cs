@@ -5,7 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 
-namespace WindowsFormsApplication1
+namespace C37Simulator
 {
     /// <summary>
     /// Simulated PMU: one thread accepts connections and parses command frames, another builds and
