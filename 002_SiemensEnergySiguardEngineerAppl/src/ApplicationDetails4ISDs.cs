@@ -441,10 +441,10 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
             
             // The site id goes in before the active cell. Writing column 3 raises
             // CellValueChanged, which reads this id instead of generating a new one.
-            dataGridView1.Rows[r].Cells[0].Value = SiteID;
-            dataGridView1.Rows[r].Cells[3].Value = isactive;
-            dataGridView1.Rows[r].Cells[1].Value = f;
-            dataGridView1.Rows[r].Cells[2].Value = dfdt;
+            dataGridView1.Rows[r].Cells[COL4SITEID].Value = SiteID;
+            dataGridView1.Rows[r].Cells[COL4ACTIVE].Value = isactive;
+            dataGridView1.Rows[r].Cells[COL4UNITTYPE7].Value = f;
+            dataGridView1.Rows[r].Cells[COL4UNITTYPE8].Value = dfdt;
         }
 
 
@@ -463,19 +463,19 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 
             // The site id is written first for the same reason: the column 3 change handler needs
             // it.
-            dataGridView1.Rows[r].Cells[0].Value = SiteID;
-            dataGridView1.Rows[r].Cells[3].Value = isactive;
-            dataGridView1.Rows[r].Cells[1].Value = fname;
-            dataGridView1.Rows[r].Cells[2].Value = dfdtname;
+            dataGridView1.Rows[r].Cells[COL4SITEID].Value = SiteID;
+            dataGridView1.Rows[r].Cells[COL4ACTIVE].Value = isactive;
+            dataGridView1.Rows[r].Cells[COL4UNITTYPE7].Value = fname;
+            dataGridView1.Rows[r].Cells[COL4UNITTYPE8].Value = dfdtname;
 
             // A site with no assigned measurement is marked red but is still listed.
             if (string.IsNullOrEmpty(fname))
             {
-                dataGridView1.Rows[r].Cells[1].Style.BackColor = EColors.error;
+                dataGridView1.Rows[r].Cells[COL4UNITTYPE7].Style.BackColor = EColors.error;
             }
             if (string.IsNullOrEmpty(dfdtname))
             {
-                dataGridView1.Rows[r].Cells[2].Style.BackColor = EColors.error;
+                dataGridView1.Rows[r].Cells[COL4UNITTYPE8].Style.BackColor = EColors.error;
             }
         }
         #endregion
@@ -512,13 +512,13 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 
                         // A row without a site id gets a new id from the presenter before the
                         // measurement is stored.
-                        if(dataGridView1.Rows[currentrow].Cells[0].Value == null)
+                        if(dataGridView1.Rows[currentrow].Cells[COL4SITEID].Value == null)
                         {
                             ddd = (uint)_presenter.GenerateID4Site(tbID.Text);
                         }
                         else
                         {
-                            ddd = Convert.ToUInt32(dataGridView1.Rows[currentrow].Cells[0].Value, CultureInfo.InstalledUICulture);
+                            ddd = Convert.ToUInt32(dataGridView1.Rows[currentrow].Cells[COL4SITEID].Value, CultureInfo.InstalledUICulture);
                         }
 
                         /// update, if data grid view is changed;
@@ -538,13 +538,13 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                         dataGridView1.Rows[currentrow].Cells[currentcol].Value = _presenter.GetNameOfMeasurement(ldata.MeasurementId);
                         uint ddd = 0;
 
-                        if (dataGridView1.Rows[currentrow].Cells[0].Value == null)
+                        if (dataGridView1.Rows[currentrow].Cells[COL4SITEID].Value == null)
                         {
                             ddd = (uint)_presenter.GenerateID4Site(tbID.Text);
                         }
                         else
                         {
-                            ddd = Convert.ToUInt32(dataGridView1.Rows[currentrow].Cells[0].Value, m_Ci);
+                            ddd = Convert.ToUInt32(dataGridView1.Rows[currentrow].Cells[COL4SITEID].Value, m_Ci);
                         }
 
                         /// update, if data grid view is changed;
@@ -660,7 +660,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
             // RowIndex -1 is the header row, which has no cell values.
             if (e.RowIndex < 0) return;
 
-            if(e.ColumnIndex == 2 || e.ColumnIndex == 1 )
+            if(e.ColumnIndex == COL4UNITTYPE8 || e.ColumnIndex == COL4UNITTYPE7 )
             {
                 // A null or empty measurement cell is red. Otherwise the presenter decides whether
                 // the name is valid for its column.
@@ -677,7 +677,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                 {
                     dataGridView1.Rows[e.RowIndex].Cells[e.ColumnIndex].Style.BackColor = SystemColors.Window;
 
-                    if (e.ColumnIndex == 1)
+                    if (e.ColumnIndex == COL4UNITTYPE7)
                     {
                         if (!_presenter.IsValidf(dataGridView1.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString()))
                         {
@@ -696,20 +696,20 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 
             // Only the active column is sent to the presenter here. Measurement columns are sent
             // by the drop handler.
-            if (e.ColumnIndex == 3)
+            if (e.ColumnIndex == COL4ACTIVE)
             {
                 uint ddd = 0;
                 bool eee = false;
                 // A new row gets a generated site id. A site id that cannot be read as uint stops
                 // the update.
-                if (dataGridView1.Rows[e.RowIndex].Cells[0].Value == null)
+                if (dataGridView1.Rows[e.RowIndex].Cells[COL4SITEID].Value == null)
                 {
                     ddd = (uint)_presenter.GenerateID4Site(tbID.Text);
                 }
-                else if (!uint.TryParse(dataGridView1.Rows[e.RowIndex].Cells[0].Value.ToString(), out ddd)) return;
+                else if (!uint.TryParse(dataGridView1.Rows[e.RowIndex].Cells[COL4SITEID].Value.ToString(), out ddd)) return;
 
                 // If the check state cannot be read as a bool, nothing is sent.
-                if (!bool.TryParse(dataGridView1.Rows[e.RowIndex].Cells[3].Value.ToString(), out eee)) return;
+                if (!bool.TryParse(dataGridView1.Rows[e.RowIndex].Cells[COL4ACTIVE].Value.ToString(), out eee)) return;
 
                 //update if data grid view is changed;
                 _presenter.UpdateAfterCBChanged(tbID.Text,
@@ -722,11 +722,11 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
             DataGridViewRowEventArgs e)
         {
             // A row without a site id was never stored, so there is nothing to delete.
-            if (e.Row.Cells[0].Value == null) return;
+            if (e.Row.Cells[COL4SITEID].Value == null) return;
 
             // The wait cursor stays on until the presenter calls ResetEggPtr.
             Cursor = Cursors.WaitCursor;
-            _presenter.DeleteSite(tbID.Text, e.Row.Cells[0].Value.ToString());
+            _presenter.DeleteSite(tbID.Text, e.Row.Cells[COL4SITEID].Value.ToString());
         }
 
         
@@ -763,8 +763,8 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 							foreach (DataGridViewCell cell in dataGridView1.SelectedCells)
 								cell.Selected = false;
 
-							dataGridView1.Rows[0].Cells[1].Selected = true;
-							dataGridView1.CurrentCell = dataGridView1.Rows[0].Cells[1];
+							dataGridView1.Rows[0].Cells[COL4UNITTYPE7].Selected = true;
+							dataGridView1.CurrentCell = dataGridView1.Rows[0].Cells[COL4UNITTYPE7];
 							return true;
 						}
 						else if (tbHigh1Static.Focused && cbDynamicActive.Checked)
@@ -779,8 +779,8 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 							foreach (DataGridViewCell cell in dataGridView1.SelectedCells)
 								cell.Selected = false;
 
-							dataGridView1.Rows[0].Cells[1].Selected = true;
-							dataGridView1.CurrentCell = dataGridView1.Rows[0].Cells[1];
+							dataGridView1.Rows[0].Cells[COL4UNITTYPE7].Selected = true;
+							dataGridView1.CurrentCell = dataGridView1.Rows[0].Cells[COL4UNITTYPE7];
 							return true;
 						}
 					}

@@ -1084,12 +1084,12 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
             if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
             // The Active checkbox must hold a valid bool before anything is sent; an empty value
             // cell is sent as -1.
-            if (this.dgvThresholds.Rows[e.RowIndex].Cells[2].Value == null) return;
-            if (!bool.TryParse(this.dgvThresholds.Rows[e.RowIndex].Cells[2].Value.ToString(), out checkVal)) return;
+            if (this.dgvThresholds.Rows[e.RowIndex].Cells[COL4_THRESHOLD_ACTIVE].Value == null) return;
+            if (!bool.TryParse(this.dgvThresholds.Rows[e.RowIndex].Cells[COL4_THRESHOLD_ACTIVE].Value.ToString(), out checkVal)) return;
 
-            if (this.dgvThresholds.Rows[e.RowIndex].Cells[1].Value != null)
+            if (this.dgvThresholds.Rows[e.RowIndex].Cells[COL4_THRESHOLD_VALUE].Value != null)
             {
-                if (!float.TryParse(this.dgvThresholds.Rows[e.RowIndex].Cells[1].Value.ToString(),
+                if (!float.TryParse(this.dgvThresholds.Rows[e.RowIndex].Cells[COL4_THRESHOLD_VALUE].Value.ToString(),
                     System.Globalization.NumberStyles.Any, m_Ci, out sValue))
                 {
                     return;
@@ -1102,7 +1102,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 
             // The text written into what from the label is overwritten by the switch below; only
             // the row index decides the type.
-            string what = this.dgvThresholds.Rows[e.RowIndex].Cells[0].Value.ToString();
+            string what = this.dgvThresholds.Rows[e.RowIndex].Cells[COL4_TYPE_OF_THRESHOLD].Value.ToString();
             what = what.Replace(" ", "");
             what = what.Replace("/", "");
 
@@ -1212,18 +1212,18 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
             if (e.RowIndex < 0) return;
             if (e.ColumnIndex < 0) return;
 
-            if (e.ColumnIndex == 2 || e.ColumnIndex == 3)
+            if (e.ColumnIndex == COL4_OUTPUT_NAME || e.ColumnIndex == COL4_OUTPUT_ARCHIVE)
             {
                 bool archive;
-                string Name = this.dgvOutputs.Rows[e.RowIndex].Cells[2].Value == null ? null : // Name unknown ?
-                    this.dgvOutputs.Rows[e.RowIndex].Cells[2].Value.ToString();
+                string Name = this.dgvOutputs.Rows[e.RowIndex].Cells[COL4_OUTPUT_NAME].Value == null ? null : // Name unknown ?
+                    this.dgvOutputs.Rows[e.RowIndex].Cells[COL4_OUTPUT_NAME].Value.ToString();
                 // The Archive cell must hold a value; for a row that has none, ToString on null
                 // would throw before TryParse runs.
-                if (!bool.TryParse(this.dgvOutputs.Rows[e.RowIndex].Cells[3].Value.ToString(), out archive)) return;
+                if (!bool.TryParse(this.dgvOutputs.Rows[e.RowIndex].Cells[COL4_OUTPUT_ARCHIVE].Value.ToString(), out archive)) return;
                 // The mode value is read from the hidden ID column (index 4), but the null check
                 // uses the name column (index 2).
-                string modename = this.dgvOutputs.Rows[e.RowIndex].Cells[2].Value == null ? null : // Mode-ID unknown ?
-                    this.dgvOutputs.Rows[e.RowIndex].Cells[4].Value.ToString();
+                string modename = this.dgvOutputs.Rows[e.RowIndex].Cells[COL4_OUTPUT_NAME].Value == null ? null : // Mode-ID unknown ?
+                    this.dgvOutputs.Rows[e.RowIndex].Cells[COL4_OUTPUT_REFID].Value.ToString();
 
                 this._presenter.OutputUpdate(Name, archive, modename);
 
