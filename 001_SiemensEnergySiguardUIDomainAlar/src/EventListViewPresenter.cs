@@ -138,8 +138,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.AlarmEventModule
                 foreach (TimeRange tr in container.DeleteTimeRange)
                 {
                     // A Right value of 2 means an open end, so everything from Left on is removed.
-                    long max = tr.Right == 2 ? Int64.MaxValue : (long)tr.Right;
-                    if (View.RemoveRowsInTimeRange((long)tr.Left, max))
+                    long max = tr.Right == 2 ? Int64.MaxValue : tr.Right;
+                    if (View.RemoveRowsInTimeRange(tr.Left, max))
                     {
                         // The view cleared the whole grid, so all events are added again instead
                         // of only the new ones; the remaining ranges are irrelevant after that.

@@ -927,14 +927,14 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                 " 1st Test: reading the template file. ");
 
               oConfigData.template_functions_helper = new TEMPLATE_FUNCTIONS_HELPER();
-              ((XSD_HELPER)oConfigData.template_functions_helper).InitTemplateInformation(oConfigData, ProjectService.GetTemplateXmlFileName());
+              oConfigData.template_functions_helper.InitTemplateInformation(oConfigData, ProjectService.GetTemplateXmlFileName());
               oConfigData.template_unittypes_helper = new TEMPLATE_UNITTYPES_HELPER();
-              ((XSD_HELPER)oConfigData.template_unittypes_helper).InitTemplateInformation(oConfigData, ProjectService.GetTemplateXmlFileName());
+              oConfigData.template_unittypes_helper.InitTemplateInformation(oConfigData, ProjectService.GetTemplateXmlFileName());
               oConfigData.commonV21_helper = new COMMON_HELPER();
-              ((XSD_HELPER)oConfigData.commonV21_helper).InitTemplateInformation(oConfigData, ProjectService.GetTemplateXmlFileName());
+              oConfigData.commonV21_helper.InitTemplateInformation(oConfigData, ProjectService.GetTemplateXmlFileName());
               
               oConfigData.template_events_helper = new TEMPLATE_EVENTS_HELPER();
-              ((XSD_HELPER)oConfigData.template_events_helper).InitTemplateInformation(oConfigData, ProjectService.GetTemplateXmlFileName());
+              oConfigData.template_events_helper.InitTemplateInformation(oConfigData, ProjectService.GetTemplateXmlFileName());
 
               String strmessage = " We have got " + oConfigData.template_functions.Length + " Functions, " + oConfigData.template_unittypes.Length + " Unittypes and  " + oConfigData.template_events.IncidentKeys.Length + " Incident keys";
               MessageBox.Show(strmessage,

@@ -363,10 +363,10 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
             // frequency band is off, both cells show empty, grey and read-only, and the checkbox
             // is cleared.
             this.dgvModes.Rows[r].Cells[COL4_MINF].Value =
-                (minf == float.MinValue) ? null as string : minf.ToString(m_Ci);
+                (minf == float.MinValue) ? null : minf.ToString(m_Ci);
 
             this.dgvModes.Rows[r].Cells[COL4_MAXF].Value =
-                (maxf == float.MaxValue) ? null as string : maxf.ToString(m_Ci);
+                (maxf == float.MaxValue) ? null : maxf.ToString(m_Ci);
 
             this.dgvModes.Rows[r].Cells[COL4_YN].Value =
                 (minf == float.MinValue && maxf == float.MaxValue) ? false : true;

@@ -40,7 +40,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
             }
             set
             {
-                this._projectService = (IProjectService)value;
+                this._projectService = value;
             }
         }
 

@@ -40,7 +40,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationModule
 		public void OnProjectUpdate(object sender, DataEventArgs<sProjectUpdateData> e)
 		{
 			if (e.Data.Reason == eProjectUpdateReason.UndoRedo)
-				OnNodeSelected(View.SelectedCalcID() == 0 ? null : (object)View.SelectedCalcID());
+				OnNodeSelected(View.SelectedCalcID() == 0 ? null : View.SelectedCalcID());
 		}
 
 		[EventSubscription("ActualizeCalculationInTreeView")]

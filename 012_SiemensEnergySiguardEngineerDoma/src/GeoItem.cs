@@ -44,7 +44,7 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
 			// Styles are cloned per item so that changing one item's style does not alter the
 			// shared item type or its other items.
 			foreach (IxGeoItemStyle style in _GeoItemType.Styles)
-				_style.Add((IxGeoItemStyle)style.Clone());
+				_style.Add(style.Clone());
 		}
 
 		/// <summary>

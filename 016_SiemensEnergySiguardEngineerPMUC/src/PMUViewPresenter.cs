@@ -198,8 +198,8 @@ namespace Siemens.Energy.Siguard.Engineer.PMUConfigModule
                 // on a selection by the user.
                 int pmuDev = idxPMUDev, pmu = idxPMU;
                 _pmuConfigService.UpdatePMUDevsTreeView();
-                object tag = pmuDev < 0 || pmuDev > cd.NoPMUDevs ? (object)cd.PMUDevs
-                    : pmu < 0 || pmu > cd.PMUDevs[pmuDev].NoPMUs ? (object)cd.PMUDevs[pmuDev] : cd.PMUDevs[pmuDev].PMUs[pmu];
+                object tag = pmuDev < 0 || pmuDev > cd.NoPMUDevs ? cd.PMUDevs
+                    : pmu < 0 || pmu > cd.PMUDevs[pmuDev].NoPMUs ? cd.PMUDevs[pmuDev] : cd.PMUDevs[pmuDev].PMUs[pmu];
                 TreeNode node = _pmuConfigService.FindTreeNodeByTag(tag);
                 if (base.View.PmuTreeView.SelectedNode == node)
                     OnTreeNodeSelect(new TreeViewEventArgs(node));
@@ -561,7 +561,7 @@ namespace Siemens.Energy.Siguard.Engineer.PMUConfigModule
 				_pmuConfigService.DuplicatePMU(idxPMUDev, idxPMU);
 				cd.SaveChanges(eProjectUpdateType.Forced);
                 PMUDev tmpPMUDev = cd.PMUDevs[oldPMUDev];
-                base.View.PmuTreeView.SelectedNode = _pmuConfigService.FindTreeNodeByTag(tmpPMUDev.PMUs[(int) tmpPMUDev.NoPMUs]);
+                base.View.PmuTreeView.SelectedNode = _pmuConfigService.FindTreeNodeByTag(tmpPMUDev.PMUs[tmpPMUDev.NoPMUs]);
 			}
 		}
 		
@@ -1066,7 +1066,7 @@ namespace Siemens.Energy.Siguard.Engineer.PMUConfigModule
                     short tmpShort = 0;
                     // IDs and indexes are parsed with the current UI culture, while the limit and
                     // factor columns below use the invariant culture.
-                    cellValueValid = System.Int16.TryParse( newValue as String, NumberStyles.Integer, CultureInfo.CurrentUICulture, out tmpShort);
+                    cellValueValid = System.Int16.TryParse( newValue, NumberStyles.Integer, CultureInfo.CurrentUICulture, out tmpShort);
                     if ( cellValueValid && cd.PMUDevs[idxPMUDev].PMUs[idxPMU].PMUID != tmpShort)
                     {
                         cd.PMUDevs[idxPMUDev].PMUs[idxPMU].PMUID = tmpShort;
@@ -1077,7 +1077,7 @@ namespace Siemens.Energy.Siguard.Engineer.PMUConfigModule
                     break;
                 case 4: // Index
                     short tmpShortIdx = 0;
-                    cellValueValid = System.Int16.TryParse( newValue as String, NumberStyles.Integer, CultureInfo.CurrentUICulture, out tmpShortIdx );
+                    cellValueValid = System.Int16.TryParse( newValue, NumberStyles.Integer, CultureInfo.CurrentUICulture, out tmpShortIdx );
                     // The reference slot is looked up anew because Ref positions are not the same
                     // as rows in the grid.
                     short tmpRefIdx = cd.GetPMURefIndex(cd.Measurements[iM].ID, (short) idxPMUDev, (short) idxPMU );
@@ -1140,7 +1140,7 @@ namespace Siemens.Energy.Siguard.Engineer.PMUConfigModule
 					// Only a leading sign and a decimal point are accepted in the invariant
 					// culture. For example "-1.5" parses, while "1,5" or "1e3" are rejected and
 					// the cell is coloured as invalid.
-					cellValueValid = double.TryParse(newValue as String, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, NumberFormatInfo.InvariantInfo, out tmpDouble);
+					cellValueValid = double.TryParse(newValue, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, NumberFormatInfo.InvariantInfo, out tmpDouble);
                     if ( cellValueValid && cd.Measurements[iM].Nominal.Value != tmpDouble)
                     {
                         cd.Measurements[iM].Nominal.Value = tmpDouble;
@@ -1156,7 +1156,7 @@ namespace Siemens.Energy.Siguard.Engineer.PMUConfigModule
                     }
                     break;
                 case 11:
-					cellValueValid = double.TryParse(newValue as String, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, NumberFormatInfo.InvariantInfo, out tmpDouble);
+					cellValueValid = double.TryParse(newValue, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, NumberFormatInfo.InvariantInfo, out tmpDouble);
                     if ( cellValueValid && cd.Measurements[iM].Limit[0].Value != tmpDouble)
                     {
                         cd.Measurements[iM].Limit[0].Value = tmpDouble;
@@ -1172,7 +1172,7 @@ namespace Siemens.Energy.Siguard.Engineer.PMUConfigModule
                     }
                     break;
                 case 13:
-					cellValueValid = double.TryParse(newValue as String, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, NumberFormatInfo.InvariantInfo, out tmpDouble);
+					cellValueValid = double.TryParse(newValue, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, NumberFormatInfo.InvariantInfo, out tmpDouble);
                     if ( cellValueValid && cd.Measurements[iM].Limit[1].Value != tmpDouble)
                     {
                         cd.Measurements[iM].Limit[1].Value = tmpDouble;
@@ -1188,7 +1188,7 @@ namespace Siemens.Energy.Siguard.Engineer.PMUConfigModule
                     }
                     break;
                 case 15:
-					cellValueValid = double.TryParse(newValue as String, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, NumberFormatInfo.InvariantInfo, out tmpDouble);
+					cellValueValid = double.TryParse(newValue, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, NumberFormatInfo.InvariantInfo, out tmpDouble);
                     if ( cellValueValid && cd.Measurements[iM].Limit[2].Value != tmpDouble)
                     {
                         cd.Measurements[iM].Limit[2].Value = tmpDouble;
@@ -1204,7 +1204,7 @@ namespace Siemens.Energy.Siguard.Engineer.PMUConfigModule
                     }
                     break;
                 case 17:
-					cellValueValid = double.TryParse(newValue as String, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, NumberFormatInfo.InvariantInfo, out tmpDouble);
+					cellValueValid = double.TryParse(newValue, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, NumberFormatInfo.InvariantInfo, out tmpDouble);
                     if ( cellValueValid && cd.Measurements[iM].Limit[3].Value != tmpDouble)
                     {
                         cd.Measurements[iM].Limit[3].Value = tmpDouble;
@@ -1220,7 +1220,7 @@ namespace Siemens.Energy.Siguard.Engineer.PMUConfigModule
                     }
                     break;
                 case 19:
-					cellValueValid = double.TryParse(newValue as String, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, NumberFormatInfo.InvariantInfo, out tmpDouble);
+					cellValueValid = double.TryParse(newValue, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, NumberFormatInfo.InvariantInfo, out tmpDouble);
                     if ( cellValueValid && cd.Measurements[iM].Limit[4].Value != tmpDouble)
                     {
                         cd.Measurements[iM].Limit[4].Value = tmpDouble;
@@ -1236,7 +1236,7 @@ namespace Siemens.Energy.Siguard.Engineer.PMUConfigModule
                     }
                     break;
                 case 21:
-					cellValueValid = double.TryParse(newValue as String, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, NumberFormatInfo.InvariantInfo, out tmpDouble);
+					cellValueValid = double.TryParse(newValue, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, NumberFormatInfo.InvariantInfo, out tmpDouble);
                     if ( cellValueValid && cd.Measurements[iM].Limit[5].Value != tmpDouble)
                     {
                         cd.Measurements[iM].Limit[5].Value = tmpDouble;
@@ -1252,7 +1252,7 @@ namespace Siemens.Energy.Siguard.Engineer.PMUConfigModule
                 case 23: // PSSFactor         
 					// A factor of 0 removes the measurement's PSS reference; any other value
 					// creates or updates it before the factor is stored.
-					cellValueValid = double.TryParse(newValue as String, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, NumberFormatInfo.InvariantInfo, out tmpDouble);
+					cellValueValid = double.TryParse(newValue, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, NumberFormatInfo.InvariantInfo, out tmpDouble);
 					if ( cellValueValid )
                     {
                     	double tmpDoubleCurrent;

@@ -135,7 +135,7 @@ namespace C37Simulator
             crc = 0xFFFF;
             for (i = 0; i < size; i++)
             {
-                temp = (byte)(buff[i]);
+                temp = buff[i];
                 quick = (ushort)((crc >> 8) ^ temp);
                 crc <<= 8;
                 temp = (ushort)(quick ^ (quick >> 4));
@@ -204,7 +204,7 @@ namespace C37Simulator
             ConfigFrameSize = ConfigFrameSize + DigMask * (2 + 2);
 
 
-            ConfigFrame[0] = (byte)0xAA;
+            ConfigFrame[0] = 0xAA;
 
             if (cfgNum == 2)
             {
@@ -223,7 +223,7 @@ namespace C37Simulator
             ConfigFrame[5] = (byte)(PMUID & 0xFF);
             DateTime now = DateTime.UtcNow;
             long nowTotalFiletime = now.ToFileTimeUtc();
-            long nowTotalSeconds = ((Int64)nowTotalFiletime / (Int64)nsecDiv);
+            long nowTotalSeconds = (nowTotalFiletime / nsecDiv);
             // FILETIME counts from 1601; 11644473600 seconds is the distance to the Unix epoch of
             // 1970 used for SOC.
             UInt32 sec = (UInt32)(nowTotalSeconds - 11644473600);
@@ -681,16 +681,16 @@ namespace C37Simulator
 
             DataFrameSize = DataFrameSize + DigMask * 2;
 
-            DataFrame[0] = (byte)0xAA;
+            DataFrame[0] = 0xAA;
             DataFrame[1] = 0x01;
 
             // Offsets 6 and 10 hold SOC and FRACSEC, taken from CreateTimeStamp's last result; the
             // quality byte of FRACSEC is left as the high byte of m_TelegramFracSec.
             Int16ToBuf((UInt16)(DataFrameSize), ref DataFrame, 2);
-            Int16ToBuf((UInt16)(PMUID), ref DataFrame, 4);
-            Int32ToBuf((UInt32)(m_TelegramSeconds), ref DataFrame, 6);
-            Int32ToBuf((UInt32)(m_TelegramFracSec), ref DataFrame, 10);
-            Int16ToBuf((UInt16)(PMUStatus), ref DataFrame, 14);
+            Int16ToBuf(PMUID, ref DataFrame, 4);
+            Int32ToBuf(m_TelegramSeconds, ref DataFrame, 6);
+            Int32ToBuf(m_TelegramFracSec, ref DataFrame, 10);
+            Int16ToBuf(PMUStatus, ref DataFrame, 14);
 
             int pos = 16;
 
@@ -823,7 +823,7 @@ namespace C37Simulator
         {
             DateTime now = DateTime.UtcNow;
             long nowTotalFiletime = now.ToFileTimeUtc();
-            long nowTotalSeconds = ((Int64)nowTotalFiletime / (Int64)nsecDiv);
+            long nowTotalSeconds = (nowTotalFiletime / nsecDiv);
             Int64 nowAddFSec = nowTotalFiletime % nsecDiv;
             m_LastTime = nowTotalSeconds;
             nowTotalSeconds = nowTotalSeconds - 11644473600;

@@ -205,7 +205,7 @@ namespace Siemens.Energy.Siguard.Engineer.PrintModule
                 tmp_ctr++;
                 if (tmp_ctr > cd.NoMeasurements)
                     break;
-                if ((long)measurement.ID == measurementid)
+                if (measurement.ID == measurementid)
                 {
                     row["Name"] = measurement.Name;
                     row["Type"] = measurement.Type;
@@ -244,7 +244,7 @@ namespace Siemens.Energy.Siguard.Engineer.PrintModule
             double factor = 0;
             // NoOperands is the last index, so the loop checks entries 0 to NoOperands inclusive.
             for (int i = pss.NoOperands, tmp_ctr = 0; tmp_ctr <= i; tmp_ctr++)
-                if ((long)pss.RefID[tmp_ctr] == ID)
+                if (pss.RefID[tmp_ctr] == ID)
                 {
                     factor = pss.Factor[tmp_ctr];
                     break;
@@ -296,11 +296,11 @@ namespace Siemens.Energy.Siguard.Engineer.PrintModule
                     {
                         if (j == CalcArray[i].NoRefIDs)
                         {
-                            measureinput += cd.GetNameOfMeasurement((long)CalcArray[i].Operands[j].RefID);
+                            measureinput += cd.GetNameOfMeasurement(CalcArray[i].Operands[j].RefID);
                         }
                         else
                         {
-                            measureinput = measureinput + cd.GetNameOfMeasurement((long)CalcArray[i].Operands[j].RefID) + "\n";
+                            measureinput = measureinput + cd.GetNameOfMeasurement(CalcArray[i].Operands[j].RefID) + "\n";
                         }
                     }
                     row["Input Measurements"] = measureinput;
@@ -361,8 +361,8 @@ namespace Siemens.Energy.Siguard.Engineer.PrintModule
                             row[1] = NC[j].Pmax / 1000000;
                             // Umax is divided down to kilovolts. For example, 380000 becomes 380.
                             row[2] = NC[j].Umax / 1000;
-                            row[3] = cd.GetNameOfMeasurement((long)NC[j].VIRefID);
-                            row[4] = cd.GetNameOfMeasurement((long)NC[j].CIRefID);
+                            row[3] = cd.GetNameOfMeasurement(NC[j].VIRefID);
+                            row[4] = cd.GetNameOfMeasurement(NC[j].CIRefID);
                             row[5] = NC[j].Line.ROhm;
                             row[6] = NC[j].Line.XOhm;
                             row[7] = NC[j].Line.GMicroSiemens;
@@ -399,10 +399,10 @@ namespace Siemens.Energy.Siguard.Engineer.PrintModule
                             row[0] = NC[j].Name;
                             row[1] = NC[j].Pmax / 1000000;
                             row[2] = NC[j].Umax / 1000;
-                            row[3] = cd.GetNameOfMeasurement((long)NC[j].VIRefID);
-                            row[4] = cd.GetNameOfMeasurement((long)NC[j].CIRefID);
-                            row[5] = cd.GetNameOfMeasurement((long)NC[j].VORefID);
-                            row[6] = cd.GetNameOfMeasurement((long)NC[j].CORefID);
+                            row[3] = cd.GetNameOfMeasurement(NC[j].VIRefID);
+                            row[4] = cd.GetNameOfMeasurement(NC[j].CIRefID);
+                            row[5] = cd.GetNameOfMeasurement(NC[j].VORefID);
+                            row[6] = cd.GetNameOfMeasurement(NC[j].CORefID);
                             VSCtable2.Rows.Add(row);
                         }
                     }
@@ -449,8 +449,8 @@ namespace Siemens.Energy.Siguard.Engineer.PrintModule
                             {
                                 if (cd.ISDs[j].Job[0].Input[i].RefSiteID == cd.ISDs[j].Job[1].Input[l].RefSiteID)
                                 {
-                                    row["f"] = cd.GetNameOfMeasurement((long)cd.ISDs[j].Job[0].Input[i].RefID);
-                                    row["df/dt"] = cd.GetNameOfMeasurement((long)cd.ISDs[j].Job[1].Input[l].RefID);
+                                    row["f"] = cd.GetNameOfMeasurement(cd.ISDs[j].Job[0].Input[i].RefID);
+                                    row["df/dt"] = cd.GetNameOfMeasurement(cd.ISDs[j].Job[1].Input[l].RefID);
                                 }
                             }
                             table.Rows.Add(row);
@@ -971,7 +971,7 @@ namespace Siemens.Energy.Siguard.Engineer.PrintModule
                             PMUServerMC channel = pmuserver.PMUServerMCs[k];
                             DataRow row = channeltable.NewRow();
                             row["Channel Name"] = channel.ChannelName;
-                            row["Measurement"] = cd.GetNameOfMeasurement((long)channel.refID);
+                            row["Measurement"] = cd.GetNameOfMeasurement(channel.refID);
                             row["Meas. Mode"] = channel.channelType;
                             // Substitute values are printed only when they are marked as used;
                             // otherwise the cells stay empty.

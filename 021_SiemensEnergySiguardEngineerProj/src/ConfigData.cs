@@ -129,7 +129,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
             }
             // An unmatched text gives the enum's default value, which cannot be told apart from a
             // real match of that value.
-            return (PDP_CONFIG.tElementType)default(PDP_CONFIG.tElementType);
+            return default(PDP_CONFIG.tElementType);
         }
         public string GetIncidenceKey4Text(string text)
         {
@@ -171,7 +171,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 {
                     break;
                 }
-                if ((long)o_Measurement.ID == measurementid)
+                if (o_Measurement.ID == measurementid)
                 {
                     return o_Measurement.Name;
                 }
@@ -184,7 +184,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 {
                     break;
                 }
-                if ((long)o_Calc.ID == measurementid)
+                if (o_Calc.ID == measurementid)
                 {
                     return o_Calc.Name;
                 }
@@ -197,7 +197,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 {
                     break;
                 }
-                if ((long)o_AR.ID == measurementid)
+                if (o_AR.ID == measurementid)
                 {
                     return o_AR.Name;
                 }
@@ -509,7 +509,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 foreach (long l in this.PSS.RefID)
                 {
                     i++;
-                    if ((long)l == refid)
+                    if (l == refid)
                     {
                         // The shift copies slot ui+1 into ui up to NoOperands, then reduces the
                         // last index by one, so order is kept.
@@ -1415,7 +1415,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
         /// </summary>
         public Boolean DeepCopyTest()
         {
-            IConfigData test_ic = HCloner.TurboCopy((IConfigData)this);
+            IConfigData test_ic = HCloner.TurboCopy(this);
             test_ic.ISDs[0].Job[0].IsActive = !this.ISDs[0].Job[0].IsActive;
             test_ic.ISDs[0].Job[0].Type = (this.ISDs[0].Job[0].Type == ISD.EType.Dynamic)
                                    ? ISD.EType.Static
@@ -2131,7 +2131,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 this.ISDs[NoISDs].Timeout = 2000.0;
 
                 // NoSites is a last index, so 99 means 100 sites, with SiteIDs 1..100.
-                this.ISDs[NoISDs].NoSites = (short)(99);
+                this.ISDs[NoISDs].NoSites = 99;
                 for (W iSite = 0; iSite <= this.ISDs[NoISDs].NoSites; iSite++)
                 {
                     this.ISDs[NoISDs].Site[iSite].IsActive = true;
@@ -2175,7 +2175,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                     // point at RefIDs that were not generated.
                     for (W iSite = 1; iSite <= (this.ISDs[NoISDs].Job[iJob].NoInputs + 1); iSite++)
                     {
-                        this.ISDs[NoISDs].Job[iJob].Input[iSite - 1].RefSiteID = (W)iSite;
+                        this.ISDs[NoISDs].Job[iJob].Input[iSite - 1].RefSiteID = iSite;
                         this.ISDs[NoISDs].Job[iJob].Input[iSite - 1].RefID = (uint)((iSite * 100) + y);
                     }
 
@@ -3040,8 +3040,8 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
             }
             switch (uttype)
             {
-                case (short)0:
-                case (short)1:
+                case 0:
+                case 1:
                     newMeas.Type = Siemens.Energy.Siguard.Engineer.Common.Interfaces.Measurement.MTypes.Phasor;
                     break;
                 default:

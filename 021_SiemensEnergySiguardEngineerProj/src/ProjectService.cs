@@ -119,7 +119,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 // Called by CAB when the dependency is injected. It registers this service so that
                 // Validate is called on validation runs.
                 _ValidatorService = value;
-                _ValidatorService.AddValidator( (IValidator)this);
+                _ValidatorService.AddValidator(this);
             }
         }
 
@@ -1117,7 +1117,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                             configData.statistics_helper = new STATISTICS_HELPER(configData, pdpConfigPath);
                             configData.opc_helper = new OPC_HELPER(configData, pdpConfigPath);
                         }
-                        ((XSD_HELPER)configData.statistics_helper).ProjectService = this;
+                        configData.statistics_helper.ProjectService = this;
                         
                         // The loaded data becomes the first generation. ProjectLoad is fired only
                         // after the data is in the history, so subscribers read the new project.
@@ -1155,10 +1155,10 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                        
 
                         // Set helper instance to next generation
-                        ((XSD_HELPER)this._HistoryDecorator.statistics_helper).ProjectService = this;
-                        ((XSD_HELPER)this._HistoryDecorator.iccp_helper).ProjectService = this;
-                        ((XSD_HELPER)this._HistoryDecorator.psr_helper).ProjectService = this;
-                        ((XSD_HELPER)this._HistoryDecorator.opc_helper).ProjectService = this;
+                        this._HistoryDecorator.statistics_helper.ProjectService = this;
+                        this._HistoryDecorator.iccp_helper.ProjectService = this;
+                        this._HistoryDecorator.psr_helper.ProjectService = this;
+                        this._HistoryDecorator.opc_helper.ProjectService = this;
 
                         // The check goes through PDP_ConfigTemp.xml, whose validation becomes the
                         // return value. The project's own config file is not rewritten on open.
@@ -1215,7 +1215,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 string newpdpmoved_temp =  this.pdpConfigPath.Replace(this.PDPConfigFileName, this.PDPConfigTempFileName);
                 File.Copy(pdpConfigPath, newpdpmoved_temp, true);
 
-                ((XSD_HELPER)this._HistoryDecorator.statistics_helper).ProjectService = this;
+                this._HistoryDecorator.statistics_helper.ProjectService = this;
                 ret = xmlHandler.Write(this._HistoryDecorator, pdpConfigPath);
 
                 // Update ID File smartly with ID range
@@ -1485,7 +1485,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 string fn = System.IO.Path.GetTempFileName().Replace(".tmp", ".xml");
 
                 // call the service under ValidatorService to validate
-                ((XSD_HELPER)this._HistoryDecorator.statistics_helper).ProjectService = this;
+                this._HistoryDecorator.statistics_helper.ProjectService = this;
                 xmlHandler.Write(this._HistoryDecorator, fn);
                 
                 List<ValidationInfo> lInfoX = xmlHandler.InfoValidate(fn, pdpSchemaPath);

@@ -456,16 +456,16 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                 cd.Version = versionV200;
 
                                 cd.template_events_helper = new TEMPLATE_EVENTS_HELPER();
-                                ((XSD_HELPER)cd.template_events_helper).InitTemplateInformation(cd, myTemplate);
+                                cd.template_events_helper.InitTemplateInformation(cd, myTemplate);
 
                                 cd.template_functions_helper = new TEMPLATE_FUNCTIONS_HELPER();
-                                ((XSD_HELPER)cd.template_functions_helper).InitTemplateInformation(cd, myTemplate);
+                                cd.template_functions_helper.InitTemplateInformation(cd, myTemplate);
 
                                 cd.template_unittypes_helper = new TEMPLATE_UNITTYPES_HELPER();
-                                ((XSD_HELPER)cd.template_unittypes_helper).InitTemplateInformation(cd, myTemplate);
+                                cd.template_unittypes_helper.InitTemplateInformation(cd, myTemplate);
 
                                 cd.commonV21_helper = new COMMON_HELPER();
-                                ((XSD_HELPER)cd.commonV21_helper).InitTemplateInformation(cd, myTemplate);
+                                cd.commonV21_helper.InitTemplateInformation(cd, myTemplate);
 
                                 cd = ReadV200(xr, cd);
                                 // The converted common block comes from the template. The values
@@ -2509,7 +2509,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 // Otherwise the deprecated layout is written.
                 if (cd.commonV21 != null) // this watches the template-CommonV20-conversion-is-not-yet-done case
                 {
-                    ((XSD_HELPER)cd.common_helper).serialize(xw, cd, null);
+                    cd.common_helper.serialize(xw, cd, null);
                 }
                 else
                 {
@@ -2578,7 +2578,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 // older files.
                 if (cd.template_events != null) // this watches the template-event-conversion-is-not-yet-done case
                 {
-                    ((XSD_HELPER)cd.template_events_helper).serialize(xw, cd, null);
+                    cd.template_events_helper.serialize(xw, cd, null);
                 }
                 else
                 {
@@ -2606,7 +2606,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 #region UnitTypesList
                 if (cd.template_unittypes != null) // this watches the template-unit_types-conversion-is-not-yet-done case
                 {
-                    ((XSD_HELPER)cd.template_unittypes_helper).serialize(xw, cd, null);
+                    cd.template_unittypes_helper.serialize(xw, cd, null);
                 }
                 else
                 {
@@ -2653,7 +2653,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 #region Functions
                 if (cd.template_functions != null) // this watches the template-function-conversion-is-not-yet-done case
                 {
-                    ((XSD_HELPER)cd.template_functions_helper).serialize(xw, cd, null);
+                    cd.template_functions_helper.serialize(xw, cd, null);
                 }
                 else
                 {
@@ -2909,7 +2909,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 
                 if (cd.statistics != null)
                 {
-                    ((XSD_HELPER)cd.statistics_helper).serialize(xw, cd, null);
+                    cd.statistics_helper.serialize(xw, cd, null);
                 }
 
                 #endregion
@@ -3079,7 +3079,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                     // PSR
                     if (cd.psrs != null)
                     {
-                        ((XSD_HELPER)cd.psr_helper).serialize(xw, cd, null);
+                        cd.psr_helper.serialize(xw, cd, null);
                     }
 
                     xw.WriteEndElement();
@@ -3210,14 +3210,14 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                         if (cd.iccp.ICCPServer.Count<PDP_CONFIG.PDP_CONFIGICCPServersICCPServer>() > 0)
                         {
                             // write the ICCP configuration following the XML schema definition
-                            ((XSD_HELPER)cd.iccp_helper).serialize(xw, cd, null);
+                            cd.iccp_helper.serialize(xw, cd, null);
                         }
                     }
                 }
                 #endregion
                 if (cd.opc != null)
                 {
-                    ((XSD_HELPER)cd.opc_helper).serialize(xw, cd, null);
+                    cd.opc_helper.serialize(xw, cd, null);
                 }
 
                 xw.WriteEndElement();

@@ -37,22 +37,22 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         /// </summary>
         public void SetMinAltitude(int Meter)
         {
-            _minAltitude = (double)Meter;
+            _minAltitude = Meter;
         }
 
         public void SetMaxAltitude(int Meter)
         {
-            _maxAltitude = (double)Meter;
+            _maxAltitude = Meter;
         }
 
         public void SetMinLodPixel(int Pixel)
         {
-            _minLodPixels = (double)Pixel;
+            _minLodPixels = Pixel;
         }
 
         public void SetMaxLodPixel(int Pixel)
         {
-            _maxLodPixels = (double)Pixel;
+            _maxLodPixels = Pixel;
         }
         /// <summary>
         /// en-US number format, so decimals are written and read with a dot as KML expects,

@@ -375,11 +375,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             {
                 // The clones are taken before any coordinates are set, and each one gets its own
                 // coordinates. With Id "12", the three zones get the ids "12", "12B" and "12C".
-                IxGeoItemProperties igeop2 = (IxGeoItemProperties)((System.ICloneable)iGeoPropIn).Clone();
+                IxGeoItemProperties igeop2 = (IxGeoItemProperties)iGeoPropIn.Clone();
                 igeop2.Id = igeop2.Id + "B";
                 igeop2.Name = "PsrZone" + igeop2.Id;
                 igeop2.DisplayedName = "PsrZone" + igeop2.Id;
-                IxGeoItemProperties igeop3 = (IxGeoItemProperties)((System.ICloneable)iGeoPropIn).Clone();
+                IxGeoItemProperties igeop3 = (IxGeoItemProperties)iGeoPropIn.Clone();
                 igeop3.Id = igeop3.Id + "C";
                 igeop3.Name = "PsrZone" + igeop3.Id;
                 igeop3.DisplayedName = "PsrZone" + igeop3.Id;

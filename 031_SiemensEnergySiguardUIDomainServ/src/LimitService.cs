@@ -204,7 +204,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 
             // The calculation is updated immediately, before the edit is recorded in
             // _curveLimList.
-            m_DPService.UpdateDynamicLimit(newLimitData.MeasurementID, (ILimitData)limit);
+            m_DPService.UpdateDynamicLimit(newLimitData.MeasurementID, limit);
 			
 			UpdateCurveLimitList(newLimitData);
 
@@ -377,7 +377,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 			limit.Enabled = newLimitData.NewState;
 			limit.Value = newLimitData.NewValue;
 
-			m_DPService.UpdateDynamicLimit(newLimitData.MeasurementID, (ILimitData)limit);
+			m_DPService.UpdateDynamicLimit(newLimitData.MeasurementID, limit);
 		}
 
         /// <summary>

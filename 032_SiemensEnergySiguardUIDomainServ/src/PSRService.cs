@@ -109,7 +109,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             // service, not per view.
             if (!m_Subscribed)
             {
-               m_PSRDataProvider.SubscribeFiltered((IxEventDataCallback)this, eEventSubscriptionType.RelayDataAndWarning);
+               m_PSRDataProvider.SubscribeFiltered(this, eEventSubscriptionType.RelayDataAndWarning);
                this.m_Subscribed = true;
             }
             else if (m_LastContainer != null) // if we already have existing treeviews subscribed to the dataprovider, we want to show the lastsent container to our new tree, otherwise no documents would be shown
@@ -128,7 +128,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
          // Resetting m_Subscribed lets the next SubscribePSRClient subscribe again.
          if ((m_TreePresenters.Count == 0) && (null != m_PSRDataProvider))
          {
-            m_PSRDataProvider.Unsubscribe((IxEventDataCallback)this);
+            m_PSRDataProvider.Unsubscribe(this);
             m_Subscribed = false;
          }
       }

@@ -570,7 +570,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             _RangeSelectorIndex = 5;
             _PSSResolution = 1000;
 
-            long curent = (long)SiguardTimeConverter.Now;
+            long curent = SiguardTimeConverter.Now;
             long current = curent;
             // 600 seconds at 10,000,000 ticks per second is 6,000,000,000 ticks, so the window
             // starts ten minutes before now.

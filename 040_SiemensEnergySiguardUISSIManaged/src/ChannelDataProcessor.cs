@@ -504,7 +504,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
             int index = (int)bit;
             // Builds a single-bit mask from the enum index, for example index 5 gives 32. The
             // double maths is exact only up to 2^53.
-            long number = (long)Math.Pow((double)2, (double)index);
+            long number = (long)Math.Pow(2, index);
             return number;
         }
     }

@@ -52,7 +52,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
             get
             {
                 // fix the Now time 10 ms back to avoid wrong time stamps at the Channel Data request time border
-                return (System.DateTime.UtcNow.Ticks - (long)100000);
+                return (System.DateTime.UtcNow.Ticks - 100000);
             }
         }
 
@@ -110,7 +110,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
             Ticks = Math.Min(Ticks, DateTime.MaxValue.Ticks);
             // Example: the tick for 1970-01-02 minus _StartDate is 864000000000, and divided by
             // 10000000 gives 86400.0 seconds. Dates before 1970 give negative seconds.
-            return (Double)(Ticks - _StartDate) / _Multiplier;
+            return (Ticks - _StartDate) / _Multiplier;
         }
 
         // calculating seconds since 1-1-1970 from given local seconds together with UTC time delta
@@ -127,7 +127,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
             Ticks = Math.Min(Ticks, DateTime.MaxValue.Ticks);
             // The delta is added after the clamp, so the result can fall outside the DateTime
             // range, but as a double it does not overflow.
-            return (Double)(Ticks + _UtcDelta - _StartDate) / _Multiplier;
+            return (Ticks + _UtcDelta - _StartDate) / _Multiplier;
         }
 
         // calculating seconds since 1-1-1970 in UTC
@@ -137,7 +137,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
             Ticks = Math.Min(Ticks, DateTime.MaxValue.Ticks);
             // Subtracting the delta turns a local tick into UTC seconds; with UTC+1, local 01:00
             // on 1970-01-01 gives 0.0.
-            return (Double)(Ticks - _UtcDelta - _StartDate) / _Multiplier;
+            return (Ticks - _UtcDelta - _StartDate) / _Multiplier;
         }
 
         #endregion
@@ -177,7 +177,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
             Int64 Ticks = _StartDate + Convert.ToInt64(Date * _Multiplier);
             Ticks = Math.Max(Ticks, DateTime.MinValue.Ticks);
             Ticks = Math.Min(Ticks, DateTime.MaxValue.Ticks);
-            Date = (Double)(Ticks - _UtcDelta - _StartDate) / _Multiplier;
+            Date = (Ticks - _UtcDelta - _StartDate) / _Multiplier;
             return Date;
         }
 

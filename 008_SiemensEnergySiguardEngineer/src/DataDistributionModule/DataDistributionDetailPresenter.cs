@@ -904,13 +904,13 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
                         {
                             return ChannelType.DigitalStatus;
                         }
-                        if (m.RefUnitTypeId == (int)UnitTypes.eUNITTYPE_DFREQ)
+                        if (m.RefUnitTypeId == UnitTypes.eUNITTYPE_DFREQ)
                             return ChannelType.Df_dt;
-                        if (m.RefUnitTypeId == (int)UnitTypes.eUNITTYPE_FREQ)
+                        if (m.RefUnitTypeId == UnitTypes.eUNITTYPE_FREQ)
                             return ChannelType.Frequency;
-                        if (m.RefUnitTypeId == (int)UnitTypes.eUNITTYPE_ANGLE)
+                        if (m.RefUnitTypeId == UnitTypes.eUNITTYPE_ANGLE)
                             return ChannelType.Angle;
-                        if (m.RefUnitTypeId == (int)UnitTypes.eUNITTYPE_VOLT)
+                        if (m.RefUnitTypeId == UnitTypes.eUNITTYPE_VOLT)
                             return ChannelType.Magnitude;
                         break;
                     }

@@ -107,7 +107,7 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Library.CABExtension
                 // We want to close our splashform after the first Window had his loaded event fired
                 // Due to some side effects, the DataContextChanged Event is thrown, even if the Windows isn't loaded yet...
                 // So use the Activate Event as workaround...
-                ((Form)Shell).Activated += new EventHandler(ShellActivated);
+                Shell.Activated += new EventHandler(ShellActivated);
             }
 
         }
@@ -121,7 +121,7 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Library.CABExtension
         /// <param name="e">The <see cref="EventArgs"/> instance containing the event data.</param> 
         void ShellActivated(object sender, EventArgs e)
         {
-            ((Form)Shell).Activated -= new EventHandler(ShellActivated);
+            Shell.Activated -= new EventHandler(ShellActivated);
 
             // The handler removes itself first, so hide and dispose run once per shell even though
             // Activated fires on every activation.

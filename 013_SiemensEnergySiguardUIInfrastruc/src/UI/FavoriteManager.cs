@@ -151,7 +151,7 @@ namespace Siemens.Energy.Siguard.UI.Infrastructure.Library.UI
 
                 if (this._favorites.ContainsKey(FavoriteName))
                 {
-                    xmlDoc = (XmlDocument)this._favorites[FavoriteName];
+                    xmlDoc = this._favorites[FavoriteName];
                 }
                 else if (File.Exists(fqFileName(FavoriteName)))
                 {

@@ -454,7 +454,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
 
             // An ID is always taken from the project service, even on the first branch that does
             // not use it.
-            uint iccpID = (uint)this.ProjectService.GetUniqueId();
+            uint iccpID = this.ProjectService.GetUniqueId();
 
             if (iconfigdata.iccp == null)
             {
@@ -578,7 +578,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
         {
             int i = 0;
             // The ID is taken even when no server matches.
-            uint iccpID = (uint)this.ProjectService.GetUniqueId();
+            uint iccpID = this.ProjectService.GetUniqueId();
             // Looks up the server by the invariant-culture string form of iccpID.
             for (; i < iconfigdata.iccp.ICCPServer.Count(); i++)
             {
@@ -1847,7 +1847,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 }
 
                 iconfigdata.iccp.ICCPServer[i].ICCPServerData.ICCPServerObjects[n] = new PDP_CONFIGICCPServersICCPServerICCPServerDataICCPServerObject();
-                iconfigdata.iccp.ICCPServer[i].ICCPServerData.ICCPServerObjects[n].refID = (long)refID;
+                iconfigdata.iccp.ICCPServer[i].ICCPServerData.ICCPServerObjects[n].refID = refID;
                 switch (type)
                 {
                     case ICCP_1stPage_FLAGS.Analog:

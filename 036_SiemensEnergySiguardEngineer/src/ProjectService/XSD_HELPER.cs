@@ -245,7 +245,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
         public void serialize(XmlWriter xw, IConfigData iconfigdata, string fn)
         {
             // The tag is e.g. UnitType.
-            string node_all_xml_root_name = (string)(tag_table[GetType().ToString()]);
+            string node_all_xml_root_name = tag_table[GetType().ToString()];
 
 
             // for debugging purposes if given a filename use it otherwise create a temp file name.

@@ -84,7 +84,7 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule.Views.DataDistr
         /// </summary>
         public static void Column(DataGridView grid, string header, bool check, bool readOnly)
         {
-            DataGridViewColumn column = check ? (DataGridViewColumn)new DataGridViewCheckBoxColumn() : new DataGridViewTextBoxColumn();
+            DataGridViewColumn column = check ? new DataGridViewCheckBoxColumn() : new DataGridViewTextBoxColumn();
             column.HeaderText = header;
             column.ReadOnly = readOnly;
             column.SortMode = DataGridViewColumnSortMode.NotSortable;

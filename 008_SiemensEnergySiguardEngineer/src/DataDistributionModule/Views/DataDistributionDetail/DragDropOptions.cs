@@ -106,7 +106,7 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule.Views.DataDistr
         {
             // Start from no flags, so with every box unticked the published value is the enum's
             // zero value.
-            flags = (ICCP_1stPage_FLAGS)0;
+            flags = 0;
             flags = (cbMagnitude.Checked ? (flags | ICCP_1stPage_FLAGS.Magnitude) : flags);
             flags = (cbAngle.Checked ? (flags | ICCP_1stPage_FLAGS.Angle) : flags);
             flags = (cbMin1.Checked ? (flags | ICCP_1stPage_FLAGS.Min1) : flags);
