@@ -1226,46 +1226,46 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             }
         }
 
-        private ChartMeasurementCallback _fn1;
+        private ChartMeasurementCallback _measurementCallback;
         public void RegisterMeasurementCallback(ChartMeasurementCallback fn)
         {
-            _fn1 = fn;
+            _measurementCallback = fn;
         }
 
-        private ChartTimeRangeCallback _fn2;
+        private ChartTimeRangeCallback _updateTimeRangeCallback;
         public void UpdateTimeRangeCallback(ChartTimeRangeCallback fn)
         {
-            _fn2 = fn;
+            _updateTimeRangeCallback = fn;
         }
 
-        private SetCurTimeCallback _fn3;
+        private SetCurTimeCallback _setCurrentTimeCallback;
         public void SetCurrentTimeCallback(SetCurTimeCallback fn)
         {
-            _fn3 = fn;
+            _setCurrentTimeCallback = fn;
         }
 
-        private UpdCurTimeCallback _fn4;
+        private UpdCurTimeCallback _updateCurrentTimeCallback;
         public void UpdateCurrentTimeCallback(UpdCurTimeCallback fn)
         {
-            _fn4 = fn;
+            _updateCurrentTimeCallback = fn;
         }
 
-        private GetSelMeasCallback _fn5;
+        private GetSelMeasCallback _getSelectedMeasurementCallback;
         public void GetSelectedMeasurementCallback(GetSelMeasCallback fn)
         {
-            _fn5 = fn;
+            _getSelectedMeasurementCallback = fn;
         }
 
-        private ChartLimCallback _fn6;
+        private ChartLimCallback _updateChartLimitCallback;
         public void UpdateChartLimitCallback(ChartLimCallback fn)
         {
-            _fn6 = fn;
+            _updateChartLimitCallback = fn;
         }
 
-        private UpdUIDataRateCallback _fn7;
+        private UpdUIDataRateCallback _updateUIDataRateCallback;
         public void UpdateUIDataRateCallback(UpdUIDataRateCallback fn)
         {
-            _fn7 = fn;
+            _updateUIDataRateCallback = fn;
         }
 #endregion
 

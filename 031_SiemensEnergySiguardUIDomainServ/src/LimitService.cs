@@ -69,19 +69,20 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 
         /// <summary>
         /// Delegates registered by the limit views through the Callback methods below. Without a
-        /// table view (_fn7) the limit tables are those of the curve limit views (_curveLimList),
-        /// which a save clears (_fn8), and the table view's other updates (_fn9, _fn11) are left out.
+        /// table view (_getTableLimitCallback) the limit tables are those of the curve limit views
+        /// (_curveLimList), which a save clears (_clearTableLimitCallback), and the table view's
+        /// other updates (_updateTableLimitCallback, _removeTableLimitCallback) are left out.
         /// </summary>
-        private SetCurveLimCallback _fn1;
-        private ChangeCurveLimCallback _fn2;
-        private SetTableLimCallback _fn5;
-        private ChangeTableLimCallback _fn6;
-        private GetTableLimCallback _fn7;
-        private ClearTableLimCallback _fn8;
-        private UpdateTableLimCallback _fn9;
-        private ClearAllTableLimCallback _fn10;
-        private RemoveTableLimCallback _fn11;
-        private SetLimChangedCallback _fn12;
+        private SetCurveLimCallback _setCurveLimitCallback;
+        private ChangeCurveLimCallback _changeCurveLimitCallback;
+        private SetTableLimCallback _setTableLimitCallback;
+        private ChangeTableLimCallback _changeTableLimitCallback;
+        private GetTableLimCallback _getTableLimitCallback;
+        private ClearTableLimCallback _clearTableLimitCallback;
+        private UpdateTableLimCallback _updateTableLimitCallback;
+        private ClearAllTableLimCallback _clearAllTableLimitCallback;
+        private RemoveTableLimCallback _removeTableLimitCallback;
+        private SetLimChangedCallback _setLimitChangedCallback;
         
         /// <summary>
         /// Published with global scope, so every subscriber in the application receives chart limit
@@ -97,7 +98,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 
 		/// <summary>
 		/// Working copy of the limit tables, replaceable through CurveLimitList.
-		/// UpdateCurveLimitList edits it in place, and SaveCurveLimitValues hands it to _fn9.
+		/// UpdateCurveLimitList edits it in place, and SaveCurveLimitValues hands it to _updateTableLimitCallback.
 		/// </summary>
 		private List<LimitTable> _curveLimList = new List<LimitTable>();		
 
@@ -174,9 +175,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 			}
 
 			// The table view may be absent; the data is still returned to the caller.
-			if (_fn5 != null)
+			if (_setTableLimitCallback != null)
 			{
-				_fn5(tableData);
+				_setTableLimitCallback(tableData);
 			}
 
 			return tableData;
@@ -188,9 +189,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 		public Color SetNewTableLimit(NewLimitData newLimitData)
 		{
 			Color color;
-			if (_fn6 != null)
+			if (_changeTableLimitCallback != null)
 			{
-				color = _fn6(newLimitData);
+				color = _changeTableLimitCallback(newLimitData);
 			}
 			else
 			{
@@ -291,7 +292,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 }
 
                 // Copies of the configured limits are made so that overlaying the user's edits
-                // does not alter the list passed to _fn1 as the configured state.
+                // does not alter the list passed to _setCurveLimitCallback as the configured state.
                 List<LimitData> newLimits = new List<LimitData>();
                 LimitData limit;
                 foreach (LimitData readLimit in limits)
@@ -333,8 +334,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                     }
                 }
 
-                // _fn1 receives the configured limits and the merged limits as two separate lists.
-                _fn1(measurementID, limits, newLimits);
+                // _setCurveLimitCallback receives the configured limits and the merged limits as two
+                // separate lists.
+                _setCurveLimitCallback(measurementID, limits, newLimits);
 
                 List<NewLimitData> limitDatas = new List<NewLimitData>();
 
@@ -386,7 +388,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         /// <param name="smartPart">The smart part.</param>
 		public void UpdateLimitTable(Control smartPart)
 		{
-			_fn2(smartPart);
+			_changeCurveLimitCallback(smartPart);
 		}
 
 		/// <summary>
@@ -394,9 +396,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 		/// </summary>
 		public void SaveCurveLimitValues()
 		{
-			if (_fn9 != null)
+			if (_updateTableLimitCallback != null)
 			{
-				_fn9(_curveLimList);
+				_updateTableLimitCallback(_curveLimList);
 			}
 		}
 
@@ -447,9 +449,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 
 			// The table view (without one, the curve limit views' tables) is cleared after
 			// persisting, regardless of whether anything was persisted.
-			if (_fn8 != null)
+			if (_clearTableLimitCallback != null)
 			{
-				_fn8();
+				_clearTableLimitCallback();
 			}
 			else
 			{
@@ -481,9 +483,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 }
             }
 
-            if (_fn11 != null)
+            if (_removeTableLimitCallback != null)
             {
-                _fn11(measId);
+                _removeTableLimitCallback(measId);
             }
 
             if (LimitChangedEvent != null)
@@ -509,7 +511,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 
 		public void ClearAllTableLimitValues()
 		{
-			_fn10();
+			_clearAllTableLimitCallback();
 		}
 
 		public bool CheckTableLimitValues()
@@ -538,51 +540,51 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 
         public void RemoveTableLimitEntry(long measId)
         {
-            _fn11.Invoke(measId);
+            _removeTableLimitCallback.Invoke(measId);
         }
 
 		#region Callback
 
 		public void SetCurveLimitCallback(SetCurveLimCallback fn)
 		{
-			_fn1 = fn;
+			_setCurveLimitCallback = fn;
 		}
 		public void ChangeCurveLimitCallback(ChangeCurveLimCallback fn)
 		{
-			_fn2 = fn;
+			_changeCurveLimitCallback = fn;
 		}
 		public void SetTableLimitCallback(SetTableLimCallback fn)
 		{
-			_fn5 = fn;
+			_setTableLimitCallback = fn;
 		}
 		public void ChangeTableLimitCallback(ChangeTableLimCallback fn)
 		{
-			_fn6 = fn;
+			_changeTableLimitCallback = fn;
 		}
 		public void GetTableLimitCallback(GetTableLimCallback fn)
 		{
-			_fn7 = fn;
+			_getTableLimitCallback = fn;
 		}
 		public void ClearTableLimitCallback(ClearTableLimCallback fn)
 		{
-			_fn8 = fn;
+			_clearTableLimitCallback = fn;
 		}
 		public void UpdateTableLimitCallback(UpdateTableLimCallback fn)
 		{
-			_fn9 = fn;
+			_updateTableLimitCallback = fn;
 		}
 		public void ClearAllTableLimitCallback(ClearAllTableLimCallback fn)
 		{
-			_fn10 = fn;
+			_clearAllTableLimitCallback = fn;
 		}
         public void RemoveTableLimitCallback(RemoveTableLimCallback fn)
         {
-            _fn11 = fn;
+            _removeTableLimitCallback = fn;
         }
 
         public void SetLimitChangedCallback(SetLimChangedCallback fn)
         {
-            _fn12 = fn;
+            _setLimitChangedCallback = fn;
         }
 
 		#endregion
@@ -656,7 +658,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 
         public void LimitChanged(bool changed)
         {
-            _fn12(changed);
+            _setLimitChangedCallback(changed);
         }
 
 		#endregion
@@ -665,7 +667,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 
 		private List<LimitTable> TableLimits()
 		{
-			return _fn7 != null ? _fn7() : _curveLimList;
+			return _getTableLimitCallback != null ? _getTableLimitCallback() : _curveLimList;
 		}
 
 		/// <summary>
