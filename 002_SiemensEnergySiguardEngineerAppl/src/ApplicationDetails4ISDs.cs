@@ -508,22 +508,22 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                     if (ApplicationDetails4ISDsPresenter.AllowDragAndDropf(ldata.UnitId))
                     {
                         dataGridView1.Rows[currentrow].Cells[currentcol].Value = _presenter.GetNameOfMeasurement(ldata.MeasurementId);
-                        uint ddd = 0;
+                        uint siteId = 0;
 
                         // A row without a site id gets a new id from the presenter before the
                         // measurement is stored.
                         if(dataGridView1.Rows[currentrow].Cells[COL4SITEID].Value == null)
                         {
-                            ddd = (uint)_presenter.GenerateID4Site(tbID.Text);
+                            siteId = (uint)_presenter.GenerateID4Site(tbID.Text);
                         }
                         else
                         {
-                            ddd = Convert.ToUInt32(dataGridView1.Rows[currentrow].Cells[COL4SITEID].Value, CultureInfo.InstalledUICulture);
+                            siteId = Convert.ToUInt32(dataGridView1.Rows[currentrow].Cells[COL4SITEID].Value, CultureInfo.InstalledUICulture);
                         }
 
                         /// update, if data grid view is changed;
                         _presenter.UpdateAfterTextChanged(tbID.Text, ISDsTypeOfInfo.ToSitefMeasTag,
-                            ddd, ldata.MeasurementId);
+                            siteId, ldata.MeasurementId);
                         // Leaving here keeps the df/dt branch from being checked for a drop in
                         // column 1.
                         return;
@@ -536,20 +536,20 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                     if (ApplicationDetails4ISDsPresenter.AllowDragAndDropdfdt(ldata.UnitId))
                     {
                         dataGridView1.Rows[currentrow].Cells[currentcol].Value = _presenter.GetNameOfMeasurement(ldata.MeasurementId);
-                        uint ddd = 0;
+                        uint siteId = 0;
 
                         if (dataGridView1.Rows[currentrow].Cells[COL4SITEID].Value == null)
                         {
-                            ddd = (uint)_presenter.GenerateID4Site(tbID.Text);
+                            siteId = (uint)_presenter.GenerateID4Site(tbID.Text);
                         }
                         else
                         {
-                            ddd = Convert.ToUInt32(dataGridView1.Rows[currentrow].Cells[COL4SITEID].Value, m_Ci);
+                            siteId = Convert.ToUInt32(dataGridView1.Rows[currentrow].Cells[COL4SITEID].Value, m_Ci);
                         }
 
                         /// update, if data grid view is changed;
                         _presenter.UpdateAfterTextChanged(tbID.Text, ISDsTypeOfInfo.ToSitedfdtMeasTag,
-                            ddd, ldata.MeasurementId);
+                            siteId, ldata.MeasurementId);
                     }
                 }
             }
@@ -698,22 +698,22 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
             // by the drop handler.
             if (e.ColumnIndex == COL4ACTIVE)
             {
-                uint ddd = 0;
-                bool eee = false;
+                uint siteId = 0;
+                bool active = false;
                 // A new row gets a generated site id. A site id that cannot be read as uint stops
                 // the update.
                 if (dataGridView1.Rows[e.RowIndex].Cells[COL4SITEID].Value == null)
                 {
-                    ddd = (uint)_presenter.GenerateID4Site(tbID.Text);
+                    siteId = (uint)_presenter.GenerateID4Site(tbID.Text);
                 }
-                else if (!uint.TryParse(dataGridView1.Rows[e.RowIndex].Cells[COL4SITEID].Value.ToString(), out ddd)) return;
+                else if (!uint.TryParse(dataGridView1.Rows[e.RowIndex].Cells[COL4SITEID].Value.ToString(), out siteId)) return;
 
                 // If the check state cannot be read as a bool, nothing is sent.
-                if (!bool.TryParse(dataGridView1.Rows[e.RowIndex].Cells[COL4ACTIVE].Value.ToString(), out eee)) return;
+                if (!bool.TryParse(dataGridView1.Rows[e.RowIndex].Cells[COL4ACTIVE].Value.ToString(), out active)) return;
 
                 //update if data grid view is changed;
                 _presenter.UpdateAfterCBChanged(tbID.Text,
-                        ISDsTypeOfInfo.ToSitedactive, ddd, eee);
+                        ISDsTypeOfInfo.ToSitedactive, siteId, active);
             }
         }
 
