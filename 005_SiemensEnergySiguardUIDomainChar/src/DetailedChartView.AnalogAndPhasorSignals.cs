@@ -217,7 +217,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 // then adds its own submenu entries under them.
                 if (1 == signalTable.CurveInDiagram)
                 {
-                    menuId = (short)(menu.GetMenuId());
+                    menuId = menu.GetMenuId();
                     // A menu id of 0 means no id was handed out, and the entry is skipped.
                     if (0 != menuId)
                     {
@@ -227,7 +227,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         signalTable.Diagram.DisableContextMenuItem(menuId, !_timeMarkerVisible);
                     }
 
-                    menuId = (short)(menu.GetMenuId());
+                    menuId = menu.GetMenuId();
                     if (0 != menuId)
                     {
                         signalTable.MenuShowCursorId = menuId;
@@ -236,7 +236,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         signalTable.Diagram.DisableContextMenuItem(menuId, !_timeMarkerVisible);
                     }
 
-                    menuId = (short)(menu.GetMenuId());
+                    menuId = menu.GetMenuId();
                     if (0 != menuId)
                     {
                         signalTable.MenuAverageId = menuId;
@@ -249,7 +249,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         }
                     }
 
-                    menuId = (short)(menu.GetMenuId());
+                    menuId = menu.GetMenuId();
                     if (0 != menuId)
                     {
                         signalTable.MenuLimitId = menuId;
@@ -257,7 +257,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     }
                 }
 
-                menuId = (short)(menu.GetMenuId());
+                menuId = menu.GetMenuId();
                 if (0 != menuId)
                 {
                     signalTable.SubMenuMeasureLineId = menuId;
@@ -272,7 +272,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
                 if (eChannelDataClass.CLASS_C != signalTable.MeasurementClass)
                 {
-                    menuId = (short)(menu.GetMenuId());
+                    menuId = menu.GetMenuId();
                     if (0 != menuId)
                     {
                         signalTable.SubMenuAverageId = menuId;
@@ -282,7 +282,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     }
                 }
 
-                menuId = (short)(menu.GetMenuId());
+                menuId = menu.GetMenuId();
                 if (0 != menuId)
                 {
                     signalTable.SubMenuLimitId = menuId;
@@ -523,7 +523,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
                 // "Edit limits" is added only when the row has no menu yet, which means only for
                 // its first phasor.
-                short menuId = (short)(menu.GetMenuId());
+                short menuId = menu.GetMenuId();
                 if (0 != menuId)
                 {
                     signalTable.MenuLimitId = menuId;
@@ -535,7 +535,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 short menuId;
 
                 // Every phasor adds a submenu entry under the limits entry at position 0.
-                menuId = (short)(menu.GetMenuId());
+                menuId = menu.GetMenuId();
                 if (0 != menuId)
                 {
                     signalTable.SubMenuLimitId = menuId;

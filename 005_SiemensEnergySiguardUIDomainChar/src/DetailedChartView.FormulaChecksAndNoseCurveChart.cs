@@ -278,7 +278,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         // height-to-width ratio so both arms appear equally long on screen.
                         // Example: power range 2000 over 40 gives 50 W; in a window 300 high and
                         // 600 wide that becomes 25 W.
-                        double Position2PowerSteps = ((chart.XEnd - chart.XBegin) / 40.0) * (double)(ymax - ymin) / (double)(xmax - xmin); // 40 will be used for x axis cursor lines, 80 for y-axis zwo diagrams (1 Diag = 40)
+                        double Position2PowerSteps = ((chart.XEnd - chart.XBegin) / 40.0) * (ymax - ymin) / (xmax - xmin); // 40 will be used for x axis cursor lines, 80 for y-axis zwo diagrams (1 Diag = 40)
 
                         // x axis
                         signal.SetData(0, operationPower - Position2PowerSteps, operationVoltage);

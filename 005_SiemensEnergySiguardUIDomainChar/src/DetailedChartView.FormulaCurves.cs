@@ -239,10 +239,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
       if (FormulaParamChanged(pan, fs))
       {
         //unsubscribe measurements of formula
-        UnsubscribeMeasurements(fs.Signal.Row, (Int64)fs.FormulaMeasurementId);
+        UnsubscribeMeasurements(fs.Signal.Row, fs.FormulaMeasurementId);
 
         //remove only formula measurement from signalList
-        RemoveElementsFromSignalList(fs.Signal.Row, (Int64)fs.FormulaMeasurementId);
+        RemoveElementsFromSignalList(fs.Signal.Row, fs.FormulaMeasurementId);
 
         //self implemented copy constructor
         FormulaSignalTable newFs = setFormulaSignal(pan, fs);
@@ -320,7 +320,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
       freeDiagramRow(row);
 
-      _detailedChartTableLayoutPanel.RowStyles[chartrow].Height = (float)_rowHeight;
+      _detailedChartTableLayoutPanel.RowStyles[chartrow].Height = _rowHeight;
 
       // sigTable.Value is dereferenced here without a null check, so a row with no entry in
       // signalList throws at this point.

@@ -391,7 +391,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                     // Only the first open workspace is handled before the break.
                                     // Its first child control is the one passed on.
                                     DeckWorkspace workSpaceOld = viewInfo.Value.LimitViewWorkspace;
-                                    IEnumerator enumSmartParts = ((Control)workSpaceOld).Controls.GetEnumerator();
+                                    IEnumerator enumSmartParts = workSpaceOld.Controls.GetEnumerator();
                                     enumSmartParts.MoveNext();
                                     object item = enumSmartParts.Current;
                                     if (CloseLimitViewEvent != null)

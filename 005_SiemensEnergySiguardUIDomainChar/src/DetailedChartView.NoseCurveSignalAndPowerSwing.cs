@@ -533,10 +533,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             // The half-width is two pixels' worth of X units, or five when the diagram is narrower
             // than 100 px, so the point keeps a constant on-screen size. For example, a range of
             // 0.8 over 400 px gives a step of 0.004.
-            double step = ((sigTable.Chart.XEnd - sigTable.Chart.XBegin) / (double)(right - left)) * 2;
+            double step = ((sigTable.Chart.XEnd - sigTable.Chart.XBegin) / (right - left)) * 2;
             if ((right - left) < 100)
             {
-                step = ((sigTable.Chart.XEnd - sigTable.Chart.XBegin) / (double)(right - left)) * 5;
+                step = ((sigTable.Chart.XEnd - sigTable.Chart.XBegin) / (right - left)) * 5;
             }
             sig.SetData(0, val.Damping - step, val.Frequency);
             sig.SetData(1, val.Damping + step, val.Frequency);

@@ -61,7 +61,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         /// A zero-tick DateTime makes the first comparison against this timer always count as
         /// expired.
         /// </summary>
-        private System.DateTime sendEventTimer = new System.DateTime((long)0);
+        private System.DateTime sendEventTimer = new System.DateTime(0);
 
         private int searchRow;
         private long searchKey;

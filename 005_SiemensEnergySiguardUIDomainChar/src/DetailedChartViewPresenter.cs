@@ -455,7 +455,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
                 ListViewItemTagData tagData = new ListViewItemTagData(measurementId, chartMeasurement.UnitType.Id);
 
-                viewItem.Name = ((eChannelDataClass)chartMeasurement.Class).ToString();
+                viewItem.Name = chartMeasurement.Class.ToString();
                 viewItem.Tag = tagData;
                 viewItem.Text = chartMeasurement.Name;
 
@@ -493,12 +493,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     ListViewItemTagData measTag = new ListViewItemTagData(measTagData.MeasurementId, chartMeasurement.UnitType.Id);
 
                     ListViewItem viewItem = new ListViewItem();
-                    viewItem.Name = ((eChannelDataClass)eChannelDataClass.CLASS_B).ToString();
+                    viewItem.Name = eChannelDataClass.CLASS_B.ToString();
                     viewItem.Tag = measTag;
                     viewItem.Text = chartMeasurement.Name;
 
                     viewItem.SubItems.Add(ChannelTypeText.Of(chartMeasurement.ChannelType));
-                    viewItem.SubItems.Add(((IUnitType)chartMeasurement.UnitType).Unit.ToString());
+                    viewItem.SubItems.Add(chartMeasurement.UnitType.Unit.ToString());
                     viewItemList.Add(viewItem);
                 }
                 return viewItemList.ToArray();
@@ -935,8 +935,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                 this.m_eventQueue.Add(new EventQueueData(data, false));
                                 Debug.WriteLine("addDict Id = " + data.ElementId
                                 + " Time(Nano) = " + data.Time
-                                + "Nano =" + (long)data.Time
-                                + " InSec=" + SiguardTimeConverter.UtcDoubleFromUtcTicks((long)data.Time)
+                                + "Nano =" + data.Time
+                                + " InSec=" + SiguardTimeConverter.UtcDoubleFromUtcTicks(data.Time)
                                 + " Type= " + data.Incidence
                                 + " Size = " + this.m_eventQueue.Count);
                             }
@@ -968,7 +968,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                 this.m_eventQueue.Add(new EventQueueData(data, true));
                                 Debug.WriteLine("comp o Id = " + data.ElementId
                                 + " Time(Nano) = " + data.Time
-                                + "  InSec=" + SiguardTimeConverter.UtcDoubleFromUtcTicks((Int64)data.Time)
+                                + "  InSec=" + SiguardTimeConverter.UtcDoubleFromUtcTicks(data.Time)
                                 + " Type= " + data.Incidence
                                 + " Size = " + this.m_eventQueue.Count);
                             }
@@ -1157,7 +1157,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         // 2 * pi * ratio * freq. Example: freq 0.5 and ratio 0.1 give about 0.314.
                         // When either input stays 0, the value is 0.
                         Double rawValue = (2d * Math.PI) * dampRatio * freq;
-                        PSREventType type = GetEventType((eEventIncidence)currentEventData.Incidence);
+                        PSREventType type = GetEventType(currentEventData.Incidence);
 
                         chartData.Add(new PowerSwingChartData(currentEventData.ElementId, currentEventData.ElementName, type, rawValue, freq, quality));
                     }

@@ -459,7 +459,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.PSSModule
             set
             {
                 _presenter = value;
-                _presenter.View = (IPowerSystemStatusView)this;
+                _presenter.View = this;
             }
         }
     }
