@@ -88,7 +88,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         {
             // Measurements are searched before calculations, so a measurement wins when both share
             // an ID.
-            IConfigData iData = (IConfigData) _projectService.ApplicationConfigData;
+            IConfigData iData = _projectService.ApplicationConfigData;
             int row = -1;
             foreach (Measurement m in iData.Measurements)
             {
@@ -130,7 +130,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         /// <param name="MeasurementId"></param>
         public void UpdateInput(tSignalType signalType, int current_col, int current_row, long MeasurementId)
         {
-            IConfigData iData = (IConfigData) _projectService.ApplicationConfigData;
+            IConfigData iData = _projectService.ApplicationConfigData;
             foreach (PDP_CONFIGApplicationsPSRsPSR psr in iData.psrs.PSR)
             {
                 if (psr.psrID.ToString(m_Ci) == psrid)
@@ -207,7 +207,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         /// <param name="name"></param>
         public void ModeUpdate(string id, string value, int column, string name)
         {
-            IConfigData iData = (IConfigData) _projectService.ApplicationConfigData;
+            IConfigData iData = _projectService.ApplicationConfigData;
             foreach (PDP_CONFIGApplicationsPSRsPSR psr in iData.psrs.PSR)
             {
                 if (psr.psrID.ToString(m_Ci) == psrid)
@@ -267,7 +267,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         /// </summary>
         public void OutputUpdate(string newName, bool isArchive, string id)
         {
-            IConfigData iData = (IConfigData) _projectService.ApplicationConfigData;
+            IConfigData iData = _projectService.ApplicationConfigData;
             foreach (PDP_CONFIGApplicationsPSRsPSR psr in iData.psrs.PSR)
             {
                 if (psr.psrID.ToString(m_Ci) == psrid)
@@ -309,7 +309,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         /// <param name="delete_ar"></param>
         public void DeleteMODE(string modeid, bool delete_ar)
         {
-            IConfigData iData = (IConfigData) _projectService.ApplicationConfigData;
+            IConfigData iData = _projectService.ApplicationConfigData;
             // Removal is done by the helper for the current group and job. delete_ar is passed on
             // to decide whether the linked output is removed too.
             iData.psr_helper.DeleteMODE(iData, modeid, psrid, jobid, delete_ar);
@@ -335,7 +335,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         /// <param name="column"></param>
         public void NewMODE(string value, int column)
         {
-            IConfigData iData = (IConfigData) _projectService.ApplicationConfigData;
+            IConfigData iData = _projectService.ApplicationConfigData;
             iData.psr_helper.NewMODE(value.ToString(), column, psrid, jobid);
             View.EggPtr();
             iData.SaveChanges(eProjectUpdateType.GALVANIC_DATA_UPDATE);
@@ -357,7 +357,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
             float fl, string jobname, int repRate, int noSamplesModes, string NameOfOutputSignal,
             bool OutputArchive)
         {
-            IConfigData iData = (IConfigData) _projectService.ApplicationConfigData;
+            IConfigData iData = _projectService.ApplicationConfigData;
             bool m = false;
             foreach (PDP_CONFIGApplicationsPSRsPSR psr in iData.psrs.PSR)
             {
@@ -381,7 +381,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                                 {
                                     // The unit type follows the job mode: active power jobs use one
                                     // table entry, all other modes another.
-                                    ar.RefUnitTypeId = (short) ((jobmode == tPSRJobMode.ActivePower)
+                                    ar.RefUnitTypeId = ((jobmode == tPSRJobMode.ActivePower)
                                         ? UnitTypes.UnitTypeId[3]
                                         : UnitTypes.UnitTypeId[6]);
                                     break;
@@ -416,7 +416,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                                     // Any output found in both loops keeps the unit type set here,
                                     // not the one from the loop above. A null entry ends the
                                     // search here but not in the loop above.
-                                    ar.RefUnitTypeId = (short) ((jobmode == tPSRJobMode.ActivePower)
+                                    ar.RefUnitTypeId = ((jobmode == tPSRJobMode.ActivePower)
                                         ? UnitTypes.UnitTypeId[3]
                                         : UnitTypes.UnitTypeId[9] /* PosSeqState */ );
                                     m |= (ar.Name == NameOfOutputSignal) ? false : true;
@@ -447,7 +447,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         /// <param name="value"></param>
         public void UpdateSpectralDataSets(int row, int col, float value)
         {
-            IConfigData iData = (IConfigData) _projectService.ApplicationConfigData;
+            IConfigData iData = _projectService.ApplicationConfigData;
             foreach (PDP_CONFIGApplicationsPSRsPSR psr in iData.psrs.PSR)
             {
                 if (psr.psrID.ToString(m_Ci) == psrid)
@@ -493,7 +493,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         /// </summary>
         public void Enlarge_this_INPUT_2_3_Phases()
         {
-            IConfigData iData = (IConfigData) _projectService.ApplicationConfigData;
+            IConfigData iData = _projectService.ApplicationConfigData;
             foreach (PDP_CONFIGApplicationsPSRsPSR psr in iData.psrs.PSR)
             {
                 if (psr.psrID.ToString(m_Ci) == psrid)
@@ -547,7 +547,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 
         public void Limit_this_INPUT_2_1_Phase()
         {
-            IConfigData iData = (IConfigData) _projectService.ApplicationConfigData;
+            IConfigData iData = _projectService.ApplicationConfigData;
             foreach (PDP_CONFIGApplicationsPSRsPSR psr in iData.psrs.PSR)
             {
                 if (psr.psrID.ToString(m_Ci) == psrid)
@@ -574,7 +574,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 
         public void Update_JOB_related_Data_4_Threholds(string what, bool isActive, float value, bool Alarm)
         {
-            IConfigData iData = (IConfigData) _projectService.ApplicationConfigData;
+            IConfigData iData = _projectService.ApplicationConfigData;
             foreach (PDP_CONFIGApplicationsPSRsPSR psr in iData.psrs.PSR)
             {
                 if (psr.psrID.ToString(m_Ci) == psrid)
@@ -642,7 +642,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         /// <param name="name"></param>
         public void Update_PSRs_Name(string name)
         {
-            IConfigData iData = (IConfigData) _projectService.ApplicationConfigData;
+            IConfigData iData = _projectService.ApplicationConfigData;
             // With no group list present there is nothing to rename, and nothing is saved.
             if (iData.psrs == null)
             {
@@ -656,7 +656,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 
         public void Update_PSR_related_Data(string name, bool isActive, bool usingISD)
         {
-            IConfigData iData = (IConfigData) _projectService.ApplicationConfigData;
+            IConfigData iData = _projectService.ApplicationConfigData;
             foreach (PDP_CONFIGApplicationsPSRsPSR psr in iData.psrs.PSR)
             {
                 if (psr.psrID.ToString(m_Ci) == psrid)
@@ -674,7 +674,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 
         public int UpdateAfterModeSelect(int firstrow, string mode)
         {
-            IConfigData iData = (IConfigData) _projectService.ApplicationConfigData;
+            IConfigData iData = _projectService.ApplicationConfigData;
             // A first row of 0 means a fresh list, so the output area is cleared before rows are
             // added.
             if (firstrow == 0)
@@ -729,7 +729,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                 return false;
             }
 
-            IConfigData iData = (IConfigData) _projectService.ApplicationConfigData;
+            IConfigData iData = _projectService.ApplicationConfigData;
             if (iData.psrs != null)
                 View.ShowName_4_ALL_PSR(iData.psrs.name);
             string item = TreeNodeHelper.ExtractLastTag(id, false);
@@ -905,7 +905,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         public bool NewPSR(string what)
         {
             string pathToFile = _projectService.GetTemplateXmlFileName();
-            IConfigData iData = (IConfigData) _projectService.ApplicationConfigData;
+            IConfigData iData = _projectService.ApplicationConfigData;
             string parent = TreeNodeHelper.ExtractParent(what);
             string fullpath = TreeNodeHelper.ExtractFullPath(what);
             string item = TreeNodeHelper.ExtractLastTag(what, false);
@@ -951,7 +951,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
             string item = TreeNodeHelper.ExtractLastTag(what, false);
             string item2 = TreeNodeHelper.ExtractLastTag(what, true); /* Name could be not unqiue */
             TreeTypes ttype = TreeNodeHelper.ExtractTreeType(what);
-            IConfigData iData = (IConfigData) this.ProjectService.ApplicationConfigData;
+            IConfigData iData = this.ProjectService.ApplicationConfigData;
 
             // A node whose parent is the tree root is a group. Any other node is a job, identified
             // by its group (item2) and its own id (item).
@@ -989,7 +989,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
             string item = TreeNodeHelper.ExtractLastTag(what, false);
             string item2 = TreeNodeHelper.ExtractLastTag(what, true); /* Name could be not unqiue */
             TreeTypes ttype = TreeNodeHelper.ExtractTreeType(what);
-            IConfigData iData = (IConfigData) this.ProjectService.ApplicationConfigData;
+            IConfigData iData = this.ProjectService.ApplicationConfigData;
 
             // A group node is copied as a whole; any other node is copied as a job inside its
             // group.
@@ -1023,13 +1023,13 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         /// <returns></returns>
         public bool IsValidCurrent(string measurementname)
         {
-            IConfigData iData = (IConfigData)this.ProjectService.ApplicationConfigData;
+            IConfigData iData = this.ProjectService.ApplicationConfigData;
             return iData.IsValidCurrent(measurementname);
         }
 
         public bool IsValidVoltage(string measurementname)
         {
-            IConfigData iData = (IConfigData)this.ProjectService.ApplicationConfigData;
+            IConfigData iData = this.ProjectService.ApplicationConfigData;
             return iData.IsValidVoltage(measurementname);
         }
 

@@ -739,7 +739,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationModule
                         // entries. All ten are cleared when the function becomes undefined.
                         for (int i = 0; i < 10; i++)
                         {
-                            m_NewCalculation.Operands[i] = new Operand((uint)0);
+                            m_NewCalculation.Operands[i] = new Operand(0);
                         }
                         CBCalculationFormula.BackColor = EColors.error;
                         toolTip1.SetToolTip(this.CBCalculationFormula, "Formula is not defined.");
@@ -782,7 +782,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationModule
             if (m_NewCalculation != null)
             {
                 Calculation tempCalc = Siemens.Energy.Siguard.Engineer.Common.Interfaces.HCloner.DeepCopy(m_NewCalculation);
-                tempCalc.Name = (string)EBCalcName.Text;
+                tempCalc.Name = EBCalcName.Text;
 
                 if (EBCalcName.Enabled == true)
                 {
@@ -802,7 +802,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationModule
                                 EBCalcName.BackColor = SystemColors.Window;
                                 if (m_NewCalculation.Name != EBCalcName.Text)
                                 {
-                                    m_NewCalculation.Name = (string)EBCalcName.Text;
+                                    m_NewCalculation.Name = EBCalcName.Text;
                                     m_bCalcNameIsChanged = true;
                                 }
                                 break;
@@ -822,7 +822,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationModule
                                 EBCalcName.BackColor = EColors.error;
                                 if (m_NewCalculation.Name != EBCalcName.Text)
                                 {
-                                    m_NewCalculation.Name = (string)EBCalcName.Text;
+                                    m_NewCalculation.Name = EBCalcName.Text;
                                     m_bCalcNameIsChanged = true;
                                 }
                                 break;
@@ -845,7 +845,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationModule
         {
             // The panel works on a deep copy from here on, so the presenter's instance is not
             // changed until UpdateCalculationArray writes it back.
-            m_NewCalculation = (Calculation)m_Presenter.GetActualCalculation();
+            m_NewCalculation = m_Presenter.GetActualCalculation();
             m_NewCalculation = HCloner.DeepCopy(m_NewCalculation);
 
             if (MyFunction == null)
@@ -876,7 +876,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationModule
                     m_NewCalculation.RefUnitTypeId = MyFunction.RefUnitTypeID;
                     for (int i = 0; i < 10; i++)
                     {
-                        m_NewCalculation.Operands[i] = new Operand((uint)0);
+                        m_NewCalculation.Operands[i] = new Operand(0);
                     }
                 }
 
@@ -965,7 +965,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationModule
                     if (!m_Presenter.IsSelectedNodeRoot())
                     {
                         double dValue = 0;
-                        bool bIsDouble = double.TryParse(((TextBox)calcFormEntry).Text,
+                        bool bIsDouble = double.TryParse(calcFormEntry.Text,
                             System.Globalization.NumberStyles.Float,
                             m_Ci, out dValue);
                         if (bIsDouble)
@@ -1264,7 +1264,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationModule
             if ((! textBox.ReadOnly))
             {
                 double dConstValue;
-                bool bIsDouble = Double.TryParse(((TextBox)textBox).Text,
+                bool bIsDouble = Double.TryParse(textBox.Text,
                    System.Globalization.NumberStyles.Float,
                    m_Ci, out dConstValue);
                 // On focus, writable entries lose their italic placeholder and any text that does
@@ -1484,7 +1484,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationModule
                     {
 
                         bool bIsDouble = false;
-                        bIsDouble = double.TryParse(((TextBox)EBCalcFactor).Text,
+                        bIsDouble = double.TryParse(EBCalcFactor.Text,
                                                     System.Globalization.NumberStyles.Float,
                                                     m_Ci, out d);
                         if (bIsDouble == true)

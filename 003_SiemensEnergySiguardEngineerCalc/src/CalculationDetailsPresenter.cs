@@ -47,7 +47,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationModule
 		{
 			for( int ii=0; ii<m_CalculationService.GetMeasurementsCounts(); ii++)
 				if(m_CalculationService.AllMeasurements[ii].ID==iMeasurementID)
-					return (Measurement)m_CalculationService.AllMeasurements[ii];
+					return m_CalculationService.AllMeasurements[ii];
 
 			return null;
 		}
@@ -56,7 +56,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationModule
 		{
 			for( int ii=0; ii<m_CalculationService.GetCalculationCounts(); ii++)
 				if(m_CalculationService.AllCalculations[ii].ID==iCalculationID)
-					return (Calculation)m_CalculationService.AllCalculations[ii];
+					return m_CalculationService.AllCalculations[ii];
 			
 			return null;
 		}
@@ -70,7 +70,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationModule
 			for( int ii=0; ii<m_CalculationService.GetCalculationCounts(); ii++)
 				if(m_CalculationService.AllCalculations[ii].ID==MyCalculation.ID)
 				{
-					m_CalculationService.AllCalculations[ii] = HCloner.DeepCopy( MyCalculation ) as Calculation;
+					m_CalculationService.AllCalculations[ii] = HCloner.DeepCopy( MyCalculation );
 					return;
 				}
 		}
@@ -123,7 +123,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationModule
 			Func objFunc = m_CalculationService.GetFunctionOfSelectedCalculation();
 			// Works on a deep copy so edits in the view do not change the service's calculation
 			// until it is saved back.
-			Calculation MyCalculation = HCloner.DeepCopy( m_CalculationService.GetSelectedCalculation() ) as Calculation;
+			Calculation MyCalculation = HCloner.DeepCopy( m_CalculationService.GetSelectedCalculation() );
 
 			View.SetControlsOnUnvisible();
 			View.SetTreeViewTitleIsChanged();
@@ -164,7 +164,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationModule
 						}
 						else
 						{
-							objCalculation = HCloner.DeepCopy( GetCalculationByID(MyCalculation.Operands[ii]) ) as Calculation;
+							objCalculation = HCloner.DeepCopy( GetCalculationByID(MyCalculation.Operands[ii]) );
 							if(objCalculation != null)
 							{
 								sDevInput = objCalculation.Name;
@@ -218,7 +218,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationModule
 			for( int ii=0; ii<m_CalculationService.GetCalculationCounts(); ii++)
 				if(m_CalculationService.AllCalculations[ii].Name == sCalcName)
 				{
-					objCalculation = HCloner.DeepCopy( m_CalculationService.AllCalculations[ii] ) as Calculation;
+					objCalculation = HCloner.DeepCopy( m_CalculationService.AllCalculations[ii] );
 					break;
 				}
 
@@ -300,7 +300,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationModule
 				{
 					if(AllMeasurements[ii].ID == lDeviceID)
 					{
-						shUnitTypeId = (Int16)AllMeasurements[ii].RefUnitTypeId;
+						shUnitTypeId = AllMeasurements[ii].RefUnitTypeId;
 						sUnitType = TransformUnits.GetUnit(AllMeasurements[ii].RefUnitTypeId).ToString();
 						bFound = true;
 						break;
@@ -313,7 +313,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationModule
                     {
                         if (AllCalculations[ii].ID == lDeviceID)
                         {
-                            shUnitTypeId = (Int16)AllCalculations[ii].RefUnitTypeId;
+                            shUnitTypeId = AllCalculations[ii].RefUnitTypeId;
                             sUnitType = TransformUnits.GetUnit(AllCalculations[ii].RefUnitTypeId).ToString();
                             bFound = true;
                             break;
@@ -460,7 +460,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationModule
 						}
 						else
 						{
-							objCalculation = HCloner.DeepCopy( GetCalculationByID((UInt32)MyCalculation.Operands[ii]) ) as Calculation;
+							objCalculation = HCloner.DeepCopy( GetCalculationByID((UInt32)MyCalculation.Operands[ii]) );
 							if(objCalculation != null)
 							{
 								objName = objCalculation.Name;

@@ -376,7 +376,7 @@ namespace Siemens.Energy.Siguard.Engineer.PMUService
                 for (int i = 0; i < pConfigData.statistics.Items.Length; ++i)
                 {
                     // if the index is found, i skip the content
-                    if (((PDP_CONFIG.tMeasurement)pConfigData.statistics.Items[i]).id != stoId)
+                    if (pConfigData.statistics.Items[i].id != stoId)
                     {
                         if (count == newStatisticalMeasSetPointRangeRMSValues.Length)
                         {
@@ -497,7 +497,7 @@ namespace Siemens.Energy.Siguard.Engineer.PMUService
             pmuDev.NoPMUs++;
             Int16 newIdxPMU = pmuDev.NoPMUs;
             // so sind die FFlags gesetzt!
-            pmuDev.PMUs[newIdxPMU] = new PMU((Int16)0);
+            pmuDev.PMUs[newIdxPMU] = new PMU(0);
             return true;
         }
 

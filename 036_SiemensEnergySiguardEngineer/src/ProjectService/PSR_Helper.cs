@@ -227,7 +227,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                     System.IO.File.Delete(tempfn);
 
                 // Keep template.
-                iconfigdata.template_applications = cc.Applications != null ? (PDP_CONFIG.PDP_CONFIGApplications)HCloner.DeepCopy(cc.Applications) : null;
+                iconfigdata.template_applications = cc.Applications != null ? HCloner.DeepCopy(cc.Applications) : null;
             }
             catch (Exception E)
             {
@@ -258,7 +258,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                     // Example: deleting B from [A, B, C] at i = 1 gives ca = 3; slot 1 takes a
                     // copy of C, slot 2 is nulled and the array shrinks to [A, C].
                     for (int k = i; k < ca - 1; k++)
-                        iconfigdata.psrs.PSR[k] = (PDP_CONFIG.PDP_CONFIGApplicationsPSRsPSR)HCloner.DeepCopy(iconfigdata.psrs.PSR[k + 1]);
+                        iconfigdata.psrs.PSR[k] = HCloner.DeepCopy(iconfigdata.psrs.PSR[k + 1]);
                     iconfigdata.psrs.PSR[ca - 1] = null;
                     iconfigdata.psrs.PSR = HCloner.ResizeMe(iconfigdata.psrs.PSR, ca - 1);
                     // Removing the last PSR drops the container as well. NewPSR later recreates it
@@ -306,7 +306,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                             // Output.refID must be a plain decimal, or uint.Parse throws before
                             // the job is removed.
                             for (int k = j; k < ca - 1; k++)
-                                iconfigdata.psrs.PSR[i].Jobs[k] = (PDP_CONFIG.PDP_CONFIGApplicationsPSRsPSRJob)HCloner.DeepCopy(iconfigdata.psrs.PSR[i].Jobs[k + 1]);
+                                iconfigdata.psrs.PSR[i].Jobs[k] = HCloner.DeepCopy(iconfigdata.psrs.PSR[i].Jobs[k + 1]);
                             iconfigdata.psrs.PSR[i].Jobs[ca - 1] = null;
                             iconfigdata.psrs.PSR[i].Jobs = HCloner.ResizeMe(iconfigdata.psrs.PSR[i].Jobs, ca - 1);
 
@@ -340,7 +340,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 {
                     // found
                     for (int j = jj; j < ca - 1; j++)
-                        iconfigdata.ApplicationResults[j] = (Siemens.Energy.Siguard.Engineer.Common.Interfaces.ApplicationResult)HCloner.DeepCopy(iconfigdata.ApplicationResults[j + 1]);
+                        iconfigdata.ApplicationResults[j] = HCloner.DeepCopy(iconfigdata.ApplicationResults[j + 1]);
                     iconfigdata.ApplicationResults[ca - 1] = null;
                     iconfigdata.NoApplicationResults--;
 
@@ -363,7 +363,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                     // Make two physical copies of everything!
                     iconfigdata.psrs.PSR = HCloner.ResizeMe(iconfigdata.psrs.PSR, iconfigdata.psrs.PSR.Count() + 1);
                     // Slot ca is the old count, so the copy is the appended last PSR.
-                    iconfigdata.psrs.PSR[ca] = (PDP_CONFIG.PDP_CONFIGApplicationsPSRsPSR)HCloner.DeepCopy(iconfigdata.psrs.PSR[i]);
+                    iconfigdata.psrs.PSR[ca] = HCloner.DeepCopy(iconfigdata.psrs.PSR[i]);
                     iconfigdata.psrs.PSR[ca].psrID = (int)new_id;
                     // Delete all sub-structures of the new (ca) element
                     for (int j = iconfigdata.psrs.PSR[ca].Jobs.Count(), k = 0; k < j; k++)
@@ -407,7 +407,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 // give refID "901" and the name "New Job 901".
                 int new_arid = (int)this.ProjectService.GetUniqueId();
                 targetPSR.Jobs = HCloner.ResizeMe(targetPSR.Jobs, targetPSR.Jobs.Count() + 1);
-                targetPSR.Jobs[ca] = (PDP_CONFIG.PDP_CONFIGApplicationsPSRsPSRJob)HCloner.DeepCopy(sourceJob);
+                targetPSR.Jobs[ca] = HCloner.DeepCopy(sourceJob);
                 targetPSR.Jobs[ca].psrID = (int)new_id;
                 targetPSR.Jobs[ca].Output.refID = new_arid.ToString(m_Ci);
 
@@ -521,7 +521,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
             // Copy from template, as a basis... and modify the necessary parts
             iconfigdata.psrs.PSR[c] = new PDP_CONFIG.PDP_CONFIGApplicationsPSRsPSR();
             // The template must already be loaded, which InitTemplates4New above ensures.
-            iconfigdata.psrs.PSR[c] = (PDP_CONFIG.PDP_CONFIGApplicationsPSRsPSR)HCloner.DeepCopy(iconfigdata.template_applications.PSRs.PSR[0]);
+            iconfigdata.psrs.PSR[c] = HCloner.DeepCopy(iconfigdata.template_applications.PSRs.PSR[0]);
 
             iconfigdata.psrs.PSR[c].psrID = (int)id;
             iconfigdata.psrs.PSR[c].name = "New PSR " + id.ToString(m_Ci);
@@ -549,7 +549,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                         // Create it (psrID pass by param, jobid = generated).
                         int c = iconfigdata.psrs.PSR[k].Jobs.Count();
                         iconfigdata.psrs.PSR[k].Jobs = HCloner.ResizeMe(iconfigdata.psrs.PSR[k].Jobs, c + 1);
-                        iconfigdata.psrs.PSR[k].Jobs[c] = (PDP_CONFIG.PDP_CONFIGApplicationsPSRsPSRJob)HCloner.DeepCopy(iconfigdata.template_applications.PSRs.PSR[0].Jobs[0]);
+                        iconfigdata.psrs.PSR[k].Jobs[c] = HCloner.DeepCopy(iconfigdata.template_applications.PSRs.PSR[0].Jobs[0]);
                         iconfigdata.psrs.PSR[k].Jobs[c].psrID = id;
                         // The template job's modes are dropped, so a new job starts with no modes.
                         iconfigdata.psrs.PSR[k].Jobs[c].PSModes.PSMode = HCloner.ResizeMe(iconfigdata.psrs.PSR[k].Jobs[c].PSModes.PSMode, 0);
@@ -611,7 +611,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
 
                                         int ca = jobitem.PSModes.PSMode.Length;
                                         for (int k = mi; k < ca - 1; k++)
-                                            jobitem.PSModes.PSMode[k] = (PDP_CONFIG.PDP_CONFIGApplicationsPSRsPSRJobPSModesPSMode)HCloner.DeepCopy(jobitem.PSModes.PSMode[k + 1]);
+                                            jobitem.PSModes.PSMode[k] = HCloner.DeepCopy(jobitem.PSModes.PSMode[k + 1]);
                                         jobitem.PSModes.PSMode[ca - 1] = null;
                                         jobitem.PSModes.PSMode = HCloner.ResizeMe(jobitem.PSModes.PSMode, ca - 1);
                                         // Returning right after the array is replaced keeps the

@@ -198,7 +198,7 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
                             newSatAn.unitMultiplier = satAn.unitMultiplier;
                             // Goes through DeepCopy, so each element of Items is copied by
                             // Process.
-                            newSatAn.Items = satAn.Items != null ? DeepCopy((object[])satAn.Items) : null;
+                            newSatAn.Items = satAn.Items != null ? DeepCopy(satAn.Items) : null;
                             newObj.Items[i] = newSatAn;
                             i++;
 
