@@ -33,7 +33,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationService
         /// Sized to m_cMaxCalculations. Entry ix corresponds to m_AllCalculations[ix], so the
         /// project must never hold more than 1000 calculations.
         /// </summary>
-        private CalculationInputUnitType[] m_CalculationInputUnitType = new CalculationInputUnitType[1000];
+        private CalculationInputUnitType[] m_CalculationInputUnitType = new CalculationInputUnitType[m_cMaxCalculations];
         private List<string> m_TreeNodesCalculations = new List<string>();
         /// <summary>
         /// Field initialisers may use the const m_RootNodeText even though it is declared further
@@ -158,8 +158,8 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationService
                 this.m_CalculationInputUnitType[i].CalcFunctionID = 0;
                 this.m_CalculationInputUnitType[i].CalcID = 0;
                 this.m_CalculationInputUnitType[i].CalcUnitTypeID = 0;
-                m_CalculationInputUnitType[i].ParameterUnitTypeID = new short[7];
-                for (j = 0; j < 7; j++)
+                m_CalculationInputUnitType[i].ParameterUnitTypeID = new short[cMaxIntype];
+                for (j = 0; j < cMaxIntype; j++)
                 {
                     m_CalculationInputUnitType[i].ParameterUnitTypeID[j] = 0;
                 }
@@ -173,12 +173,12 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationService
         public bool GetCalculationInputUnitType(Calculation MyCalc, out short[] iTypes)
         {
             bool bCalColConstant = false;
-            iTypes = new short[7];
+            iTypes = new short[cMaxIntype];
             for (int i = 0; i < m_cMaxCalculations; i++)
             {
                 if (this.m_CalculationInputUnitType[i].CalcID == MyCalc.ID)
                 {
-                    for (int j = 0; j < 7; j++)
+                    for (int j = 0; j < cMaxIntype; j++)
                     {
                         iTypes[j] = this.m_CalculationInputUnitType[i].ParameterUnitTypeID[j];
                     }
@@ -323,7 +323,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationService
                     // Without a function, all seven slots are reset to 0.
                     if (MyFunc == null)
                     {
-                        for (int i = 0; i < 7; i++)
+                        for (int i = 0; i < cMaxIntype; i++)
                         {
                             this.m_CalculationInputUnitType[ix].ParameterUnitTypeID[i] = shUnittype;
                         }
@@ -469,7 +469,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationService
                 m_CalculationInputUnitType[ix].CalcID = 0;
                 m_CalculationInputUnitType[ix].CalcUnitTypeID = 0;
                 m_CalculationInputUnitType[ix].CalcFunctionID = 0;
-                for (iy = 0; iy < 7; iy++)
+                for (iy = 0; iy < cMaxIntype; iy++)
                 {
                     m_CalculationInputUnitType[ix].ParameterUnitTypeID[iy] = 0;
                 }
