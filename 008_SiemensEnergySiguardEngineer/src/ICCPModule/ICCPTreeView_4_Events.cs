@@ -314,8 +314,8 @@ namespace Siemens.Energy.Siguard.Engineer.ICCPModule
                         case PDP_CONFIG.tElementType.PSR:
                             // Indexes refer to imageList4Group. For example, 6 is
                             // ArchiveFillLevel50 and 13 is ICCPServer.
-                            node.ImageIndex = 6;
-                            node.SelectedImageIndex = 6;
+                            node.ImageIndex = INDEX_4_ARCHIVE_50;
+                            node.SelectedImageIndex = INDEX_4_ARCHIVE_50;
                             break;
                         case PDP_CONFIG.tElementType.ICCP:
 
@@ -323,8 +323,8 @@ namespace Siemens.Energy.Siguard.Engineer.ICCPModule
                             node.SelectedImageIndex = INDEX_4_ICCP;
                             break;
                         case PDP_CONFIG.tElementType.IslandDetection:
-                            node.ImageIndex = 9;
-                            node.SelectedImageIndex = 9;
+                            node.ImageIndex = INDEX_4_ISD;
+                            node.SelectedImageIndex = INDEX_4_ISD;
                             break;
 
                         case PDP_CONFIG.tElementType.OPC:
@@ -332,13 +332,13 @@ namespace Siemens.Energy.Siguard.Engineer.ICCPModule
                             node.SelectedImageIndex = INDEX_4_OPC;
                             break;
                         case PDP_CONFIG.tElementType.PMUdevice:
-                            node.ImageIndex = 0;
-                            node.SelectedImageIndex = 0;
+                            node.ImageIndex = INDEX_4_PMU;
+                            node.SelectedImageIndex = INDEX_4_PMU;
                             break;
                         case PDP_CONFIG.tElementType.PMUInputSignal:
                         case PDP_CONFIG.tElementType.PMUOutputSignal:
-                            node.ImageIndex = 3;
-                            node.SelectedImageIndex = 3;
+                            node.ImageIndex = INDEX_4_PMUDEVICE;
+                            node.SelectedImageIndex = INDEX_4_PMUDEVICE;
                             break;
 
                         case PDP_CONFIG.tElementType.USER_DEFINED: 
@@ -365,8 +365,8 @@ namespace Siemens.Energy.Siguard.Engineer.ICCPModule
                         case DD_TYPE.SysMitZonen:
                         case DD_TYPE.Sys_Extended:
                            
-                            node.ImageIndex = 6;
-                            node.SelectedImageIndex = 6;
+                            node.ImageIndex = INDEX_4_ARCHIVE_50;
+                            node.SelectedImageIndex = INDEX_4_ARCHIVE_50;
                             break;
 
                         case DD_TYPE.MaxMinOfMeasDevice:
@@ -383,8 +383,8 @@ namespace Siemens.Energy.Siguard.Engineer.ICCPModule
 
                         case DD_TYPE.PSRSpecialDevices:
                         case DD_TYPE.PMUController_V2_5:
-                            node.ImageIndex = 6;
-                            node.SelectedImageIndex = 6;
+                            node.ImageIndex = INDEX_4_ARCHIVE_50;
+                            node.SelectedImageIndex = INDEX_4_ARCHIVE_50;
                             break;
                         case DD_TYPE.ICCPClient:
                             node.ImageIndex = INDEX_4_ICCP;
@@ -397,8 +397,8 @@ namespace Siemens.Energy.Siguard.Engineer.ICCPModule
                         case DD_TYPE.MaxOfAbsOnline:
                         case DD_TYPE.MaxOfAbsOnlineX:
                         case DD_TYPE.MaxOfAbsOnlineY:
-                            node.ImageIndex = 9;
-                            node.SelectedImageIndex = 9;
+                            node.ImageIndex = INDEX_4_ISD;
+                            node.SelectedImageIndex = INDEX_4_ISD;
                             break;
                         case DD_TYPE.OPCHost:
                             node.ImageIndex = INDEX_4_OPC;
