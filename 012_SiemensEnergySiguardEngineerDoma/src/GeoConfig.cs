@@ -808,8 +808,7 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
         /// <returns></returns>
         public IxGeoView GetView(string ViewName)
         {
-            IxGeoView tmp = FindGeoView(ViewName);
-            return tmp;
+            return FindGeoView(ViewName);
         }
 
         /// <summary>
@@ -844,9 +843,8 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
         public IEnumerable<IxGeoItem> GetItemsOfView(string ViewName)
         {
             // ViewName is matched against view names, not ids. It must name an existing view,
-            // otherwise tmp.childrenItems throws NullReferenceException.
-            IxGeoView tmp = FindGeoView(ViewName);
-            return tmp.childrenItems;
+            // otherwise childrenItems throws NullReferenceException.
+            return FindGeoView(ViewName).childrenItems;
         }
 
         /// <summary>

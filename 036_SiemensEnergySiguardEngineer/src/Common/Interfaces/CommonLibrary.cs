@@ -103,8 +103,7 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
 
         public object Clone()
         {
-            PMUDev cloned = null;
-            return cloned;
+            return null;
         }
 
         public PMUDev init(short idx)

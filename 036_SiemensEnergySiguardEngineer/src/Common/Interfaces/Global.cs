@@ -711,8 +711,7 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
         public object Clone()
         {
             ErrorInfoHandler.Show("The clone method is deprecated. You should use DeepCopy instead. ", "Common.Interfaces.UnitTypes");
-            UnitTypes ret = new UnitTypes();
-            return ret;
+            return new UnitTypes();
         }
         /// <summary>
         /// Get the unit to an unit type id.
