@@ -384,7 +384,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         /// <param name="fn">Callback function</param>
         public void MeasurementsCallback(MeasCallback fn)
         {
-            _fn6 = fn;
+            _measurementsCallback = fn;
         }
 
         /// <summary>
@@ -393,7 +393,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         /// <param name="fn">Callback function</param>
         public void StatisticsCallback(StatCallback fn)
         {
-            _fn7 = fn;
+            _statisticsCallback = fn;
         }
 
         /// <summary>
@@ -402,7 +402,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         /// <param name="fn">Callback function</param>
         public void AppResultsCallback(AppResCallback fn)
         {
-            _fn8 = fn;
+            _appResultsCallback = fn;
         }
 
         /// <summary>

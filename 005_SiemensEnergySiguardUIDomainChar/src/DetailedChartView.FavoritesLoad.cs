@@ -183,7 +183,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     case "VoltageStability":
                     {
                         //create signal for VS
-                        INoseCurve data = _fn4(newSignal.MeasId);
+                        INoseCurve data = _noseCurvesDataCallback(newSignal.MeasId);
                         if (null != data)
                         {
                             string[] itemData = { data.NoseCurveName, null, null, null };
@@ -595,7 +595,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         /// </summary>
         private IChartMeasurement GetMeasurementData(long id)
         {
-            _measurementsList = _fn6();
+            _measurementsList = _measurementsCallback();
 
             foreach (IChartMeasurement measurement in _measurementsList)
             {
@@ -609,12 +609,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
         private INoseCurve GetNoseCurveData(long id)
         {
-            return _fn4(id);
+            return _noseCurvesDataCallback(id);
         }
 
         private IChartMeasurement GetStatisticData(long id)
         {
-            _statisticsList = _fn7();
+            _statisticsList = _statisticsCallback();
             foreach (IChartMeasurement statistic in _statisticsList)
             {
                 if (statistic.ID == id)
@@ -627,7 +627,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
         private IChartMeasurement GetAppResultData(long id)
         {
-            _appResultList = _fn8();
+            _appResultList = _appResultsCallback();
             foreach (IChartMeasurement statistic in _appResultList)
             {
                 if (statistic.ID == id)
@@ -675,27 +675,27 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
         public void FormulaDataCallback(FormDataCallback fn)
         {
-            _fn1 = fn;
+            _formulaDataCallback = fn;
         }
 
         public void FormulaMeasurementDataCallback(FormMeasurementDataCallback fn)
         {
-            _fn2 = fn;
+            _formulaMeasurementDataCallback = fn;
         }
 
         public void FormulaUnitCallback(FormUnitCallback fn)
         {
-            _fn3 = fn;
+            _formulaUnitCallback = fn;
         }
 
         public void FormulaNameValidCallback(FormNameValidCallback fn)
         {
-            _fn9 = fn;
+            _formulaNameValidCallback = fn;
         }
 
         public void FormulaNameRemoveCallback(FormNameRemoveCallback fn)
         {
-            _fn10 = fn;
+            _formulaNameRemoveCallback = fn;
         }
 
         /// <summary>
@@ -730,7 +730,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     Panel tempPanel = (System.Windows.Forms.Panel)tempLabel.Parent;
                     FormulaLabelTagData tempLabelTagData = (FormulaLabelTagData)tempLabel.Tag;
 
-                    IxFunctionData functionData = _fn1(tempLabelTagData.FunctionId);
+                    IxFunctionData functionData = _formulaDataCallback(tempLabelTagData.FunctionId);
 
                     if (functionData != null)
                     {
@@ -786,7 +786,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     
                     FormulaLabelTagData tempLabelTagData = (FormulaLabelTagData)tempTextBox.Tag;
 
-                    IxFunctionData functionData = _fn1(tempLabelTagData.FunctionId);
+                    IxFunctionData functionData = _formulaDataCallback(tempLabelTagData.FunctionId);
 
                     if (functionData != null)
                     {

@@ -182,7 +182,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         {
             // Kept for initializeNoseCurveChart, which calls it to fetch the nose curve for an id;
             // it has to be set before any nose curve chart is built.
-            _fn4 = fn;
+            _noseCurvesDataCallback = fn;
         }
 
         public void UpdateNoseCurve(long id, double[,] noseCurveValues, bool invalid)
@@ -313,7 +313,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             // get the measurement id stored in the list-Items Tag
             ListViewItemTagData tag = ((ListViewItemTagData)item.Tag);
             // get the nosecurve which correlates with this id
-            INoseCurve noseCurve = _fn4(tag.NoseCurveId);
+            INoseCurve noseCurve = _noseCurvesDataCallback(tag.NoseCurveId);
 
             #region Chart
 

@@ -476,15 +476,15 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
       items[0] = fs.MeasurementName;
 
       //request cal id from eCalCalc Module
-      IxFunctionData aIxOutFunctionData = _fn1.Invoke(fs.FuncId);
+      IxFunctionData aIxOutFunctionData = _formulaDataCallback.Invoke(fs.FuncId);
 
       if (aIxOutFunctionData != null)
       {
         //request calid from DPProvider for formula fs
         System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
-        // The wait cursor is shown only for the call to _fn2; if that call throws, the cursor is
+        // The wait cursor is shown only for the call to _formulaMeasurementDataCallback; if that call throws, the cursor is
         // not reset.
-        long calId = _fn2.Invoke(fs);
+        long calId = _formulaMeasurementDataCallback.Invoke(fs);
         System.Windows.Forms.Cursor.Current = Cursors.Default;
 
         if(0 < calId)

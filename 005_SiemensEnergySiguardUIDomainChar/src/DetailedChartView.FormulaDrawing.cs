@@ -13,11 +13,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
         /// <summary>
         /// Builds the input rows for one formula inside panel p, in the band of rows belonging to
-        /// diagramNumber. Nothing is drawn when _fn1 returns null for funcId.
+        /// diagramNumber. Nothing is drawn when _formulaDataCallback returns null for funcId.
         /// </summary>
         private void DrawFormula(Panel p, int diagramNumber, int funcId)
         {
-            IxFunctionData fnd = _fn1(funcId);
+            IxFunctionData fnd = _formulaDataCallback(funcId);
 
             if (fnd != null)
             {
@@ -302,7 +302,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             int diagramNumber = fs.Signal.DiagramInChart - 1;
             int funcId = fs.FuncId;
 
-            IxFunctionData fnd = _fn1(funcId);
+            IxFunctionData fnd = _formulaDataCallback(funcId);
 
             if (fnd != null)
             {

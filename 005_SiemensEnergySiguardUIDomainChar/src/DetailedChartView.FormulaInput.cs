@@ -179,7 +179,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 if (Convert.ToInt32(rsltTextBox.Name, m_CultureInfo) > 0)
                 {
                     rsltLabelTagData = (FormulaLabelTagData)rsltTextBox.Tag;
-                    IxFunctionData function = _fn1(rsltLabelTagData.FunctionId);
+                    IxFunctionData function = _formulaDataCallback(rsltLabelTagData.FunctionId);
 
                     if (function != null)
                     {
@@ -381,7 +381,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 if (Convert.ToInt32(rsltTextBox.Name, m_CultureInfo) > 0)
                 {
                     FormulaLabelTagData rsltLabelTagData = (FormulaLabelTagData)rsltTextBox.Tag;
-                    IxFunctionData function = _fn1(rsltLabelTagData.FunctionId);
+                    IxFunctionData function = _formulaDataCallback(rsltLabelTagData.FunctionId);
                     if (function != null)
                     {
                         bool parameterValue = false;

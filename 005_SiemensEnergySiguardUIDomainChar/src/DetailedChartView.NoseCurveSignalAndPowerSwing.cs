@@ -24,7 +24,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             AxCTSChart chart, TSDIAGRAM diag0)
         {
             ListViewItemTagData data = ((ListViewItemTagData)(item.Tag));
-            INoseCurve curve = _fn4(data.NoseCurveId);
+            INoseCurve curve = _noseCurvesDataCallback(data.NoseCurveId);
 
             // The curve is drawn at topSignalNo - 1 and the operating point at topSignalNo, so
             // each curve takes two consecutive signal slots.

@@ -398,7 +398,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             fs.UnitList = SortedUnitList;
 
             //get formula unit
-            IxFunctionData func = _fn1(fs.FuncId);
+            IxFunctionData func = _formulaDataCallback(fs.FuncId);
             // When no function data comes back, UnitId and UnitName keep their previous values.
             if (null != func)
             {
@@ -428,7 +428,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             // The wait cursor covers only the server call and is reset before any message is
             // shown. If the call throws, the cursor is not reset.
             System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
-            long retVal = _fn9(name);
+            long retVal = _formulaNameValidCallback(name);
             System.Windows.Forms.Cursor.Current = Cursors.Default;
 
             String message;
@@ -455,7 +455,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
         private void ReleaseFormulaName(string name)
         {
-            _fn10(name);
+            _formulaNameRemoveCallback(name);
         }
 
         /// <summary>
@@ -630,7 +630,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
         private string GetUnitName(int id)
         {
-            return _fn3(id);
+            return _formulaUnitCallback(id);
         }
 
         /// <summary>

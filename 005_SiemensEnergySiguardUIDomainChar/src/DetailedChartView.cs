@@ -80,15 +80,15 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         /// cleared when chart 0 starts and set once any item carries the count.
         /// </summary>
         private bool _isMeasCountSet;
-        private MeasCallback _fn6;
-        private StatCallback _fn7;
-        private AppResCallback _fn8;
-        private FormDataCallback _fn1;
-        private FormMeasurementDataCallback _fn2;
-        private FormUnitCallback _fn3;
-        private FormNameValidCallback _fn9;
-        private FormNameRemoveCallback _fn10;
-        private NoseCurveDataCallback _fn4;
+        private MeasCallback _measurementsCallback;
+        private StatCallback _statisticsCallback;
+        private AppResCallback _appResultsCallback;
+        private FormDataCallback _formulaDataCallback;
+        private FormMeasurementDataCallback _formulaMeasurementDataCallback;
+        private FormUnitCallback _formulaUnitCallback;
+        private FormNameValidCallback _formulaNameValidCallback;
+        private FormNameRemoveCallback _formulaNameRemoveCallback;
+        private NoseCurveDataCallback _noseCurvesDataCallback;
         #endregion
 
         #region Designer Fields
@@ -121,7 +121,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         private DetChartView _favData = new DetChartView();
         private readonly string m_PromptName = " Enter result name";
 
-        private LimLinesCallback _fn5;
+        private LimLinesCallback _limitLinesCallback;
 
 
 
@@ -415,7 +415,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
         public void LimitLinesCallback(LimLinesCallback fn)
         {
-            _fn5 = fn;
+            _limitLinesCallback = fn;
         }
 
         public void ClearCurve(long id)
