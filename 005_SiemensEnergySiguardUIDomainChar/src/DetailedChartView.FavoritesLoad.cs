@@ -476,7 +476,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             FavTypes.Diagram currentDiagram = currentChart.Diagrams[sigTable.DiagramInChart - 1];
             FavTypes.Signal currentSignal;
 
-            // A phase angle table appears as two curves per favourite signal, so the curve number
+            // A nose curve table appears as two curves per favourite signal, so the curve number
             // is halved to find it; curves 1 and 2 both map to signal 0, curves 3 and 4 to signal
             // 1.
             if (eChannelDataType.Nose == sigTable.CurveType)

@@ -34,8 +34,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 // same name.
                 fnL.Name = "-1";
                 fnL.Tag = funcId;
-                // A single tag object is created per call and assigned to every parameter input,
-                // so all of them refer to the same instance.
+                // A single tag value is filled per call and assigned to every parameter input; it is
+                // a struct, so each input keeps its own copy as it was at that assignment.
                 FormulaLabelTagData fnTagInfo = new FormulaLabelTagData();
                 fnL.Location = new Point(60, ((diagramNumber * _rowHeight) + drawTopPos));
                 fnL.Size = new Size(370, 20);
