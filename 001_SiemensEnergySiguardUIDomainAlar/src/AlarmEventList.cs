@@ -1340,7 +1340,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.AlarmEventModule
          if (cmsColumnVisibility != null && cmsColumnVisibility.Items != null
             && cmsColumnVisibility.Items["DebugRowCount"] != null)
          {
-            ToolStripItem debugToolStripItem = cmsColumnVisibility.Items["DebugRowCount"] as ToolStripItem;
+            ToolStripItem debugToolStripItem = cmsColumnVisibility.Items["DebugRowCount"];
             debugToolStripItem.Text = string.Format(m_Ci, "Debug RowCount: {0}", Rows.Count);
          }
       }

@@ -296,7 +296,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         {
             // The panel is the parent control of the chart that holds the signal. The cast throws
             // if that parent is not a Panel.
-            Panel fp = (Panel)(((Control)fs.Signal.Chart).Parent);
+            Panel fp = (Panel)(fs.Signal.Chart.Parent);
             // DiagramInChart is 1-based, while the row arithmetic below needs a 0-based band
             // index.
             int diagramNumber = fs.Signal.DiagramInChart - 1;

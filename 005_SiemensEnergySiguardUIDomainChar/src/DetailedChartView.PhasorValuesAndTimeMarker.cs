@@ -82,7 +82,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                     // Picks the sample nearest to the marker. The tolerance check
                                     // below decides whether it is close enough to draw.
                                     int closestindex = GetClosestTimestampIndex(_currentTime, measValues);
-                                    IxChannelData measData = (IxChannelData)measValues[closestindex];
+                                    IxChannelData measData = measValues[closestindex];
                                     // The window is one cycle plus 2 time units. With a cycletime
                                     // of 1, a sample up to 3 units away from the marker still
                                     // counts as current.
@@ -118,7 +118,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
                                                     // The neighbouring signals are only examined when
                                                     // the row holds more than one curve.
-                                                    if (((Int32)_curveCount[(Int32)keyValuePair.Value.Row]) > 1)
+                                                    if (((Int32)_curveCount[keyValuePair.Value.Row]) > 1)
                                                     {
                                                         foreach (KeyValuePair<long, SignalTable> searchKeyPair in signalList)
                                                         {
@@ -180,7 +180,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                         // The pointer is cleared before it is redrawn, so only the
                                         // current sample is shown. BAD leaves the pointer blank,
                                         // and TIMEGAPS keeps whatever is already drawn.
-                                        switch ((eChannelDataQualityEnum)measData.Quality)
+                                        switch (measData.Quality)
                                         {
                                             case eChannelDataQualityEnum.NO_ERROR:
                                                 signal.ClearAll();
@@ -248,7 +248,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                                         chart.XEnd = chart.XMax = yAxis.End;
                                                     }
 
-                                                    if (((Int32)_curveCount[(Int32)keyValuePair.Value.Row]) > 1)
+                                                    if (((Int32)_curveCount[keyValuePair.Value.Row]) > 1)
                                                     {
                                                         foreach (KeyValuePair<long, SignalTable> searchKeyPair in signalList)
                                                         {
@@ -299,7 +299,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                         // branch, so live and marker pointers line up.
                                         double x = (measData.Real / yAxis.End) * chart.XEnd;
 
-                                        switch ((eChannelDataQualityEnum)measData.Quality)
+                                        switch (measData.Quality)
                                         {
                                             case eChannelDataQualityEnum.NO_ERROR:
                                                 signal.ClearAll();

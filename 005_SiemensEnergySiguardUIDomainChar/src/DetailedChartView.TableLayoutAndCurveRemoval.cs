@@ -43,7 +43,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             if (multiDiagram)
             {
                 // Count of diagrams in chart
-                cntDiagram = (int)_diagCount[(int)findSt.Value.ChartInTable - 1];
+                cntDiagram = (int)_diagCount[findSt.Value.ChartInTable - 1];
 
                 Panel emptyPanel = new Panel();
                 this._detailedChartTableLayoutPanel.Controls.Add(emptyPanel, 0, row - rowOffset);
@@ -157,7 +157,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     // The toolbar is 84 pixels wide at the right edge of the chart panel.
                     // Anchoring it Top|Right keeps it there when the panel is resized.
                     pnlToolBar.Location = new System.Drawing.Point(emptyPanel.Width - 84, diagHeight);
-                    pnlToolBar.Anchor = ((AnchorStyles)(AnchorStyles.Top | AnchorStyles.Right));
+                    pnlToolBar.Anchor = AnchorStyles.Top | AnchorStyles.Right;
                     pnlToolBar.Name = "diagramToolBarPanel";
                     pnlToolBar.Size = new System.Drawing.Size(84, 28);
                     pnlToolBar.BorderStyle = BorderStyle.None;
@@ -269,7 +269,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 // A grey line is only drawn under the last diagram of a chart, where
                 // DiagramInChart equals the diagram count. The Count check keeps the _diagCount
                 // lookup in range.
-                if (findSignal.Value != null && _diagCount.Count > (int)findSignal.Value.ChartInTable - 1 && (int)_diagCount[(int)findSignal.Value.ChartInTable - 1] == findSignal.Value.DiagramInChart)
+                if (findSignal.Value != null && _diagCount.Count > findSignal.Value.ChartInTable - 1 && (int)_diagCount[findSignal.Value.ChartInTable - 1] == findSignal.Value.DiagramInChart)
                 {
                     Control cntrl = this._detailedChartTableLayoutPanel.GetControlFromPosition(1, i);
                     if (null != cntrl && "LimitEditorContainer" == cntrl.Name)
@@ -370,7 +370,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     fs.Signal.Diagram.DeleteContextMenuStrings(fs.MenuSaveId);
                     cmn.RemoveMenuId(fs.MenuSaveId);
                 }
-                else if (fs.MenuEditId != (short)0 && fs.MenuSaveId != (short)0)
+                else if (fs.MenuEditId != 0 && fs.MenuSaveId != 0)
                 {
                     SwitchMenuIds(fs);
                 }
@@ -381,7 +381,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                     // An id of 0 means that no menu id was handed out, so the averaging entry is
                     // not added.
                     short MenuId = cmn.GetMenuId();
-                    if (MenuId != (short)0)
+                    if (MenuId != 0)
                     {
                         fs.Signal.SubMenuAverageId = MenuId;
                         fs.Signal.Diagram.AddContextSubMenuStrings(MenuId, (short)2, fs.Signal.Signal.Name);
@@ -571,12 +571,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                     {
                                         // A formula id of 0 means that no menu entry was created,
                                         // so there is nothing to delete.
-                                        if (fst.MenuEditId != (short)0)
+                                        if (fst.MenuEditId != 0)
                                         {
                                             pTSDiagram.DeleteContextMenuStrings(fst.MenuEditId);
                                             cnmn.RemoveMenuId(fst.MenuEditId);
                                         }
-                                        if (fst.MenuSaveId != (short)0)
+                                        if (fst.MenuSaveId != 0)
                                         {
                                             pTSDiagram.DeleteContextMenuStrings(fst.MenuSaveId);
                                             cnmn.RemoveMenuId(fst.MenuSaveId);
@@ -592,7 +592,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 ctSupChartX.NumDiagrams = (short)(findTable.Value.DiagramInChart - 1);
                 // The chart control is disposed only when its chart had a single diagram. Chart
                 // references in the row are then cleared so none points to the disposed control.
-                if (1 == (int)_diagCount[(int)findTable.Value.ChartInTable - 1] && !ctSupChartX.IsDisposed)
+                if (1 == (int)_diagCount[findTable.Value.ChartInTable - 1] && !ctSupChartX.IsDisposed)
                 {
                     try
                     {
@@ -679,7 +679,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
             // otherwise only its diagram count drops by one.
             if (1 == (int)_diagCount[chart - 1])
             {
-                this._diagCount.RemoveAt((int)chart - 1);
+                this._diagCount.RemoveAt(chart - 1);
                 this._chartCount -= 1;
             }
             else
