@@ -101,10 +101,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.AlarmEventModule
                                 
                 // Each event is serialized into a new array, which is reset to null so that
                 // Serialize never fills an array already handed to the view.
-                foreach (long tmp in events.TimeStamps())
+                foreach (long timeStamp in events.TimeStamps())
                 {
                     object[] EventObj = null;                                       
-                    foreach (IxEventData data in events.Events(tmp))
+                    foreach (IxEventData data in events.Events(timeStamp))
                     {
                         m_MessageProcessor.Serialize(data, ref EventObj);
                         View.AddRow(ref EventObj);                        
@@ -123,10 +123,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.AlarmEventModule
                 // re-added in the same batch ends up in the list.
                 View.StartUpdate(addedEventsContainer.Count + deletedEventsContainer.Count);
                 // handle deleted events
-                foreach (long tmp in deletedEventsContainer.TimeStamps())
+                foreach (long timeStamp in deletedEventsContainer.TimeStamps())
                 {
                     object[] EventObj = null;
-                    foreach (IxEventData data in deletedEventsContainer.Events(tmp))
+                    foreach (IxEventData data in deletedEventsContainer.Events(timeStamp))
                     {
                         m_MessageProcessor.Serialize(data, ref EventObj);
                         View.RemoveRow(ref EventObj);
@@ -134,10 +134,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.AlarmEventModule
                     }
                 }
                 // handle added events
-                foreach (long tmp in addedEventsContainer.TimeStamps())
+                foreach (long timeStamp in addedEventsContainer.TimeStamps())
                 {
                     object[] EventObj = null;
-                    foreach (IxEventData data in addedEventsContainer.Events(tmp))
+                    foreach (IxEventData data in addedEventsContainer.Events(timeStamp))
                     {
                         m_MessageProcessor.Serialize(data, ref EventObj);
                         View.AddRow(ref EventObj);
