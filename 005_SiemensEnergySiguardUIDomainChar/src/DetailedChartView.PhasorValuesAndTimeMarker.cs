@@ -657,10 +657,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                     // For phasor charts the limit is drawn as 40 points around a
                                     // circle with radius NewValue. X gets the same real-to-X
                                     // scaling as the pointer so the circle matches it.
-                                    for (Int32 recker2 = 0; recker2 < 40; recker2++)
+                                    for (Int32 pointIndex = 0; pointIndex < 40; pointIndex++)
                                     {
-                                        double xValue = (limitData.NewValue * Math.Sin(0.15707963267948966 * recker2 ) / keyValuePairSignal.Value.YAxis.End) * chart.XEnd;
-                                        double yValue = limitData.NewValue * Math.Cos(0.15707963267948966 * recker2);
+                                        double xValue = (limitData.NewValue * Math.Sin(0.15707963267948966 * pointIndex ) / keyValuePairSignal.Value.YAxis.End) * chart.XEnd;
+                                        double yValue = limitData.NewValue * Math.Cos(0.15707963267948966 * pointIndex);
 
                                         signal.SetValue(xValue, yValue);
                                     }
@@ -680,39 +680,39 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                         keyValuePairSignal.Value.SignalLimitList.Remove(signalLimit);
 
                                         // reduce numSignal...
-                                        for (int recker = signalLimit.DiagramSignalNumber; recker < diagram.NumSignals; recker++)
+                                        for (int signalNumber = signalLimit.DiagramSignalNumber; signalNumber < diagram.NumSignals; signalNumber++)
                                         {
-                                            ((TSSIGNAL)diagram.Signals((short)(recker - 1))).ClearAll();
+                                            ((TSSIGNAL)diagram.Signals((short)(signalNumber - 1))).ClearAll();
 
                                             
                                             if (eChannelDataType.Analog == keyValuePairSignal.Value.CurveType || eChannelDataType.Digital == keyValuePairSignal.Value.CurveType)
                                             {
-                                                ((TSSIGNAL)diagram.Signals((short)(recker - 1))).SetValue(0.0, ((TSSIGNAL)diagram.Signals((short)recker)).GetValue(0.0));
-                                                ((TSSIGNAL)diagram.Signals((short)(recker - 1))).SetValue(1.0e99, ((TSSIGNAL)diagram.Signals((short)recker)).GetValue(0.0));
+                                                ((TSSIGNAL)diagram.Signals((short)(signalNumber - 1))).SetValue(0.0, ((TSSIGNAL)diagram.Signals((short)signalNumber)).GetValue(0.0));
+                                                ((TSSIGNAL)diagram.Signals((short)(signalNumber - 1))).SetValue(1.0e99, ((TSSIGNAL)diagram.Signals((short)signalNumber)).GetValue(0.0));
                                             }
                                             else if (eChannelDataType.Phasor == keyValuePairSignal.Value.CurveType)
                                             {
-                                                for (Int32 recker2 = 0; recker2 < 40; recker2++)
+                                                for (Int32 pointIndex = 0; pointIndex < 40; pointIndex++)
                                                 {
                                                     // A circle is rebuilt from the higher signal's value
                                                     // at x 0, using the same scaling as when it was
                                                     // drawn.
-                                                    double xValue = (((TSSIGNAL)diagram.Signals((short)recker)).GetValue(0.0) * Math.Sin(0.15707963267948966 * recker2) / keyValuePairSignal.Value.YAxis.End) * chart.XEnd;
-                                                    double yValue = ((TSSIGNAL)diagram.Signals((short)recker)).GetValue(0.0) * Math.Cos(0.15707963267948966 * recker2);
+                                                    double xValue = (((TSSIGNAL)diagram.Signals((short)signalNumber)).GetValue(0.0) * Math.Sin(0.15707963267948966 * pointIndex) / keyValuePairSignal.Value.YAxis.End) * chart.XEnd;
+                                                    double yValue = ((TSSIGNAL)diagram.Signals((short)signalNumber)).GetValue(0.0) * Math.Cos(0.15707963267948966 * pointIndex);
 
-                                                    ((TSSIGNAL)diagram.Signals((short)(recker - 1))).SetValue(xValue, yValue);
+                                                    ((TSSIGNAL)diagram.Signals((short)(signalNumber - 1))).SetValue(xValue, yValue);
                                                 }
                                             }
-                                            ((TSSIGNAL)diagram.Signals((short)(recker - 1))).Name = ((TSSIGNAL)diagram.Signals((short)recker)).Name;
+                                            ((TSSIGNAL)diagram.Signals((short)(signalNumber - 1))).Name = ((TSSIGNAL)diagram.Signals((short)signalNumber)).Name;
 
 
                                             // The table entry of the moved signal is renumbered,
                                             // so later moves and removals find the right slot.
                                             foreach (SignalLimitTable searchLimitSignal in keyValuePairSignal.Value.SignalLimitList)
                                             {
-                                                if ((recker + 1) == searchLimitSignal.DiagramSignalNumber)
+                                                if ((signalNumber + 1) == searchLimitSignal.DiagramSignalNumber)
                                                 {
-                                                    searchLimitSignal.DiagramSignalNumber = recker;
+                                                    searchLimitSignal.DiagramSignalNumber = signalNumber;
                                                     break;
                                                 }
                                             }
