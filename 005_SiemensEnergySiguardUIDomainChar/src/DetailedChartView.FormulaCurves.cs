@@ -326,34 +326,34 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
       // signalList throws at this point.
       _detailedChartTableLayoutPanel.SetRowSpan(pan, (int)_diagCount[sigTable.Value.ChartInTable - 1]);
 
-      ToolStripButton make_up = new ToolStripButton();
+      ToolStripButton closeButton = new ToolStripButton();
 
-      make_up.DisplayStyle = ToolStripItemDisplayStyle.Image;
-      make_up.Image = Resources.WindowClose_br;
-      make_up.ImageTransparentColor = System.Drawing.Color.Magenta;
-      make_up.Margin = new Padding(2, 3, 1, 3);
-      make_up.Padding = new Padding(2, 2, 2, 2);
-      make_up.Name = "closeDiagramButton";
-      make_up.Size = new System.Drawing.Size(23, 22);
-      make_up.Text = "closeDiagram";      
-      make_up.ToolTipText = "Close diagram";
+      closeButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
+      closeButton.Image = Resources.WindowClose_br;
+      closeButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+      closeButton.Margin = new Padding(2, 3, 1, 3);
+      closeButton.Padding = new Padding(2, 2, 2, 2);
+      closeButton.Name = "closeDiagramButton";
+      closeButton.Size = new System.Drawing.Size(23, 22);
+      closeButton.Text = "closeDiagram";      
+      closeButton.ToolTipText = "Close diagram";
       // Each toolbar button and its panel carry the diagram number in Tag, so the click handlers
       // and setFormulaCurve can find the diagram they belong to.
-      make_up.Tag = _diagCount[sigTable.Value.ChartInTable-1];
-      make_up.Click += new EventHandler(closeButton_Click);
+      closeButton.Tag = _diagCount[sigTable.Value.ChartInTable-1];
+      closeButton.Click += new EventHandler(closeButton_Click);
 
-      ToolStripButton edit = new ToolStripButton();
-      edit.DisplayStyle = ToolStripItemDisplayStyle.Image;
-      edit.Image = Resources.MinimizeScale;
-      edit.ImageTransparentColor = System.Drawing.Color.Magenta;
-      edit.Margin = new Padding(2, 3, 1, 3);
-      edit.Padding = new Padding(2, 2, 2, 2);
-      edit.Name = "adaptAxisButton";
-      edit.Size = new System.Drawing.Size(23, 22);
-      edit.Text = "adaptAxis";
-      edit.ToolTipText = "Adapt axis to signals";
-      edit.Tag = _diagCount[sigTable.Value.ChartInTable - 1];
-      edit.Click += new EventHandler(adaptAxisButton_Click);
+      ToolStripButton adaptAxisButton = new ToolStripButton();
+      adaptAxisButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
+      adaptAxisButton.Image = Resources.MinimizeScale;
+      adaptAxisButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+      adaptAxisButton.Margin = new Padding(2, 3, 1, 3);
+      adaptAxisButton.Padding = new Padding(2, 2, 2, 2);
+      adaptAxisButton.Name = "adaptAxisButton";
+      adaptAxisButton.Size = new System.Drawing.Size(23, 22);
+      adaptAxisButton.Text = "adaptAxis";
+      adaptAxisButton.ToolTipText = "Adapt axis to signals";
+      adaptAxisButton.Tag = _diagCount[sigTable.Value.ChartInTable - 1];
+      adaptAxisButton.Click += new EventHandler(adaptAxisButton_Click);
 
       ToolStripButton set_axis = new ToolStripButton();
       set_axis.DisplayStyle = ToolStripItemDisplayStyle.Image;
@@ -390,7 +390,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
       diagramToolBar.BackgroundImageLayout = ImageLayout.Center;
       diagramToolBar.Dock = DockStyle.Fill;
       diagramToolBar.GripStyle = ToolStripGripStyle.Hidden;
-      diagramToolBar.Items.AddRange(new ToolStripItem[] { make_up, edit, set_axis });
+      diagramToolBar.Items.AddRange(new ToolStripItem[] { closeButton, adaptAxisButton, set_axis });
       diagramToolBar.Name = "diagramToolBar";
       diagramToolBar.RenderMode = ToolStripRenderMode.Professional;
       diagramToolBar.TabIndex = 1;
@@ -399,7 +399,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
       // The axis buttons stay hidden until a curve is added; setFormulaCurve shows them
       // afterwards.
-      edit.Enabled = edit.Visible = false;
+      adaptAxisButton.Enabled = adaptAxisButton.Visible = false;
       set_axis.Enabled = set_axis.Visible = false;
       int numberOfRows = (int)_diagCount[sigTable.Value.ChartInTable - 1];
 
