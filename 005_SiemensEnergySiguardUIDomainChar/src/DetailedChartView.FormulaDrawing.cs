@@ -13,11 +13,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
         /// <summary>
         /// Builds the input rows for one formula inside panel p, in the band of rows belonging to
-        /// diagramNumber. Nothing is drawn when _fn1 returns null for funcId.
+        /// diagramNumber. Nothing is drawn when _formulaDataCallback returns null for funcId.
         /// </summary>
         private void DrawFormula(Panel p, int diagramNumber, int funcId)
         {
-            IxFunctionData fnd = _fn1(funcId);
+            IxFunctionData fnd = _formulaDataCallback(funcId);
 
             if (fnd != null)
             {
@@ -34,8 +34,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                 // same name.
                 fnL.Name = "-1";
                 fnL.Tag = funcId;
-                // A single tag object is created per call and assigned to every parameter input,
-                // so all of them refer to the same instance.
+                // A single tag value is filled per call and assigned to every parameter input; it is
+                // a struct, so each input keeps its own copy as it was at that assignment.
                 FormulaLabelTagData fnTagInfo = new FormulaLabelTagData();
                 fnL.Location = new Point(60, ((diagramNumber * _rowHeight) + drawTopPos));
                 fnL.Size = new Size(370, 20);
@@ -296,13 +296,13 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
         {
             // The panel is the parent control of the chart that holds the signal. The cast throws
             // if that parent is not a Panel.
-            Panel fp = (Panel)(((Control)fs.Signal.Chart).Parent);
+            Panel fp = (Panel)(fs.Signal.Chart.Parent);
             // DiagramInChart is 1-based, while the row arithmetic below needs a 0-based band
             // index.
             int diagramNumber = fs.Signal.DiagramInChart - 1;
             int funcId = fs.FuncId;
 
-            IxFunctionData fnd = _fn1(funcId);
+            IxFunctionData fnd = _formulaDataCallback(funcId);
 
             if (fnd != null)
             {

@@ -82,7 +82,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                     // Picks the sample nearest to the marker. The tolerance check
                                     // below decides whether it is close enough to draw.
                                     int closestindex = GetClosestTimestampIndex(_currentTime, measValues);
-                                    IxChannelData measData = (IxChannelData)measValues[closestindex];
+                                    IxChannelData measData = measValues[closestindex];
                                     // The window is one cycle plus 2 time units. With a cycletime
                                     // of 1, a sample up to 3 units away from the marker still
                                     // counts as current.
@@ -118,7 +118,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
 
                                                     // The neighbouring signals are only examined when
                                                     // the row holds more than one curve.
-                                                    if (((Int32)_curveCount[(Int32)keyValuePair.Value.Row]) > 1)
+                                                    if (((Int32)_curveCount[keyValuePair.Value.Row]) > 1)
                                                     {
                                                         foreach (KeyValuePair<long, SignalTable> searchKeyPair in signalList)
                                                         {
@@ -180,7 +180,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                         // The pointer is cleared before it is redrawn, so only the
                                         // current sample is shown. BAD leaves the pointer blank,
                                         // and TIMEGAPS keeps whatever is already drawn.
-                                        switch ((eChannelDataQualityEnum)measData.Quality)
+                                        switch (measData.Quality)
                                         {
                                             case eChannelDataQualityEnum.NO_ERROR:
                                                 signal.ClearAll();
@@ -248,7 +248,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                                         chart.XEnd = chart.XMax = yAxis.End;
                                                     }
 
-                                                    if (((Int32)_curveCount[(Int32)keyValuePair.Value.Row]) > 1)
+                                                    if (((Int32)_curveCount[keyValuePair.Value.Row]) > 1)
                                                     {
                                                         foreach (KeyValuePair<long, SignalTable> searchKeyPair in signalList)
                                                         {
@@ -299,7 +299,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                         // branch, so live and marker pointers line up.
                                         double x = (measData.Real / yAxis.End) * chart.XEnd;
 
-                                        switch ((eChannelDataQualityEnum)measData.Quality)
+                                        switch (measData.Quality)
                                         {
                                             case eChannelDataQualityEnum.NO_ERROR:
                                                 signal.ClearAll();
@@ -657,10 +657,10 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                     // For phasor charts the limit is drawn as 40 points around a
                                     // circle with radius NewValue. X gets the same real-to-X
                                     // scaling as the pointer so the circle matches it.
-                                    for (Int32 recker2 = 0; recker2 < 40; recker2++)
+                                    for (Int32 pointIndex = 0; pointIndex < 40; pointIndex++)
                                     {
-                                        double xValue = (limitData.NewValue * Math.Sin(0.15707963267948966 * recker2 ) / keyValuePairSignal.Value.YAxis.End) * chart.XEnd;
-                                        double yValue = limitData.NewValue * Math.Cos(0.15707963267948966 * recker2);
+                                        double xValue = (limitData.NewValue * Math.Sin(0.15707963267948966 * pointIndex ) / keyValuePairSignal.Value.YAxis.End) * chart.XEnd;
+                                        double yValue = limitData.NewValue * Math.Cos(0.15707963267948966 * pointIndex);
 
                                         signal.SetValue(xValue, yValue);
                                     }
@@ -680,39 +680,39 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                                         keyValuePairSignal.Value.SignalLimitList.Remove(signalLimit);
 
                                         // reduce numSignal...
-                                        for (int recker = signalLimit.DiagramSignalNumber; recker < diagram.NumSignals; recker++)
+                                        for (int signalNumber = signalLimit.DiagramSignalNumber; signalNumber < diagram.NumSignals; signalNumber++)
                                         {
-                                            ((TSSIGNAL)diagram.Signals((short)(recker - 1))).ClearAll();
+                                            ((TSSIGNAL)diagram.Signals((short)(signalNumber - 1))).ClearAll();
 
                                             
                                             if (eChannelDataType.Analog == keyValuePairSignal.Value.CurveType || eChannelDataType.Digital == keyValuePairSignal.Value.CurveType)
                                             {
-                                                ((TSSIGNAL)diagram.Signals((short)(recker - 1))).SetValue(0.0, ((TSSIGNAL)diagram.Signals((short)recker)).GetValue(0.0));
-                                                ((TSSIGNAL)diagram.Signals((short)(recker - 1))).SetValue(1.0e99, ((TSSIGNAL)diagram.Signals((short)recker)).GetValue(0.0));
+                                                ((TSSIGNAL)diagram.Signals((short)(signalNumber - 1))).SetValue(0.0, ((TSSIGNAL)diagram.Signals((short)signalNumber)).GetValue(0.0));
+                                                ((TSSIGNAL)diagram.Signals((short)(signalNumber - 1))).SetValue(1.0e99, ((TSSIGNAL)diagram.Signals((short)signalNumber)).GetValue(0.0));
                                             }
                                             else if (eChannelDataType.Phasor == keyValuePairSignal.Value.CurveType)
                                             {
-                                                for (Int32 recker2 = 0; recker2 < 40; recker2++)
+                                                for (Int32 pointIndex = 0; pointIndex < 40; pointIndex++)
                                                 {
                                                     // A circle is rebuilt from the higher signal's value
                                                     // at x 0, using the same scaling as when it was
                                                     // drawn.
-                                                    double xValue = (((TSSIGNAL)diagram.Signals((short)recker)).GetValue(0.0) * Math.Sin(0.15707963267948966 * recker2) / keyValuePairSignal.Value.YAxis.End) * chart.XEnd;
-                                                    double yValue = ((TSSIGNAL)diagram.Signals((short)recker)).GetValue(0.0) * Math.Cos(0.15707963267948966 * recker2);
+                                                    double xValue = (((TSSIGNAL)diagram.Signals((short)signalNumber)).GetValue(0.0) * Math.Sin(0.15707963267948966 * pointIndex) / keyValuePairSignal.Value.YAxis.End) * chart.XEnd;
+                                                    double yValue = ((TSSIGNAL)diagram.Signals((short)signalNumber)).GetValue(0.0) * Math.Cos(0.15707963267948966 * pointIndex);
 
-                                                    ((TSSIGNAL)diagram.Signals((short)(recker - 1))).SetValue(xValue, yValue);
+                                                    ((TSSIGNAL)diagram.Signals((short)(signalNumber - 1))).SetValue(xValue, yValue);
                                                 }
                                             }
-                                            ((TSSIGNAL)diagram.Signals((short)(recker - 1))).Name = ((TSSIGNAL)diagram.Signals((short)recker)).Name;
+                                            ((TSSIGNAL)diagram.Signals((short)(signalNumber - 1))).Name = ((TSSIGNAL)diagram.Signals((short)signalNumber)).Name;
 
 
                                             // The table entry of the moved signal is renumbered,
                                             // so later moves and removals find the right slot.
                                             foreach (SignalLimitTable searchLimitSignal in keyValuePairSignal.Value.SignalLimitList)
                                             {
-                                                if ((recker + 1) == searchLimitSignal.DiagramSignalNumber)
+                                                if ((signalNumber + 1) == searchLimitSignal.DiagramSignalNumber)
                                                 {
-                                                    searchLimitSignal.DiagramSignalNumber = recker;
+                                                    searchLimitSignal.DiagramSignalNumber = signalNumber;
                                                     break;
                                                 }
                                             }
