@@ -210,7 +210,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 {
                     foreach (ChannelDataProviderClient channelDataProviderClient in _Clients)
                     {
-                        if ((object)Callback == channelDataProviderClient.Callback)
+                        if (Callback == channelDataProviderClient.Callback)
                         {
                             return;
                         }
@@ -235,7 +235,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 {
                     foreach (ChannelDataProviderClient channelDataProviderClient in _Clients)
                     {
-                        if ((object)Callback == channelDataProviderClient.Callback)
+                        if (Callback == channelDataProviderClient.Callback)
                         {
                             return;
                         }
@@ -269,7 +269,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             {
                 foreach (ChannelDataProviderClient client in _Clients)
                 {
-                    if ((object)Callback == client.Callback)
+                    if (Callback == client.Callback)
                     {
                         removeReferenceCount(client.ChannelIds);
                         foreach (long ChannelId in client.ChannelIds)
@@ -314,7 +314,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             {
                 foreach (ChannelDataProviderClient client in _Clients)
                 {
-                    if ((object)Callback != client.Callback)
+                    if (Callback != client.Callback)
                     {
                         continue;
                     }
@@ -416,7 +416,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             {
                 foreach (ChannelDataProviderClient client in _Clients)
                 {
-                    if ((object)CallBack == client.Callback)
+                    if (CallBack == client.Callback)
                     {
                         List<long> aktiveChannels = new List<long>();
                         List<long> inaktiveChannels = new List<long>();
@@ -556,7 +556,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             {
                 foreach (ChannelDataProviderClient client in _Clients)
                 {
-                    if ((object)CallBack == client.Callback)
+                    if (CallBack == client.Callback)
                     {
                         //wenn Channel noch von einem anderen Client referenziert wird, nichts tun
                         removeReferenceCount(ChannelId);
@@ -613,7 +613,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             {
                 foreach (ChannelDataProviderClient client in _Clients)
                 {
-                    if ((object)CallBack == client.Callback)
+                    if (CallBack == client.Callback)
                     {
                         foreach (long ChannelId in ChannelIds)
                         {
@@ -1530,7 +1530,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                         if (_ClassCCache.TimeStamps().Count() >= _maxNumberOfTimestamps)
                         {
                             System.Diagnostics.Trace.WriteLine("ChannelDataProvider: " + _Name + ", ClassCCache Overflow: Cache from " + _ClassCCache.TimeStamps().Count() + " timestamps to " + _reducedNumberOfTimestamps + " timestamps reduced");
-                            _ClassCCache.TrimLeft((int)(_ClassCCache.TimeStamps().Count() - _reducedNumberOfTimestamps));
+                            _ClassCCache.TrimLeft(_ClassCCache.TimeStamps().Count() - _reducedNumberOfTimestamps);
                         }
                         // Formula inputs must be in _ClassCCache before ProcessFormulas runs,
                         // because formulas are computed from that cache.
@@ -1552,7 +1552,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                             if (_Cache.TimeStamps().Count() >= _maxNumberOfTimestamps)
                             {
                                 System.Diagnostics.Trace.WriteLine("ChannelDataProvider: " + _Name + ", Cache Overflow: Cache from " + _Cache.TimeStamps().Count() + " timestamps to " + _reducedNumberOfTimestamps + " timestamps reduced");
-                                _Cache.TrimLeft((int)(_Cache.TimeStamps().Count() - _reducedNumberOfTimestamps));
+                                _Cache.TrimLeft(_Cache.TimeStamps().Count() - _reducedNumberOfTimestamps);
                             }
                             _Cache.addContainer(_Buffer);
                             _ChannelProcessor.setRightDataFlagForFormulas(_Buffer, _Cache);
@@ -2327,7 +2327,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 if (_Cache.TimeStamps().Count() >= _maxNumberOfTimestamps)
                 {
                     System.Diagnostics.Trace.WriteLine("ChannelDataProvider: " + _Name + ", Cache Overflow: Cache from " + _Cache.TimeStamps().Count() + " timestamps to " + _reducedNumberOfTimestamps + " timestamps reduced");
-                    _Cache.TrimLeft((int)(_Cache.TimeStamps().Count() - _reducedNumberOfTimestamps));
+                    _Cache.TrimLeft(_Cache.TimeStamps().Count() - _reducedNumberOfTimestamps);
                 }
             }
             lock (_ClassCCache)
@@ -2343,7 +2343,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 if (_ClassCCache.TimeStamps().Count() >= _maxNumberOfTimestamps)
                 {
                     System.Diagnostics.Trace.WriteLine("ChannelDataProvider: " + _Name + ", Cache Overflow: Cache from " + _Cache.TimeStamps().Count() + " timestamps to " + _reducedNumberOfTimestamps + " timestamps reduced");
-                    _ClassCCache.TrimLeft((int)(_ClassCCache.TimeStamps().Count() - _reducedNumberOfTimestamps));
+                    _ClassCCache.TrimLeft(_ClassCCache.TimeStamps().Count() - _reducedNumberOfTimestamps);
                 }
             }
         }

@@ -271,8 +271,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                     // duplicate. At that point addChild has already run.
                     parentView.addChild(item,order);
                     m_GeoItems.Add(item.Properties.Id, item);
-                    m_GeoObjects.Add(item.Properties.Id, (IxGeoObjectCommands)item);
-                    ((IxGeoObjectCommands)item).cmd_Show();
+                    m_GeoObjects.Add(item.Properties.Id, item);
+                    item.cmd_Show();
                 }
             }
             
@@ -1327,7 +1327,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                                     lock (m_GeoItems)
                                     {
                                         m_GeoItems.Add(item.Properties.Id, item);
-                                        m_GeoObjects.Add(item.Properties.Id, (IxGeoObjectCommands)item);
+                                        m_GeoObjects.Add(item.Properties.Id, item);
                                     }
                                 }
                             }
@@ -1473,9 +1473,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                                         // an XmlException, so it escapes the catch below and stops
                                         // reading views. When two references share an order, the
                                         // first one is kept.
-                                        if (!properties.items.ContainsKey(Convert.ToInt16(order,(System.IFormatProvider)m_Ci)))
+                                        if (!properties.items.ContainsKey(Convert.ToInt16(order,m_Ci)))
                                         {
-                                           properties.items.Add(Convert.ToInt16(order, (System.IFormatProvider)m_Ci), id);
+                                           properties.items.Add(Convert.ToInt16(order, m_Ci), id);
                                         }
                                      }
                                     else if(subsubnode.Name == "GeoViewReference")
@@ -1495,7 +1495,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                                         }
                                         // Sub-view orders use Int32, unlike item orders. A missing
                                         // or non-numeric order throws FormatException here too.
-                                        int newOrder = Convert.ToInt32(order,(System.IFormatProvider)m_Ci);
+                                        int newOrder = Convert.ToInt32(order,m_Ci);
                                         if (!properties.subviews.ContainsKey(newOrder))
                                         { 
                                            properties.subviews.Add(newOrder, id);

@@ -101,7 +101,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 
         public GeoItem(IxGeoItem geoitem)
         {
-            _properties = (IxGeoItemProperties)((ICloneable)geoitem.Properties).Clone();
+            _properties = (IxGeoItemProperties)geoitem.Properties.Clone();
             _GeoItemType = geoitem.GeoItemType;
 
             IEnumerable<GPSData> tmp = GPSData.convertKmlVector(_properties.GPS);

@@ -261,7 +261,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             {
                 if (_properties != null)
                 {
-                    ((IDisposable)_properties).Dispose();
+                    _properties.Dispose();
                     _properties = null;
                 }
             }

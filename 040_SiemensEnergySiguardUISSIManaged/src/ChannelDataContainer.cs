@@ -136,7 +136,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         {
             if (_StoreLastChunk && _lastChunk != null)
             {
-                return (IxChannelDataContainer)_lastChunk;
+                return _lastChunk;
             }
             return this;
         }

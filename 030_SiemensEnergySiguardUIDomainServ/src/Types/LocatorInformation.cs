@@ -51,11 +51,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types
         /// </summary>
         public LocatorInformation(LocatorInformation value)
         {
-            Left = (long)value.Left;
-            Right = (long)value.Right;
-            LeftLocator = (long)value.LeftLocator;
-            RightLocator =(long)value.RightLocator;
-            CurrentLocator = (long)value.CurrentLocator;
+            Left = value.Left;
+            Right = value.Right;
+            LeftLocator = value.LeftLocator;
+            RightLocator =value.RightLocator;
+            CurrentLocator = value.CurrentLocator;
             MouseUp = value.MouseUp;
             DoLocatorUpdate = value.DoLocatorUpdate;
         }
