@@ -227,12 +227,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             // only direct children, in document order.
             XmlNodeList xnl = StateStyle.GetElementsByTagName("State");
 
-            foreach (XmlNode ffss in xnl)
+            foreach (XmlNode stateNode in xnl)
             {
-                if (ffss.NodeType != XmlNodeType.Element) continue;
-                if (ffss.Name != "State") continue;
+                if (stateNode.NodeType != XmlNodeType.Element) continue;
+                if (stateNode.Name != "State") continue;
 
-                GeoItemStyle_StateElement st = xExtractStateStyleElement((XmlElement)ffss);
+                GeoItemStyle_StateElement st = xExtractStateStyleElement((XmlElement)stateNode);
                 if (st != null)
                 {
                     list.Add(st);
