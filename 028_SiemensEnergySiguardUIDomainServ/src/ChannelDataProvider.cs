@@ -2489,7 +2489,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         {
             if (_IsOnline && "InstantChartProvider" == Name)
             {
-                return 1;
+                return SsiTimeDefinition.eNow;
             }
             else if (eDataProviderTimeRange.Absolute == _eProvidedTimeRange)
             {
@@ -2509,7 +2509,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         {
             if (_IsOnline)
             {
-                return 2;
+                return SsiTimeDefinition.eFuture;
             }
             if (_bFirstSwitch)
             {
@@ -2518,14 +2518,14 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 {
                     if (locator.Right >= SiguardTimeConverter.Now)
                     {
-                        return 1;
+                        return SsiTimeDefinition.eNow;
                     }
                 }
                 else
                 {
                     if (locator.RightLocator >= SiguardTimeConverter.Now)
                     {
-                        return 1;
+                        return SsiTimeDefinition.eNow;
                     }
                 }
             }

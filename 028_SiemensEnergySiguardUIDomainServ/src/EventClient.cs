@@ -132,7 +132,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 }
 
                 // A right edge of 2 skips the right-side trim.
-                if ((tr.Right != 2L) && tr.Right < _locatorTimeRange.Right)
+                if ((tr.Right != SsiTimeDefinition.eFuture) && tr.Right < _locatorTimeRange.Right)
                 {
                     TimeRange cut = new TimeRange(tr.Right, _locatorTimeRange.Right);
                     lock (_container)

@@ -500,7 +500,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                             // A current request whose upper bound is 2 is not finished here. This
                             // is the same value that ChangeLocator uses as the online right bound
                             // and that startRequest exempts from swapping.
-                            if (_RequestQueue.CurrentRequest.To != 2)
+                            if (_RequestQueue.CurrentRequest.To != SsiTimeDefinition.eFuture)
                                 _RequestQueue.FinishRequest(MessageContent, _eventBuffer.MaxTime);
                         }
                         else

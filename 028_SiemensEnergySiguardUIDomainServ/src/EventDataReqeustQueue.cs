@@ -62,7 +62,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             {
                 if (CurrentRequest != null && CurrentRequest.Handle == handle)
                 {
-                    long to = CurrentRequest.To == 2 ? Math.Max(CurrentRequest.From, bufferMaxTime) : CurrentRequest.To;
+                    long to = CurrentRequest.To == SsiTimeDefinition.eFuture ? Math.Max(CurrentRequest.From, bufferMaxTime) : CurrentRequest.To;
                     _loaded.Add(new TimeRange(CurrentRequest.From, to));
                     CurrentRequest = null;
                 }
@@ -134,7 +134,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 
         private static long end(long right)
         {
-            return right == 2 ? Int64.MaxValue : right;
+            return right == SsiTimeDefinition.eFuture ? Int64.MaxValue : right;
         }
 
         /// <summary>

@@ -239,7 +239,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 
                 // A right edge of 2 is never used for trimming, so such a range keeps everything
                 // past the old right edge.
-                if ((tr.Right != 2L) && tr.Right < _locatorTimeRange.Right)
+                if ((tr.Right != SsiTimeDefinition.eFuture) && tr.Right < _locatorTimeRange.Right)
                 {
                     TimeRange cut = new TimeRange(tr.Right, _locatorTimeRange.Right);
                     lock (_container)

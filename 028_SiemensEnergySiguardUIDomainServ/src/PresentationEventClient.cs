@@ -140,7 +140,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 else
                 {
                     if ((container.MinTime < _locatorTimeRange.Left) ||
-                        (_locatorTimeRange.Right != 2L && _locatorTimeRange.Right < container.MaxTime))
+                        (_locatorTimeRange.Right != SsiTimeDefinition.eFuture && _locatorTimeRange.Right < container.MaxTime))
                     {
                         IxEventDataContainer containerChopped;
                         containerChopped = container.GetSubSet(_locatorTimeRange);
@@ -171,7 +171,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                     _bUpdated = true;
                 }
                 // The right-side trim is skipped when the new right edge is 2.
-                if ((tr.Right != 2L) && tr.Right < _locatorTimeRange.Right)
+                if ((tr.Right != SsiTimeDefinition.eFuture) && tr.Right < _locatorTimeRange.Right)
                 {
                     TimeRange cut = new TimeRange(tr.Right, _locatorTimeRange.Right);
                     lock (_presentationEvents)

@@ -88,7 +88,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
                 {
                     // 2 is the same "until now" marker that futureCheck maps back to
                     // long.MaxValue.
-                    _timeTo = 2; // request today until now
+                    _timeTo = SsiTimeDefinition.eFuture; // request today until now
                 }
             }
         }
@@ -199,7 +199,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
 
                 if (_timeFrom == long.MaxValue)
                 {
-                    _timeFrom = 2; //until now
+                    _timeFrom = SsiTimeDefinition.eFuture; //until now
                 }
             }
         }
@@ -212,7 +212,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         private long futureCheck(long value)
         {
             // 2 means "until now" and is ranked after every real timestamp.
-            if (value == 2)  //bis jetzt
+            if (value == SsiTimeDefinition.eFuture)  //bis jetzt
             {
                 return long.MaxValue;
             }

@@ -319,7 +319,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         public IxEventDataContainer GetSubSet(TimeRange range)
         {
             long right = range.Right;
-            if (right == 2)
+            if (right == SsiTimeDefinition.eFuture)
                 right = Int64.MaxValue;
             EventDataContainer subContainer = new EventDataContainer();
             lock (_eventIndex)
@@ -341,7 +341,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         {
             long right = tr.Right;
 
-            if (right == 2) right = Int64.MaxValue;
+            if (right == SsiTimeDefinition.eFuture) right = Int64.MaxValue;
 
             List<Int64> tempList = new List<Int64>();
             foreach (KeyValuePair<Int64, List<IxEventData>> pair in _eventIndex)
