@@ -581,8 +581,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         /// <returns></returns>
         public IxGeoView GetView(string ViewName)
         {
-            IxGeoView view = FindGeoView(ViewName);
-            return view;
+            return FindGeoView(ViewName);
         }
 
         /// <summary>
@@ -1772,8 +1771,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             }
             // States that are not recognised are dropped. An empty list is still wrapped in a
             // state style.
-            GeoItemStyle_State state = new GeoItemStyle_State(id, lStateElementStyle, defaultState);
-            return state;
+            return new GeoItemStyle_State(id, lStateElementStyle, defaultState);
         }
 
         private GeoItemStyle_StateElement ExtractStateStyleElement(XmlElement StateStyle)
@@ -1839,8 +1837,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                     }
                 }
             }
-            GeoItemStyle_StateElement stateElemStyle = new GeoItemStyle_StateElement(id, max, inMax, min, inMin, StateStyle);
-            return stateElemStyle;
+            return new GeoItemStyle_StateElement(id, max, inMax, min, inMin, StateStyle);
         }
 
         private Dictionary<string,string> ExtractGeometryProperties(XmlElement Geometry)
@@ -2406,8 +2403,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 
             private XmlElement SerializeGoogleEarthLayer(XmlDocument xmlDoc)
             {
-                XmlElement xLayer = xmlDoc.CreateElement("GoogleEarthLayer");
-                return xLayer;
+                return xmlDoc.CreateElement("GoogleEarthLayer");
             }
        #endregion
 

@@ -40,8 +40,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             // constructor below clones the type's styles afresh for the copy.
             IxGeoItemProperties properties = new GeoItemProperties (_properties);
 
-            IxGeoItem geoitem = new GeoItem(properties, this._GeoItemType);
-            return geoitem;
+            return new GeoItem(properties, this._GeoItemType);
         }
 
         protected List<GPSData> _GpsData = new List<GPSData>();

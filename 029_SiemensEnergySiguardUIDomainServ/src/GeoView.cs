@@ -105,8 +105,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         /// </summary>
         public object Clone()
         {
-            IxGeoView geoview = new GeoView(new GeoViewProperties(m_Properties), m_geoItems, m_geoViews);
-            return geoview;
+            return new GeoView(new GeoViewProperties(m_Properties), m_geoItems, m_geoViews);
         }
 
         public void SetProperties(Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.IxGeoViewProperties properties)
@@ -137,8 +136,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 
         public XmlDocument build()
         {
-            XmlDocument xmldoc = imp_Build();
-            return xmldoc;
+            return imp_Build();
         }
 
         public XmlDocument publish()
@@ -457,8 +455,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         {
             get
             {
-                List<GPSData> coords = new List<GPSData>();
-                return coords;
+                return new List<GPSData>();
             }
         }
 

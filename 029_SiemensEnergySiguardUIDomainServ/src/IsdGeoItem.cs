@@ -21,8 +21,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         /// </summary>
         public object Clone()
         {
-            IsdGeoItem clone = new IsdGeoItem(this.m_GeoConfig);
-            return clone;
+            return new IsdGeoItem(this.m_GeoConfig);
         }
 
         public IsdGeoItem(GeoConfig geoConfig )
@@ -71,8 +70,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 
         public override XmlElement build(XmlDocument kmlDoc)
         {
-            XmlElement r = create(kmlDoc);
-            return r;
+            return create(kmlDoc);
         }
 
         public override XmlElement create(XmlDocument kmlDoc)
@@ -337,8 +335,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 
             // Every state produces a style with the same id and the same name. Only the colour
             // differs.
-            IxGeoItemStyle r = new GeoItemStyle("IsdZone1", "IsdZone", n);
-            return r;
+            return new GeoItemStyle("IsdZone1", "IsdZone", n);
         }
 
         /// <summary>

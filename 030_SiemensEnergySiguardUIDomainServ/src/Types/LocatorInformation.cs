@@ -191,13 +191,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types
         {
             // The strings come from SiguardTimeConverter and are joined with \n in the order left
             // to right.
-            string DebugString = "Left: " + SiguardTimeConverter.DebugStringUtc(Left)
+            return "Left: " + SiguardTimeConverter.DebugStringUtc(Left)
                 + "\nLeftlocator: " + SiguardTimeConverter.DebugStringUtc(LeftLocator)
                 + "\nCurrentLocator: " + SiguardTimeConverter.DebugStringUtc(CurrentLocator)
                 + "\nRightLocator: " + SiguardTimeConverter.DebugStringUtc(RightLocator)
                 + "\nRight: " + SiguardTimeConverter.DebugStringUtc(Right)
                 + "\n";
-            return DebugString;
         }
 
     }
