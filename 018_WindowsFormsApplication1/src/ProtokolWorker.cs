@@ -915,7 +915,7 @@ namespace C37Simulator
                 }
                 // Example: 50 fps, ticks 0 gives the next frame at 200000 hundred-ns (20 ms) into
                 // the second.
-                m_NextTickAt = (long)((m_Ticks + 1) * 10000000UL) / RepRate;
+                m_NextTickAt = (m_Ticks + 1) * nsecDiv / RepRate;
             }
             else if (RepRate <= -1)
             {
