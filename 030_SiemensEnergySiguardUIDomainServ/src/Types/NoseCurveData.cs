@@ -38,11 +38,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types
 
         private AnalogChannelData _powerOp = new AnalogChannelData();
         private AnalogChannelData _voltageOp = new AnalogChannelData();
-        /// <summary>
-        /// The size 100 is fixed here and does not read ChartPoints.NumberOfNoseCurvePairs, so
-        /// changing one means changing the other by hand.
-        /// </summary>
-        private double[,] _curveValuePairs = new double[100, 2];
+        private double[,] _curveValuePairs = new double[Constants.ChartPoints.NumberOfNoseCurvePairs, 2];
 
     }
 }
