@@ -1442,7 +1442,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             if (_service.GlobalDisposeStarted)
                 return;
             trace_RequestMessage(messagetype, message);
-            if (5 == messagetype)//Request Finished
+            if (SsiResponseMessageTypes.mtRequestFinished == messagetype)//Request Finished
             {
                 System.Diagnostics.Trace.WriteLine("RequestFinished received, Requester : "+ _Name);
                 _RequestQueue.SetRequestFinished(message);
@@ -1463,12 +1463,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             {
                 return;
             }
-            else if (3 == messagetype)//Client Disconnected
+            else if (SsiResponseMessageTypes.mtDisconnected == messagetype)//Client Disconnected
             {
                 _bRequesterStarted = false;
                 _bRequesterDisconnected = true;
             }
-            else if (1 == messagetype)//Client Connected
+            else if (SsiResponseMessageTypes.mtConnected == messagetype)//Client Connected
             {
                 // After a disconnect the whole window is requested again. The disconnected flag is
                 // cleared only afterwards, so UpdateProvider does not depend on it.

@@ -484,7 +484,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             // Message type 5 closes a request. If the handle belongs to an alarm read, only that
             // read is closed and the wait flag cleared; otherwise the range request is finished
             // and the next queued one started.
-            if (MessageType == 5)
+            if (MessageType == SsiResponseMessageTypes.mtRequestFinished)
             {
                 lock (_openAlarmRequests)
                 {
@@ -516,13 +516,13 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                     }
                 }
             }
-            else if (MessageType == 3)
+            else if (MessageType == SsiResponseMessageTypes.mtDisconnected)
             {
                 // Message type 3 marks the requester as disconnected. The buffers are kept until
                 // it connects again.
                 RequesterBusy = false;
                 RequesterDisconnected = true;
-            } else if (MessageType == 1)
+            } else if (MessageType == SsiResponseMessageTypes.mtConnected)
             {
                 // After a reconnect (type 1) all buffers and the queue are reset once, and only if
                 // a disconnect was seen before, so repeated connect messages do no further work.
