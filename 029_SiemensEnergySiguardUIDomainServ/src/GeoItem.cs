@@ -622,8 +622,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 {
                     if (reg != null && reg.NodeType == XmlNodeType.Element)
                     {
-                        XmlNode tmp = xmlDoc.ImportNode(reg, true);
-                        return (XmlElement)tmp;
+                        return (XmlElement)xmlDoc.ImportNode(reg, true);
                     }
                 }
             }
