@@ -286,7 +286,7 @@ public class AlarmEventTests : IDisposable
         for (int i = 0; i < 100 && indicator == null; i++)
         {
             Thread.Sleep(20);
-            indicator = (IxEventPresentationCallback)provider.Calls.Select(c => c.Value[0]).OfType<AlarmIndicator>().FirstOrDefault();
+            indicator = provider.Calls.Select(c => c.Value[0]).OfType<AlarmIndicator>().FirstOrDefault();
         }
         indicator.OnReceive(Batch(Events(Event(100, 7, "A")), null, null), false);
         Assert.Equal(initial, button.BackColor);
