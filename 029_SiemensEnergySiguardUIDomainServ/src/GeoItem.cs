@@ -40,8 +40,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             // constructor below clones the type's styles afresh for the copy.
             IxGeoItemProperties properties = new GeoItemProperties (_properties);
 
-            IxGeoItem geoitem = new GeoItem(properties, this._GeoItemType);
-            return geoitem;
+            return new GeoItem(properties, this._GeoItemType);
         }
 
         protected List<GPSData> _GpsData = new List<GPSData>();
@@ -101,7 +100,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 
         public GeoItem(IxGeoItem geoitem)
         {
-            _properties = (IxGeoItemProperties)((ICloneable)geoitem.Properties).Clone();
+            _properties = (IxGeoItemProperties)geoitem.Properties.Clone();
             _GeoItemType = geoitem.GeoItemType;
 
             IEnumerable<GPSData> tmp = GPSData.convertKmlVector(_properties.GPS);
@@ -623,8 +622,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 {
                     if (reg != null && reg.NodeType == XmlNodeType.Element)
                     {
-                        XmlNode tmp = xmlDoc.ImportNode(reg, true);
-                        return (XmlElement)tmp;
+                        return (XmlElement)xmlDoc.ImportNode(reg, true);
                     }
                 }
             }

@@ -51,11 +51,11 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types
         /// </summary>
         public LocatorInformation(LocatorInformation value)
         {
-            Left = (long)value.Left;
-            Right = (long)value.Right;
-            LeftLocator = (long)value.LeftLocator;
-            RightLocator =(long)value.RightLocator;
-            CurrentLocator = (long)value.CurrentLocator;
+            Left = value.Left;
+            Right = value.Right;
+            LeftLocator = value.LeftLocator;
+            RightLocator =value.RightLocator;
+            CurrentLocator = value.CurrentLocator;
             MouseUp = value.MouseUp;
             DoLocatorUpdate = value.DoLocatorUpdate;
         }
@@ -191,13 +191,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types
         {
             // The strings come from SiguardTimeConverter and are joined with \n in the order left
             // to right.
-            string DebugString = "Left: " + SiguardTimeConverter.DebugStringUtc(Left)
+            return "Left: " + SiguardTimeConverter.DebugStringUtc(Left)
                 + "\nLeftlocator: " + SiguardTimeConverter.DebugStringUtc(LeftLocator)
                 + "\nCurrentLocator: " + SiguardTimeConverter.DebugStringUtc(CurrentLocator)
                 + "\nRightLocator: " + SiguardTimeConverter.DebugStringUtc(RightLocator)
                 + "\nRight: " + SiguardTimeConverter.DebugStringUtc(Right)
                 + "\n";
-            return DebugString;
         }
 
     }
