@@ -96,7 +96,7 @@ namespace Siemens.Energy.Siguard.PDP.Tools
 
         /// <summary>
         /// The PDP configuration file in the ConfigPath registry value that the service-pack setup
-        /// (024) reads as well.
+        /// (ServicePackSetup) reads as well.
         /// </summary>
         public static string getConfigFilePath()
         {

@@ -22,7 +22,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services.Interfaces
         SimulationMode = Online + WaitingForRequestFinished,
         Disconnected = 8,
         Ready = 16,
-        // The names the data providers and the status bar (028) use.
+        // The names the data providers and the status bar (UI.Domain.Services.DataProvider) use.
         Busy = ClientBusy,
         ViewBusy = ClientBusy,
         ReadingData = WaitingForRequestFinished,
@@ -31,7 +31,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services.Interfaces
         ReqDisconnected = Disconnected,
         ReqFinished = Ready,
         undefined = None,
-        // The names the power system status view (023) uses.
+        // The names the power system status view (UI.Domain.PSSModule) uses.
         OpenSimulation = SimulationMode,
         Close = Disconnected,
         Open = WaitingForRequestFinished,

@@ -8,7 +8,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services.Interfaces
         /// </summary>
         fromLeftToRight,
         fromLeftLocatorToRightLocator,
-        // The names the channel data provider (028) uses.
+        // The names the channel data provider (UI.Domain.Services.DataProvider) uses.
         Absolute = fromLeftToRight,
         Relative = fromLeftLocatorToRightLocator
     }

@@ -25,7 +25,7 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         /// Filling with dummy data, value willl be zero.
         /// </summary>
         FILLING_DUMMY_DATA = 4,
-        // The names the power system status view (023) uses: good, supposed good (sync error),
+        // The names the power system status view (UI.Domain.PSSModule) uses: good, supposed good (sync error),
         // bad (data invalid; it draws the other qualities as bad too).
         SIGUARD_GOOD_DAQ = NO_ERROR,
         SIGUARD_SUPPOSED_GOOD_DAQ = SYNC_ERROR,

@@ -8,7 +8,7 @@ using Siemens.Energy.Siguard.Engineer.CalculationService;
 using Siemens.Energy.Siguard.Engineer.Common.Interfaces;
 using Xunit;
 
-/// <summary>Project → Print as 020 publishes it.</summary>
+/// <summary>Project → Print as Engineer.ProjectModule publishes it.</summary>
 public class PrintCommand
 {
     [EventPublication("Print", PublicationScope.Global)]

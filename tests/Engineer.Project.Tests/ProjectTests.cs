@@ -13,7 +13,7 @@ using Siemens.Energy.Siguard.Engineer.ProjectModule;
 using Siemens.Energy.Siguard.Engineer.ProjectService;
 using Xunit;
 
-/// <summary>Counts the validation runs that allow activation, under the topic 020 subscribes.</summary>
+/// <summary>Counts the validation runs that allow activation, under the topic Engineer.ProjectModule subscribes.</summary>
 public class ActivationListener
 {
     public int Count;

@@ -6,7 +6,7 @@ using System.ServiceProcess;
 using Siemens.Energy.Siguard.PDP.Tools;
 using Xunit;
 
-// 039 against the stand-in service manager (stubs/SC): SSCWin's Main without the message loop, sc.exe run from here.
+// PDP.Tools against the stand-in service manager (stubs/SC): SSCWin's Main without the message loop, sc.exe run from here.
 public class SSCWinTests
 {
     static MainWindow Start()

@@ -4,7 +4,7 @@ using System.Text;
 using Siemens.Energy.Siguard.PDP.PMU_Comm_UI_cs;
 using Xunit;
 
-// 006 reads and writes the PDP server's segments; without a SharedMemoryFolder setting they are files in the temp folder.
+// PDP.PMUCommUI reads and writes the PDP server's segments; without a SharedMemoryFolder setting they are files in the temp folder.
 public class SegmentTests
 {
     static byte[] Entry(int size, ushort id, ushort port, string ip, string name)

@@ -23,7 +23,7 @@ using Siemens.Energy.Siguard.UI.Infrastructure.Library.Services;
 using Siemens.Energy.Siguard.UI.Infrastructure.Library.UI;
 using Xunit;
 
-// The chart module on the service module (037) and the PDP stand-in with the sample data, offline on the last two
+// The chart module on the service module (UI.Domain.Services.SiGuardServiceModule) and the PDP stand-in with the sample data, offline on the last two
 // minutes; each chart area is shown in a form.
 public class ChartTests : IDisposable
 {

@@ -21,7 +21,7 @@ using Siemens.Energy.Siguard.UI.SSIManagedLibrary;
 using Siemens.Energy.Siguard.UI.SSIManagedWrapper;
 using Xunit;
 
-// What the chart area (005) publishes and receives around the limit views.
+// What the chart area (UI.Domain.ChartModule) publishes and receives around the limit views.
 public class ChartArea
 {
     public readonly List<eLimitStatus> Statuses = new List<eLimitStatus>();
@@ -53,7 +53,7 @@ public class ChartArea
     public void SaveAllChangedLimits(Control area) { FinishCurveLimitEvent(area, EventArgs.Empty); }
 }
 
-// The limit module on the limit service (031) and the sample configuration (027; PMU1_F: High2 50.2 on, Low2 49.8
+// The limit module on the limit service (UI.Domain.Services.LimitService) and the sample configuration (UI.Domain.Services.ConfigurationService; PMU1_F: High2 50.2 on, Low2 49.8
 // off), with the charts and the PDP server as fakes. Row 1 of a curve limit view is Max2, row 4 Min2.
 public class LimitTests : IDisposable
 {

@@ -29,7 +29,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule.PropertyWI
             set { m_ChartService = value; }
         }
 
-        // Not used here; the geo service (029) is not built yet, so it may be missing.
+        // Not used here; the geo service (UI.Domain.Services.GEService) is not built yet, so it may be missing.
         [ServiceDependency(Required = false)]
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1044:PropertiesShouldNotBeWriteOnly")]
         public IGEService M_GEService

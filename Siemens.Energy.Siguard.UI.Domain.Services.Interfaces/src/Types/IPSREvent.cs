@@ -19,7 +19,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types
         Distinct,
         Critical,
         UndampedCritical,
-        // The names the PSR tree (022) uses; its image list holds one icon per level, Idle first.
+        // The names the PSR tree (UI.Domain.PSRModule) uses; its image list holds one icon per level, Idle first.
         Healthy = Idle,
         Unknown = Idle,
         Info = Notified,

@@ -14,7 +14,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services.Interfaces.Types
         Magnitude, 
         DampingRatio,
         DegreeOfExposure,
-        // The names the PSR tree (022) uses.
+        // The names the PSR tree (UI.Domain.PSRModule) uses.
         Freq = Frequency,
         Mode = Magnitude,
         Dmprat = DampingRatio,

@@ -1,5 +1,5 @@
 // Stand-in for AxCTSCHARTLib_v02_01.AxCTSChart, the AxHost wrapper of the chart ActiveX control that the UI's chart
-// module (005) and power-system-status view (023) draw through. Mono cannot show AxHost controls, so this is a plain
+// module (UI.Domain.ChartModule) and power-system-status view (UI.Domain.PSSModule) draw through. Mono cannot show AxHost controls, so this is a plain
 // Control that keeps OcxState and takes part in ISupportInitialize, with the members those callers use. It keeps
 // what it is given and draws it plainly: diagrams stacked top to bottom, each with its axes, its signals as lines (or
 // pointers from the origin for phasors), horizontal lines, violation bands, the cursors and a legend with check

@@ -1,5 +1,5 @@
-// Stand-in for CTSCHARTLib_v02_01, the type library of the chart ActiveX control used by the UI's chart module (005)
-// and power-system-status view (023): the diagram, signal and axis objects with the members those callers use, and
+// Stand-in for CTSCHARTLib_v02_01, the type library of the chart ActiveX control used by the UI's chart module (UI.Domain.ChartModule)
+// and power-system-status view (UI.Domain.PSSModule): the diagram, signal and axis objects with the members those callers use, and
 // the enums and numeric codes they pass. The objects keep what they are given, so getters return what was set;
 // AxCTSCHARTLib_v02_01.AxCTSChart draws them.
 using System;

@@ -1,5 +1,5 @@
 // Stand-in for the event argument classes and delegates of AxCTSCHARTLib_v02_01 (the AxHost wrapper of the chart
-// ActiveX control), as the chart module (005) and the power-system-status view (023) subscribe to them.
+// ActiveX control), as the chart module (UI.Domain.ChartModule) and the power-system-status view (UI.Domain.PSSModule) subscribe to them.
 namespace AxCTSCHARTLib_v02_01
 {
     public delegate void _DCTSChartEvents_LButtonDblClkEventHandler(object sender, _DCTSChartEvents_LButtonDblClkEvent e);

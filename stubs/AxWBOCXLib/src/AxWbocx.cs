@@ -1,5 +1,5 @@
 // Stand-in for AxWBOCXLib.AxWbocx, the AxHost wrapper of the skin ActiveX control placed on both shell forms
-// (Engineer 010 and UI 038 ShellForm.Designer.cs). Mono cannot show AxHost controls, so this is a plain Control that
+// (ShellForm.Designer.cs of Engineer.Infrastructure.Shell and UI.Infrastructure.Shell). Mono cannot show AxHost controls, so this is a plain Control that
 // keeps the OcxState the designer reads from the resx and takes part in ISupportInitialize. The skin engine draws
 // nothing of its own, so the control stays hidden.
 using System.ComponentModel;

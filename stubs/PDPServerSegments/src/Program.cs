@@ -1,4 +1,4 @@
-// Stand-in for the PDP server side of the PMU communication monitor (006): the base protocol of the PDP main service
+// Stand-in for the PDP server side of the PMU communication monitor (PDP.PMUCommUI): the base protocol of the PDP main service
 // and the PDCServer service, which publish their connections in named shared memory and poll the action words.
 // It creates both segments as files of the segment's name in a folder (first argument, default /dev/shm), writes a
 // few rows, counts frames once a second and acts on an action word the monitor wrote (4 Start -> status 2 connected,

@@ -1,4 +1,4 @@
-// Stand-in for sc.exe, the Service Control Manager's command line, with the commands the service control panel (039)
+// Stand-in for sc.exe, the Service Control Manager's command line, with the commands the service control panel (PDP.Tools)
 // gives: [\\server] create|description|failure|config|delete <service> [option= value ...]. It changes the services
 // file of ServiceStore and returns sc's error codes (1060 no such service, 1073 already exists, 87 bad command).
 using System;

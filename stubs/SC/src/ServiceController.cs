@@ -1,5 +1,5 @@
 // Stand-in for the Windows Service Control Manager as System.ServiceProcess.ServiceController shows it (Status,
-// StartType, Start, Stop, WaitForStatus), written from the callers in the service control panel (039). The services
+// StartType, Start, Stop, WaitForStatus), written from the callers in the service control panel (PDP.Tools). The services
 // and their start mode and status live in the file "SC.services" beside the program, which sc.exe (Program.cs)
 // writes as well, so they survive restarts. Starting a service records it as running; no service program is run.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the documents of the Siemens.Energy.Printing library, written from the Engineer's print module (019
+// Stand-in for the documents of the Siemens.Energy.Printing library, written from the Engineer's print module (Engineer.PrintModule
 // PrintDocument.cs): DocumentFactory.CreateDocument, IDocument with its Add* members and Orientation. The document
 // keeps its content as HTML; AddIndex leaves the place where the list of all headings goes when it is printed.
 using System;

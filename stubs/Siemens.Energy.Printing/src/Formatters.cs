@@ -1,4 +1,4 @@
-// Stand-in for the formatters of the Siemens.Energy.Printing library, written from the Engineer's print module (019
+// Stand-in for the formatters of the Siemens.Energy.Printing library, written from the Engineer's print module (Engineer.PrintModule
 // PrintDocument.cs): FormatterFactory with its Formatters by name and SelectFormatter, IFormatter and IFormatterToDevice.
 // The one formatter, "Paper printer", treats a folder as its device: it writes each printed document there as an
 // HTML file. The folder is the environment variable PAPER_PRINTER_FOLDER, else "Print" beside the program.

@@ -1,4 +1,4 @@
-// Stand-in for the native PDP runtime: the runtime's objects as the SSI wrapper (041) sees them. The client objects are
+// Stand-in for the native PDP runtime: the runtime's objects as the SSI wrapper (SSIManagedWrapper) sees them. The client objects are
 // handles (unmanaged memory holding a GCHandle of the managed object), so the wrapper can keep them as pointers;
 // the callback classes are what the runtime calls back; the rest are the data passed both ways.
 using System;

@@ -52,7 +52,7 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
         GALVANIC_DATA_UPDATE = eApplication,
         MEASUREMENTS_UPDATE = eApplication,
         eIDBlocally = eApplication,
-        // An edit in an application editor (002), on which the application tree selects its node again.
+        // An edit in an application editor (Engineer.ApplicationModule), on which the application tree selects its node again.
         ViewsChanged = eApplication,
         eChanged = eCalculation,
         UPDATE = eCalculation,
@@ -67,7 +67,7 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
         // Updates of single modules.
         AddData,
         DATA,
-        // A new, deleted or duplicated PMU device or PMU (016), on which the PMU tree is rebuilt (017).
+        // A new, deleted or duplicated PMU device or PMU (Engineer.PMUConfigModule), on which the PMU tree is rebuilt (Engineer.PMUService).
         Forced = DATA,
         DEHY,
         DERY,

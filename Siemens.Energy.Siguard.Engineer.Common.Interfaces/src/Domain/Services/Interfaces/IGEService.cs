@@ -25,7 +25,7 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services.Interfaces
 
     }
 
-    // The geo model and controllers behind IGEService, implemented by the graphics service (012).
+    // The geo model and controllers behind IGEService, implemented by the graphics service (Engineer.Domain.Services.GEService).
     // Members are added here as their callers need them.
     public interface IxGeoMainWidgetCtrl
     {
