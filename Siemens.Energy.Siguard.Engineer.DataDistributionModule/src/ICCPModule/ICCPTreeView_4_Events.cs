@@ -9,7 +9,6 @@ using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.ObjectBuilder;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.CompositeUI.UIElements;
-using Microsoft.Practices.ObjectBuilder;
 using Microsoft.Practices.CompositeUI.Utility;
 
 using Siemens.Energy.Siguard.Engineer.Common.Interfaces;
