@@ -190,13 +190,21 @@ public class GeoTests
             server.AddBaseFile(data.Href + "Grid.kml", model.GetView("Grid").build());
             server.AddTempFile(update);
             server.AddTempFile(update);
+            server.AddTempFile(update);
+            // The listener thread may not listen yet, and the served number is kept across servers:
+            // temp1 is fetched first, so the order check starts from it.
+            for (int tries = 0; ; tries++)
+            {
+                try { new WebClient().DownloadString(url + "temp1.kml"); break; }
+                catch (WebException) when (tries < 40) { Thread.Sleep(50); }
+            }
 
-            Task<string> second = Task.Run(() => new WebClient().DownloadString(url + "temp2.kml"));
+            Task<string> third = Task.Run(() => new WebClient().DownloadString(url + "temp3.kml"));
             Thread.Sleep(300);
-            Assert.False(second.IsCompleted);
-            new WebClient().DownloadString(url + "temp1.kml");
-            Assert.Contains("<kml />", second.Result);
-            Assert.Throws<WebException>(() => new WebClient().DownloadString(url + "temp1.kml"));
+            Assert.False(third.IsCompleted);
+            new WebClient().DownloadString(url + "temp2.kml");
+            Assert.Contains("<kml />", third.Result);
+            Assert.Throws<WebException>(() => new WebClient().DownloadString(url + "temp2.kml"));
 
             Assert.False(server.BaseFileSent);
             new WebClient().DownloadString(url + "Grid.kml");
