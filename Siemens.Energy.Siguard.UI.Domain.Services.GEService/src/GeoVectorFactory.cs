@@ -32,6 +32,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             dataPoint.Lon = center.Lon + Math.Cos(angle) * radius;
             dataPoint.Alt = 0;
             str.Append(dataPoint.toKmlString());
+            str.Append(" ");
             angle = 0;
             for (int i = 0; i < anzahl; i++)
             {
@@ -42,12 +43,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 dataPoint.Lat = center.Lat + Math.Sin(angle) * radius;
                 dataPoint.Lon = center.Lon + Math.Cos(angle) * radius;
                 dataPoint.Alt = 0;
-                str.Append(dataPoint.Lat);
+                str.Append(dataPoint.Lon.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 str.Append(",");
-                str.Append(dataPoint.Lat);
+                str.Append(dataPoint.Lat.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 str.Append(",");
-                str.Append(dataPoint.Alt);
-                str.Append(";");
+                str.Append(dataPoint.Alt.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                str.Append(" ");
             }
             return str.ToString();
         }

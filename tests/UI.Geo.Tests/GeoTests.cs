@@ -175,6 +175,24 @@ public class GeoTests
     }
 
     [Fact]
+    public void ACircleSegmentIsWrittenAsKmlCoordinatesOnAMachineWithADecimalComma()
+    {
+        System.Globalization.CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            // a radius of 0 puts every point on the centre
+            List<GPSData> points = GPSData.convertKmlVector(GeoVectorFactory.drawCircleSector(substation, 0, 1, 0, 1, 0)).ToList();
+            Assert.True(points.Count > 2);
+            Assert.All(points, p => Assert.Equal("11.5,48.1,0", p.ToKmlString()));
+        }
+        finally
+        {
+            Thread.CurrentThread.CurrentCulture = culture;
+        }
+    }
+
+    [Fact]
     public void ServerKeepsLayerFilesAndServesEachUpdateOnceAfterItsPredecessor()
     {
         TcpListener free = new TcpListener(IPAddress.Loopback, 0);
