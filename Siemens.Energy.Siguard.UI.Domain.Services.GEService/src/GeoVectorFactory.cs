@@ -25,11 +25,14 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             // below the start gives zero or a negative count and the loop adds no points.
             int anzahl = (int)(Math.Max(25, u * detail / 10)/2*Math.PI * (DegreeEnd - DegreeStart)); //10 ist die Detailkonstante
             double angle = DegreeEnd;
+            // The radius in metres as degrees of latitude and of longitude at the centre.
+            double radiusLat = radius / EarthRadius(center.Lat) * 180 / Math.PI;
+            double radiusLon = radiusLat / Math.Cos(ConvertDegreeToRadiant(center.Lat));
             GPSData dataPoint = new GPSData();
             // Math.Sin and Math.Cos take radians, so angle is read as radians here although the
             // names say degrees.
-            dataPoint.Lat = center.Lat + Math.Sin(angle) * radius;
-            dataPoint.Lon = center.Lon + Math.Cos(angle) * radius;
+            dataPoint.Lat = center.Lat + Math.Sin(angle) * radiusLat;
+            dataPoint.Lon = center.Lon + Math.Cos(angle) * radiusLon;
             dataPoint.Alt = 0;
             str.Append(dataPoint.toKmlString());
             str.Append(" ");
@@ -40,8 +43,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 // gets the same angle.
                 angle = 360 / anzahl ;
                 dataPoint = new GPSData();
-                dataPoint.Lat = center.Lat + Math.Sin(angle) * radius;
-                dataPoint.Lon = center.Lon + Math.Cos(angle) * radius;
+                dataPoint.Lat = center.Lat + Math.Sin(angle) * radiusLat;
+                dataPoint.Lon = center.Lon + Math.Cos(angle) * radiusLon;
                 dataPoint.Alt = 0;
                 str.Append(dataPoint.Lon.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 str.Append(",");

@@ -193,6 +193,13 @@ public class GeoTests
     }
 
     [Fact]
+    public void ACircleSegmentOfTheSubstationsRadiusSpreadsOverItsSpan()
+    {
+        List<GPSData> points = GPSData.convertKmlVector(GeoVectorFactory.drawCircleSector(substation, 5000, 1, 0, 1.5, 0)).ToList();
+        Assert.All(points, p => Assert.InRange(Distance(substation, p), 4950, 5050));
+    }
+
+    [Fact]
     public void ServerKeepsLayerFilesAndServesEachUpdateOnceAfterItsPredecessor()
     {
         TcpListener free = new TcpListener(IPAddress.Loopback, 0);
