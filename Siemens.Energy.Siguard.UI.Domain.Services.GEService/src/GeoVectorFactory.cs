@@ -39,9 +39,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             angle = 0;
             for (int i = 0; i < anzahl; i++)
             {
-                // 360 / anzahl is integer division; with anzahl 25 it gives 14, and every pass
-                // gets the same angle.
-                angle = 360 / anzahl ;
+                // Pass i takes the i-th of anzahl equal steps from the start towards the end.
+                angle = DegreeStart + (DegreeEnd - DegreeStart) * i / anzahl ;
                 dataPoint = new GPSData();
                 dataPoint.Lat = center.Lat + Math.Sin(angle) * radiusLat;
                 dataPoint.Lon = center.Lon + Math.Cos(angle) * radiusLon;

@@ -197,6 +197,7 @@ public class GeoTests
     {
         List<GPSData> points = GPSData.convertKmlVector(GeoVectorFactory.drawCircleSector(substation, 5000, 1, 0, 1.5, 0)).ToList();
         Assert.All(points, p => Assert.InRange(Distance(substation, p), 4950, 5050));
+        Assert.Equal(points.Count, points.Select(p => p.ToKmlString()).Distinct().Count());
     }
 
     [Fact]
