@@ -35,7 +35,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             {
                 //Generate new vector-list
                 GPSData centerCircle = Coordinates.First();
-                GeoVectorFactory.drawCircleSector(centerCircle, m_Radius, m_Details, m_Start, m_End, 0 );
+                string posString = GeoVectorFactory.drawCircleSector(centerCircle, m_Radius, m_Details, m_Start, m_End, 0 );
 
                 XmlElement e1 = xmlDoc.CreateElement("extrude");
                 polyElement.AppendChild(e1);
@@ -53,6 +53,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 e4.AppendChild(e5);
 
                 XmlElement e6 = xmlDoc.CreateElement("coordinates");
+                e6.InnerText = posString;
                 e5.AppendChild(e6);
 
             }

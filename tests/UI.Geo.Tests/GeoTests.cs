@@ -201,6 +201,19 @@ public class GeoTests
     }
 
     [Fact]
+    public void ACircleSegmentItemDrawsItsSectorAroundItsFirstCoordinate()
+    {
+        IxGeoItemEdit item = model.FindGeoItemById("1");
+        item.GeoItemType.GeometryProperties["Start"] = "0";
+        item.GeoItemType.GeometryProperties["Stop"] = "1.5";
+        GeoItem sector = (GeoItem)Activator.CreateInstance(typeof(GeoItem_CircleSegment), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance,
+            null, new object[] { item.Properties, item.GeoItemType }, null);
+
+        XmlElement placemark = sector.create(new XmlDocument());
+        Assert.Equal(GeoVectorFactory.drawCircleSector(substation, 5000, 1, 0, 1.5, 0), placemark.GetElementsByTagName("coordinates")[0].InnerText);
+    }
+
+    [Fact]
     public void ServerKeepsLayerFilesAndServesEachUpdateOnceAfterItsPredecessor()
     {
         TcpListener free = new TcpListener(IPAddress.Loopback, 0);
