@@ -36,12 +36,12 @@ namespace Siemens.Energy.Siguard.Engineer.Domain.Services
 			}
 			else if (m_MinIn)
 			{
-				if (value <= m_ValueMax && value > m_ValueMin)
+				if (value < m_ValueMax && value >= m_ValueMin)
 					return true;
 			}
 			else if (m_MaxIn)
 			{
-				if (value < m_ValueMax && value >= m_ValueMin)
+				if (value <= m_ValueMax && value > m_ValueMin)
 					return true;
 			}
 			else

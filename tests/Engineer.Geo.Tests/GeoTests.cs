@@ -136,6 +136,15 @@ public class GeoTests : IDisposable
     }
 
     [Fact]
+    public void AStateWithOneInclusiveBoundHoldsThatBoundAndNotTheOther()
+    {
+        GeoItemStyle_StateElement low = new GeoItemStyle_StateElement("Low", 10, false, 0, true, null);
+        GeoItemStyle_StateElement high = new GeoItemStyle_StateElement("High", 20, true, 10, false, null);
+
+        Assert.Equal(new[] { true, false, false, true }, new[] { low.hasValue(0), low.hasValue(10), high.hasValue(10), high.hasValue(20) });
+    }
+
+    [Fact]
     public void ValidationReportsChannelsTheProjectLacks()
     {
         string[] infos = service.Validate().Select(v => v.Message).ToArray();
