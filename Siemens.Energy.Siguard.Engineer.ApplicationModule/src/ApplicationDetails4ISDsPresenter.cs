@@ -255,7 +255,10 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 			foreach (ISD _isd in oConfigData.ISDs)
 			{
 				if (oConfigData.NoISDs < i)
+				{
+					donotlistentotextchange = false;
 					return false;
+				}
 
 				if (_isd.ID.ToString(m_Ci) == id)
 				{
@@ -419,9 +422,9 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 				i++;
 			}
 
+			donotlistentotextchange = false;
 			if (bchanged)
 			{
-				donotlistentotextchange = false;
 				View.EggPtr();
 				oConfigData.SaveChanges(eProjectUpdateType.eIDBlocally);
 			}

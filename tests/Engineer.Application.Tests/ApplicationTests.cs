@@ -135,6 +135,17 @@ public class ApplicationTests : ProjectFixture
     }
 
     [Fact]
+    public void ISD_editor_takes_edits_after_a_checkbox_that_changes_nothing()
+    {
+        isds.NewISD(null);
+        string id = Data.ISDs[0].ID.ToString();
+        isds.UpdateAfterCBChanged(id, ISDsTypeOfInfo.ISDactive, Data.ISDs[0].IsActive);
+        isds.UpdateAfterTextChanged(id, ISDsTypeOfInfo.ISDname, "Island");
+
+        Assert.Equal("Island", Data.ISDs[0].Name);
+    }
+
+    [Fact]
     public void Curve_editor_takes_MW_and_the_2_PMU_form()
     {
         curves.NewNoseCurve();
