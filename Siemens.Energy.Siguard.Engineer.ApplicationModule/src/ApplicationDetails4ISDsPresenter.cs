@@ -383,7 +383,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 									if (_sjob.Type == ISD.EType.Dynamic)
 									{
 										if (_sjob.IsActive == ischecked)
-											continue;
+											break;
 
 										bchanged = true;
 										break;
@@ -403,7 +403,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 									if (_sjob.Type == ISD.EType.Static)
 									{
 										if (_sjob.IsActive == ischecked)
-											continue;
+											break;
 
 										bchanged = true;
 										break;

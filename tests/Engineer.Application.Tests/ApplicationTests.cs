@@ -146,6 +146,19 @@ public class ApplicationTests : ProjectFixture
     }
 
     [Fact]
+    public void ISD_static_job_box_left_as_it_is_keeps_the_dynamic_job_active()
+    {
+        isds.NewISD(null);
+        string id = Data.ISDs[0].ID.ToString();
+        isds.UpdateAfterCBChanged(id, ISDsTypeOfInfo.ToSiteStaticActive, false);
+        isds.UpdateAfterCBChanged(id, ISDsTypeOfInfo.ToSiteDynamicActive, true);
+        isds.UpdateAfterCBChanged(id, ISDsTypeOfInfo.ToSiteStaticActive, false);
+
+        Assert.True(Data.ISDs[0].Job.Single(j => j.Type == ISD.EType.Dynamic).IsActive);
+        Assert.False(Data.ISDs[0].Job.Single(j => j.Type == ISD.EType.Static).IsActive);
+    }
+
+    [Fact]
     public void Curve_editor_takes_MW_and_the_2_PMU_form()
     {
         curves.NewNoseCurve();
