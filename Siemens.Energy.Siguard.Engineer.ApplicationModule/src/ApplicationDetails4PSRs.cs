@@ -1237,25 +1237,12 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
             float sValue = -1;
 
             if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
-            // Row and value are read from dgvThresholds, not dgvEventsNew, with the events grid's
-            // row index; rows 0 to 2 map to critical, notify and reset.
-            if (this.dgvThresholds.Rows[e.RowIndex].Cells[2].Value == null) return;
-            if (!bool.TryParse(this.dgvThresholds.Rows[e.RowIndex].Cells[2].Value.ToString(), out checkVal)) return;
+            // The events grid has the event and its Active column only, so an event is sent with
+            // the value -1; rows 0 to 2 map to critical, notify and reset.
+            if (this.dgvEventsNew.Rows[e.RowIndex].Cells[1].Value == null) return;
+            if (!bool.TryParse(this.dgvEventsNew.Rows[e.RowIndex].Cells[1].Value.ToString(), out checkVal)) return;
 
-            if (this.dgvThresholds.Rows[e.RowIndex].Cells[1].Value != null)
-            {
-                if (!float.TryParse(this.dgvThresholds.Rows[e.RowIndex].Cells[1].Value.ToString(), 
-                    System.Globalization.NumberStyles.Any, m_Ci, out sValue))
-                {
-                    return;
-                }
-            }
-            else
-            {
-                sValue = -1.0f;
-            }
-
-            string what = this.dgvThresholds.Rows[e.RowIndex].Cells[0].Value.ToString();
+            string what = this.dgvEventsNew.Rows[e.RowIndex].Cells[0].Value.ToString();
             what = what.Replace(" ", "");
             what = what.Replace("/", "");
 
