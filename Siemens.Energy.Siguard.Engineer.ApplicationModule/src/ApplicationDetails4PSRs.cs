@@ -523,7 +523,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         public void ShowEvent(PDP_CONFIG.tPSEventType eventType, bool isActive)
         {
             // Events are appended in call order; the Tab handling expects at least three rows, and
-            // the change handler maps rows 0, 1 and 2 to critical, notify and reset.
+            // the change handler maps rows 0, 1 and 2 to critical, distinct and notified.
             int r = this.dgvEventsNew.Rows.Add();
             this.dgvEventsNew.Rows[r].Cells[0].Value = eventType.ToString();
             this.dgvEventsNew.Rows[r].Cells[0].ReadOnly = true;
@@ -1238,7 +1238,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 
             if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
             // The events grid has the event and its Active column only, so an event is sent with
-            // the value -1; rows 0 to 2 map to critical, notify and reset.
+            // the value -1; rows 0 to 2 map to critical, distinct and notified.
             if (this.dgvEventsNew.Rows[e.RowIndex].Cells[1].Value == null) return;
             if (!bool.TryParse(this.dgvEventsNew.Rows[e.RowIndex].Cells[1].Value.ToString(), out checkVal)) return;
 
@@ -1257,10 +1257,10 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                     what = PDP_CONFIG.tPSEventType.Critical.ToString();
                     break;
                 case 1:
-                    what = PDP_CONFIG.tPSEventType.Notified.ToString();
+                    what = PDP_CONFIG.tPSEventType.Distinct.ToString();
                     break;
                 case 2:
-                    what = PDP_CONFIG.tPSEventType.Distinct.ToString();
+                    what = PDP_CONFIG.tPSEventType.Notified.ToString();
                     break;
             }
 

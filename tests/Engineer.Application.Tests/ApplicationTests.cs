@@ -218,4 +218,18 @@ public class ApplicationTests : ProjectFixture
 
         Assert.False(psr.Jobs[0].PSEvents.Single(ev => ev.type == PDP_CONFIG.tPSEventType.Critical).isActive);
     }
+
+    [Fact]
+    public void PSR_events_grid_second_row_switches_the_event_it_shows()
+    {
+        psrs.NewPSR(Key());
+        PDP_CONFIG.PDP_CONFIGApplicationsPSRsPSR psr = Data.psrs.PSR.Single();
+        ApplicationDetails4PSRs page = workItem.SmartParts.AddNew<ApplicationDetails4PSRs>();
+        page.OnTreeNodeSelected(TreeTypes.PSRs, new Siemens.Energy.Siguard.Engineer.Infrastructure.Interface.EventArgs<string>(Key(psr.psrID, psr.Jobs[0].psrID)));
+        DataGridViewRow row = ((DataGridView)page.Controls.Find("dgvEventsNew", true)[0]).Rows[1];
+
+        row.Cells[1].Value = false;
+
+        Assert.Equal(new[] { (string)row.Cells[0].Value }, psr.Jobs[0].PSEvents.Where(ev => !ev.isActive).Select(ev => ev.type.ToString()));
+    }
 }
