@@ -255,7 +255,10 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 			foreach (ISD _isd in oConfigData.ISDs)
 			{
 				if (oConfigData.NoISDs < i)
+				{
+					donotlistentotextchange = false;
 					return false;
+				}
 
 				if (_isd.ID.ToString(m_Ci) == id)
 				{
@@ -380,7 +383,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 									if (_sjob.Type == ISD.EType.Dynamic)
 									{
 										if (_sjob.IsActive == ischecked)
-											continue;
+											break;
 
 										bchanged = true;
 										break;
@@ -400,7 +403,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 									if (_sjob.Type == ISD.EType.Static)
 									{
 										if (_sjob.IsActive == ischecked)
-											continue;
+											break;
 
 										bchanged = true;
 										break;
@@ -419,9 +422,9 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 				i++;
 			}
 
+			donotlistentotextchange = false;
 			if (bchanged)
 			{
-				donotlistentotextchange = false;
 				View.EggPtr();
 				oConfigData.SaveChanges(eProjectUpdateType.eIDBlocally);
 			}

@@ -523,7 +523,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
         public void ShowEvent(PDP_CONFIG.tPSEventType eventType, bool isActive)
         {
             // Events are appended in call order; the Tab handling expects at least three rows, and
-            // the change handler maps rows 0, 1 and 2 to critical, notify and reset.
+            // the change handler maps rows 0, 1 and 2 to critical, distinct and notified.
             int r = this.dgvEventsNew.Rows.Add();
             this.dgvEventsNew.Rows[r].Cells[0].Value = eventType.ToString();
             this.dgvEventsNew.Rows[r].Cells[0].ReadOnly = true;
@@ -1237,25 +1237,12 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
             float sValue = -1;
 
             if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
-            // Row and value are read from dgvThresholds, not dgvEventsNew, with the events grid's
-            // row index; rows 0 to 2 map to critical, notify and reset.
-            if (this.dgvThresholds.Rows[e.RowIndex].Cells[2].Value == null) return;
-            if (!bool.TryParse(this.dgvThresholds.Rows[e.RowIndex].Cells[2].Value.ToString(), out checkVal)) return;
+            // The events grid has the event and its Active column only, so an event is sent with
+            // the value -1; rows 0 to 2 map to critical, distinct and notified.
+            if (this.dgvEventsNew.Rows[e.RowIndex].Cells[1].Value == null) return;
+            if (!bool.TryParse(this.dgvEventsNew.Rows[e.RowIndex].Cells[1].Value.ToString(), out checkVal)) return;
 
-            if (this.dgvThresholds.Rows[e.RowIndex].Cells[1].Value != null)
-            {
-                if (!float.TryParse(this.dgvThresholds.Rows[e.RowIndex].Cells[1].Value.ToString(), 
-                    System.Globalization.NumberStyles.Any, m_Ci, out sValue))
-                {
-                    return;
-                }
-            }
-            else
-            {
-                sValue = -1.0f;
-            }
-
-            string what = this.dgvThresholds.Rows[e.RowIndex].Cells[0].Value.ToString();
+            string what = this.dgvEventsNew.Rows[e.RowIndex].Cells[0].Value.ToString();
             what = what.Replace(" ", "");
             what = what.Replace("/", "");
 
@@ -1270,10 +1257,10 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                     what = PDP_CONFIG.tPSEventType.Critical.ToString();
                     break;
                 case 1:
-                    what = PDP_CONFIG.tPSEventType.Notified.ToString();
+                    what = PDP_CONFIG.tPSEventType.Distinct.ToString();
                     break;
                 case 2:
-                    what = PDP_CONFIG.tPSEventType.Distinct.ToString();
+                    what = PDP_CONFIG.tPSEventType.Notified.ToString();
                     break;
             }
 

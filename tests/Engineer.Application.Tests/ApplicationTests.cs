@@ -135,6 +135,30 @@ public class ApplicationTests : ProjectFixture
     }
 
     [Fact]
+    public void ISD_editor_takes_edits_after_a_checkbox_that_changes_nothing()
+    {
+        isds.NewISD(null);
+        string id = Data.ISDs[0].ID.ToString();
+        isds.UpdateAfterCBChanged(id, ISDsTypeOfInfo.ISDactive, Data.ISDs[0].IsActive);
+        isds.UpdateAfterTextChanged(id, ISDsTypeOfInfo.ISDname, "Island");
+
+        Assert.Equal("Island", Data.ISDs[0].Name);
+    }
+
+    [Fact]
+    public void ISD_static_job_box_left_as_it_is_keeps_the_dynamic_job_active()
+    {
+        isds.NewISD(null);
+        string id = Data.ISDs[0].ID.ToString();
+        isds.UpdateAfterCBChanged(id, ISDsTypeOfInfo.ToSiteStaticActive, false);
+        isds.UpdateAfterCBChanged(id, ISDsTypeOfInfo.ToSiteDynamicActive, true);
+        isds.UpdateAfterCBChanged(id, ISDsTypeOfInfo.ToSiteStaticActive, false);
+
+        Assert.True(Data.ISDs[0].Job.Single(j => j.Type == ISD.EType.Dynamic).IsActive);
+        Assert.False(Data.ISDs[0].Job.Single(j => j.Type == ISD.EType.Static).IsActive);
+    }
+
+    [Fact]
     public void Curve_editor_takes_MW_and_the_2_PMU_form()
     {
         curves.NewNoseCurve();
@@ -180,5 +204,32 @@ public class ApplicationTests : ProjectFixture
         Assert.Equal(2, Data.psrs.PSR[0].Jobs.Length);
         Assert.Equal(-0.04f, Data.psrs.PSR[0].Jobs[1].PSDampingRatio.PSDampingRatioAlarm.value);
         Assert.Equal("M1", Data.psrs.PSR[0].Jobs[1].PSModes.PSMode.Single().name);
+    }
+
+    [Fact]
+    public void PSR_events_grid_writes_the_active_flag_of_the_event_clicked()
+    {
+        psrs.NewPSR(Key());
+        PDP_CONFIG.PDP_CONFIGApplicationsPSRsPSR psr = Data.psrs.PSR.Single();
+        ApplicationDetails4PSRs page = workItem.SmartParts.AddNew<ApplicationDetails4PSRs>();
+        page.OnTreeNodeSelected(TreeTypes.PSRs, new Siemens.Energy.Siguard.Engineer.Infrastructure.Interface.EventArgs<string>(Key(psr.psrID, psr.Jobs[0].psrID)));
+
+        ((DataGridView)page.Controls.Find("dgvEventsNew", true)[0]).Rows[0].Cells[1].Value = false;
+
+        Assert.False(psr.Jobs[0].PSEvents.Single(ev => ev.type == PDP_CONFIG.tPSEventType.Critical).isActive);
+    }
+
+    [Fact]
+    public void PSR_events_grid_second_row_switches_the_event_it_shows()
+    {
+        psrs.NewPSR(Key());
+        PDP_CONFIG.PDP_CONFIGApplicationsPSRsPSR psr = Data.psrs.PSR.Single();
+        ApplicationDetails4PSRs page = workItem.SmartParts.AddNew<ApplicationDetails4PSRs>();
+        page.OnTreeNodeSelected(TreeTypes.PSRs, new Siemens.Energy.Siguard.Engineer.Infrastructure.Interface.EventArgs<string>(Key(psr.psrID, psr.Jobs[0].psrID)));
+        DataGridViewRow row = ((DataGridView)page.Controls.Find("dgvEventsNew", true)[0]).Rows[1];
+
+        row.Cells[1].Value = false;
+
+        Assert.Equal(new[] { (string)row.Cells[0].Value }, psr.Jobs[0].PSEvents.Where(ev => !ev.isActive).Select(ev => ev.type.ToString()));
     }
 }
