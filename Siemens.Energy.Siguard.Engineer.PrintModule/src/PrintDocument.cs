@@ -179,9 +179,10 @@ namespace Siemens.Energy.Siguard.Engineer.PrintModule
                             DataRow newrow = pmutable.NewRow();
                             // The row passed in is filled and then returned. When no measurement
                             // with that ID is found within the first NoMeasurements+1 entries, the
-                            // method returns null instead of the row.
+                            // method returns null instead of the row, and the reference is left out.
                             newrow = GetLineOfMeasurement(PMURef[k].RefID, cd, newrow);
-                            pmutable.Rows.Add(newrow);
+                            if (newrow != null)
+                                pmutable.Rows.Add(newrow);
                         }
                         currentDocument.AddTable(pmutable);
                     }

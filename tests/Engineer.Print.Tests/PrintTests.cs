@@ -93,4 +93,16 @@ public class PrintTests : ProjectFixture
         Assert.Contains("<td>M</td><td>Frequency</td><td>R1</td><td>True</td>", html);
         Assert.Contains("Job Mode:</span>ActivePower</div>", html);
     }
+
+    [Fact]
+    public void Print_leaves_out_a_PMU_reference_whose_measurement_is_missing()
+    {
+        PMU pmu = project.PMUConfigData.PMUDevs[0].PMUs[0];
+        pmu.Ref[++pmu.NoRef].RefID = 9999;
+
+        string html = Print();
+
+        Assert.Contains("<td>U1</td><td>Phasor</td>", html);
+        Assert.Contains("Calculations", Headings(html));
+    }
 }
