@@ -56,15 +56,15 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
 
         #endregion
         /// <summary>
-        /// Position 0 holds FirstConfigData itself, not a copy. The first edit through the wrapper
-        /// therefore changes this entry until AddNewGeneration() stores a copy.
+        /// Position 0 holds FirstConfigData itself and the current data is a copy of it, as in
+        /// AddNewGeneration(IConfigData), so edits through the wrapper leave this entry unchanged.
         /// </summary>
         public ConfigDataUndoWrapper(IConfigData FirstConfigData, IProjectService prService)
         {
             pService = prService;
-            _CurrentConfigData = FirstConfigData;
+            _CurrentConfigData = HCloner.TurboCopy(FirstConfigData);
             _CurrentPosition = 0;
-            History.Add(_CurrentPosition, _CurrentConfigData);
+            History.Add(_CurrentPosition, FirstConfigData);
         }
 
         /// <summary>

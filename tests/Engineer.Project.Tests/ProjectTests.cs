@@ -100,6 +100,17 @@ public class ProjectTests : ProjectFixture
     }
 
     [Fact]
+    public void Undo_of_an_edit_made_before_any_project_brings_back_the_blank_data()
+    {
+        string first = Data.PSS.Name;
+        Rename("A");
+
+        project.UndoProject();
+
+        Assert.Equal(first, Data.PSS.Name);
+    }
+
+    [Fact]
     public void Undo_and_redo_over_a_config_edit_then_a_graphics_edit_take_one_step_each()
     {
         XmlDocument g0 = new XmlDocument(), g2 = new XmlDocument();
