@@ -1,8 +1,10 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
+using System.Windows.Forms;
 using PDP_CONFIG;
 using Siemens.Energy.Siguard.Engineer.Common.Interfaces;
 using Siemens.Energy.Siguard.Engineer.ProjectService;
@@ -29,6 +31,8 @@ class Fake<T> : RealProxy where T : class
         return new ReturnMessage(ret, null, 0, call.LogicalCallContext, call);
     }
 }
+
+class Node { public Node Parent, Child; }
 
 public class HelperTests
 {
@@ -128,5 +132,28 @@ public class HelperTests
             Assert.Equal(refs[i].refID, objects[i].id);
             Assert.Equal(refs[i].statisticType == tRefTypeStatistics.Latency ? "11" : "9", objects[i].refUnitTypeID);
         }
+    }
+
+    /// <summary>The differences Differ.Check reports, each a message box answered with OK.</summary>
+    static int Reported(object a, object b)
+    {
+        var shown = new HashSet<Form>();
+        using (var answer = new Timer { Interval = 50 })
+        {
+            answer.Tick += (s, e) => { foreach (Form f in new ArrayList(Application.OpenForms)) if (f.Modal && shown.Add(f)) f.DialogResult = DialogResult.OK; };
+            answer.Start();
+            Differ.Check(a, b);
+        }
+        return shown.Count;
+    }
+
+    [Fact]
+    public void Differ_ends_at_a_child_pointing_back_to_its_parent()
+    {
+        Node a = new Node(), b = new Node();
+        a.Child = new Node { Parent = a };
+        b.Child = new Node { Parent = b };
+
+        Assert.Equal(0, Reported(a, b));
     }
 }
