@@ -32,7 +32,8 @@ class Fake<T> : RealProxy where T : class
     }
 }
 
-class Node { public Node Parent, Child; }
+class Node { public Node Parent, Child; public int[] Values; public List<string> Names; public Held Held; }
+struct Held { public int[] Values; }
 
 public class HelperTests
 {
@@ -155,5 +156,14 @@ public class HelperTests
         b.Child = new Node { Parent = b };
 
         Assert.Equal(0, Reported(a, b));
+    }
+
+    [Fact]
+    public void Differ_compares_the_elements_of_arrays_and_lists()
+    {
+        Func<int, string, Node> node = (v, n) => new Node { Values = new[] { 1, v }, Names = new List<string> { "a", n }, Held = new Held { Values = new[] { v } } };
+
+        Assert.Equal(0, Reported(node(2, "b"), node(2, "b")));
+        Assert.Equal(3, Reported(node(2, "b"), node(3, "c")));
     }
 }
