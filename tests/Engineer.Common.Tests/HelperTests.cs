@@ -166,4 +166,12 @@ public class HelperTests
         Assert.Equal(0, Reported(node(2, "b"), node(2, "b")));
         Assert.Equal(3, Reported(node(2, "b"), node(3, "c")));
     }
+
+    [Fact]
+    public void PMU_device_init_gives_an_empty_device()
+    {
+        PMUDev dev = new PMUDev(7).init(3);
+
+        Assert.Equal(-1, dev.NoPMUs);
+    }
 }

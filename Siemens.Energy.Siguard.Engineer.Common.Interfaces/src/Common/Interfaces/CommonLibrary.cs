@@ -109,7 +109,8 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
         public PMUDev init(short idx)
         {
             PMUDev[] dev = new PMUDev[cMaxPMUDevs];
-            PMUDev retVal = dev[idx];
+            // The array's slots are empty, so the device at idx is made before it is returned.
+            PMUDev retVal = dev[idx] = new PMUDev();
 
             return retVal;
         }
