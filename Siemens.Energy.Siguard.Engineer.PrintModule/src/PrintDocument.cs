@@ -287,9 +287,10 @@ namespace Siemens.Energy.Siguard.Engineer.PrintModule
                     row["Archive"] = CalcArray[i].Archive;
                     row["Factor"] = CalcArray[i].Factor;
                     // The function lookup runs twice per calculation, once for the description and
-                    // once for the formula.
-                    row["Formula's Name"] = m_CalculationService.GetFunctionOfACalculation(CalcArray[i]).Description;
-                    row["Formula"] = m_CalculationService.GetFunctionOfACalculation(CalcArray[i]).Formula;
+                    // once for the formula. A calculation whose formula is not chosen yet has no
+                    // function, and both cells stay empty.
+                    row["Formula's Name"] = m_CalculationService.GetFunctionOfACalculation(CalcArray[i])?.Description;
+                    row["Formula"] = m_CalculationService.GetFunctionOfACalculation(CalcArray[i])?.Formula;
                     String measureinput = "";
                     // The input names are joined with line breaks and no break after the last one.
                     // For example, for inputs A, B and C with NoRefIDs 2, the result is "A\nB\nC".

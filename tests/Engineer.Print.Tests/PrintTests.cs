@@ -105,4 +105,14 @@ public class PrintTests : ProjectFixture
         Assert.Contains("<td>U1</td><td>Phasor</td>", html);
         Assert.Contains("Calculations", Headings(html));
     }
+
+    [Fact]
+    public void Print_shows_a_calculation_whose_formula_is_not_chosen_yet()
+    {
+        project.CalculationConfigData.AddNewCalculation(new Calculation { ID = 1201, Name = "C2", NoRefIDs = -1 });
+
+        string html = Print();
+
+        Assert.Contains("<td>C2</td>", html);
+    }
 }
