@@ -320,9 +320,9 @@ namespace Siemens.Energy.Siguard.Engineer.PrintModule
             try
             {
                 // The Applications heading appears only if at least one of the three counts is 0
-                // or more. Phasor swing recognitions are still printed from psrs under this block,
-                // so they appear only when one of these counts is non-negative.
-                if (cd.NoNoseCurves >= 0 || cd.NoISDs >= 0 || cd.NoPSRs >= 0)
+                // or more, or psrs holds a phasor swing recognition. NoPSRs is not kept up to
+                // date, so the recognitions printed from psrs under this block are checked there.
+                if (cd.NoNoseCurves >= 0 || cd.NoISDs >= 0 || cd.NoPSRs >= 0 || (cd.psrs != null && cd.psrs.PSR.Count() > 0))
                 {
                 currentDocument.AddHeading(headinglevel, "Applications");
                 

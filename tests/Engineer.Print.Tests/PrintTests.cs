@@ -115,4 +115,15 @@ public class PrintTests : ProjectFixture
 
         Assert.Contains("<td>C2</td>", html);
     }
+
+    [Fact]
+    public void Print_shows_the_phasor_swing_recognitions_of_a_project_without_other_applications()
+    {
+        project.ApplicationConfigData.NoNoseCurves = -1;
+        project.ApplicationConfigData.NoISDs = -1;
+
+        string[] headings = Headings(Print());
+
+        Assert.Contains("Phasor Swing Recognitions", headings);
+    }
 }
