@@ -179,9 +179,10 @@ namespace Siemens.Energy.Siguard.Engineer.PrintModule
                             DataRow newrow = pmutable.NewRow();
                             // The row passed in is filled and then returned. When no measurement
                             // with that ID is found within the first NoMeasurements+1 entries, the
-                            // method returns null instead of the row.
+                            // method returns null instead of the row, and the reference is left out.
                             newrow = GetLineOfMeasurement(PMURef[k].RefID, cd, newrow);
-                            pmutable.Rows.Add(newrow);
+                            if (newrow != null)
+                                pmutable.Rows.Add(newrow);
                         }
                         currentDocument.AddTable(pmutable);
                     }
@@ -286,9 +287,10 @@ namespace Siemens.Energy.Siguard.Engineer.PrintModule
                     row["Archive"] = CalcArray[i].Archive;
                     row["Factor"] = CalcArray[i].Factor;
                     // The function lookup runs twice per calculation, once for the description and
-                    // once for the formula.
-                    row["Formula's Name"] = m_CalculationService.GetFunctionOfACalculation(CalcArray[i]).Description;
-                    row["Formula"] = m_CalculationService.GetFunctionOfACalculation(CalcArray[i]).Formula;
+                    // once for the formula. A calculation whose formula is not chosen yet has no
+                    // function, and both cells stay empty.
+                    row["Formula's Name"] = m_CalculationService.GetFunctionOfACalculation(CalcArray[i])?.Description;
+                    row["Formula"] = m_CalculationService.GetFunctionOfACalculation(CalcArray[i])?.Formula;
                     String measureinput = "";
                     // The input names are joined with line breaks and no break after the last one.
                     // For example, for inputs A, B and C with NoRefIDs 2, the result is "A\nB\nC".
@@ -318,9 +320,9 @@ namespace Siemens.Energy.Siguard.Engineer.PrintModule
             try
             {
                 // The Applications heading appears only if at least one of the three counts is 0
-                // or more. Phasor swing recognitions are still printed from psrs under this block,
-                // so they appear only when one of these counts is non-negative.
-                if (cd.NoNoseCurves >= 0 || cd.NoISDs >= 0 || cd.NoPSRs >= 0)
+                // or more, or psrs holds a phasor swing recognition. NoPSRs is not kept up to
+                // date, so the recognitions printed from psrs under this block are checked there.
+                if (cd.NoNoseCurves >= 0 || cd.NoISDs >= 0 || cd.NoPSRs >= 0 || (cd.psrs != null && cd.psrs.PSR.Count() > 0))
                 {
                 currentDocument.AddHeading(headinglevel, "Applications");
                 

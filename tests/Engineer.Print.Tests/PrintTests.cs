@@ -93,4 +93,37 @@ public class PrintTests : ProjectFixture
         Assert.Contains("<td>M</td><td>Frequency</td><td>R1</td><td>True</td>", html);
         Assert.Contains("Job Mode:</span>ActivePower</div>", html);
     }
+
+    [Fact]
+    public void Print_leaves_out_a_PMU_reference_whose_measurement_is_missing()
+    {
+        PMU pmu = project.PMUConfigData.PMUDevs[0].PMUs[0];
+        pmu.Ref[++pmu.NoRef].RefID = 9999;
+
+        string html = Print();
+
+        Assert.Contains("<td>U1</td><td>Phasor</td>", html);
+        Assert.Contains("Calculations", Headings(html));
+    }
+
+    [Fact]
+    public void Print_shows_a_calculation_whose_formula_is_not_chosen_yet()
+    {
+        project.CalculationConfigData.AddNewCalculation(new Calculation { ID = 1201, Name = "C2", NoRefIDs = -1 });
+
+        string html = Print();
+
+        Assert.Contains("<td>C2</td>", html);
+    }
+
+    [Fact]
+    public void Print_shows_the_phasor_swing_recognitions_of_a_project_without_other_applications()
+    {
+        project.ApplicationConfigData.NoNoseCurves = -1;
+        project.ApplicationConfigData.NoISDs = -1;
+
+        string[] headings = Headings(Print());
+
+        Assert.Contains("Phasor Swing Recognitions", headings);
+    }
 }
