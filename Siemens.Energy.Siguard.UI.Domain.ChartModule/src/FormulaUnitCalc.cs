@@ -326,10 +326,14 @@ namespace Siemens.Energy.Siguard.UI.Domain.ChartModule
                         default:
                             return false;
                     }
-                // MUL has no early accept for a unitless E, unlike DIV, ADD and 21. E must pass
+                // Like DIV, ADD and 21, a unitless E is accepted with any F. Otherwise E must pass
                 // IsArithmeticUnit.
                 case 18://MUL
-                    if (!IsArithmeticUnit(unitList[0])) // E = No Unit or no fitting Unit
+                    if (unitList[0] == (int)UnitListEnum.UL_NO_UNIT) // E = No Unit
+                    {
+                        return true;
+                    }
+                    if (!IsArithmeticUnit(unitList[0])) // E = no fitting Unit
                     {
                         return false;
                     }

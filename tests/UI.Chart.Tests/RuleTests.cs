@@ -18,6 +18,7 @@ public class RuleTests
     [InlineData(20, NoUnit, Current, true)]        // a unitless E takes any F
     [InlineData(20, ReactivePower, ReactivePower, false)]
     [InlineData(20, ReactivePower, NoUnit, true)]
+    [InlineData(18, NoUnit, Voltage, true)]        // a unitless E hands on F's unit, as for DIV
     [InlineData(1, Voltage, Current, false)]       // sums only of phasors of one unit
     [InlineData(3, Voltage, Current, true)]        // functions without a rule take any units
     public void FormulaParametersMustHaveFittingUnits(int function, int e, int f, bool allowed)
