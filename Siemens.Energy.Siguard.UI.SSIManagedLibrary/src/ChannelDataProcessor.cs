@@ -126,10 +126,9 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
                             IDictionary<long, IxChannelData> PhasorTimeSlice = buffer.Values(RefPhasorValue.Key);
                             foreach (var PhasorValue in PhasorTimeSlice)
                             {
-                                // The test reads RefPhasorId on the reference value, not on the
-                                // phasor itself, so each phasor is shifted only while that
-                                // reference sample is still unshifted.
-                                if (PhasorValue.Value.Type == eChannelDataType.Phasor && RefPhasorValue.Value.RefPhasorId == -1)
+                                // A RefPhasorId of -1 marks an unshifted angle, so each phasor
+                                // is shifted at most once.
+                                if (PhasorValue.Value.Type == eChannelDataType.Phasor && PhasorValue.Value.RefPhasorId == -1)
                                 {
                                     PhasorValue.Value.Angle = PhasorValue.Value.Angle - RefPhasorValue.Value.Angle;
                                     PhasorValue.Value.RefPhasorId = _RefChannelId;

@@ -86,6 +86,23 @@ public class ChannelDataTests
     }
 
     [Fact]
+    public void PostProcessingShiftsOnlyTheBufferedPhasorsNotYetShifted()
+    {
+        ChannelDataProcessor processor = new ChannelDataProcessor(null);
+        ChannelDataContainer cache = new ChannelDataContainer();
+        cache.addChannelValue(new PhasorChannelData { Id = 1, Time = 1000, Angle = 10 });
+        processor.SetReferencePhasor(1, true, ref cache);
+        PhasorChannelData shifted = new PhasorChannelData { Id = 4, Time = 1000, Angle = 20, RefPhasorId = 1 };
+        PhasorChannelData unshifted = new PhasorChannelData { Id = 5, Time = 1000, Angle = 30 };
+        ChannelDataContainer buffer = new ChannelDataContainer();
+        buffer.addChannelValues(new IxChannelData[] { shifted, unshifted });
+
+        processor.PostProcessContainer(buffer, cache);
+        Assert.Equal(20, shifted.Angle);
+        Assert.Equal(20, unshifted.Angle);
+    }
+
+    [Fact]
     public void TimeConverterMapsTicksToSecondsSince1970()
     {
         long ticks = new DateTime(1970, 1, 2, 0, 0, 1, DateTimeKind.Utc).Ticks;
