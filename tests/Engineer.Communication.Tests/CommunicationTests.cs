@@ -162,6 +162,26 @@ public class CommunicationTests : ProjectFixture
     }
 
     [Fact]
+    public void C37118_page_reads_a_substitute_value_as_shown_on_a_comma_decimal_locale()
+    {
+        AddPdcAndPmu();
+        c37118.OnTreeNodeSelected(TreeTypes.PDCServer, Key("C37118", null, "[0]", PdcId, "[0]", "0"));
+        Drop(c37118, 1200);
+        System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            ((DataDistributionDetailPresenter)Presenter(c37118)).UpdateAfterTextChanged(DDTypeOfInfo.MC_VSB, PdcId, "0", "1.5", 0);
+        }
+        finally
+        {
+            System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+        }
+
+        Assert.Equal(1.5, Data.PDCServers[0].PMUServers[0].PMUServerMCs[0].ValueSubst);
+    }
+
+    [Fact]
     public void Channel_types_set_by_the_C37118_page_survive_save_and_open()
     {
         AddPdcAndPmu();

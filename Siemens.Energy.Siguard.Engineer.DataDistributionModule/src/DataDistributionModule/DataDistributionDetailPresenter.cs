@@ -440,7 +440,8 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
         /// is found by internal PDC server ID, PMU position and channel index mcid. The method
         /// returns false only when listening is off, the server is not found, the PMU position does
         /// not parse, or the MC_VSB value is not a number. Otherwise it returns true, even if
-        /// nothing was saved.
+        /// nothing was saved. Substitute values are read in the invariant culture in which the
+        /// page shows them.
         /// </summary>
         public bool UpdateAfterTextChanged(DDTypeOfInfo etype, string internalPDCServerID, string PMUinarray, string value, int mcid)
         {
@@ -502,7 +503,7 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
                         double d = 0;
                         // The value is applied only if it parses as a double. Text that does not
                         // parse changes nothing, and the method still returns true.
-                        if (double.TryParse(value, out d) == true)
+                        if (double.TryParse(value, System.Globalization.NumberStyles.Float, m_Ci, out d) == true)
                         {
                             if (string.IsNullOrEmpty(value) == true && iconfigData.PDCServers[i1].PMUServers[i2].PMUServerMCs[mcid].ValueSubstAngleIsUsed == true)
                             {
@@ -521,7 +522,7 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
                 case DDTypeOfInfo.MC_VSB:
                     {
                         double d = 0;
-                        if (double.TryParse(value, out d) == false)
+                        if (double.TryParse(value, System.Globalization.NumberStyles.Float, m_Ci, out d) == false)
                             return false;
 
                         // Which substitute is written depends on the channel type. Magnitude and
