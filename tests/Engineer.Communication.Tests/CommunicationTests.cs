@@ -182,6 +182,25 @@ public class CommunicationTests : ProjectFixture
     }
 
     [Fact]
+    public void C37118_page_takes_a_cleared_substitute_out_of_use()
+    {
+        AddPdcAndPmu();
+        c37118.OnTreeNodeSelected(TreeTypes.PDCServer, Key("C37118", null, "[0]", PdcId, "[0]", "0"));
+        Drop(c37118, 1200);
+        Data.PDCServers[0].PMUServers[0].PMUServerMCs[0].channelType = ChannelType.Magnitude;
+        DataDistributionDetailPresenter presenter = (DataDistributionDetailPresenter)Presenter(c37118);
+        presenter.UpdateAfterTextChanged(DDTypeOfInfo.MC_VSB, PdcId, "0", "2", 0);
+        presenter.UpdateAfterTextChanged(DDTypeOfInfo.MC_VSA, PdcId, "0", "30", 0);
+
+        presenter.UpdateAfterTextChanged(DDTypeOfInfo.MC_VSB, PdcId, "0", "", 0);
+        presenter.UpdateAfterTextChanged(DDTypeOfInfo.MC_VSA, PdcId, "0", "", 0);
+
+        PMUServerMC channel = Data.PDCServers[0].PMUServers[0].PMUServerMCs[0];
+        Assert.False(channel.ValueSubstMagnIsUsed);
+        Assert.False(channel.ValueSubstAngleIsUsed);
+    }
+
+    [Fact]
     public void Channel_types_set_by_the_C37118_page_survive_save_and_open()
     {
         AddPdcAndPmu();

@@ -439,9 +439,9 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
         /// Writes one edited channel (measurement channel) field back to the project. The channel
         /// is found by internal PDC server ID, PMU position and channel index mcid. The method
         /// returns false only when listening is off, the server is not found, the PMU position does
-        /// not parse, or the MC_VSB value is not a number. Otherwise it returns true, even if
-        /// nothing was saved. Substitute values are read in the invariant culture in which the
-        /// page shows them.
+        /// not parse, or the MC_VSB value is neither empty nor a number. Otherwise it returns true,
+        /// even if nothing was saved. Substitute values are read in the invariant culture in which
+        /// the page shows them, and empty text takes the substitute out of use.
         /// </summary>
         public bool UpdateAfterTextChanged(DDTypeOfInfo etype, string internalPDCServerID, string PMUinarray, string value, int mcid)
         {
@@ -501,16 +501,16 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
                 case DDTypeOfInfo.MC_VSA:
                     {
                         double d = 0;
-                        // The value is applied only if it parses as a double. Text that does not
-                        // parse changes nothing, and the method still returns true.
-                        if (double.TryParse(value, System.Globalization.NumberStyles.Float, m_Ci, out d) == true)
+                        // The value is applied only if it is empty or parses as a double. Text that
+                        // does not parse changes nothing, and the method still returns true.
+                        if (string.IsNullOrEmpty(value) == true || double.TryParse(value, System.Globalization.NumberStyles.Float, m_Ci, out d) == true)
                         {
                             if (string.IsNullOrEmpty(value) == true && iconfigData.PDCServers[i1].PMUServers[i2].PMUServerMCs[mcid].ValueSubstAngleIsUsed == true)
                             {
                                 iconfigData.PDCServers[i1].PMUServers[i2].PMUServerMCs[mcid].ValueSubstAngleIsUsed = false;
                                 changed = true;
                             }
-                            else if (iconfigData.PDCServers[i1].PMUServers[i2].PMUServerMCs[mcid].ValueSubstAngle != d || (iconfigData.PDCServers[i1].PMUServers[i2].PMUServerMCs[mcid].ValueSubstAngleIsUsed == false && value != ""))
+                            else if (string.IsNullOrEmpty(value) == false && (iconfigData.PDCServers[i1].PMUServers[i2].PMUServerMCs[mcid].ValueSubstAngle != d || (iconfigData.PDCServers[i1].PMUServers[i2].PMUServerMCs[mcid].ValueSubstAngleIsUsed == false && value != "")))
                             {
                                 iconfigData.PDCServers[i1].PMUServers[i2].PMUServerMCs[mcid].ValueSubstAngle = d;
                                 changed = true;
@@ -522,7 +522,7 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
                 case DDTypeOfInfo.MC_VSB:
                     {
                         double d = 0;
-                        if (double.TryParse(value, System.Globalization.NumberStyles.Float, m_Ci, out d) == false)
+                        if (string.IsNullOrEmpty(value) == false && double.TryParse(value, System.Globalization.NumberStyles.Float, m_Ci, out d) == false)
                             return false;
 
                         // Which substitute is written depends on the channel type. Magnitude and
@@ -539,7 +539,7 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
                                         iconfigData.PDCServers[i1].PMUServers[i2].PMUServerMCs[mcid].ValueSubstMagnIsUsed = false;
                                         changed = true;
                                     }
-                                    else if (iconfigData.PDCServers[i1].PMUServers[i2].PMUServerMCs[mcid].ValueSubstMagn != d || (iconfigData.PDCServers[i1].PMUServers[i2].PMUServerMCs[mcid].ValueSubstMagnIsUsed == false && value != ""))
+                                    else if (string.IsNullOrEmpty(value) == false && (iconfigData.PDCServers[i1].PMUServers[i2].PMUServerMCs[mcid].ValueSubstMagn != d || (iconfigData.PDCServers[i1].PMUServers[i2].PMUServerMCs[mcid].ValueSubstMagnIsUsed == false && value != "")))
                                     {
                                         changed = true;
                                         iconfigData.PDCServers[i1].PMUServers[i2].PMUServerMCs[mcid].ValueSubstMagn = d;
@@ -555,7 +555,7 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
                                         iconfigData.PDCServers[i1].PMUServers[i2].PMUServerMCs[mcid].ValueSubstIsUsed = false;
                                         changed = true;
                                     }
-                                    else if (iconfigData.PDCServers[i1].PMUServers[i2].PMUServerMCs[mcid].ValueSubst != d || (iconfigData.PDCServers[i1].PMUServers[i2].PMUServerMCs[mcid].ValueSubstIsUsed == false && value != ""))
+                                    else if (string.IsNullOrEmpty(value) == false && (iconfigData.PDCServers[i1].PMUServers[i2].PMUServerMCs[mcid].ValueSubst != d || (iconfigData.PDCServers[i1].PMUServers[i2].PMUServerMCs[mcid].ValueSubstIsUsed == false && value != "")))
                                     {
                                         changed = true;
                                         iconfigData.PDCServers[i1].PMUServers[i2].PMUServerMCs[mcid].ValueSubst = d;
