@@ -65,6 +65,17 @@ public class HelperTests
     }
 
     [Fact]
+    public void ICCP_server_is_added_to_a_section_without_servers()
+    {
+        var helper = new ICCP_HELPER { ProjectService = project.Object };
+        data.Values["iccp"] = new PDP_CONFIGICCPServers { name = "ICCP Main" };
+
+        Assert.True(helper.NewICCP(data.Object));
+
+        Assert.Equal("New ICCP RC 5001", data.Object.iccp.ICCPServer[0].name);
+    }
+
+    [Fact]
     public void PSR_job_is_deleted_with_its_modes_and_application_results()
     {
         var helper = new PSR_HELPER { ProjectService = project.Object };

@@ -467,9 +467,9 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
             int cntr = 0;
             if (iconfigdata.iccp.ICCPServer == null)
             {
-                // With no server array, cntr stays 0. The zero-length array is then indexed at 0,
-                // so this branch needs ICCPServer to be non-null.
-                iconfigdata.iccp.ICCPServer = new PDP_CONFIGICCPServersICCPServer[0];
+                // With no server array, cntr stays 0 and the new server goes into a one-slot
+                // array.
+                iconfigdata.iccp.ICCPServer = new PDP_CONFIGICCPServersICCPServer[1];
             }
             else
             {
