@@ -170,17 +170,19 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionService
 										case PDP_CONFIG.tElementType.ICCP:
 											{
 												// With no ICCP section, the element leaf is kept but
-												// has no children.
+												// has no children; a section without servers gives
+												// only its own name.
 												if (config.iccp != null)
 												{
 													// für den 1. Eintrag
 													tnSub2.Add(new Leaf(TreeTypes.tree4_2nd_page_EventObjects, part1_counter.ToString(CultureInfo.InvariantCulture), config.iccp.name, 3));
 													part1_counter++;
-													foreach (PDP_CONFIG.PDP_CONFIGICCPServersICCPServer server in config.iccp.ICCPServer)
-													{
-														tnSub2.Add(new Leaf(TreeTypes.tree4_2nd_page_EventObjects, part1_counter.ToString(CultureInfo.InvariantCulture), server.name, 3));
-														part1_counter++;
-													}
+													if (config.iccp.ICCPServer != null)
+														foreach (PDP_CONFIG.PDP_CONFIGICCPServersICCPServer server in config.iccp.ICCPServer)
+														{
+															tnSub2.Add(new Leaf(TreeTypes.tree4_2nd_page_EventObjects, part1_counter.ToString(CultureInfo.InvariantCulture), server.name, 3));
+															part1_counter++;
+														}
 													part1_counter = 0;
 												}
 												break;

@@ -123,6 +123,17 @@ public class CommunicationTests : ProjectFixture
     }
 
     [Fact]
+    public void Event_tree_lists_an_ICCP_section_without_servers_by_its_name()
+    {
+        Data.iccp = new PDP_CONFIG.PDP_CONFIGICCPServers { name = "ICCP Main" };
+
+        dd.UpdateApplicationTrees(TreeTypes.tree4_2nd_page_EventObjects);
+        Tree commFail = dd.GetTree4Communication(TreeTypes.tree4_2nd_page_EventObjects).Children.Single().Children.Single(c => c.Node._name == "CommFail");
+
+        Assert.Equal(new[] { "ICCP Main" }, commFail.Children.Single(c => c.Node._name == "No link to the ICCP server").Children.Select(c => c.Node._name));
+    }
+
+    [Fact]
     public void Validation_reports_ports_names_and_references_once_each_and_save_writes_every_server()
     {
         AddPdcAndPmu();
