@@ -410,6 +410,21 @@ public class CommunicationTests : ProjectFixture
     }
 
     [Fact]
+    public void OPC_page_shows_and_takes_the_settings_of_a_server_without_an_item_list()
+    {
+        OPC page = workItem.SmartParts.AddNew<OPC>();
+        c37118.OnTreeNodeNew(TreeTypes.OPCServer, Key("OPC", null));
+        Data.opc.OPCDAServer.port = "4840";
+        Data.opc.OPCDAServer.OPCDAItems = null;
+        page.OnTreeNodeSelected(TreeTypes.OPCServer, Key("OPC", null));
+
+        ((OPCPresenter)Presenter(page)).UpdateOPCServerData("OPC1", "4841");
+
+        Assert.Equal("OPC1 4841", Data.opc.OPCDAServer.name + " " + Data.opc.OPCDAServer.port);
+        Assert.Equal("4840", ((TextBox)typeof(OPC).GetField("port", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page)).Text);
+    }
+
+    [Fact]
     public void OPC_server_ids_stay_taken_after_a_save()
     {
         AddIccp();

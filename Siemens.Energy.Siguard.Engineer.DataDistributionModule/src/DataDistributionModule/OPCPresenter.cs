@@ -29,8 +29,9 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
         private bool donotlistentotextchange = false;
 
         /// <summary>
-        /// Returns false when the OPC section, its server or its item list is null; in those cases
-        /// the suppress flag stays set and later edits are ignored until a load completes.
+        /// Returns false when the OPC section, its server or its item list is null. Without a
+        /// section or server the page stays hidden and the suppress flag stays set until a load
+        /// completes; a server without an item list is shown with no rows and takes edits.
         /// </summary>
         public bool UpdateAfterTVSelect(string selection)
         {
@@ -57,6 +58,9 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
 
             if (ProjectService.DataDistributionData.opc.OPCDAServer.OPCDAItems == null)
             {
+                View.ShowServerData(ProjectService.DataDistributionData.opc.OPCDAServer.name, ProjectService.DataDistributionData.opc.OPCDAServer.port, ProjectService.DataDistributionData.opc.name);
+                View.ShowTooltip(true);
+                donotlistentotextchange = false;
                 return false;
             }
 
