@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
@@ -117,6 +118,17 @@ public class HelperTests
         Assert.Single(items);
         Assert.Equal(1002, items[0].refID);
         Assert.True(items[0].invert && items[0].invertSpecified);
+    }
+
+    [Fact]
+    public void OPC_item_is_added_to_a_server_without_an_item_list()
+    {
+        var helper = new OPC_HELPER { ProjectService = project.Object };
+        data.Values["opc"] = new PDP_CONFIGOPCDAServers { OPCDAServer = new PDP_CONFIGOPCDAServersOPCDAServer { name = "OPC1" } };
+
+        Assert.True(helper.UpdateOPCMeasurement(data.Object, 1001, false));
+
+        Assert.Equal(1001, data.Object.opc.OPCDAServer.OPCDAItems.Single().refID);
     }
 
     [Fact]

@@ -175,10 +175,10 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 iconfigdata.opc.OPCDAServer.port = "200";
             }
 
-            // Reached only when the server already existed with a null item array; no item is
-            // added then.
+            // Reached only when the server already existed with a null item array; it gets the
+            // one-slot placeholder array, which the item then fills.
             if (iconfigdata.opc.OPCDAServer.OPCDAItems == null)
-                return false;
+                iconfigdata.opc.OPCDAServer.OPCDAItems = new PDP_CONFIG.PDP_CONFIGOPCDAServersOPCDAServerOPCDAItem[1];
 
             foreach (PDP_CONFIG.PDP_CONFIGOPCDAServersOPCDAServerOPCDAItem item in iconfigdata.opc.OPCDAServer.OPCDAItems)
             {
