@@ -238,6 +238,17 @@ public class CommunicationTests : ProjectFixture
     }
 
     [Fact]
+    public void ICCP_page_shows_the_name_of_an_ICCP_section_without_servers()
+    {
+        Data.iccp = new PDP_CONFIG.PDP_CONFIGICCPServers { name = "ICCP Main" };
+        ICCPServer page = workItem.SmartParts.AddNew<ICCPServer>();
+
+        page.OnTreeNodeSelected(TreeTypes.ICCPServer, Key("ICCP", null));
+
+        Assert.Equal("ICCP Main", ((TextBox)typeof(ICCPServer).GetField("name4All", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page)).Text);
+    }
+
+    [Fact]
     public void ICCP_server_page_writes_to_its_server_after_a_change_of_its_ID()
     {
         AddIccp();

@@ -208,7 +208,7 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
             // invariant-culture form.
             string tag = TreeNodeHelper.ExtractLastTag(selection, false);
 
-            if (this.ProjectService.DataDistributionData.iccp != null)
+            if (this.ProjectService.DataDistributionData.iccp != null && this.ProjectService.DataDistributionData.iccp.ICCPServer != null)
             {
                 foreach (PDP_CONFIG.PDP_CONFIGICCPServersICCPServer iccp in this.ProjectService.DataDistributionData.iccp.ICCPServer)
                 {
