@@ -638,9 +638,9 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionService
 					valList.Add(vi);
 				}
 
-				// Null items are skipped. An item is reported when its refID resolves to no
-				// measurement name.
-				foreach (PDP_CONFIG.PDP_CONFIGOPCDAServersOPCDAServerOPCDAItem item in config.opc.OPCDAServer.OPCDAItems)
+				// A missing item list and null items are skipped. An item is reported when its
+				// refID resolves to no measurement name.
+				foreach (PDP_CONFIG.PDP_CONFIGOPCDAServersOPCDAServerOPCDAItem item in config.opc.OPCDAServer.OPCDAItems ?? new PDP_CONFIG.PDP_CONFIGOPCDAServersOPCDAServerOPCDAItem[0])
 				{
 					if (item != null)
 					{

@@ -156,6 +156,17 @@ public class CommunicationTests : ProjectFixture
     }
 
     [Fact]
+    public void Validation_reports_the_port_of_an_OPC_server_without_an_item_list()
+    {
+        c37118.OnTreeNodeNew(TreeTypes.OPCServer, Key("OPC", null));
+        Data.opc.OPCDAServer.OPCDAItems = null;
+
+        validation.StartValidation();
+
+        Assert.Single(validation.GetValidationInfo(), i => i.Message == " Port number not between 1025 - 65535");
+    }
+
+    [Fact]
     public void C37118_page_edits_a_PDC_server_and_links_a_dropped_measurement_to_a_new_channel()
     {
         AddPdcAndPmu();
