@@ -391,6 +391,24 @@ public class CommunicationTests : ProjectFixture
         Assert.Equal(new[] { Data.opc.name, "Trip", "Vsum", null, Data.iccp.name, Iccp.name }, rows.Rows.Cast<DataGridViewRow>().Skip(1).Select(r => r.Cells[5].Value));
     }
 
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void ICCP_events_page_makes_an_object_of_the_OPC_event_of_an_OPC_server_without_measurements(bool withoutItemList)
+    {
+        AddIccp();
+        c37118.OnTreeNodeNew(TreeTypes.OPCServer, Key("OPC", null));
+        if (withoutItemList) Data.opc.OPCDAServer.OPCDAItems = null;
+        ICCPServerEventObjects page = workItem.SmartParts.AddNew<ICCPServerEventObjects>();
+        EventArgs<string> selection = Key("ICCP", null, Iccp.name, IccpId, "Groupindication", IccpId);
+        page.OnTreeNodeSelected(TreeTypes.ICCPServerEventObjects, selection);
+        DataGridView rows = page.Controls.OfType<DataGridView>().Single();
+        DropEvents(rows, new TreeNode("tree4_2nd_page_EventObjects").Nodes.Add("CommFail").Nodes.Add("No link to the OPC server"));
+        page.OnTreeNodeSelected(TreeTypes.ICCPServerEventObjects, selection);
+
+        Assert.Equal(new[] { Data.opc.name }, rows.Rows.Cast<DataGridViewRow>().Skip(1).Select(r => r.Cells[5].Value));
+    }
+
     [Fact]
     public void ICCP_events_page_makes_the_PMU_events_of_the_device_dropped_under_a_PMU_event()
     {

@@ -1324,8 +1324,14 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                     mySIGUARDEvents = buildSIGUARDEvent(false, INCIDENCE_KEY, eType, refID, mySIGUARDEvents);
                                     ID2NAME4Events[eType.ToString() + refID.ToString(m_Ci)] = iconfigData.opc.name;
                                 }
-                                foreach (PDP_CONFIGOPCDAServersOPCDAServerOPCDAItem obj in iconfigData.opc.OPCDAServer.OPCDAItems)
+                                // A server without items has no item list or only the empty
+                                // placeholder slot, which ends the list.
+                                foreach (PDP_CONFIGOPCDAServersOPCDAServerOPCDAItem obj in iconfigData.opc.OPCDAServer.OPCDAItems ?? new PDP_CONFIGOPCDAServersOPCDAServerOPCDAItem[0])
                                 {
+                                    if (obj == null)
+                                    {
+                                        break;
+                                    }
                                     refID = (int)obj.refID;
                                     if (name != null && iconfigData.GetNameOfMeasurement(refID) != name)
                                     {
