@@ -999,8 +999,9 @@ namespace Siemens.Energy.Siguard.Engineer.PrintModule
                 var opctable = new DataTable("OPC Server Items");
                 opctable.Columns.Add("Measurement", typeof(string));
                 opctable.Columns.Add("negative Logic Y/N", typeof(bool));
-                // A null item still adds an empty row, so the row count matches the item list.
-                foreach (PDP_CONFIGOPCDAServersOPCDAServerOPCDAItem opcitem in cd.opc.OPCDAServer.OPCDAItems)
+                // A null item still adds an empty row, so the row count matches the item list; a
+                // server without an item list gets no rows.
+                foreach (PDP_CONFIGOPCDAServersOPCDAServerOPCDAItem opcitem in cd.opc.OPCDAServer.OPCDAItems ?? new PDP_CONFIGOPCDAServersOPCDAServerOPCDAItem[0])
                 {
                     DataRow row = opctable.NewRow();
                     if (opcitem != null)

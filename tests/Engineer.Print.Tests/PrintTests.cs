@@ -93,4 +93,13 @@ public class PrintTests : ProjectFixture
         Assert.Contains("<td>M</td><td>Frequency</td><td>R1</td><td>True</td>", html);
         Assert.Contains("Job Mode:</span>ActivePower</div>", html);
     }
+
+    [Fact]
+    public void Print_writes_the_OPC_server_without_an_item_list()
+    {
+        project.DataDistributionData.opc.OPCDAServer.OPCDAItems = null;
+        project.DataDistributionData.SaveChanges(eProjectUpdateType.eDataDistribution);
+
+        Assert.Contains("OPC Server", Headings(Print()));
+    }
 }
