@@ -170,17 +170,19 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionService
 										case PDP_CONFIG.tElementType.ICCP:
 											{
 												// With no ICCP section, the element leaf is kept but
-												// has no children.
+												// has no children; a section without servers gives
+												// only its own name.
 												if (config.iccp != null)
 												{
 													// für den 1. Eintrag
 													tnSub2.Add(new Leaf(TreeTypes.tree4_2nd_page_EventObjects, part1_counter.ToString(CultureInfo.InvariantCulture), config.iccp.name, 3));
 													part1_counter++;
-													foreach (PDP_CONFIG.PDP_CONFIGICCPServersICCPServer server in config.iccp.ICCPServer)
-													{
-														tnSub2.Add(new Leaf(TreeTypes.tree4_2nd_page_EventObjects, part1_counter.ToString(CultureInfo.InvariantCulture), server.name, 3));
-														part1_counter++;
-													}
+													if (config.iccp.ICCPServer != null)
+														foreach (PDP_CONFIG.PDP_CONFIGICCPServersICCPServer server in config.iccp.ICCPServer)
+														{
+															tnSub2.Add(new Leaf(TreeTypes.tree4_2nd_page_EventObjects, part1_counter.ToString(CultureInfo.InvariantCulture), server.name, 3));
+															part1_counter++;
+														}
 													part1_counter = 0;
 												}
 												break;
@@ -636,9 +638,9 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionService
 					valList.Add(vi);
 				}
 
-				// Null items are skipped. An item is reported when its refID resolves to no
-				// measurement name.
-				foreach (PDP_CONFIG.PDP_CONFIGOPCDAServersOPCDAServerOPCDAItem item in config.opc.OPCDAServer.OPCDAItems)
+				// A missing item list and null items are skipped. An item is reported when its
+				// refID resolves to no measurement name.
+				foreach (PDP_CONFIG.PDP_CONFIGOPCDAServersOPCDAServerOPCDAItem item in config.opc.OPCDAServer.OPCDAItems ?? new PDP_CONFIG.PDP_CONFIGOPCDAServersOPCDAServerOPCDAItem[0])
 				{
 					if (item != null)
 					{

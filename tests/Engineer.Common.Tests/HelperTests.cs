@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
@@ -70,6 +71,17 @@ public class HelperTests
     }
 
     [Fact]
+    public void ICCP_server_is_added_to_a_section_without_servers()
+    {
+        var helper = new ICCP_HELPER { ProjectService = project.Object };
+        data.Values["iccp"] = new PDP_CONFIGICCPServers { name = "ICCP Main" };
+
+        Assert.True(helper.NewICCP(data.Object));
+
+        Assert.Equal("New ICCP RC 5001", data.Object.iccp.ICCPServer[0].name);
+    }
+
+    [Fact]
     public void PSR_job_is_deleted_with_its_modes_and_application_results()
     {
         var helper = new PSR_HELPER { ProjectService = project.Object };
@@ -111,6 +123,17 @@ public class HelperTests
         Assert.Single(items);
         Assert.Equal(1002, items[0].refID);
         Assert.True(items[0].invert && items[0].invertSpecified);
+    }
+
+    [Fact]
+    public void OPC_item_is_added_to_a_server_without_an_item_list()
+    {
+        var helper = new OPC_HELPER { ProjectService = project.Object };
+        data.Values["opc"] = new PDP_CONFIGOPCDAServers { OPCDAServer = new PDP_CONFIGOPCDAServersOPCDAServer { name = "OPC1" } };
+
+        Assert.True(helper.UpdateOPCMeasurement(data.Object, 1001, false));
+
+        Assert.Equal(1001, data.Object.opc.OPCDAServer.OPCDAItems.Single().refID);
     }
 
     [Fact]

@@ -123,6 +123,17 @@ public class CommunicationTests : ProjectFixture
     }
 
     [Fact]
+    public void Event_tree_lists_an_ICCP_section_without_servers_by_its_name()
+    {
+        Data.iccp = new PDP_CONFIG.PDP_CONFIGICCPServers { name = "ICCP Main" };
+
+        dd.UpdateApplicationTrees(TreeTypes.tree4_2nd_page_EventObjects);
+        Tree commFail = dd.GetTree4Communication(TreeTypes.tree4_2nd_page_EventObjects).Children.Single().Children.Single(c => c.Node._name == "CommFail");
+
+        Assert.Equal(new[] { "ICCP Main" }, commFail.Children.Single(c => c.Node._name == "No link to the ICCP server").Children.Select(c => c.Node._name));
+    }
+
+    [Fact]
     public void Validation_reports_ports_names_and_references_once_each_and_save_writes_every_server()
     {
         AddPdcAndPmu();
@@ -145,6 +156,17 @@ public class CommunicationTests : ProjectFixture
     }
 
     [Fact]
+    public void Validation_reports_the_port_of_an_OPC_server_without_an_item_list()
+    {
+        c37118.OnTreeNodeNew(TreeTypes.OPCServer, Key("OPC", null));
+        Data.opc.OPCDAServer.OPCDAItems = null;
+
+        validation.StartValidation();
+
+        Assert.Single(validation.GetValidationInfo(), i => i.Message == " Port number not between 1025 - 65535");
+    }
+
+    [Fact]
     public void C37118_page_edits_a_PDC_server_and_links_a_dropped_measurement_to_a_new_channel()
     {
         AddPdcAndPmu();
@@ -159,6 +181,45 @@ public class CommunicationTests : ProjectFixture
         Assert.Equal(0, Data.PDCServers[0].PMUServers[0].NoMeasurementChannels);
         Assert.Equal(1200u, channel.refID);
         Assert.Equal(ChannelType.MagnitudeDerived, channel.channelType);
+    }
+
+    [Fact]
+    public void C37118_page_reads_a_substitute_value_as_shown_on_a_comma_decimal_locale()
+    {
+        AddPdcAndPmu();
+        c37118.OnTreeNodeSelected(TreeTypes.PDCServer, Key("C37118", null, "[0]", PdcId, "[0]", "0"));
+        Drop(c37118, 1200);
+        System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            ((DataDistributionDetailPresenter)Presenter(c37118)).UpdateAfterTextChanged(DDTypeOfInfo.MC_VSB, PdcId, "0", "1.5", 0);
+        }
+        finally
+        {
+            System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+        }
+
+        Assert.Equal(1.5, Data.PDCServers[0].PMUServers[0].PMUServerMCs[0].ValueSubst);
+    }
+
+    [Fact]
+    public void C37118_page_takes_a_cleared_substitute_out_of_use()
+    {
+        AddPdcAndPmu();
+        c37118.OnTreeNodeSelected(TreeTypes.PDCServer, Key("C37118", null, "[0]", PdcId, "[0]", "0"));
+        Drop(c37118, 1200);
+        Data.PDCServers[0].PMUServers[0].PMUServerMCs[0].channelType = ChannelType.Magnitude;
+        DataDistributionDetailPresenter presenter = (DataDistributionDetailPresenter)Presenter(c37118);
+        presenter.UpdateAfterTextChanged(DDTypeOfInfo.MC_VSB, PdcId, "0", "2", 0);
+        presenter.UpdateAfterTextChanged(DDTypeOfInfo.MC_VSA, PdcId, "0", "30", 0);
+
+        presenter.UpdateAfterTextChanged(DDTypeOfInfo.MC_VSB, PdcId, "0", "", 0);
+        presenter.UpdateAfterTextChanged(DDTypeOfInfo.MC_VSA, PdcId, "0", "", 0);
+
+        PMUServerMC channel = Data.PDCServers[0].PMUServers[0].PMUServerMCs[0];
+        Assert.False(channel.ValueSubstMagnIsUsed);
+        Assert.False(channel.ValueSubstAngleIsUsed);
     }
 
     [Fact]
@@ -185,6 +246,17 @@ public class CommunicationTests : ProjectFixture
 
         Assert.Equal(21, page.Controls.OfType<DataGridView>().Single().Rows.Count);
         Assert.Equal("Local2", Iccp.localArName);
+    }
+
+    [Fact]
+    public void ICCP_page_shows_the_name_of_an_ICCP_section_without_servers()
+    {
+        Data.iccp = new PDP_CONFIG.PDP_CONFIGICCPServers { name = "ICCP Main" };
+        ICCPServer page = workItem.SmartParts.AddNew<ICCPServer>();
+
+        page.OnTreeNodeSelected(TreeTypes.ICCPServer, Key("ICCP", null));
+
+        Assert.Equal("ICCP Main", ((TextBox)typeof(ICCPServer).GetField("name4All", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page)).Text);
     }
 
     [Fact]
@@ -319,6 +391,24 @@ public class CommunicationTests : ProjectFixture
         Assert.Equal(new[] { Data.opc.name, "Trip", "Vsum", null, Data.iccp.name, Iccp.name }, rows.Rows.Cast<DataGridViewRow>().Skip(1).Select(r => r.Cells[5].Value));
     }
 
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void ICCP_events_page_makes_an_object_of_the_OPC_event_of_an_OPC_server_without_measurements(bool withoutItemList)
+    {
+        AddIccp();
+        c37118.OnTreeNodeNew(TreeTypes.OPCServer, Key("OPC", null));
+        if (withoutItemList) Data.opc.OPCDAServer.OPCDAItems = null;
+        ICCPServerEventObjects page = workItem.SmartParts.AddNew<ICCPServerEventObjects>();
+        EventArgs<string> selection = Key("ICCP", null, Iccp.name, IccpId, "Groupindication", IccpId);
+        page.OnTreeNodeSelected(TreeTypes.ICCPServerEventObjects, selection);
+        DataGridView rows = page.Controls.OfType<DataGridView>().Single();
+        DropEvents(rows, new TreeNode("tree4_2nd_page_EventObjects").Nodes.Add("CommFail").Nodes.Add("No link to the OPC server"));
+        page.OnTreeNodeSelected(TreeTypes.ICCPServerEventObjects, selection);
+
+        Assert.Equal(new[] { Data.opc.name }, rows.Rows.Cast<DataGridViewRow>().Skip(1).Select(r => r.Cells[5].Value));
+    }
+
     [Fact]
     public void ICCP_events_page_makes_the_PMU_events_of_the_device_dropped_under_a_PMU_event()
     {
@@ -357,6 +447,21 @@ public class CommunicationTests : ProjectFixture
 
         Assert.Equal("4840", Data.opc.OPCDAServer.port);
         Assert.Equal(new long[] { 1200, 1201 }, Data.opc.OPCDAServer.OPCDAItems.Select(i => i.refID));
+    }
+
+    [Fact]
+    public void OPC_page_shows_and_takes_the_settings_of_a_server_without_an_item_list()
+    {
+        OPC page = workItem.SmartParts.AddNew<OPC>();
+        c37118.OnTreeNodeNew(TreeTypes.OPCServer, Key("OPC", null));
+        Data.opc.OPCDAServer.port = "4840";
+        Data.opc.OPCDAServer.OPCDAItems = null;
+        page.OnTreeNodeSelected(TreeTypes.OPCServer, Key("OPC", null));
+
+        ((OPCPresenter)Presenter(page)).UpdateOPCServerData("OPC1", "4841");
+
+        Assert.Equal("OPC1 4841", Data.opc.OPCDAServer.name + " " + Data.opc.OPCDAServer.port);
+        Assert.Equal("4840", ((TextBox)typeof(OPC).GetField("port", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page)).Text);
     }
 
     [Fact]

@@ -126,4 +126,13 @@ public class PrintTests : ProjectFixture
 
         Assert.Contains("Phasor Swing Recognitions", headings);
     }
+
+    [Fact]
+    public void Print_writes_the_OPC_server_without_an_item_list()
+    {
+        project.DataDistributionData.opc.OPCDAServer.OPCDAItems = null;
+        project.DataDistributionData.SaveChanges(eProjectUpdateType.eDataDistribution);
+
+        Assert.Contains("OPC Server", Headings(Print()));
+    }
 }

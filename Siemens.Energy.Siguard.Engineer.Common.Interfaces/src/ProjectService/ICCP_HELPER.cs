@@ -467,9 +467,9 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
             int cntr = 0;
             if (iconfigdata.iccp.ICCPServer == null)
             {
-                // With no server array, cntr stays 0. The zero-length array is then indexed at 0,
-                // so this branch needs ICCPServer to be non-null.
-                iconfigdata.iccp.ICCPServer = new PDP_CONFIGICCPServersICCPServer[0];
+                // With no server array, cntr stays 0 and the new server goes into a one-slot
+                // array.
+                iconfigdata.iccp.ICCPServer = new PDP_CONFIGICCPServersICCPServer[1];
             }
             else
             {
@@ -1324,8 +1324,14 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                     mySIGUARDEvents = buildSIGUARDEvent(false, INCIDENCE_KEY, eType, refID, mySIGUARDEvents);
                                     ID2NAME4Events[eType.ToString() + refID.ToString(m_Ci)] = iconfigData.opc.name;
                                 }
-                                foreach (PDP_CONFIGOPCDAServersOPCDAServerOPCDAItem obj in iconfigData.opc.OPCDAServer.OPCDAItems)
+                                // A server without items has no item list or only the empty
+                                // placeholder slot, which ends the list.
+                                foreach (PDP_CONFIGOPCDAServersOPCDAServerOPCDAItem obj in iconfigData.opc.OPCDAServer.OPCDAItems ?? new PDP_CONFIGOPCDAServersOPCDAServerOPCDAItem[0])
                                 {
+                                    if (obj == null)
+                                    {
+                                        break;
+                                    }
                                     refID = (int)obj.refID;
                                     if (name != null && iconfigData.GetNameOfMeasurement(refID) != name)
                                     {
