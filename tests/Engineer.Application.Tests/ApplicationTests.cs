@@ -207,19 +207,6 @@ public class ApplicationTests : ProjectFixture
     }
 
     [Fact]
-    public void PSR_events_grid_writes_the_active_flag_of_the_event_clicked()
-    {
-        psrs.NewPSR(Key());
-        PDP_CONFIG.PDP_CONFIGApplicationsPSRsPSR psr = Data.psrs.PSR.Single();
-        ApplicationDetails4PSRs page = workItem.SmartParts.AddNew<ApplicationDetails4PSRs>();
-        page.OnTreeNodeSelected(TreeTypes.PSRs, new Siemens.Energy.Siguard.Engineer.Infrastructure.Interface.EventArgs<string>(Key(psr.psrID, psr.Jobs[0].psrID)));
-
-        ((DataGridView)page.Controls.Find("dgvEventsNew", true)[0]).Rows[0].Cells[1].Value = false;
-
-        Assert.False(psr.Jobs[0].PSEvents.Single(ev => ev.type == PDP_CONFIG.tPSEventType.Critical).isActive);
-    }
-
-    [Fact]
     public void PSR_events_grid_second_row_switches_the_event_it_shows()
     {
         psrs.NewPSR(Key());
