@@ -108,16 +108,17 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
 
         public long GetCurrentHandle()
         {
-            if (_currentJob == null)
+            ChannelDataRequest job = _currentJob;
+            if (job == null)
             {
                 return 0;
             }
 
             long handle;
 
-            lock (_currentJob)
+            lock (job)
             {
-                handle = _currentJob.Handle;
+                handle = job.Handle;
             }
 
             return handle;
@@ -125,18 +126,18 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
 
         public void SetRequestFinished(long Handle)
         {
-            if (_currentJob != null)
-            {
-                lock (_currentJob)
-                {
-                    if (_currentJob.Handle == Handle)
-                    {
-                        _currentJob = null;
-                    }
-                }
-            }
             lock (_channeldatarequests)
             {
+                if (_currentJob != null)
+                {
+                    lock (_currentJob)
+                    {
+                        if (_currentJob.Handle == Handle)
+                        {
+                            _currentJob = null;
+                        }
+                    }
+                }
                 foreach (ChannelDataRequest ChanneldataRequest in _channeldatarequests)
                 {
                     if (ChanneldataRequest.Handle == Handle)
@@ -152,18 +153,18 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
 
         public void SetRequestAborted(long Handle)
         {
-            if (_currentJob != null)
-            {
-                lock (_currentJob)
-                {
-                    if (_currentJob.Handle == Handle)
-                    {
-                        _currentJob = null;
-                    }
-                }
-            }
             lock (_channeldatarequests)
             {
+                if (_currentJob != null)
+                {
+                    lock (_currentJob)
+                    {
+                        if (_currentJob.Handle == Handle)
+                        {
+                            _currentJob = null;
+                        }
+                    }
+                }
                 foreach (ChannelDataRequest ChanneldataRequest in _channeldatarequests)
                 {
                     if (ChanneldataRequest.Handle == Handle)

@@ -670,8 +670,9 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         }
 
         /// <summary>
-        /// Once more than 2000 timestamps are recorded, all but the last 1000 are removed from the
-        /// index. Example: 2500 recorded gives 1500 removed and 1000 kept.
+        /// Once more than 2000 timestamps are recorded, all but the last 1000 are dropped from the
+        /// record and, where their lists are empty, from the index. Example: 2500 recorded gives
+        /// 1500 dropped and 1000 kept.
         /// </summary>
         private void RemoveEmptyEventDataContainer()
         {
@@ -690,8 +691,10 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
                     {
                         lock (_eventIndex)
                         {
-                            // Removes the whole key, whatever the list still holds.
-                            _eventIndex.Remove(actualTime);
+                            // Removes the key only once its list is empty; alarms still listed
+                            // at that time stay.
+                            if (_eventIndex.ContainsKey(actualTime) && _eventIndex[actualTime].Count == 0)
+                                _eventIndex.Remove(actualTime);
                         }
                         listForRemove.Add(actualTime);
                     }
@@ -708,10 +711,10 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
             lock (_eventIndex)
             {
                 // A limit of Int32.MaxValue disables the check; on overflow everything is dropped,
-                // while the event count is left unchanged.
+                // and the event count goes back to 0.
                 if (_maxTimeStamps != Int32.MaxValue && _eventIndex.Count > _maxTimeStamps)
                 {
-                    _eventIndex.Clear();
+                    Clear();
                     if (OnOverFlow != null)
                         OnOverFlow(this, new EventArgs());
                 }

@@ -94,10 +94,11 @@ namespace Siemens.Energy.Siguard.UI.SSIManagedLibrary
         public TimeRange Join(TimeRange tr)
         {
             // The overlap is the later left and the earlier right. With no overlap, left is
-            // greater than right and the constructor swaps them, so a disjoint pair returns the
-            // gap and not an empty range.
+            // greater than right, and a range with both borders not defined (eNotDefined) is
+            // returned, whose Delta is 0.
             long left = Math.Max(valueForCompare(tr.Left), valueForCompare(this.Left));
             long right = Math.Min(valueForCompare(tr.Right), valueForCompare(this.Right));
+            if (left > right) return (new TimeRange());
             return (new TimeRange(backToLogicalValueForDisplayOnly(left), backToLogicalValueForDisplayOnly(right)));
         }
 

@@ -65,6 +65,37 @@ public class ChannelDataTests
         Assert.Equal(1, queue.Count);
     }
 
+    [Fact]
+    public void QueueWhoseJobIsClearedMeanwhileGivesNoHandleInsteadOfThrowing()
+    {
+        ChannelDataRequestQueue queue = new ChannelDataRequestQueue();
+        Exception error = null;
+        bool done = false;
+        System.Threading.Thread reader = new System.Threading.Thread(() =>
+        {
+            try
+            {
+                while (!System.Threading.Volatile.Read(ref done))
+                {
+                    queue.GetCurrentHandle();
+                    queue.SetRequestFinished(42);
+                    queue.SetRequestAborted(42);
+                }
+            }
+            catch (Exception ex) { error = ex; }
+        });
+        reader.Start();
+        for (int i = 0; i < 200000 && error == null; i++)
+        {
+            queue.AddMainRequest(1000, 5000, 10, new long[] { 7 }, 0);
+            queue.GetNextMainJob();
+            queue.Clear();
+        }
+        System.Threading.Volatile.Write(ref done, true);
+        reader.Join();
+        Assert.Null(error);
+    }
+
     [Theory]
     [InlineData(eLimitType.LOW_1, -1.0, eChannelDataBits.LimitLow1Violated, eChannelDataBits.LimitLow1Active)]
     [InlineData(eLimitType.HIGH_1, 1.0, eChannelDataBits.LimitHigh1Violated, eChannelDataBits.LimitHigh1Active)]
@@ -100,6 +131,16 @@ public class ChannelDataTests
         processor.PostProcessContainer(buffer, cache);
         Assert.Equal(20, shifted.Angle);
         Assert.Equal(20, unshifted.Angle);
+    }
+
+    [Fact]
+    public void JoinGivesTheOverlapAndAnEmptyRangeForDisjointRanges()
+    {
+        TimeRange overlap = new TimeRange(100, 200).Join(new TimeRange(150, 300));
+        TimeRange none = new TimeRange(100, 200).Join(new TimeRange(300, 400));
+
+        Assert.Equal(new long[] { 150, 200 }, new long[] { overlap.Left, overlap.Right });
+        Assert.Equal(new long[] { SsiTimeDefinition.eNotDefined, SsiTimeDefinition.eNotDefined }, new long[] { none.Left, none.Right });
     }
 
     [Fact]

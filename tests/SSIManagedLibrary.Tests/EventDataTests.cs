@@ -29,6 +29,35 @@ public class EventDataTests
     }
 
     [Fact]
+    public void AlarmStaysWhenManyAlarmsAtOtherTimesAreCleared()
+    {
+        EventDataContainer alarms = new EventDataContainer();
+        alarms.AddEventsToAlarmList(Container(Event(100, eEventTransition.Appearing, 12), Event(100, eEventTransition.Appearing, 13)));
+        alarms.AddEventsToAlarmList(Container(Event(200, eEventTransition.Disappearing, 12)));
+        List<EventData> appearing = new List<EventData>(), disappearing = new List<EventData>();
+        for (int i = 0; i < 2001; i++)
+        {
+            appearing.Add(Event(300 + i, eEventTransition.Appearing, 1000 + i));
+            disappearing.Add(Event(300 + i, eEventTransition.Disappearing, 1000 + i));
+        }
+        alarms.AddEventsToAlarmList(Container(appearing.ToArray()));
+        alarms.AddEventsToAlarmList(Container(disappearing.ToArray()));
+
+        Assert.Equal(1, alarms.Count);
+        Assert.Equal(13, alarms.Event(0).ElementId);
+    }
+
+    [Fact]
+    public void OverflowingContainerCountsNoEvents()
+    {
+        EventDataContainer events = new EventDataContainer(2);
+        events.AddEventContainer(Container(Event(100, eEventTransition.Appearing, 12), Event(110, eEventTransition.Appearing, 13), Event(120, eEventTransition.Appearing, 14)));
+
+        Assert.Empty(events.TimeStamps());
+        Assert.Equal(0, events.Count);
+    }
+
+    [Fact]
     public void RemoveEventContainerRemovesTheGivenEvents()
     {
         EventDataContainer events = Container(Event(100, eEventTransition.Appearing, 12), Event(110, eEventTransition.Appearing, 13));
