@@ -444,6 +444,7 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 			IConfigData oConfigData =  _projectService.ApplicationConfigData;
 			int i = 0;
 			int j = 0;
+			Double dNewValue = 0.0;
 			if (etype == ISDsTypeOfInfo.TB_ISDname)
 			{
 				oConfigData.ISDsName			= svalue;
@@ -477,10 +478,11 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 									if (_sjob.Type == ISD.EType.Static)
 									{
 										// AllowDecimalPoint with invariant culture accepts "1.5",
-										// but rejects "1,5", "-1" and exponents. The parsed value
-										// goes straight into the limit.
-										if ((_sjob.Limits[1].Value.ToString(m_Ci) != svalue) && (Double.TryParse(svalue, NumberStyles.AllowDecimalPoint, m_Ci, out _sjob.Limits[1].Value)))
+										// but rejects "1,5", "-1" and exponents. Only a parsed value
+										// is written into the limit.
+										if ((_sjob.Limits[1].Value.ToString(m_Ci) != svalue) && (Double.TryParse(svalue, NumberStyles.AllowDecimalPoint, m_Ci, out dNewValue)))
 										{
+											_sjob.Limits[1].Value = dNewValue;
 											View.EggPtr();
 											oConfigData.SaveChanges(eProjectUpdateType.eIDBlocally);
 										}
@@ -495,8 +497,9 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 								{
 									if (_sjob.Type == ISD.EType.Static)
 									{
-										if ((_sjob.Limits[0].Value.ToString(m_Ci) != svalue) && (Double.TryParse(svalue, NumberStyles.AllowDecimalPoint, m_Ci, out _sjob.Limits[0].Value)))
+										if ((_sjob.Limits[0].Value.ToString(m_Ci) != svalue) && (Double.TryParse(svalue, NumberStyles.AllowDecimalPoint, m_Ci, out dNewValue)))
 										{
+											_sjob.Limits[0].Value = dNewValue;
 											View.EggPtr();
 											oConfigData.SaveChanges(eProjectUpdateType.eIDBlocally);
 										}
@@ -511,8 +514,9 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 								{
 									if (_sjob.Type == ISD.EType.Dynamic)
 									{
-										if ((_sjob.Limits[0].Value.ToString(m_Ci) != svalue) && (Double.TryParse(svalue, NumberStyles.AllowDecimalPoint, m_Ci, out _sjob.Limits[0].Value)))
+										if ((_sjob.Limits[0].Value.ToString(m_Ci) != svalue) && (Double.TryParse(svalue, NumberStyles.AllowDecimalPoint, m_Ci, out dNewValue)))
 										{
+											_sjob.Limits[0].Value = dNewValue;
 											View.EggPtr();
 											oConfigData.SaveChanges(eProjectUpdateType.eIDBlocally);
 										}
@@ -531,8 +535,9 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 										Double dOldValue = _sjob.FilterTimeConstant;
 										// The filter time is written through Job[j], using the
 										// index counted alongside the loop.
-										if ((dOldValue.ToString(m_Ci) != svalue) && (Double.TryParse(svalue, NumberStyles.AllowDecimalPoint, m_Ci, out _isd.Job[j].FilterTimeConstant)))
+										if ((dOldValue.ToString(m_Ci) != svalue) && (Double.TryParse(svalue, NumberStyles.AllowDecimalPoint, m_Ci, out dNewValue)))
 										{
+											_isd.Job[j].FilterTimeConstant = dNewValue;
 											View.EggPtr();
 											oConfigData.SaveChanges(eProjectUpdateType.eIDBlocally);
 										}
@@ -550,8 +555,9 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
 									if (_sjob.Type == ISD.EType.Static)
 									{
 										Double dOldValue = _sjob.FilterTimeConstant;
-										if ((dOldValue.ToString(m_Ci) != svalue) && (Double.TryParse(svalue, NumberStyles.AllowDecimalPoint, m_Ci, out _isd.Job[j].FilterTimeConstant)))
+										if ((dOldValue.ToString(m_Ci) != svalue) && (Double.TryParse(svalue, NumberStyles.AllowDecimalPoint, m_Ci, out dNewValue)))
 										{
+											_isd.Job[j].FilterTimeConstant = dNewValue;
 											View.EggPtr();
 											oConfigData.SaveChanges(eProjectUpdateType.eIDBlocally);
 										}

@@ -31,6 +31,7 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationModule
         private bool m_bCalcNameIsChangedByNewCalc = false;
         public bool m_bTreeViewTitleIsChanged = false;
         private bool m_bMeasurementIsChanged = false;
+        private bool m_bMeasurementIsDropped = false;
         private bool m_bArchiveIsChanged = false;
         private bool m_bCalcNameIsChanged = false;
         private Calculation m_NewCalculation = null;
@@ -1196,15 +1197,16 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationModule
                     iParameterCount++;
                     // Every label that still shows the category is replaced by the unit of the
                     // dropped measurement. Later drops into those slots must then match that unit
-                    // exactly.
-                    this.LInputs[iCounter].Text = sUnitTypeOfSelectedDevice;
+                    // exactly. Dragging over an entry only checks.
+                    if (m_bMeasurementIsDropped)
+                        this.LInputs[iCounter].Text = sUnitTypeOfSelectedDevice;
                     bParameterFound = true;
                 }
 
-                // The unit type is decided only once, on the last input. It is decided when every
-                // input label held the category, or, for phasors, when every input is a phasor,
-                // analog or user input.
-                if (iCounter + 1 == MyFunc.InputCount)
+                // The unit type is decided only once, on the last input of a drop. It is decided
+                // when every input label held the category, or, for phasors, when every input is a
+                // phasor, analog or user input.
+                if (m_bMeasurementIsDropped && iCounter + 1 == MyFunc.InputCount)
                 {
                     if (iParameterCount == MyFunc.InputCount)
                     {
@@ -1227,6 +1229,10 @@ namespace Siemens.Energy.Siguard.Engineer.CalculationModule
             // The entry's position in EBCalcFormulaEntrys is the operand index, so the array order
             // must match the operand order.
             int iParameterIndex = Array.IndexOf(EBCalcFormulaEntrys, (TextBox)sender);
+            // The labels and the unit type take the dropped measurement before it is saved.
+            m_bMeasurementIsDropped = true;
+            ValidateInput(this.LInputs[iParameterIndex].Text, e, iParameterIndex);
+            m_bMeasurementIsDropped = false;
             SaveInputParameters(e, iParameterIndex);
             this.EBCalcFormulaEntrys[iParameterIndex].BackColor = SystemColors.Window;
             SetFontStyle(this.EBCalcFormulaEntrys[iParameterIndex], FontStyle.Regular);

@@ -159,6 +159,33 @@ public class ApplicationTests : ProjectFixture
     }
 
     [Fact]
+    public void ISD_limit_text_that_is_no_number_keeps_the_limit()
+    {
+        isds.NewISD(null);
+        string id = Data.ISDs[0].ID.ToString();
+        isds.UpdateAfterTextChanged(id, ISDsTypeOfInfo.ISDHighStatic1, "0.2");
+        isds.UpdateAfterTextChanged(id, ISDsTypeOfInfo.ISDHighStatic2, "0.4");
+        isds.UpdateAfterTextChanged(id, ISDsTypeOfInfo.ISDHighDynamic, "0.6");
+        isds.UpdateAfterTextChanged(id, ISDsTypeOfInfo.ISDHighStatic1, "");
+        isds.UpdateAfterTextChanged(id, ISDsTypeOfInfo.ISDHighStatic2, "0,5");
+        isds.UpdateAfterTextChanged(id, ISDsTypeOfInfo.ISDHighDynamic, "");
+
+        Assert.Equal(new[] { 0.2, 0.4 }, Data.ISDs[0].Job[0].Limits.Select(l => l.Value));
+        Assert.Equal(0.6, Data.ISDs[0].Job[1].Limits[0].Value);
+    }
+
+    [Fact]
+    public void ISD_filter_time_text_that_is_no_number_keeps_the_time()
+    {
+        isds.NewISD(null);
+        string id = Data.ISDs[0].ID.ToString();
+        isds.UpdateAfterTextChanged(id, ISDsTypeOfInfo.ISDtcstatic, "");
+        isds.UpdateAfterTextChanged(id, ISDsTypeOfInfo.ISDtcdynamic, "0,5");
+
+        Assert.Equal(new[] { 1.0, 0.2 }, Data.ISDs[0].Job.Select(j => j.FilterTimeConstant));
+    }
+
+    [Fact]
     public void Curve_editor_takes_MW_and_the_2_PMU_form()
     {
         curves.NewNoseCurve();

@@ -1,10 +1,12 @@
 using System.Windows.Forms;
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Xml.Linq;
 using Siemens.Energy.Siguard.Engineer.CalculationModule;
 using Siemens.Energy.Siguard.Engineer.CalculationService;
 using Siemens.Energy.Siguard.Engineer.Common.Interfaces;
+using Siemens.Energy.Siguard.Engineer.ProjectModule.Types;
 using Xunit;
 
 /// <summary>
@@ -134,6 +136,31 @@ public class CalculationTests : ProjectFixture
         Assert.Equal(new[] { "Unit type of the second input measurement of calculation 'Sum' is not valid.", "PSS Curve is not available. " },
             Errors());
         Assert.Equal(4, service.RootNodeCalculations.Nodes.Cast<TreeNode>().Last().ImageIndex);
+    }
+
+    [Fact]
+    public void Measurement_dragged_over_an_input_changes_its_labels_only_when_dropped()
+    {
+        Calculation sum = Add("Sum", 1, 0, 0);
+        CalculationDetails details = workItem.SmartParts.AddNew<CalculationDetails>();
+        service.SelectedNodeIsRoot = false;
+        service.UpdateCalculationDetails(sum.ID);
+        Label[] labels = (Label[])typeof(CalculationDetails).GetField("LInputs", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(details);
+        TextBox[] entries = (TextBox[])typeof(CalculationDetails).GetField("EBCalcFormulaEntrys", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(details);
+        string[] shown = labels.Take(2).Select(l => l.Text).ToArray();
+        ListView list = new ListView();
+        list.CreateControl();
+        list.Items.Add(new ListViewItem("U1") { Tag = new ListViewItemTagData { MeasurementId = 901 } }).Selected = true;
+        Action<string, TextBox> drag = (handler, entry) => typeof(CalculationDetails).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+            .Invoke(details, new object[] { entry, new DragEventArgs(new DataObject(list.SelectedItems), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.None) });
+
+        drag("EBCalcFormulaEntry_DragEnter", entries[1]);
+        Assert.Equal(shown, labels.Take(2).Select(l => l.Text));
+
+        drag("EBCalcFormulaEntry_DragEnter", entries[0]);
+        drag("EBCalcFormulaEntry_DragDrop", entries[0]);
+        Assert.Equal(new[] { "V", "V" }, labels.Take(2).Select(l => l.Text));
+        Assert.Equal(901u, service.AllCalculations[0].Operands[0].RefID);
     }
 
     /// <summary>The tree with a calculation selected.</summary>
