@@ -300,14 +300,14 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionService
 						// the event-objects node (Groupindication, so that ICCP\<server>\Groupindication
 						// gives the server name to TreeNodeHelper.ExtractICCPServer). Both carry the server's iccpID.
 						tnSub.Add(new Leaf(TreeTypes.ICCPServer, server.iccpID.ToString(CultureInfo.InvariantCulture), TreeTypes.ICCPServerObjects.ToString(), 2));
-						if (server.ICCPServerData.ICCPServerObjects != null)
+						if (server.ICCPServerData != null && server.ICCPServerData.ICCPServerObjects != null)
 							foreach (PDP_CONFIG.PDP_CONFIGICCPServersICCPServerICCPServerDataICCPServerObject obj in server.ICCPServerData.ICCPServerObjects)
 							{
 								ccbbcounter++;
 							}
 
 						tnSub.Add(new Leaf(TreeTypes.ICCPServer, server.iccpID.ToString(CultureInfo.InvariantCulture), TreeTypes.Groupindication.ToString(), 2));
-						if (server.ICCPServerData.ICCPServerEventObjects != null)
+						if (server.ICCPServerData != null && server.ICCPServerData.ICCPServerEventObjects != null)
 							foreach (PDP_CONFIG.PDP_CONFIGICCPServersICCPServerICCPServerDataICCPServerEventObject obj in server.ICCPServerData.ICCPServerEventObjects)
 							{
 								ccbbcounter++;

@@ -1860,7 +1860,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                     {
                         return ret;
                     }
-                    if (o_ICCP.ICCPServerData.ICCPServerObjects != null)
+                    if (o_ICCP.ICCPServerData != null && o_ICCP.ICCPServerData.ICCPServerObjects != null)
                     {
                         foreach (PDP_CONFIG.PDP_CONFIGICCPServersICCPServerICCPServerDataICCPServerObject o_ICCP_OBJ in o_ICCP.ICCPServerData.ICCPServerObjects)
                         {
@@ -1870,7 +1870,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                             }
                         }
                     }
-                    if (o_ICCP.ICCPServerData.ICCPServerEventObjects != null)
+                    if (o_ICCP.ICCPServerData != null && o_ICCP.ICCPServerData.ICCPServerEventObjects != null)
                     {
                         foreach (PDP_CONFIG.PDP_CONFIGICCPServersICCPServerICCPServerDataICCPServerEventObject o_ICCP_EVN in o_ICCP.ICCPServerData.ICCPServerEventObjects)
                         {

@@ -134,6 +134,22 @@ public class CommunicationTests : ProjectFixture
     }
 
     [Fact]
+    public void A_project_with_ICCP_servers_without_server_data_opens_and_lists_the_servers()
+    {
+        AddIccp();
+        AddIccp();
+        project.SaveProject();
+        XElement config = XElement.Load(project.ProjectDir + "/PDP_Config.xml");
+        config.Descendants("ICCPServerData").Remove();
+        config.Save(project.ProjectDir + "/PDP_Config.xml");
+
+        project.OpenProject(project.ProjectDir + "/Alpha.sef");
+        dd.UpdateApplicationTrees(TreeTypes.bigtree4Communication);
+
+        Assert.Equal(Data.iccp.ICCPServer.Select(s => s.name), dd.GetTree4Communication(TreeTypes.bigtree4Communication).Children[1].Children.Select(c => c.Node._name));
+    }
+
+    [Fact]
     public void Validation_reports_ports_names_and_references_once_each_and_save_writes_every_server()
     {
         AddPdcAndPmu();
@@ -220,6 +236,23 @@ public class CommunicationTests : ProjectFixture
         PMUServerMC channel = Data.PDCServers[0].PMUServers[0].PMUServerMCs[0];
         Assert.False(channel.ValueSubstMagnIsUsed);
         Assert.False(channel.ValueSubstAngleIsUsed);
+    }
+
+    [Fact]
+    public void C37118_page_keeps_the_numbers_of_a_server_when_a_field_takes_text_that_is_no_number()
+    {
+        AddPdcAndPmu();
+        DataDistributionDetailPresenter presenter = (DataDistributionDetailPresenter)Presenter(c37118);
+        foreach (DDTypeOfInfo field in new[] { DDTypeOfInfo.LOCALPORT, DDTypeOfInfo.REMOTEPORT, DDTypeOfInfo.DDID, DDTypeOfInfo.REP_RATE })
+            presenter.UpdateAfterTextChanged(field, PdcId, null, "47");
+        presenter.UpdateAfterTextChanged(DDTypeOfInfo.PMU_ID, PdcId, "0", "47");
+
+        foreach (DDTypeOfInfo field in new[] { DDTypeOfInfo.LOCALPORT, DDTypeOfInfo.REMOTEPORT, DDTypeOfInfo.DDID, DDTypeOfInfo.REP_RATE })
+            presenter.UpdateAfterTextChanged(field, PdcId, null, "47a");
+        presenter.UpdateAfterTextChanged(DDTypeOfInfo.PMU_ID, PdcId, "0", "47a");
+
+        PDCServer server = Data.PDCServers[0];
+        Assert.Equal("47 47 47 47 47", server.localPort + " " + server.remotePort + " " + server.PDCServerID + " " + server.RepRate + " " + server.PMUServers[0].PMUServerID);
     }
 
     [Fact]
@@ -348,6 +381,20 @@ public class CommunicationTests : ProjectFixture
         Assert.Equal("CommAlarms", events.objectName);
         Assert.All(events.SIGUARDEvent, e => Assert.Equal(PDP_CONFIG.tIncidenceKey.CommFail, e.refIncidenceKey));
         Assert.Equal(1 + events.SIGUARDEvent.Length, rows.Rows.Count);
+    }
+
+    [Fact]
+    public void Events_dropped_for_a_server_whose_name_no_server_has_are_not_added_to_another()
+    {
+        AddIccp();
+        AddIccp();
+        Iccp.name = "";
+        ICCPServerEventObjects page = workItem.SmartParts.AddNew<ICCPServerEventObjects>();
+        page.OnTreeNodeSelected(TreeTypes.ICCPServerEventObjects, Key("ICCP", null, "[0]", IccpId, "Groupindication", IccpId));
+
+        DropEvents(page.Controls.OfType<DataGridView>().Single(), new TreeNode("tree4_2nd_page_EventObjects").Nodes.Add("CommFail"));
+
+        Assert.All(Data.iccp.ICCPServer, s => Assert.Empty(s.ICCPServerData.ICCPServerEventObjects));
     }
 
     [Fact]

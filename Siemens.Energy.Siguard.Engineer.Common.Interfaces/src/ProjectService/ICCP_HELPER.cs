@@ -1469,8 +1469,8 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                     }
                 }
 
-                //-- second get the Number of Event MEssages
-                if (j < 0)
+                //-- second get the Number of Event MEssages; a selection that names no server is rejected
+                if (j < 0 || iconfigData.iccp.ICCPServer[j].name != icc_id)
                 {
                     return false;
                 }

@@ -660,13 +660,13 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
                     }
                 case DDTypeOfInfo.LOCALPORT:
                     {
-                        // The out argument is the field itself. Whenever the text differs,
-                        // TryParse writes the field directly, and it writes 0 when parsing fails,
-                        // but only a successful parse marks the entry changed. For example, "4712"
-                        // sets the port and saves, while "abc" leaves the port at 0 without a
-                        // save.
-                        if (iconfigData.PDCServers[i1].localPort.ToString(m_Ci) != value && ushort.TryParse(value, out iconfigData.PDCServers[i1].localPort))
+                        // The value is parsed into a local first, and only a successful parse
+                        // sets the port and marks the entry changed. For example, "4712" sets the
+                        // port and saves, while "abc" keeps the old port without a save.
+                        ushort port = 0;
+                        if (iconfigData.PDCServers[i1].localPort.ToString(m_Ci) != value && ushort.TryParse(value, out port))
                         {
+                            iconfigData.PDCServers[i1].localPort = port;
                             changed = true;
                         }
                         break;
@@ -676,9 +676,11 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
                         if (iconfigData.PDCServers[i1].remotePort.ToString(m_Ci) != value)
                         {
                             // Text that is not a valid port (0 to 65535) ends the method with
-                            // false. The field was written by TryParse before the return.
-                            if (ushort.TryParse(value, out iconfigData.PDCServers[i1].remotePort) == false)
+                            // false and keeps the old port.
+                            ushort port = 0;
+                            if (ushort.TryParse(value, out port) == false)
                                 return false;
+                            iconfigData.PDCServers[i1].remotePort = port;
                             changed = true;
                         }
                         break;
@@ -688,9 +690,11 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
                         if (iconfigData.PDCServers[i1].PDCServerID.ToString(m_Ci) != value)
                         {
                             // The ID must parse as an unsigned 32-bit number. Otherwise the method
-                            // returns false.
-                            if (uint.TryParse(value, out iconfigData.PDCServers[i1].PDCServerID) == false)
+                            // returns false and keeps the old ID.
+                            uint id = 0;
+                            if (uint.TryParse(value, out id) == false)
                                 return false;
+                            iconfigData.PDCServers[i1].PDCServerID = id;
                             changed = true;
                         }
                         break;
@@ -708,8 +712,10 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
                     {
                         if (iconfigData.PDCServers[i1].PMUServers[i2].PMUServerID.ToString(m_Ci) != value)
                         {
-                            if (uint.TryParse(value, out iconfigData.PDCServers[i1].PMUServers[i2].PMUServerID) == false)
+                            uint id = 0;
+                            if (uint.TryParse(value, out id) == false)
                                 return false;
+                            iconfigData.PDCServers[i1].PMUServers[i2].PMUServerID = id;
                             changed = true;
                         }
                         break;
@@ -727,10 +733,11 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule
                     }
                 case DDTypeOfInfo.REP_RATE:
                     {
-                        // The same direct out-write applies as for the local port, with a 16-bit
-                        // signed rate.
-                        if (iconfigData.PDCServers[i1].RepRate.ToString(m_Ci) != value && short.TryParse(value, out iconfigData.PDCServers[i1].RepRate))
+                        // The same rule applies as for the local port, with a 16-bit signed rate.
+                        short rate = 0;
+                        if (iconfigData.PDCServers[i1].RepRate.ToString(m_Ci) != value && short.TryParse(value, out rate))
                         {
+                            iconfigData.PDCServers[i1].RepRate = rate;
                             changed = true;
                         }
                         break;
