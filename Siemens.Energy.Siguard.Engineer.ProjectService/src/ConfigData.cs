@@ -148,9 +148,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
             {
                 if (o_incidence.Text == text)
                 {
-                    // This parses the ElementType string as an incidence key, so it succeeds only
-                    // when that string is also a tIncidenceKey name. Otherwise Enum.Parse throws.
-                    return ((PDP_CONFIG.tIncidenceKey)Enum.Parse(typeof(PDP_CONFIG.tIncidenceKey), o_incidence.ElementType));
+                    return ((PDP_CONFIG.tIncidenceKey)Enum.Parse(typeof(PDP_CONFIG.tIncidenceKey), o_incidence.Key));
                 }
             }
             return PDP_CONFIG.tIncidenceKey.State_1;
@@ -1829,7 +1827,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                         {
                             return ret;
                         }
-                        if (o_PSRJob.PSModes.PSMode != null)
+                        if (o_PSRJob.PSModes != null && o_PSRJob.PSModes.PSMode != null)
                         {
                             foreach (PDP_CONFIG.PDP_CONFIGApplicationsPSRsPSRJobPSModesPSMode o_PSMode in o_PSRJob.PSModes.PSMode)
                             {

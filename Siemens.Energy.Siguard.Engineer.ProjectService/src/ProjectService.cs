@@ -285,10 +285,9 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
             }
 
             StreamReader streamIn = new StreamReader(this.pdpConfigPath);                                                                        
-            // PDPConfigFileName is the bare file name, so this gives "Print.xml", relative to the
-            // current working directory rather than the project folder.
+            // The print file is "Print.xml" in the project folder, beside PDP_Config.xml.
             string currentProject = Path.GetFileNameWithoutExtension(PDPConfigFileName);
-            string printConfigFile = PDPConfigFileName.Replace(currentProject, "Print");
+            string printConfigFile = this.pdpConfigPath.Replace(PDPConfigFileName, PDPConfigFileName.Replace(currentProject, "Print"));
             
             if (File.Exists(printConfigFile))
             {
@@ -344,10 +343,12 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
             }
 
             // The reader and font are kept between calls, so each PrintPage event resumes where
-            // the previous page stopped. They are released in Dispose.
+            // the previous page stopped. The reader is closed after the last page, so the next
+            // print starts at the top; the font is released in Dispose. The file read is the one
+            // PreparePrinting wrote.
             if (streamToPrint == null)
             {
-                streamToPrint = new StreamReader(PDPConfigFileName);
+                streamToPrint = new StreamReader(this.pdpConfigPath.Replace(PDPConfigFileName, "Print.xml"));
             }
 
                 //Calculate the number of lines per page.
@@ -369,7 +370,11 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                 if (line != null)
                     ev.HasMorePages = true;
                 else
+                {
                     ev.HasMorePages = false;
+                    streamToPrint.Close();
+                    streamToPrint = null;
+                }
             }
 
         /// <summary>

@@ -589,7 +589,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                         cd.PMUDevs[cd.NoPMUDevs].IPPort = cd.PMUDevs[cd.NoPMUDevs].getPort(connStr);
                         ReadString(xr, kePDC, kaIPAddr);
                         cd.PMUDevs[cd.NoPMUDevs].PMUDevID = ReadInt16(xr, kePDC, kaPDCID);
-                        cd.PMUDevs[cd.NoPMUDevs].RepRate = ReadInt16(xr, kePDC, karepRate);
+                        cd.PMUDevs[cd.NoPMUDevs].RepRate = ReadInt16(xr, kePDC, kaRepRate);
                         cd.PMUDevs[cd.NoPMUDevs].Timeout = ReadInt16(xr, kePDC, kaTimeout);
                         cd.PMUDevs[cd.NoPMUDevs].UDPPort = (ushort)ReadInt16(xr, kePDC, kaUDPPort);
 

@@ -197,4 +197,14 @@ public class HelperTests
 
         Assert.Equal(-1, dev.NoPMUs);
     }
+
+    class Kept { readonly int value; public Kept(int v) { value = v; } }
+    class Derived : Kept { public Derived(int v) : base(v) { } }
+
+    [Fact]
+    public void Differ_compares_the_private_fields_of_a_base_class()
+    {
+        Assert.Equal(0, Reported(new Derived(1), new Derived(1)));
+        Assert.Equal(1, Reported(new Derived(1), new Derived(2)));
+    }
 }

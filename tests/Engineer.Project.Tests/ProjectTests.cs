@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Moq;
+using PDP_CONFIG;
 using Siemens.Energy.Siguard.Engineer.Common.Interfaces;
 using Siemens.Energy.Siguard.Engineer.Domain.Services.Interfaces;
 using Siemens.Energy.Siguard.Engineer.Infrastructure.Interface;
@@ -206,6 +209,56 @@ public class ProjectTests : ProjectFixture
 
         Assert.Equal("3", data.commonV21.Protocol.noOfThreads);
         Assert.Equal("7", data.commonV21.Protocol.recoveryDelay);
+    }
+
+    [Fact]
+    public void Version_1_00_device_keeps_its_repetition_rate()
+    {
+        string file = root + "V100.xml";
+        File.WriteAllText(file, "<PDP_CONFIG version='V1.00'><PDCs><PDC CommType='udp' IPAddr='127.0.0.1:4712' PDCID='3' RepRate='25' name='D1' /></PDCs></PDP_CONFIG>");
+
+        IConfigData data = new XMLConfigHandler().Read(file, root + "Engineer/_Template/PDP_Config.xml");
+
+        Assert.Equal(25, data.PMUDevs[0].RepRate);
+    }
+
+    [Fact]
+    public void Id_check_passes_a_PSR_job_without_modes()
+    {
+        var data = new ConfigData();
+        data.psrs = new PDP_CONFIGApplicationsPSRs { PSR = new[] { new PDP_CONFIGApplicationsPSRsPSR { psrID = 11, Jobs = new[] { new PDP_CONFIGApplicationsPSRsPSRJob { psrID = 12 } } } } };
+
+        Assert.False(data.IsIdUsed(1500));
+    }
+
+    [Fact]
+    public void Incidence_key_of_an_event_text_is_its_key()
+    {
+        project.CreateProject("Alpha");
+
+        Assert.Equal(tIncidenceKey.CommFail, Data.GettIncidenceKey4Text("No link to the PDC"));
+    }
+
+    [Fact]
+    public void Each_print_reads_the_prepared_file_of_the_project_from_its_top()
+    {
+        project.CreateProject("Alpha");
+        project.PreparePrinting();
+        int lines = File.ReadAllLines(Dir + "Print.xml").Length;
+        var pages = new List<int>();
+
+        // A margin one pixel high takes one line a page.
+        using (var bitmap = new Bitmap(10, 10))
+        using (var graphics = Graphics.FromImage(bitmap))
+            for (int print = 0; print < 2; print++)
+            {
+                var page = new PrintPageEventArgs(graphics, new Rectangle(0, 0, 10, 1), new Rectangle(0, 0, 10, 10), null);
+                pages.Add(1);
+                for (project.printPage(null, page); page.HasMorePages; project.printPage(null, page)) pages[print]++;
+            }
+
+        Assert.Equal(pages[0], pages[1]);
+        Assert.InRange(pages[0], lines, lines + 1);
     }
 
     [Fact]
