@@ -221,6 +221,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                     //solange der Strecken zwischen den 2 punkten nicht überschritten wurde
                     while (lenCounter < lenBetween)
                     {
+                        // Each piece is a string of its own points.
+                        list.Clear();
                         // The first pass on a segment draws from lenCounter to lenCounter +
                         // Reststrecke; at the start of a segment Reststrecke is 0, so this gives a
                         // zero-length piece.
@@ -234,14 +236,12 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                             GPSData e = moveGps(oldGPS, lenCounter, heading);
                             list.Add(a);
                             list.Add(e);
-                            // list is never cleared, so each string includes all the points added
-                            // so far.
                             string str = GPSData.toKmlVector(list);
                             kmlvector.Add(str);
                         }
                         else if (Restwrite)
                         {
-                            if (lenCounter < length)
+                            if (lenBetween - lenCounter < length)
                             {
                                 // berechnet die reststrecke für die letze überbelibene strecke
                                 Reststrecke = length - (lenBetween - lenCounter);
@@ -277,8 +277,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                         else
                         {
                             // In gap mode the counter only moves forward, so the loop ends once
-                            // the gap runs past the segment end.
+                            // the gap runs past the segment end; otherwise the next piece follows.
                             lenCounter = lenCounter + distance;
+                            Restwrite = true;
                         }
                     }
 
@@ -384,13 +385,13 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                 {
                     // The "else if" means a point that sets a new maximum is never checked against
                     // the minimum in the same pass.
-                    if (gps.Lat > _maxlongitude.Lat)
+                    if (gps.Lat > _maxlatitude.Lat)
                     {
-                        _maxlongitude = gps;
+                        _maxlatitude = gps;
                     }
-                    else if (gps.Lat < _minlongitude.Lat)
+                    else if (gps.Lat < _minlatitude.Lat)
                     {
-                        _minlongitude = gps;
+                        _minlatitude = gps;
                     }
 
                     if (gps.Lon > _maxlongitude.Lon)
@@ -401,20 +402,18 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
                     {
                         _minlongitude = gps;
                     }
-                    if (gps.Alt > _maxlongitude.Alt)
+                    if (gps.Alt > _maxaltitude.Alt)
                     {
                         _maxaltitude = gps;
                     }
-                    else if (gps.Alt < _minlongitude.Alt)
+                    else if (gps.Alt < _minaltitude.Alt)
                     {
                         _minaltitude = gps;
                     }
                 }
 
-                // Latitude comes from the longitude trackers, which were updated by both the Lat
-                // and the Lon comparisons.
-                centerGPS.Lat = (_minlongitude.Lat+_maxlongitude.Lat)/2;
-                centerGPS.Lon = (_maxlatitude.Lon + _minlatitude.Lon)/2;
+                centerGPS.Lat = (_minlatitude.Lat+_maxlatitude.Lat)/2;
+                centerGPS.Lon = (_maxlongitude.Lon + _minlongitude.Lon)/2;
                 centerGPS.Alt = (_maxaltitude.Alt + _minaltitude.Alt)/2;
             }
             return centerGPS;

@@ -214,6 +214,24 @@ public class GeoTests
     }
 
     [Fact]
+    public void ABrokenLineIsDrawnAsDashesOfTheirOwnWithGapsBetween()
+    {
+        List<string> dashes = GeoVectorFactory.drawBrokenLine(new[] { new GPSData(48, 11, 0), new GPSData(48.01, 11.01, 0) }, 0.1, 0.05);
+        Assert.True(dashes.Count > 2);
+        List<GPSData>[] points = dashes.Select(d => GPSData.convertKmlVector(d).ToList()).ToArray();
+        Assert.All(points, p => Assert.Equal(2, p.Count));
+        for (int i = 1; i < points.Length; i++)
+            Assert.NotEqual(points[i - 1][1].ToKmlString(), points[i][0].ToKmlString());
+    }
+
+    [Fact]
+    public void TheCentreOfSeveralPointsIsTheMiddleOfTheirLatitudesLongitudesAndAltitudes()
+    {
+        GPSData centre = GeoVectorFactory.centerOfMaxGps(new[] { new GPSData(48, 11, 100), new GPSData(50, 10, 300), new GPSData(49, 13, 200) });
+        Assert.Equal(new[] { 49.0, 11.5, 200.0 }, new[] { centre.Lat, centre.Lon, centre.Alt });
+    }
+
+    [Fact]
     public void ServerKeepsLayerFilesAndServesEachUpdateOnceAfterItsPredecessor()
     {
         TcpListener free = new TcpListener(IPAddress.Loopback, 0);
