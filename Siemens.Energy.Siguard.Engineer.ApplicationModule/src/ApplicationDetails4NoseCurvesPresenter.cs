@@ -205,21 +205,23 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                     {
                         case NoseCurveTypeOfInfo.BMicroSiemens:
                             // The old value is kept first because TryParse writes straight into
-                            // the field. On failure the field is set to 0, but no save is
-                            // triggered.
+                            // the field. On failure it is put back, and no save is triggered.
                             dvalue=nosecurve.Line.BMicroSiemens ;
                             if (  double.TryParse(svalue,out nosecurve.Line.BMicroSiemens) )
                                 datashouldberesaved = (dvalue== nosecurve.Line.BMicroSiemens)==false;
+                            else nosecurve.Line.BMicroSiemens = dvalue;
                             break;
                         case NoseCurveTypeOfInfo.CIRefID:
                             svalueuint=nosecurve.CIRefID ;
                             if( uint.TryParse(svalue,out nosecurve.CIRefID))
                                 datashouldberesaved = ( svalueuint== nosecurve.CIRefID)==false;
+                            else nosecurve.CIRefID = svalueuint;
                             break;
                         case NoseCurveTypeOfInfo.CORefID:
                             svalueuint=nosecurve.CORefID ;
                             if (uint.TryParse(svalue, out nosecurve.CORefID))
                                 datashouldberesaved = (svalueuint == nosecurve.CORefID)==false;
+                            else nosecurve.CORefID = svalueuint;
                             break;
                         // Description edits are handled elsewhere, so nothing is stored here.
                         case NoseCurveTypeOfInfo.DescriptionClassificationCatchedInUserActionClass:
@@ -228,16 +230,19 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                             svalueuint = nosecurve.VIRefID;
                             if (uint.TryParse(svalue, out nosecurve.VIRefID))
                                 datashouldberesaved = (svalueuint == nosecurve.VIRefID) == false;
+                            else nosecurve.VIRefID = svalueuint;
                             break;
                         case NoseCurveTypeOfInfo.VORefID:
                             svalueuint = nosecurve.VORefID;
                             if (uint.TryParse(svalue, out nosecurve.VORefID))
                                 datashouldberesaved = (svalueuint == nosecurve.VORefID) == false;
+                            else nosecurve.VORefID = svalueuint;
                             break;
                         case NoseCurveTypeOfInfo.GMicroSiemens:
                             dvalue = nosecurve.Line.GMicroSiemens;
                             if (double.TryParse(svalue, out nosecurve.Line.GMicroSiemens))
                                 datashouldberesaved = (dvalue == nosecurve.Line.GMicroSiemens) == false;
+                            else nosecurve.Line.GMicroSiemens = dvalue;
                             break;
                         case NoseCurveTypeOfInfo.ID:
                             break;
@@ -257,11 +262,13 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                                 nosecurve.Pmax *= 1000000;
                                 datashouldberesaved = dvalue != nosecurve.Pmax;
                             }
+                            else nosecurve.Pmax = dvalue;
                             break;
                         case NoseCurveTypeOfInfo.ROhm:
                             dvalue=nosecurve.Line.ROhm ;
                             if (double.TryParse(svalue, out nosecurve.Line.ROhm))
                                 datashouldberesaved = dvalue != nosecurve.Line.ROhm;
+                            else nosecurve.Line.ROhm = dvalue;
                             break;
                         case NoseCurveTypeOfInfo.Rating:
                             break;
@@ -282,11 +289,13 @@ namespace Siemens.Energy.Siguard.Engineer.ApplicationModule
                                 nosecurve.Umax *= 1000;
                                 datashouldberesaved = dvalue != nosecurve.Umax;
                             }
+                            else nosecurve.Umax = dvalue;
                             break;
                         case NoseCurveTypeOfInfo.XOhm:
                             dvalue=nosecurve.Line.XOhm ;
                             if (double.TryParse(svalue, out nosecurve.Line.XOhm))
                                 datashouldberesaved = dvalue != nosecurve.Line.XOhm;
+                            else nosecurve.Line.XOhm = dvalue;
                             break;
                     }
                     break;

@@ -210,6 +210,20 @@ public class ApplicationTests : ProjectFixture
     }
 
     [Fact]
+    public void Curve_editor_text_that_is_no_number_keeps_the_value()
+    {
+        curves.NewNoseCurve();
+        string id = Data.NCs[0].ID.ToString();
+        curves.UpdateAfterTextChanged(id, NoseCurveTypeOfInfo.Pmax, "120");
+        curves.UpdateAfterTextChanged(id, NoseCurveTypeOfInfo.ROhm, "3");
+        curves.UpdateAfterTextChanged(id, NoseCurveTypeOfInfo.Pmax, "");
+        curves.UpdateAfterTextChanged(id, NoseCurveTypeOfInfo.ROhm, "x");
+
+        Assert.Equal(120e6, Data.NCs[0].Pmax);
+        Assert.Equal(3, Data.NCs[0].Line.ROhm);
+    }
+
+    [Fact]
     public void Tree_check_for_a_new_job_answers_none_after_the_first_PSR_and_names_a_new_job()
     {
         psrs.NewPSR(Key());

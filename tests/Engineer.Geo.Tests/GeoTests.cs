@@ -108,7 +108,11 @@ public class GeoTests : IDisposable
     [Fact]
     public void TheLocalWebServerServesTheLayerKmlWithTheItem()
     {
-        string kml = new WebClient().DownloadString("http://127.0.0.1:" + port + "/SiguardEngineerWebServer/Grid.kml");
+        // The listener thread starts listening shortly after the service has started it.
+        string kml = null;
+        for (int i = 0; kml == null; i++)
+            try { kml = new WebClient().DownloadString("http://127.0.0.1:" + port + "/SiguardEngineerWebServer/Grid.kml"); }
+            catch (WebException) when (i < 40) { Thread.Sleep(50); }
 
         XmlDocument doc = new XmlDocument();
         doc.LoadXml(kml);
