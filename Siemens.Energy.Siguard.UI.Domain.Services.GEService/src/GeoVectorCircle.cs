@@ -142,7 +142,7 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         /// the axis is kept, the perpendicular part is scaled by cos, and the cross product is
         /// scaled by sin. The result is converted to degrees.
         /// </summary>
-        private static GPSData RotPoint(SphericalXyz vec, SphericalXyz pt, double phi)
+        internal static GPSData RotPoint(SphericalXyz vec, SphericalXyz pt, double phi)
         {
             double ax = vec.X;
             double ay = vec.Y;

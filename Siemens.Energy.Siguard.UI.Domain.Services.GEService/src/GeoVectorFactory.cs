@@ -119,8 +119,16 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             GPSData loBottomRight = new GPSData(yBottomRight, xBottomRight, altBottomRight);
             GPSData loTopRight = new GPSData(yTopRight, xTopRight, altTopRight);
 
-            // The corners are added in the order top-left, bottom-left, bottom-right, top-right;
-            // heading is not applied.
+            // The corners are turned clockwise by heading about the centre.
+            GeoVectorCircle.SphericalXyz axis = new GeoVectorCircle.SphericalXyz(ConvertDegreeToRadiant(center.Lon), ConvertDegreeToRadiant(center.Lat));
+            foreach (GPSData corner in new[] { loTopLeft, loBottomLeft, loBottomRight, loTopRight })
+            {
+                GPSData turned = GeoVectorCircle.RotPoint(axis, new GeoVectorCircle.SphericalXyz(ConvertDegreeToRadiant(corner.Lon), ConvertDegreeToRadiant(corner.Lat)), -ConvertDegreeToRadiant(heading));
+                corner.Lat = turned.Lat;
+                corner.Lon = turned.Lon;
+            }
+
+            // The corners are added in the order top-left, bottom-left, bottom-right, top-right.
             list.Add(loTopLeft);
             list.Add(loBottomLeft);
             list.Add(loBottomRight);
@@ -597,9 +605,9 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
 
             // The +0.000001 keeps the ratio below from dividing by zero when both points have the
             // same latitude.
-            double xSquare = (111.08956 * (xDiff+0.000001));
-            // The latitude in degrees is passed straight to Math.Cos, which expects radians.
-            double yTmp = Math.Cos(gps1.Lat + (xDiff / 2));
+            // xSquare is in metres, as the lengths drawBrokenLine compares it with.
+            double xSquare = (EarthRadius(gps1.Lat) * Math.PI / 180 * (xDiff+0.000001));
+            double yTmp = Math.Cos(ConvertDegreeToRadiant((gps1.Lat + gps2.Lat) / 2));
             double ySquare = (yDiff+0.000001) / (xDiff+0.000001);
 
             v = xSquare / Math.Cos(Math.Atan(yTmp * ySquare));
@@ -610,19 +618,20 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
         private static double getHeading(GPSData gps1, GPSData gps2)
         {
             double heading = 0;
-            GPSData diffGps = new GPSData(gps1 - gps2);
-            // This is a slope ratio, not an angle; it is infinite when both longitudes are equal.
-            heading = diffGps.Lat / diffGps.Lon;
+            GPSData diffGps = new GPSData(gps2 - gps1);
+            // The angle in degrees from east towards north, as moveGps reads it; the longitude
+            // difference is shrunk to its length in metres at this latitude.
+            heading = Math.Atan2(diffGps.Lat, diffGps.Lon * Math.Cos(ConvertDegreeToRadiant(gps1.Lat))) * 180 / Math.PI;
             return heading;
         }
 
         private static GPSData moveGps(GPSData gps, double lengthInMeter, double heading)
         {
             GPSData gpsReturn = new GPSData(gps);
-            // lengthInMeter is added directly to the degree values, and heading is read as
-            // radians.
-            gpsReturn.Lat = gps.Lat + Math.Sin(heading) * lengthInMeter;
-            gpsReturn.Lon = gps.Lon + Math.Cos(heading) * lengthInMeter;
+            // heading is in degrees from east towards north; lengthInMeter is turned into degrees
+            // of latitude and of longitude at the point.
+            gpsReturn.Lat = gps.Lat + Math.Sin(ConvertDegreeToRadiant(heading)) * lengthInMeter / EarthRadius(gps.Lat) * 180 / Math.PI;
+            gpsReturn.Lon = gps.Lon + Math.Cos(ConvertDegreeToRadiant(heading)) * lengthInMeter / (EarthRadius(gps.Lat) * Math.Cos(ConvertDegreeToRadiant(gps.Lat))) * 180 / Math.PI;
             return gpsReturn;
         }
 
@@ -714,8 +723,8 @@ namespace Siemens.Energy.Siguard.UI.Domain.Services
             if (gpsData.Count() == 1)
             {
                 GPSData single = gpsData.First();
-                // The headings are passed to Math.Sin and Math.Cos as radians, so -90, 90, 0 and
-                // 180 are not compass directions.
+                // The headings are degrees from east towards north: 1 m south, north, east and
+                // west.
                 points.Add(moveGps(single, 1, -90));
                 points.Add(moveGps(single, 1, 90));
                 points.Add(moveGps(single, 1, 0));

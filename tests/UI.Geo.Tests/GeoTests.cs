@@ -216,12 +216,32 @@ public class GeoTests
     [Fact]
     public void ABrokenLineIsDrawnAsDashesOfTheirOwnWithGapsBetween()
     {
-        List<string> dashes = GeoVectorFactory.drawBrokenLine(new[] { new GPSData(48, 11, 0), new GPSData(48.01, 11.01, 0) }, 0.1, 0.05);
+        List<string> dashes = GeoVectorFactory.drawBrokenLine(new[] { new GPSData(48, 11, 0), new GPSData(48.01, 11.01, 0) }, 100, 50);
         Assert.True(dashes.Count > 2);
         List<GPSData>[] points = dashes.Select(d => GPSData.convertKmlVector(d).ToList()).ToArray();
         Assert.All(points, p => Assert.Equal(2, p.Count));
         for (int i = 1; i < points.Length; i++)
             Assert.NotEqual(points[i - 1][1].ToKmlString(), points[i][0].ToKmlString());
+    }
+
+    [Theory]
+    [InlineData(48.01, 11)]
+    [InlineData(47.99, 11.01)]
+    public void BrokenLineDashesAreTheirLengthInMetresAndLieOnTheSegment(double lat, double lon)
+    {
+        GPSData a = new GPSData(48, 11, 0), b = new GPSData(lat, lon, 0);
+        List<GPSData>[] dashes = GeoVectorFactory.drawBrokenLine(new[] { a, b }, 100, 50).Select(d => GPSData.convertKmlVector(d).ToList()).ToArray();
+        Assert.InRange(dashes.Length, 7, 10);
+        Assert.InRange(Distance(dashes[2][0], dashes[2][1]), 99, 101);
+        Assert.All(dashes.SelectMany(d => d), p => Assert.InRange(Distance(a, p) + Distance(p, b) - Distance(a, b), -1, 1));
+    }
+
+    [Fact]
+    public void ARectangleIsTurnedByItsHeading()
+    {
+        IList<GPSData> corners = GeoVectorFactory.DrawRect(substation, 100, 10, 90);
+        Assert.InRange(corners.Max(p => p.Lat) - corners.Min(p => p.Lat), 0.00089, 0.00091);
+        Assert.All(corners, p => Assert.InRange(Distance(substation, p), 49.6, 50.6));
     }
 
     [Fact]
