@@ -25,7 +25,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
         /// </summary>
         public object Clone()
         {
-            ConfigData p_ic = HCloner.DeepCopy<ConfigData>(this);
+            ConfigData p_ic = (ConfigData)HCloner.TurboCopy(this);
             return p_ic;
         }
         /// <summary>
@@ -409,8 +409,8 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
         }
         /// <summary>
         /// Copies the counters and deep-copies the arrays from another configuration. The template,
-        /// ICCP, PSR and helper references are not taken over and stay null. PDC server, unit type
-        /// and project name counters stay at their defaults.
+        /// ICCP, PSR and helper references are not taken over and stay null. The project name stays
+        /// at its default.
         /// </summary>
         public ConfigData(IConfigData original)
         {
@@ -424,6 +424,12 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
             this._NoFunctions = original.NoFunctions;
             this._NoISDs = original.NoISDs;
             this._NoPSRs = original.NoPSRs;
+            this._NoPDCServers = original.NoPDCServers;
+            this._NoUnitTypes = original.NoUnitTypes;
+            this._PDCServers_name = original.PDCServers_name;
+            this._internalPDCServerID = original.internalPDCServerID;
+            // DeepCopy copies a counted array only up to the count HCloner holds for its type.
+            HCloner.LoadCounts(original);
             this._ISDsID = original.ISDsID;
             this._ISDsName = original.ISDsName;
 

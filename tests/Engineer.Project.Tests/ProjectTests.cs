@@ -232,6 +232,24 @@ public class ProjectTests : ProjectFixture
     }
 
     [Fact]
+    public void Copies_of_a_configuration_keep_its_PDC_servers()
+    {
+        var data = new ConfigData { PDCServers_name = "PDC" };
+        data.NewPDCServer();
+        data.NewPDCServer();
+        data.PDCServers[1].name = "S2";
+        Assert.Equal("S2", ((ConfigData)data.Clone()).PDCServers[1].name);
+
+        data.NewPDCServer();
+        data.PDCServers[2].name = "S3";
+        var copy = new ConfigData(data);
+        copy.NewPDCServer();
+
+        Assert.Equal(new[] { "S2", "S3", "" }, copy.PDCServers.Skip(1).Take(3).Select(s => s.name));
+        Assert.Equal("PDC", copy.PDCServers_name);
+    }
+
+    [Fact]
     public void Incidence_key_of_an_event_text_is_its_key()
     {
         project.CreateProject("Alpha");

@@ -155,6 +155,23 @@ namespace Siemens.Energy.Siguard.Engineer.Common.Interfaces
 
         }
 
+        /// <summary>
+        /// Loads the top-level counts of obj as TurboCopy does, without copying it, so that a
+        /// following DeepCopy of one of its arrays copies the slots obj uses.
+        /// </summary>
+        public static void LoadCounts(IConfigData obj)
+        {
+            NoPMUDevs = obj.NoPMUDevs;
+            NoPDCServers = obj.NoPDCServers;
+            NoMeasurements = obj.NoMeasurements;
+            NoCalculations = obj.NoCalculations;
+            NoApplicationResults = obj.NoApplicationResults;
+            NoFunctions = obj.NoFunctions;
+            NoNoseCurves = obj.NoNoseCurves;
+            NoPSRs = obj.NoPSRs;
+            NoISDs = obj.NoISDs;
+        }
+
 
 
         /// <summary>
