@@ -364,6 +364,44 @@ public class CommunicationTests : ProjectFixture
             Iccp.ICCPServerData.ICCPServerEventObjects.Select(o => o.SIGUARDEvent.Single().refIncidenceKey.ToString()));
     }
 
+    [Theory]
+    [InlineData(ICCP_1stPage_FLAGS.Analog)]
+    [InlineData(ICCP_1stPage_FLAGS.ApplicationResultAnalog)]
+    public void ICCP_objects_page_saves_the_edits_of_an_analog_object_with_a_limit_event(ICCP_1stPage_FLAGS flags)
+    {
+        AddIccp();
+        ICCPServerObjects page = workItem.SmartParts.AddNew<ICCPServerObjects>();
+        EventArgs<string> selection = Key("ICCP", null, Iccp.name, IccpId, "ICCPServerObjects", IccpId);
+        page.OnTreeNodeSelected(TreeTypes.ICCPServerObjects, selection);
+        page.OnDragDropOptions(null, new EventArgs<string>("Max1"));
+        Drop(page, 1200);
+        ICCPServerObjectsPresenter presenter = (ICCPServerObjectsPresenter)Presenter(page);
+
+        // the page's rows of data objects carry no kind
+        presenter.UpdateICCPServerObject(1200, "Other", 0, 1, false, true, ICCP_1stPage_FLAGS.None, selection.Data);
+        presenter.UpdateICCPServerObject(1200, "Vsum_X", 2, 3, true, false, flags, selection.Data);
+
+        PDP_CONFIG.PDP_CONFIGICCPServersICCPServerICCPServerDataICCPServerObject o = Iccp.ICCPServerData.ICCPServerObjects.Single();
+        Assert.Equal("Vsum_X 2 3 Domain", o.objectName + " " + o.offset + " " + o.slope + " " + o.scope);
+    }
+
+    [Fact]
+    public void ICCP_events_page_takes_the_event_tree_root_with_prefixed_and_unknown_incidences()
+    {
+        AddIccp();
+        int i = Array.FindIndex(Data.Evnts.Incidence, n => n.Text == "No link to the ICCP server");
+        Data.Evnts.Incidence[i].Key = "#CommFail";
+        Data.Evnts.Incidence[i].ElementType = "#ICCP";
+        Data.Evnts.Incidence[Array.FindIndex(Data.Evnts.Incidence, n => n.Text == "Normal state")].Key = "NoSuchKey";
+        ICCPServerEventObjects page = workItem.SmartParts.AddNew<ICCPServerEventObjects>();
+        page.OnTreeNodeSelected(TreeTypes.ICCPServerEventObjects, Key("ICCP", null, Iccp.name, IccpId, "Groupindication", IccpId));
+
+        DropEvents(page.Controls.OfType<DataGridView>().Single(), new TreeNode("tree4_2nd_page_EventObjects"));
+
+        Assert.Contains(Iccp.ICCPServerData.ICCPServerEventObjects.Single().SIGUARDEvent, e => e.refIncidenceKey == PDP_CONFIG.tIncidenceKey.CommFail
+            && e.refElementType == PDP_CONFIG.tElementType.ICCP && e.refElementID == Iccp.iccpID);
+    }
+
     [Fact]
     public void ICCP_events_page_makes_an_object_of_dropped_events_shows_it_and_renames_it()
     {

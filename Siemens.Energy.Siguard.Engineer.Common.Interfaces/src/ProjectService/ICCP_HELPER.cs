@@ -1200,11 +1200,19 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                     {
                         continue;
                     }
+                    // A key or element type that is no member name is read without its first
+                    // character, as the event tree shows it; one still unknown then is left out.
+                    string key = Enum.IsDefined(typeof(tIncidenceKey), obj.Key) || obj.Key.Length <= 1 ? obj.Key : obj.Key.Substring(1);
+                    string elementType = Enum.IsDefined(typeof(tElementType), obj.ElementType) || obj.ElementType.Length <= 1 ? obj.ElementType : obj.ElementType.Substring(1);
+                    if (!Enum.IsDefined(typeof(tIncidenceKey), key) || !Enum.IsDefined(typeof(tElementType), elementType))
+                    {
+                        continue;
+                    }
 
                     if (b_ikey )
                     {
                         //= if incidencekey known - only this must be taken into Account
-                        if (obj.Key != ikey.ToString())
+                        if (key != ikey.ToString())
                         {
                             continue;
                         }
@@ -1212,21 +1220,21 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
 
                     // The key's entry is created even when the element type filter below rejects
                     // it, so an empty list can be left for that key.
-                    if(!(KEY_2_ETYPE.ContainsKey(obj.Key)))
+                    if(!(KEY_2_ETYPE.ContainsKey(key)))
                     {                    
-                        KEY_2_ETYPE[obj.Key] = new List<string>();
+                        KEY_2_ETYPE[key] = new List<string>();
                     }
-                    List<string> list = KEY_2_ETYPE[obj.Key];
+                    List<string> list = KEY_2_ETYPE[key];
 
                     if (b_etype )
                     {
-                        if (obj.ElementType != etype.ToString())
+                        if (elementType != etype.ToString())
                         {
                             continue;
                         }
                     }
-                    list.Add (obj.ElementType);
-                    KEY_2_ETYPE[obj.Key] = list; 
+                    list.Add (elementType);
+                    KEY_2_ETYPE[key] = list; 
                     
 
                 }
@@ -1239,8 +1247,8 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                     List<string> list = kv.Value;
                     int cntr1 = 0;
 
-                    // Every collected key must be a tIncidenceKey member name, or Parse throws and
-                    // the catch below rethrows.
+                    // Every collected key and element type is a member name, so Parse does not
+                    // throw.
                     tIncidenceKey INCIDENCE_KEY = (tIncidenceKey)Enum.Parse(typeof(tIncidenceKey), IncidenceKey);
                     int refID = 0;
 
@@ -1952,6 +1960,7 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                     case ICCP_1stPage_FLAGS.Angle:
                     case ICCP_1stPage_FLAGS.Digital:
                     case ICCP_1stPage_FLAGS.Analog:
+                    case ICCP_1stPage_FLAGS.ApplicationResultAnalog:
 
                         foreach (PDP_CONFIGICCPServersICCPServerICCPServerDataICCPServerObject myObj in obj.ICCPServerData.ICCPServerObjects)
                         {
@@ -1960,7 +1969,8 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                 continue;
                             }
                             // Only a ref type that agrees with flags sets b. A NONE ref type is
-                            // taken as Analog. An Analog ref type never sets b here.
+                            // taken as Analog; Analog and application result objects both have
+                            // the Analog ref type.
                             if (myObj.refID == id)
                             {
                                 if (myObj.refType == PDP_CONFIG.PDP_CONFIGICCPServersICCPServerICCPServerDataICCPServerObjectRefType.Magnitude)
@@ -1986,9 +1996,9 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                                     }
                                 }
                                 //-- let unset value "NONE" be treated as analog value
-                                else if (myObj.refType == PDP_CONFIG.PDP_CONFIGICCPServersICCPServerICCPServerDataICCPServerObjectRefType.NONE)
+                                else if (myObj.refType == PDP_CONFIG.PDP_CONFIGICCPServersICCPServerICCPServerDataICCPServerObjectRefType.NONE || myObj.refType == PDP_CONFIG.PDP_CONFIGICCPServersICCPServerICCPServerDataICCPServerObjectRefType.Analog)
                                 {
-                                    if (flags == ICCP_1stPage_FLAGS.Analog)
+                                    if (flags == ICCP_1stPage_FLAGS.Analog || flags == ICCP_1stPage_FLAGS.ApplicationResultAnalog)
                                     {
                                         b = true;
                                     }
@@ -2034,8 +2044,9 @@ namespace Siemens.Energy.Siguard.Engineer.ProjectService
                         continue;
                     }
                     // Only the seven limit and out-of-service flags are in the map. Any other flag
-                    // reaching this line throws KeyNotFoundException.
-                    if (myObj.SIGUARDEvent[0].refIncidenceKey.ToString() != ICCP_1stPage_FLAGS_2_tIncidenceKey[flags.ToString()])
+                    // matches no event object.
+                    string key;
+                    if (!ICCP_1stPage_FLAGS_2_tIncidenceKey.TryGetValue(flags.ToString(), out key) || myObj.SIGUARDEvent[0].refIncidenceKey.ToString() != key)
                     {
                         continue;
                     }
