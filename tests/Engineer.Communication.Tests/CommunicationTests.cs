@@ -377,7 +377,7 @@ public class CommunicationTests : ProjectFixture
         Drop(page, 1200);
         ICCPServerObjectsPresenter presenter = (ICCPServerObjectsPresenter)Presenter(page);
 
-        // the page's rows of data objects carry no kind
+        // a row whose type is no data object kind carries no kind
         presenter.UpdateICCPServerObject(1200, "Other", 0, 1, false, true, ICCP_1stPage_FLAGS.None, selection.Data);
         presenter.UpdateICCPServerObject(1200, "Vsum_X", 2, 3, true, false, flags, selection.Data);
 

@@ -51,17 +51,19 @@ namespace Siemens.Energy.Siguard.Engineer.DataDistributionModule.Views.DataDistr
         }
 
         /// <summary>
-        /// A headline row has no flags and is not edited.
+        /// A headline row has no flags and is not edited. A row whose type names a data object kind
+        /// (Analog, Digital, Magnitude, Angle) is saved under that kind.
         /// </summary>
         private void UpdateObject(DataGridViewRow row)
         {
             float slope, offset;
+            ICCP_1stPage_FLAGS kind;
             if (!(row.Tag is ICCP_1stPage_FLAGS) || !float.TryParse(DetailPage.Text(row, 3), out slope) || !float.TryParse(DetailPage.Text(row, 4), out offset))
             {
                 return;
             }
             _presenter.UpdateICCPServerObject(long.Parse(DetailPage.Text(row, 1), m_Ci), DetailPage.Text(row, 0), offset, slope,
-                DetailPage.Checked(row, 5), DetailPage.Checked(row, 6), (ICCP_1stPage_FLAGS)row.Tag, current_selection);
+                DetailPage.Checked(row, 5), DetailPage.Checked(row, 6), Enum.TryParse(DetailPage.Text(row, 2), out kind) ? kind : (ICCP_1stPage_FLAGS)row.Tag, current_selection);
         }
 
         /// <summary>
