@@ -257,7 +257,7 @@ namespace C37Simulator
                     try
                     {
                         // Convert.ToByte throws for characters above 255, and those get '.'
-                        // instead. Channel names below have no such guard.
+                        // instead, as in the channel names below.
                         ConfigFrame[20 + i] = Convert.ToByte(PMUName[i]);
                     }
                     catch
@@ -314,7 +314,7 @@ namespace C37Simulator
                 {
                     if (i < Name.Length)
                     {
-                        ConfigFrame[index] = Convert.ToByte(Name[i]);
+                        ConfigFrame[index] = Name[i] > 255 ? Convert.ToByte('.') : Convert.ToByte(Name[i]);
                     }
                     else
                     {
@@ -331,7 +331,7 @@ namespace C37Simulator
                 {
                     if (i < Name.Length)
                     {
-                        ConfigFrame[index] = Convert.ToByte(Name[i]);
+                        ConfigFrame[index] = Name[i] > 255 ? Convert.ToByte('.') : Convert.ToByte(Name[i]);
                     }
                     else
                     {
@@ -348,7 +348,7 @@ namespace C37Simulator
                 {
                     if (i < Name.Length)
                     {
-                        ConfigFrame[index] = Convert.ToByte(Name[i]);
+                        ConfigFrame[index] = Name[i] > 255 ? Convert.ToByte('.') : Convert.ToByte(Name[i]);
                     }
                     else
                     {
@@ -1150,6 +1150,10 @@ namespace C37Simulator
                         }
                         m_DataEx++;
                     }
+                    catch (ObjectDisposedException)
+                    {
+                        // Stop or ThreadProc closed the socket between two sends.
+                    }
                 }
             }
         }
@@ -1273,6 +1277,10 @@ namespace C37Simulator
                 }
                 catch (SocketException)
                 {
+                }
+                catch (ObjectDisposedException)
+                {
+                    // Stop closed the socket between two reads or during a configuration frame.
                 }
                 finally
                 {
